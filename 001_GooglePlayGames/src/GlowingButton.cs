@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it to a GameObject changes nothing.
+/// </summary>
+public class GlowingButton : MonoBehaviour {
+}
