@@ -1,6 +1,5 @@
 using UnityEngine;
 using I2.Loc;
-using SimpleJSON;
 using System;
 
 

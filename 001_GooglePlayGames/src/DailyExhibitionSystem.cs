@@ -1,5 +1,6 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
+using CodeStage.AntiCheat.Storage;
 using ZalreLia;
 using System;
 using System.Collections.Generic;

@@ -260,7 +260,10 @@ public enum ePurchaseType
     DIGI_POINTS,
     INAPP,
     FREE,
-    MAX
+    MAX,
+    COINS = GOLD_POINTS,
+    GRINDCOINS = GOLD_POINTS,
+    GRIND_COIN = GOLD_POINTS
 }
 
 public enum eServerType
@@ -344,7 +347,9 @@ public enum eRobotCardTypes
     silver,
     gold,
     any,
-    MaxType
+    MaxType,
+    SILVER = silver,
+    GOLD = gold
 };
 /// <summary>
 /// Values run from bubbles = 0; max equals the number of named robots and can size per-robot
@@ -424,7 +429,9 @@ public enum eRewardTypes
     Pack,
     Buff,
     CoinMultiplier,
-    DamageMultiplier
+    DamageMultiplier,
+    INVALID = None,
+    Card = RobotCard
 }
 
 public enum eRewardConditions
@@ -448,7 +455,8 @@ public enum eRewardConditions
     MISS_OPP_X_USING_HEAVY_ATTACK,
     MISS_OPP_X_USING_LIGHT_ATTACK,
     FIGHT_WITHOUT_SPECIAL,
-    WIN_FIGHT
+    WIN_FIGHT,
+    WIN_FIGHT_IN_X_SECONDS = DEFEAT_OPP_IN_TIME_X
 }
 
 public enum eRobotPack
@@ -477,7 +485,8 @@ public enum eRobotStatus
     owned,
     unowned,
     promoted,
-    any
+    any,
+    none = None
 }
 
 public enum eRobotBehavior
@@ -603,7 +612,8 @@ public enum eRobotRanks
     Elite3,
     Elite4,
     Elite5,
-    MaxRank
+    MaxRank,
+    RANK_SHINY = Elite5
 }
 
 public enum eNonConsumableItems
@@ -796,7 +806,9 @@ public enum eOpponentSupportCard
     DamageCard,
     HealthBoostCard,
     DamageBoostCard,
-    MaxCards
+    MaxCards,
+    NONE = None,
+    NOT_ASSIGNED = None
 };
 
 
@@ -970,7 +982,8 @@ public enum eSpecialPowerType
         SP_1,
         SP_2,
         SP_3,
-        Max_COUNT
+        Max_COUNT,
+        MAX = Max_COUNT
     };
 
 

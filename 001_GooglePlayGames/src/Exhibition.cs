@@ -3,6 +3,7 @@ using UnityEngine;
 using ZalreLia;
 using SecureData;
 using CodeStage.AntiCheat.ObscuredTypes;
+using CodeStage.AntiCheat.Storage;
 
 /// <summary>
 /// A single exhibition match tied to one server timer id. It is persisted as a "!!!" separated

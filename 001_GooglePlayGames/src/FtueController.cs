@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using com.ootii.Helpers;
 using CodeStage.AntiCheat.Storage;
 
 public class FtueController : MonoBehaviour

@@ -1,4 +1,3 @@
-using RGMatchThree.GameConfig;
 using UnityEngine;
 using I2.Loc;
 using ZalreLia;

@@ -273,7 +273,8 @@ public enum eSupportCardType
 	XP,
 	Battery_Regeneration,
     coins,
-    any
+    any,
+    INVALID = None
 }
 
 
@@ -281,6 +282,9 @@ public enum eSupportCardInfluenceType
 {
 	All_Robots = 0,
 	Catagery_Robots,
+	AllRobot = All_Robots,
+	Common = All_Robots,
+	PowerUp = All_Robots,
 }
 
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Balaso;
 
 public class OpponentGridManager : MonoBehaviour
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RebootCommonTypes;
-using RebootCommonTypes.Devotion;
-using RebootCommonTypes.MessageDefinitions.EloRating;
 using System;
 using I2.Loc;
 using CodeStage.AntiCheat.ObscuredTypes;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace ZalreLia
 {
-	internal class ProjectManager {
+	internal partial class ProjectManager {
 
 		internal static void InitilizePlugins(PluginsManager pluginManager, ProjectNames selectedProject)
 		{

@@ -305,6 +305,11 @@ namespace ZalreLia.PricingTool
 			get { return isRO; }
 		}
 
+		public ICollection<Item> Values
+		{
+			get { return this; }
+		}
+
 		/// <summary>
 		///  Removes a matching item from the collection.
 		/// </summary>

@@ -1,0 +1,7 @@
+namespace FenvoMex
+{
+	public enum MOREGAMES_ORIENTATION
+	{
+		LANDSCAPE
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZalreLia.AdMediation
+{
+	public class AdMediationManager
+	{
+		public delegate void OnAdRequestResult(AdRequestInfo result);
+	}
+}

@@ -1,0 +1,9 @@
+namespace ZalreLia.AdMediation
+{
+	public class AdRequestInfo
+	{
+		public bool IsRequestSuccessfull;
+		public bool ShouldReleaseReward;
+		public int Quantity;
+	}
+}

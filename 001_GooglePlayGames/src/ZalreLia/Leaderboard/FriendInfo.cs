@@ -1,0 +1,7 @@
+namespace ZalreLia.Leaderboard
+{
+	public class FriendInfo
+	{
+		public string id;
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZalreLia.PELLERIA
+{
+	public enum EventPriority
+	{
+		NORMAL
+	}
+}

@@ -1,0 +1,8 @@
+namespace ZalreLia
+{
+	public enum Plateform
+	{
+		Android,
+		Amazon
+	}
+}

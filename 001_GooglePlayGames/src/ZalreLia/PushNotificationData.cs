@@ -1,0 +1,9 @@
+namespace ZalreLia
+{
+	public class PushNotificationData
+	{
+		public int pnid;
+		public string message;
+		public string pushData;
+	}
+}

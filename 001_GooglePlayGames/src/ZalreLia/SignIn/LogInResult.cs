@@ -1,0 +1,6 @@
+namespace ZalreLia.SignIn
+{
+	public class LogInResult
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public enum eAssetBundleType
+{
+	NONE = -1,
+	SCENE,
+	RESOURCE,
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+	public static void RegisterScenes()
+	{
+	}
+
+	public static int Main(string[] args)
+	{
+		RegisterScenes();
+		EngineHost.LoadScene("Menu3DLoading");
+		EngineHost.RunSeconds(3f);
+		bool hadInput = false;
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+			string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+			hadInput = true;
+			switch (parts[0])
+			{
+			case "tap": EngineHost.Tap(arg); break;
+			case "back": EngineHost.Back(); break;
+			case "swipe": EngineHost.Swipe(arg); break;
+			case "wait": EngineHost.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "screen": Console.Write(EngineHost.DescribeScreen()); break;
+			case "quit": return 0;
+			case "": break;
+			default: Console.Error.WriteLine("unknown command: " + line); break;
+			}
+			EngineHost.RunFrames(5);
+		}
+		if (!hadInput)
+		{
+			Console.Write(EngineHost.DescribeScreen());
+		}
+		return 0;
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for the Facebook SDK: Graph API result types, callback delegate and HTTP method.
+namespace Facebook.Unity
+{
+	public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+	public enum HttpMethod
+	{
+		GET,
+		POST,
+		DELETE,
+	}
+
+	public interface IResult
+	{
+		string Error { get; }
+		string RawResult { get; }
+	}
+
+	public interface IGraphResult : IResult
+	{
+	}
+
+	internal class GraphResult : IGraphResult
+	{
+		public string Error { get; private set; }
+		public string RawResult { get; private set; }
+
+		public GraphResult(string rawResult, string error)
+		{
+			RawResult = rawResult;
+			Error = error;
+		}
+	}
+}
