@@ -6,6 +6,7 @@ public static class Program
 {
 	public static void RegisterScenes()
 	{
+		EngineHost.Scenes["Menu3DLoading"] = () => new GameObject("Menu3DLoading").AddComponent<Menu3DLoading>();
 	}
 
 	public static int Main(string[] args)

@@ -73,7 +73,7 @@ public class ChallengePlayerGridManager : MonoBehaviour
             if ((Globals.IsFTUEActive == true) && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_4 
                 && FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_START) {
                 for (int i = 0, count = GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Count; i < count; i++) {
-                    if (GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[i].RobotCardType == eCardType.Basic) {
+                    if (GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[i].RobotCardType == eRobotCardTypes.bronze) {
                         UIPanel tweenObj = m_gridElement.transform.GetChild(i).gameObject.AddComponent<UIPanel>();
                         tweenObj.depth = 380; // FTUE_RANKUP_CARD_DEPTH
 
@@ -159,7 +159,7 @@ public class ChallengePlayerGridManager : MonoBehaviour
 
         if (extracard_avail == false) {
             for (int i = 0, count = GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Count; i < count; i++) {
-                if (GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[i].RobotCardType == eCardType.Basic) {
+                if (GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[i].RobotCardType == eRobotCardTypes.bronze) {
                     TweenScale tweenObj = m_gridElement.transform.GetChild(i).gameObject.AddComponent<TweenScale>();
                     tweenObj.from = new Vector3(0.9f, 0.9f, 0.9f);
                     tweenObj.to = new Vector3(1.0f, 1.0f, 1.0f);

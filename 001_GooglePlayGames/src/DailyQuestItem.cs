@@ -4,7 +4,7 @@ using UnityEngine;
 /// Card for the daily exhibition. Each SetQuest* method below puts it into one state by setting
 /// every button and label it uses. UpdateDailyExibitionPrefab picks which state applies.
 /// </summary>
-public class DailyQuestItem : MonoBehaviour
+public partial class DailyQuestItem : MonoBehaviour
 {
     public Transform m_DropDownIndicator;   // reference to the quest drop down indicator gameobject (black down arrow).
     public Transform m_DropUpIndicator;     // reference to the quest drop up indicator gameobject (black up arrow).

@@ -44,7 +44,8 @@ public class Exhibition
         Fight = 1,
         Intransit = 2,
         Claim = 3,
-        Completed = 4
+        Completed = 4,
+        Quests = ReadyForPrepone
     }
 
     #endregion
@@ -157,6 +158,8 @@ public class Exhibition
             return (state == ExhibitionState.Completed);
         }
     }
+    public bool IsCompleted { get { return state == ExhibitionState.Completed; } }
+    public bool IsRewardClaimed { get { return state == ExhibitionState.Completed; } }
 
     public bool IsInTransit
     {

@@ -1,7 +1,10 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// Random pack contents: which cards, coins and energy a gacha pack gives when opened.
+/// Random pack contents: which cards, coins and energy a gacha pack gives when opened. The items a
+/// pack lists in PackData/pack_info.txt are its candidates; opening it draws as many items as it
+/// lists, each one of the candidates at random.
 /// </summary>
 public class GachaSystem
 {
@@ -25,6 +28,14 @@ public class GachaSystem
 
 	public SecureData.StructPackInfo GetGachaItems(ePackCardID packId, ePurchaseType purchaseType)
 	{
-		throw new NotImplementedException("J13");
+		SecureData.StructPackInfo candidates = GameProgressionController.Instance.GetPackCardBasicInfo(packId);
+		SecureData.StructPackInfo packInfo = new SecureData.StructPackInfo();
+		packInfo.packId = packId;
+		int count = candidates.m_objPackContentsList.Count;
+		for (int i = 0; i < count; i++)
+		{
+			packInfo.m_objPackContentsList.Add(candidates.m_objPackContentsList[UnityEngine.Random.Range(0, count)]);
+		}
+		return packInfo;
 	}
 }

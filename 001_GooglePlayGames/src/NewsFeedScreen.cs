@@ -831,8 +831,8 @@ public class NewsFeedScreen : BaseScreen, IScreen
 										if (filteredRobotList != null && filteredRobotList.Count > 0) {
 											cardName = GetRobotWTRStats (wtrStat, filteredRobotList, false);
 										} else {
-											int anyRandomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
-											cardName = robotList [anyRandomPos];
+											int randomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
+											cardName = robotList [randomPos];
 										}
 
 										break;

@@ -1,8 +1,12 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
 /// The synergy table: each passive skill, the robots that form it and what it does. A skill is
 /// active for a team that holds every robot in its list; a skill with no list holds for any team.
+/// Each line of PassiveSkills/passive_skills.txt is
+/// "skill,appliedOn,attribute,trigger,triggerPercentage,percentage,value,robots" with enum names and
+/// the robots joined by '|' ("all" for no list); '#' lines are comments.
 /// </summary>
 public class PassiveSkills
 {
@@ -52,6 +56,33 @@ public class PassiveSkills
 
 	private PassiveSkills()
 	{
+		foreach (string line in Utility.GetFileData("PassiveSkills/passive_skills.txt"))
+		{
+			string[] values = Globals.Split(line, ',', true);
+			if (line.StartsWith("#") || values.Length < 8)
+			{
+				continue;
+			}
+			SkillInfo info = new SkillInfo();
+			info.skill = (ePassiveSkills)Enum.Parse(typeof(ePassiveSkills), values[0].Trim());
+			info.appliedOn = (AppliedOn)Enum.Parse(typeof(AppliedOn), values[1].Trim());
+			info.attribute = (Attribute)Enum.Parse(typeof(Attribute), values[2].Trim());
+			info.trigger = (AttributeTrigger)Enum.Parse(typeof(AttributeTrigger), values[3].Trim());
+			info.triggerPercentage = Globals.ConvertToFloat(values[4]);
+			info.percentage = Globals.ConvertToFloat(values[5]);
+			info.value = Globals.ConvertToFloat(values[6]);
+			info.bIsSpecialTrigger = info.trigger != AttributeTrigger.Always;
+			if (values[7].Trim() != "all")
+			{
+				info.robotList = new List<eRobotCardName>();
+				foreach (string robot in Globals.Split(values[7], '|', false))
+				{
+					info.robotList.Add((eRobotCardName)Enum.Parse(typeof(eRobotCardName), robot.Trim()));
+				}
+			}
+			info.bIsValidForAll = info.robotList == null;
+			m_SkillInfoList.Add(info);
+		}
 	}
 
 	public SkillInfo GetSkillInfo(ePassiveSkills skill)

@@ -52,7 +52,10 @@ public class PopUpController : MonoBehaviour
 	public enum ButtonStates
 	{
 		NORMAL,
-		HIGHLIGHTED
+		HIGHLIGHTED,
+		ST_DEFAULT = NORMAL,
+		ENABLED = NORMAL,
+		GREEN_SML = HIGHLIGHTED
 	}
 
 	/// <summary>
@@ -446,7 +449,7 @@ public class PopUpController : MonoBehaviour
 	/// Text-only popup; a null titlemsg hides the title bar. The delegate replaces any earlier one,
 	/// so only the latest popup's callback is kept.
 	/// </summary>
-	public void ShowMsgPopUp(ButtonMode dispMode, string titlemsg, string msg, bool enableCloseBtn, string[] buttonText, ButtonStates[] btnStates, OnPopUpButtonPressed buttonPressedDelegate = null)
+	public void ShowMsgPopUp(ButtonMode dispMode, string titlemsg, string msg, bool enableCloseBtn = false, string[] buttonText = null, ButtonStates[] btnStates = null, OnPopUpButtonPressed buttonPressedDelegate = null)
 	{
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_popup);
 		m_IsClosing = false;
@@ -471,7 +474,7 @@ public class PopUpController : MonoBehaviour
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_popup);
 	}
 
-	public void ShowImgMsgPopUp(ButtonMode dispMode, string titlemsg, string msg1, string msg2, string msg3, bool enableCloseBtn, string[] buttonText, ButtonStates[] btnStates, Transform imageTrans, float scale, OnPopUpButtonPressed buttonPressedDelegate = null)
+	public void ShowImgMsgPopUp(ButtonMode dispMode, string titlemsg, string msg1, string msg2, string msg3, bool enableCloseBtn, string[] buttonText, ButtonStates[] btnStates, Transform imageTrans, float scale = 1f, OnPopUpButtonPressed buttonPressedDelegate = null)
 	{
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_popup);
 		m_IsClosing = false;

@@ -5,7 +5,7 @@ using I2.Loc;
 /// Shows either the versus cards or the reward, never both: one of m_QuestRewardBg and m_QuestVsBg
 /// is always hidden.
 /// </summary>
-public class QuestExhibitionReward : MonoBehaviour
+public partial class QuestExhibitionReward : MonoBehaviour
 {
     public Transform m_QuestRewardBg;			// reference to the reward prefab bg.
     public UILabel m_QuestRewardName;			// reference to the new game reward type name label.

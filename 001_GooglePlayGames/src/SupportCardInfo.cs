@@ -4,6 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The table of support cards. Each card's robot and type come from its eSupportCardID name:
 /// "common_HealthCard1" is a common health card, "bubbles_DamageCard" a damage card for bubbles.
+/// Its boost comes from SupportCardData/support_card_info.txt, one "cardId,percentage" a line (a
+/// fraction: 0.1 is 10%); a card not in the file boosts nothing.
 /// </summary>
 public class SupportCardInfo
 {
@@ -42,6 +44,19 @@ public class SupportCardInfo
 			if (card != null)
 			{
 				m_SupportCardTable[id] = card;
+			}
+		}
+		foreach (string line in Utility.GetFileData("SupportCardData/support_card_info.txt"))
+		{
+			string[] values = Globals.Split(line, ',', true);
+			if (line.StartsWith("#") || values.Length < 2)
+			{
+				continue;
+			}
+			StructSupportCard card = GetSupportCardDetail((eSupportCardID)Enum.Parse(typeof(eSupportCardID), values[0].Trim()));
+			if (card != null)
+			{
+				card.Percentage = Globals.ConvertToFloat(values[1]);
 			}
 		}
 	}

@@ -8,7 +8,8 @@ namespace SecureData
 	/// <summary>
 	/// Everything the player owns and how far they got: wallet, robot, support and buff cards,
 	/// synergy packs, settings, and the tier / ladder / fight being played and unlocked. Created
-	/// from prefs on first use; SaveToPrefs writes it back.
+	/// from prefs on first use; SaveToPrefs writes it back, and every change of a card count is
+	/// saved at once.
 	/// </summary>
 	public class PlayerGameData
 	{
@@ -87,11 +88,12 @@ namespace SecureData
 		public void IncreaseRobotCardByValue(eRobotCardName name, int value = 1)
 		{
 			Increase(m_RobotCardCount, m_OwnedRobotCardNameList, name, value);
+			SaveToPrefs();
 		}
 
 		public bool DecreaseRobotCardByValue(eRobotCardName name, int value)
 		{
-			return Decrease(m_RobotCardCount, m_OwnedRobotCardNameList, name, value);
+			return Decrease(m_RobotCardCount, m_OwnedRobotCardNameList, name, value) && Saved();
 		}
 
 		public int GetSupportCardQuantity(eSupportCardID id)
@@ -102,11 +104,12 @@ namespace SecureData
 		public void IncreaseSupportCardByValue(eSupportCardID id, int value = 1)
 		{
 			Increase(m_SupportCardCount, m_OwnSupportCardNameList, id, value);
+			SaveToPrefs();
 		}
 
 		public bool DecreaseSupportCardByValue(eSupportCardID id, int value)
 		{
-			return Decrease(m_SupportCardCount, m_OwnSupportCardNameList, id, value);
+			return Decrease(m_SupportCardCount, m_OwnSupportCardNameList, id, value) && Saved();
 		}
 
 		public int GetBuffCardQuantity(eBuffs buff)
@@ -117,11 +120,12 @@ namespace SecureData
 		public void IncreaseBuffCardByValue(eBuffs buff, int value = 1)
 		{
 			Increase(m_BuffCardCount, null, buff, value);
+			SaveToPrefs();
 		}
 
 		public bool DecreaseBuffCardByValue(eBuffs buff, int value)
 		{
-			return Decrease(m_BuffCardCount, null, buff, value);
+			return Decrease(m_BuffCardCount, null, buff, value) && Saved();
 		}
 
 		/// <summary>
@@ -279,6 +283,12 @@ namespace SecureData
 		#endregion
 
 		#region SAVE AND LOAD
+		private bool Saved()
+		{
+			SaveToPrefs();
+			return true;
+		}
+
 		public void SaveToPrefs()
 		{
 			int[] progress =

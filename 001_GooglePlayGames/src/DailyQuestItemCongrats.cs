@@ -1,0 +1,70 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The daily exhibition card as the quest congratulations panel shows it: a display copy, with
+/// the quest buttons of the panel's card layout that the panel unhooks.
+/// </summary>
+public partial class DailyQuestItem
+{
+	public GameObject m_SkipButton;
+	public GameObject m_CollectTries;
+	public GameObject m_CompleteButton;
+	public GameObject m_PlayRevealButton;
+	public GameObject m_OpenPack1;
+	public GameObject m_OpenPack2;
+	public GameObject m_OpenPack3;
+
+	/// <summary>
+	/// Sets the card for the congratulations panel, where it may stand without a quest (the
+	/// exhibition alone); with a quest it is set as usual.
+	/// </summary>
+	public void SetQuest(bool open, Quest questPtr, QuestSet questSetPtr, bool congratsPanelCopy)
+	{
+		if(questPtr != null)
+		{
+			SetQuest(open, questPtr, questSetPtr);
+			return;
+		}
+
+		m_ptrQuestInfo = null;
+		m_ptrQuestSet = questSetPtr;
+		m_DropUpIndicator.gameObject.SetActive(open);
+		m_DropDownIndicator.gameObject.SetActive(!open);
+	}
+
+	public void SkipButtonClicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void CollectTriesButtonClicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void CompleteButtonClicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void LessCoinsPopupButtonClicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void OpenPack1Clicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void OpenPack2Clicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+
+	public void OpenPack3Clicked(GameObject obj)
+	{
+		throw new NotImplementedException("J23");
+	}
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The tag-team fight: the player's and the opponent's robots, which of each is fighting now,
+/// the fight camera and its camera effect.
+/// </summary>
+public class TagTeamController : MonoBehaviour
+{
+	public static TagTeamController Instance_TagteamController;
+
+	public Camera m_objGameCamera;
+	public PostProcessing m_PostProcessing;
+
+	private List<RobotData> m_PlayerList = new List<RobotData>();
+	private List<RobotData> m_OpponentList = new List<RobotData>();
+	private int m_iCurrentPlayerIndex = 0;
+	private int m_iCurrentOpponentIndex = 0;
+
+	void Awake()
+	{
+		Instance_TagteamController = this;
+	}
+
+	void OnDestroy()
+	{
+		if(Instance_TagteamController == this)
+		{
+			Instance_TagteamController = null;
+		}
+	}
+
+	public static TagTeamController GetInstance()
+	{
+		return Instance_TagteamController;
+	}
+
+	public List<RobotData> GetPlayerList()
+	{
+		return m_PlayerList;
+	}
+
+	public int GetCurrentPlayerIndex()
+	{
+		return m_iCurrentPlayerIndex;
+	}
+
+	public int GetCurrentOpponentIndex()
+	{
+		return m_iCurrentOpponentIndex;
+	}
+
+	public RobotData GetCurrentPlayer()
+	{
+		return (m_iCurrentPlayerIndex >= 0 && m_iCurrentPlayerIndex < m_PlayerList.Count) ? m_PlayerList[m_iCurrentPlayerIndex] : null;
+	}
+
+	public RobotData GetCurrentOpponent()
+	{
+		return (m_iCurrentOpponentIndex >= 0 && m_iCurrentOpponentIndex < m_OpponentList.Count) ? m_OpponentList[m_iCurrentOpponentIndex] : null;
+	}
+}
