@@ -7,6 +7,8 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		EngineHost.Scenes["Menu3DLoading"] = () => new GameObject("Menu3DLoading").AddComponent<Menu3DLoading>();
+		EngineHost.Scenes["GameMenu"] = GameInitializer.CreateMenuScene;
+		EngineHost.Scenes["Loading"] = () => new GameObject("Loading").AddComponent<LevelLoader>();
 	}
 
 	public static int Main(string[] args)

@@ -1,3 +1,4 @@
+// Stand-in for the Facebook sign-in service: logs in a local user with a fixed local id.
 using System;
 using UnityEngine;
 

@@ -79,9 +79,9 @@ public class MainMenuContoller : MonoBehaviour
 
 	/// <summary>
 	/// Registers the screens under this object. Their own Start runs on the first frame while they
-	/// are all active; after that they are hidden and the first screen is shown: the tutorial's
-	/// step while it is on, else the screen the fight asked for (Globals.MenuScreenToShow), else
-	/// the landing screen.
+	/// are all active; after that they and the overlays are hidden and the first screen is shown:
+	/// the tutorial's step while it is on, else the screen the fight asked for
+	/// (Globals.MenuScreenToShow), else the landing screen.
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -91,6 +91,10 @@ public class MainMenuContoller : MonoBehaviour
 		foreach (IScreen screen in m_Screens.Values)
 		{
 			((MonoBehaviour)screen).gameObject.SetActive(false);
+		}
+		if (m_TierTauntScreen != null)
+		{
+			m_TierTauntScreen.gameObject.SetActive(false);
 		}
 		if (obj_InboxRewardScreen != null)
 		{
@@ -117,9 +121,20 @@ public class MainMenuContoller : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The device back key goes to the popup while one is up, else to the screen on top.
+	/// </summary>
 	void Update()
 	{
-		if (m_bReady && Input.GetKeyDown(KeyCode.Escape) && m_CurrentScreen != null)
+		if (!m_bReady || !Input.GetKeyDown(KeyCode.Escape))
+		{
+			return;
+		}
+		if (PopUpController.Instance.m_IsPopUpActive)
+		{
+			PopUpController.Instance.DeviceBackKeyPressed();
+		}
+		else if (m_CurrentScreen != null)
 		{
 			m_CurrentScreen.DeviceBackKeyPressed();
 		}

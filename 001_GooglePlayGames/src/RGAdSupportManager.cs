@@ -1,3 +1,4 @@
+// Stand-in for the rewarded-video ad service: plays nothing and reports the video watched to the end.
 using UnityEngine;
 using ZalreLia.AdMediation;
 

@@ -1,3 +1,4 @@
+// Stand-in for the GameOfWhales analytics transport: writes each event with Debug.Log.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

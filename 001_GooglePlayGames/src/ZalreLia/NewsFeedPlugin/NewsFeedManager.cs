@@ -5,7 +5,7 @@ namespace ZalreLia.NewsFeedPlugin
 {
 	public static class NewsFeedManager
 	{
-		private static List<NewsFeed> m_NewsFeedList;
+		private static List<NewsFeed> m_NewsFeedList = new List<NewsFeed>();
 
 		public static void GetUpdatedNewsFeedList(Action<List<NewsFeed>> callback)
 		{

@@ -1,3 +1,4 @@
+// Stand-in for the device's local push notifications: keeps the scheduled ones in memory and logs them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
