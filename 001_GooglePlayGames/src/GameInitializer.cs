@@ -139,6 +139,9 @@ public class GameInitializer : MonoBehaviour
 			UnityEngine.Object.DontDestroyOnLoad(popUpRoot);
 		}
 		PopUpController.Init();
+		TweenScale popUpTween = PopUpController.Instance.transform.Find("Center").GetComponent<TweenScale>();
+		popUpTween.from = Vector3.zero;
+		popUpTween.enabled = false;
 	}
 
 	/// <summary>

@@ -49,6 +49,22 @@ namespace UnityEngine
 			RunFrames(Math.Max(1, frames));
 		}
 
+		private static bool IsShown(GameObject go)
+		{
+			if (!go.activeInHierarchy)
+			{
+				return false;
+			}
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				if (t.localScale.x == 0f || t.localScale.y == 0f)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 		public static GameObject FindPath(string path)
 		{
 			if (string.IsNullOrEmpty(path))
@@ -59,7 +75,7 @@ namespace UnityEngine
 			GameObject suffixMatch = null;
 			foreach (GameObject go in SceneRegistry.AllLiveObjects())
 			{
-				if (!go.activeInHierarchy)
+				if (!IsShown(go))
 				{
 					continue;
 				}
@@ -85,7 +101,7 @@ namespace UnityEngine
 			}
 			EngineLoop.QueueHostAction(() =>
 			{
-				if (target && target.activeInHierarchy)
+				if (target && IsShown(target))
 				{
 					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				}
@@ -150,7 +166,7 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (GameObject go in SceneRegistry.AllLiveObjects())
 			{
-				if (!go.activeInHierarchy)
+				if (!IsShown(go))
 				{
 					continue;
 				}

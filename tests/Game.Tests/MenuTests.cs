@@ -22,11 +22,12 @@ public class MenuTests
 
 	/// <summary>
 	/// EngineHost.Back runs the frame of the key press; the release is queued for the next frame.
+	/// Then the popup's scale tween has time to open or close.
 	/// </summary>
 	static void PressBack()
 	{
 		EngineHost.Back();
-		EngineHost.RunFrames(1);
+		EngineHost.RunSeconds(0.5f);
 	}
 
 	static string Label(string path)
@@ -105,7 +106,7 @@ public class MenuTests
 		{
 			PopUpController.Instance.ShowMsgPopUp(PopUpController.ButtonMode.WITH_LEFT_RIGHT_BUTTON, "Title", "Message", false,
 				new string[] { "Yes", "No" }, new PopUpController.ButtonStates[2], (b, t) => pressed.Add("delegate " + b));
-			EngineHost.RunFrames(1);
+			EngineHost.RunSeconds(0.5f);
 			Assert.Equal("TITLE", Label("PopUp_1/Center/popupbg/header_text"));
 			Assert.Equal("Message", Label("PopUp_1/Center/MsgPopUp/Pop1TopMsg"));
 			Assert.Equal("Yes", Label("PopUp_1/Center/Buttons/Left_Btn"));
@@ -117,12 +118,14 @@ public class MenuTests
 			Assert.False(PopUpController.Instance.m_IsPopUpActive);
 			Assert.Null(EngineHost.FindPath("PopUp_1/Center/MsgPopUp"));
 			Assert.Null(EngineHost.FindPath("PopUp_1/Center/popupbg"));
+			EngineHost.RunSeconds(0.5f);
+			Assert.Null(EngineHost.FindPath("PopUp_1/Center/Buttons/Right_Btn"));
 
 			// With a close button, the back key presses CLOSE.
 			pressed.Clear();
 			PopUpController.Instance.ShowMsgPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, "Other", "Text", true,
 				new string[] { "Ok" }, new PopUpController.ButtonStates[1], (b, t) => pressed.Add("delegate " + b));
-			EngineHost.RunFrames(1);
+			EngineHost.RunSeconds(0.5f);
 			Assert.NotNull(EngineHost.FindPath("PopUp_1/Center/Buttons/Close_Btn"));
 			PressBack();
 			Assert.Equal(new[] { "delegate CLOSE", "event CLOSE" }, pressed);
