@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The buffs: a Buff for each type, and the buffs placed in the slots for the next fight.
+/// The buffs: a Buff for each type, and spending the buffs placed in the slots for the next fight.
 /// </summary>
 public class BuffSystem
 {
@@ -20,7 +20,6 @@ public class BuffSystem
 	}
 
 	private Dictionary<eBuffs, Buff> m_Buffs = new Dictionary<eBuffs, Buff>();
-	private List<Buff> m_ActiveBuffList = new List<Buff>();
 
 	private BuffSystem()
 	{
@@ -38,23 +37,17 @@ public class BuffSystem
 	}
 
 	/// <summary>
-	/// Takes the buffs of the first slotCount slots (NONE is an empty slot) as active for the next
-	/// fight; each one used is taken from the player's buff cards, and the cards are saved.
+	/// Spends one of the player's buff cards for each buff in the first slotCount slots (NONE is an
+	/// empty slot); PlayerGameData saves the cards.
 	/// </summary>
 	public void InitActiveBuffList(int slotCount, eBuffs[] slotBuffs)
 	{
-		m_ActiveBuffList.Clear();
 		for (int i = 0; i < slotCount && slotBuffs != null && i < slotBuffs.Length; i++)
 		{
-			if (slotBuffs[i] == eBuffs.NONE)
+			if (slotBuffs[i] != eBuffs.NONE)
 			{
-				continue;
-			}
-			if (SecureData.PlayerGameData.Instance.DecreaseBuffCardByValue(slotBuffs[i], 1))
-			{
-				m_ActiveBuffList.Add(GetBuff(slotBuffs[i]));
+				SecureData.PlayerGameData.Instance.DecreaseBuffCardByValue(slotBuffs[i], 1);
 			}
 		}
-		SecureData.PlayerGameData.Instance.SaveToPrefs();
 	}
 }

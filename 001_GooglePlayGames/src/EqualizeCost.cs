@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Gold cost of equalizing 1, 2 or 3 weaker robots, per tier. Each line of
-/// EqualizeCost/equalize_cost.txt is "tier,cost1,cost2,cost3" (tier 0-based, in order).
+/// EqualizeCost/equalize_cost.txt is "cost1,cost2,cost3", one line per tier in tier order.
 /// </summary>
 public class EqualizeCost
 {
@@ -37,9 +37,9 @@ public class EqualizeCost
 			}
 			string[] values = Globals.Split(line, ',', true);
 			EqualizeCostData data = new EqualizeCostData();
-			for (int i = 0; i < data.equalize_cost.Length && i + 1 < values.Length; i++)
+			for (int i = 0; i < data.equalize_cost.Length && i < values.Length; i++)
 			{
-				data.equalize_cost[i] = Globals.ConvertToInt(values[i + 1]);
+				data.equalize_cost[i] = Globals.ConvertToInt(values[i]);
 			}
 			m_EqualizeCostData.Add(data);
 		}

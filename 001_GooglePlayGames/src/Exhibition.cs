@@ -158,8 +158,8 @@ public class Exhibition
             return (state == ExhibitionState.Completed);
         }
     }
-    public bool IsCompleted { get { return state == ExhibitionState.Completed; } }
-    public bool IsRewardClaimed { get { return state == ExhibitionState.Completed; } }
+    public bool IsCompleted { get { return IsOver; } }
+    public bool IsRewardClaimed { get { return IsOver; } }
 
     public bool IsInTransit
     {

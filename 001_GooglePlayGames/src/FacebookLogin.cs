@@ -44,18 +44,6 @@ public class FacebookLogin
 
 	public void Login(Action<bool> callback)
 	{
-		if (Application.internetReachability == NetworkReachability.NotReachable)
-		{
-			if (fbNetworkError != null)
-			{
-				fbNetworkError();
-			}
-			if (callback != null)
-			{
-				callback(false);
-			}
-			return;
-		}
 		bool wasLoggedIn = IsSessionValid;
 		PlayerPrefs.SetInt(KEY_SESSION_VALID, 1);
 		PlayerPrefs.Save();

@@ -1,6 +1,3 @@
-using System;
-using UnityEngine;
-
 /// <summary>
 /// Random pack contents: which cards, coins and energy a gacha pack gives when opened. The items a
 /// pack lists in PackData/pack_info.txt are its candidates; opening it draws as many items as it

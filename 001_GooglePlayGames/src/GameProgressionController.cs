@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class StructLadderInfo
 {
-	public eLadders m_eLadder = eLadders.INVALID_INDEX;
 	public int m_iNoOfFights;
 	public int m_iEnergyCost;
 	public eArena m_eArena = eArena.none;
@@ -17,7 +16,6 @@ public class StructLadderInfo
 
 public class StructTierInfo
 {
-	public eTiers m_eTier = eTiers.INVALID_INDEX;
 	public int m_iNoOfLadders;
 	public List<StructLadderInfo> m_ListLadderInfo = new List<StructLadderInfo>();
 }
@@ -98,7 +96,6 @@ public class GameProgressionController
 	public void LoadTierData(eTiers tier)
 	{
 		StructTierInfo tierInfo = new StructTierInfo();
-		tierInfo.m_eTier = tier;
 		string[] lines = Utility.GetFileData("TierData/" + tier + ".txt");
 		for (int i = 1; i < lines.Length; i++)
 		{
@@ -110,9 +107,7 @@ public class GameProgressionController
 			eLadders ladder = (eLadders)Enum.Parse(typeof(eLadders), columns[0].Trim());
 			while (tierInfo.m_ListLadderInfo.Count <= (int)ladder)
 			{
-				StructLadderInfo ladderInfo = new StructLadderInfo();
-				ladderInfo.m_eLadder = (eLadders)tierInfo.m_ListLadderInfo.Count;
-				tierInfo.m_ListLadderInfo.Add(ladderInfo);
+				tierInfo.m_ListLadderInfo.Add(new StructLadderInfo());
 			}
 			CFight fight = new CFight(columns);
 			StructLadderInfo target = tierInfo.m_ListLadderInfo[(int)ladder];

@@ -5,7 +5,6 @@ using UnityEngine;
 public class ScreenInfo
 {
 	public string CurrentScreen;
-	public string PreviousScreen;
 }
 
 public static class Globals

@@ -8,12 +8,6 @@ public class HealthSystem
 	public float m_fMaxHealth;
 	public float m_fCurrentHealth;
 
-	public HealthSystem(float maxHealth)
-	{
-		m_fMaxHealth = maxHealth;
-		m_fCurrentHealth = maxHealth;
-	}
-
 	public bool IsZeroHealth
 	{
 		get { return m_fCurrentHealth <= 0f; }

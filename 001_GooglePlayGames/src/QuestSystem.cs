@@ -94,6 +94,15 @@ public class QuestSystem
 				case eRewardTypes.EnergyCard:
 					wallet.IncreaseEnergyUnitsByValue(reward.Quantity, eProcessType.GRINDED);
 					break;
+				case eRewardTypes.RobotCard:
+					SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(reward.RobotCardName);
+					break;
+				case eRewardTypes.SupportCard:
+					SecureData.PlayerGameData.Instance.IncreaseSupportCardByValue(reward.SupportCardID);
+					break;
+				case eRewardTypes.Buff:
+					SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(reward.BuffID);
+					break;
 				case eRewardTypes.INVALID:
 					break;
 				default:

@@ -1,5 +1,4 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using CodeStage.AntiCheat.Storage;
 
 /// <summary>
@@ -7,8 +6,8 @@ using CodeStage.AntiCheat.Storage;
 /// </summary>
 public class RobotBattery
 {
-	public const int MAX_BATTERY_LEVEL = 10;
-	public const int SECONDS_PER_UNIT = 600;
+	private const int MAX_BATTERY_LEVEL = 10;
+	private const int SECONDS_PER_UNIT = 600;
 
 	public static event Action<eRobotCardName, int> EnergyChanged;
 

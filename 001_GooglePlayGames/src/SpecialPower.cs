@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
 using CodeStage.AntiCheat.Storage;
 using UnityEngine;
 

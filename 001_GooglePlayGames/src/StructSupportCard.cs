@@ -23,11 +23,6 @@ public class StructSupportCard
 		{
 			return true;
 		}
-		return m_RobotNameList != null && m_RobotNameList.Contains(robot);
-	}
-
-	public override string ToString()
-	{
-		return string.Format("SupportCardId {0} SupportCardType {1} SupportCardInfluenceType {2} Percentage {3}", SupportCardId, SupportCardType, SupportCardInfluenceType, Percentage);
+		return m_RobotNameList.Contains(robot);
 	}
 }

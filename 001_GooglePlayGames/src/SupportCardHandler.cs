@@ -7,9 +7,6 @@ using I2.Loc;
 /// </summary>
 public class SupportCardHandler : MonoBehaviour
 {
-	public eSupportCardID m_eSupportCardId = eSupportCardID.None;
-	public eCardType m_eCardType = eCardType.Basic;
-
 	UISprite card_icon;
 	UILabel card_value;
 	UILabel card_type;
@@ -40,8 +37,6 @@ public class SupportCardHandler : MonoBehaviour
 	public void SetCardIcon(GameObject cardObj, StructSupportCard cardDetail, eCardType cardType)
 	{
 		GetAllHandler(cardObj);
-		m_eSupportCardId = cardDetail.SupportCardId;
-		m_eCardType = cardType;
 		card_icon.spriteName = cardDetail.SupportCardId.ToString();
 		card_value.text = "+" + Mathf.RoundToInt(cardDetail.Percentage * 100f) + "%";
 	}

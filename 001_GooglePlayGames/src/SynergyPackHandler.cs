@@ -2,15 +2,10 @@ using UnityEngine;
 using I2.Loc;
 
 /// <summary>
-/// Fills a synergy pack card from its passive skill: the skill's icon, name and description, for
-/// the given robot (eRobotCardName.none for a pack on sale).
+/// Fills a synergy pack card from its passive skill: the skill's icon, name and description.
 /// </summary>
 public class SynergyPackHandler : MonoBehaviour
 {
-	public ePassiveSkills m_eSkill;
-	public eRobotCardName m_eRobotName = eRobotCardName.none;
-	public eCardType m_eCardType = eCardType.Basic;
-
 	UISprite synergy_icon;
 	UILabel synergy_name;
 	UILabel synergy_desc;
@@ -25,9 +20,6 @@ public class SynergyPackHandler : MonoBehaviour
 	public void SetCard(GameObject cardObj, ePassiveSkills skill, eCardType cardType, eRobotCardName robotName)
 	{
 		GetAllHandler(cardObj);
-		m_eSkill = skill;
-		m_eRobotName = robotName;
-		m_eCardType = cardType;
 		synergy_icon.spriteName = skill.ToString().ToLower();
 		synergy_name.text = ScriptLocalization.Get(skill.ToString() + "_text").ToUpper();
 		synergy_desc.text = ScriptLocalization.Get(skill.ToString() + "_disc_text");

@@ -1,35 +1,24 @@
+using System;
 using System.Collections;
-using System.IO;
+using System.Collections.Generic;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
+using ZalreLia.Utilities;
 
+/// <summary>
+/// JSON as Hashtable / ArrayList / double / bool / string, read through ZalreLia.Utilities.Json.
+/// </summary>
 public static class T3Json
 {
 	public static object jsonDecode(string json)
 	{
-		if (string.IsNullOrEmpty(json))
-		{
-			return null;
-		}
-		try
-		{
-			using (JsonTextReader reader = new JsonTextReader(new StringReader(json)))
-			{
-				reader.DateParseHandling = DateParseHandling.None;
-				return ToTableObject(JToken.ReadFrom(reader));
-			}
-		}
-		catch (JsonException)
-		{
-			return null;
-		}
+		return ToTableObject(Json.Deserialize(json));
 	}
 
 	public static string jsonEncode(object json)
 	{
 		try
 		{
-			return JsonConvert.SerializeObject(json);
+			return Json.Serialize(json);
 		}
 		catch (JsonException)
 		{
@@ -37,40 +26,32 @@ public static class T3Json
 		}
 	}
 
-	private static object ToTableObject(JToken token)
+	private static object ToTableObject(object value)
 	{
-		switch (token.Type)
+		Dictionary<string, object> dictionary = value as Dictionary<string, object>;
+		if (dictionary != null)
 		{
-			case JTokenType.Object:
+			Hashtable table = new Hashtable();
+			foreach (KeyValuePair<string, object> pair in dictionary)
 			{
-				Hashtable table = new Hashtable();
-				foreach (JProperty property in ((JObject)token).Properties())
-				{
-					table[property.Name] = ToTableObject(property.Value);
-				}
-				return table;
+				table[pair.Key] = ToTableObject(pair.Value);
 			}
-			case JTokenType.Array:
-			{
-				ArrayList list = new ArrayList();
-				foreach (JToken item in (JArray)token)
-				{
-					list.Add(ToTableObject(item));
-				}
-				return list;
-			}
-			case JTokenType.Integer:
-			case JTokenType.Float:
-				return token.Value<double>();
-			case JTokenType.Boolean:
-				return token.Value<bool>();
-			case JTokenType.String:
-				return token.Value<string>();
-			case JTokenType.Null:
-			case JTokenType.Undefined:
-				return null;
-			default:
-				return token.ToString(Formatting.None);
+			return table;
 		}
+		List<object> list = value as List<object>;
+		if (list != null)
+		{
+			ArrayList array = new ArrayList();
+			foreach (object item in list)
+			{
+				array.Add(ToTableObject(item));
+			}
+			return array;
+		}
+		if (value is long)
+		{
+			return Convert.ToDouble(value);
+		}
+		return value;
 	}
 }

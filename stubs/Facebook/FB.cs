@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: Graph API calls answered for the local user (fixed id, no friends); callbacks run at once.
+// Stand-in for the Facebook SDK: Graph API calls answered for the local user (no friends); callbacks run at once.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,9 +6,6 @@ namespace Facebook.Unity
 {
 	public static class FB
 	{
-		public const string LocalUserId = "local_user";
-		public const string LocalUserName = "Local User";
-
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
 		{
 			GraphResult result = Graph(query, method);
@@ -28,16 +25,11 @@ namespace Facebook.Unity
 				path = path.Substring(0, queryStart);
 			}
 			path = path.Trim('/');
-			if (method == HttpMethod.GET && path == "me")
-			{
-				return new GraphResult("{\"id\":\"" + LocalUserId + "\",\"name\":\"" + LocalUserName + "\"}", null);
-			}
 			if (method == HttpMethod.GET && path == "me/friends")
 			{
-				return new GraphResult("{\"data\":[],\"summary\":{\"total_count\":0}}", null);
+				return new GraphResult("{\"data\":[],\"summary\":{\"total_count\":0}}");
 			}
-			string error = "unsupported request " + method + " /" + path;
-			return new GraphResult("{\"error\":{\"message\":\"" + error + "\"}}", error);
+			return new GraphResult("{\"error\":{\"message\":\"unsupported request " + method + " /" + path + "\"}}");
 		}
 	}
 }

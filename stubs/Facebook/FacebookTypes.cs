@@ -6,13 +6,10 @@ namespace Facebook.Unity
 	public enum HttpMethod
 	{
 		GET,
-		POST,
-		DELETE,
 	}
 
 	public interface IResult
 	{
-		string Error { get; }
 		string RawResult { get; }
 	}
 
@@ -22,13 +19,11 @@ namespace Facebook.Unity
 
 	internal class GraphResult : IGraphResult
 	{
-		public string Error { get; private set; }
 		public string RawResult { get; private set; }
 
-		public GraphResult(string rawResult, string error)
+		public GraphResult(string rawResult)
 		{
 			RawResult = rawResult;
-			Error = error;
 		}
 	}
 }

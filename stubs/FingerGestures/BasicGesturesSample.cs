@@ -1,5 +1,4 @@
 // Stand-in for FingerGestures' gesture sample: tap, long tap and swipe recognition from Input (headless).
-using System;
 using UnityEngine;
 
 public class BasicGesturesSample : MonoBehaviour
@@ -12,8 +11,6 @@ public class BasicGesturesSample : MonoBehaviour
 	public bool IsTap;
 	public bool IsSwipe;
 	public bool ShouldRecordTap;
-
-	public event Action<FingerGestures.SwipeDirection> OnSwipe;
 
 	bool m_pressed;
 	Vector2 m_startPosition;
@@ -67,10 +64,6 @@ public class BasicGesturesSample : MonoBehaviour
 			if (delta.magnitude >= m_swipeMinDistance)
 			{
 				IsSwipe = true;
-				if (OnSwipe != null)
-				{
-					OnSwipe(GetDirection(delta));
-				}
 			}
 			else if (!IsLongTap)
 			{
@@ -84,14 +77,5 @@ public class BasicGesturesSample : MonoBehaviour
 	static bool IsReleased(TouchPhase phase)
 	{
 		return phase == TouchPhase.Ended || phase == TouchPhase.Canceled;
-	}
-
-	public static FingerGestures.SwipeDirection GetDirection(Vector2 delta)
-	{
-		if (Mathf.Abs(delta.x) >= Mathf.Abs(delta.y))
-		{
-			return delta.x >= 0f ? FingerGestures.SwipeDirection.Right : FingerGestures.SwipeDirection.Left;
-		}
-		return delta.y >= 0f ? FingerGestures.SwipeDirection.Up : FingerGestures.SwipeDirection.Down;
 	}
 }

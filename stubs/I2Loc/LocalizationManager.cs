@@ -6,8 +6,8 @@ namespace I2.Loc
 {
 	public static class LocalizationManager
 	{
-		public const string DefaultLanguage = "English";
-		public const string TermsResource = "I2Terms";
+		const string DefaultLanguage = "English";
+		const string TermsResource = "I2Terms";
 
 		static string s_CurrentLanguage = DefaultLanguage;
 		static readonly Dictionary<string, Dictionary<string, string>> s_TermsByResource = new Dictionary<string, Dictionary<string, string>>();

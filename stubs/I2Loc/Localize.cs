@@ -23,11 +23,6 @@ namespace I2.Loc
 			s_Active.Remove(this);
 		}
 
-		void OnDestroy()
-		{
-			s_Active.Remove(this);
-		}
-
 		public void OnLocalize()
 		{
 			if (!enabled || string.IsNullOrEmpty(mTerm))

@@ -6,12 +6,6 @@ public static class MasterAudio
 {
 	public class Playlist
 	{
-		public string playlistName;
-
-		public Playlist(string name)
-		{
-			playlistName = name;
-		}
 	}
 
 	static readonly Dictionary<string, Playlist> s_Playlists = new Dictionary<string, Playlist>();
@@ -61,7 +55,7 @@ public static class MasterAudio
 		Playlist playlist;
 		if (!s_Playlists.TryGetValue(playlistName, out playlist))
 		{
-			playlist = new Playlist(playlistName);
+			playlist = new Playlist();
 			s_Playlists[playlistName] = playlist;
 		}
 		return playlist;

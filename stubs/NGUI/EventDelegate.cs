@@ -8,42 +8,42 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
-	Callback mCallback;
-	MonoBehaviour mTarget;
-	string mMethodName;
+	Callback m_Callback;
+	MonoBehaviour m_Target;
+	string m_MethodName;
 
 	public EventDelegate(Callback call)
 	{
-		mCallback = call;
+		m_Callback = call;
 	}
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
-		mTarget = target;
-		mMethodName = methodName;
+		m_Target = target;
+		m_MethodName = methodName;
 	}
 
 	public bool Execute()
 	{
-		if (mCallback != null)
+		if (m_Callback != null)
 		{
-			mCallback();
+			m_Callback();
 			return true;
 		}
-		if (mTarget == null || string.IsNullOrEmpty(mMethodName))
+		if (m_Target == null || string.IsNullOrEmpty(m_MethodName))
 		{
 			return false;
 		}
-		for (Type type = mTarget.GetType(); type != null; type = type.BaseType)
+		for (Type type = m_Target.GetType(); type != null; type = type.BaseType)
 		{
-			MethodInfo method = type.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			MethodInfo method = type.GetMethod(m_MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 			if (method != null)
 			{
-				method.Invoke(mTarget, null);
+				method.Invoke(m_Target, null);
 				return true;
 			}
 		}
-		Debug.LogError("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + "()");
+		Debug.LogError("EventDelegate: " + m_Target.GetType().Name + " has no method " + m_MethodName + "()");
 		return false;
 	}
 
@@ -52,27 +52,27 @@ public class EventDelegate
 		EventDelegate other = obj as EventDelegate;
 		if (other != null)
 		{
-			if (mCallback != null || other.mCallback != null)
+			if (m_Callback != null || other.m_Callback != null)
 			{
-				return Equals(mCallback, other.mCallback);
+				return Equals(m_Callback, other.m_Callback);
 			}
-			return ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
+			return ReferenceEquals(m_Target, other.m_Target) && m_MethodName == other.m_MethodName;
 		}
 		Callback call = obj as Callback;
 		if (call != null)
 		{
-			return Equals(mCallback, call);
+			return Equals(m_Callback, call);
 		}
 		return false;
 	}
 
 	public override int GetHashCode()
 	{
-		if (mCallback != null)
+		if (m_Callback != null)
 		{
-			return mCallback.GetHashCode();
+			return m_Callback.GetHashCode();
 		}
-		return mMethodName == null ? 0 : mMethodName.GetHashCode();
+		return m_MethodName == null ? 0 : m_MethodName.GetHashCode();
 	}
 
 	public static void Execute(List<EventDelegate> list)

@@ -8,42 +8,40 @@ public class UIButtonColor : MonoBehaviour
 	public enum State
 	{
 		Normal,
-		Hover,
-		Pressed,
 		Disabled,
 	}
 
-	bool mColorKnown;
-	Color mDefaultColor = Color.white;
-	State mState = State.Normal;
+	bool m_ColorKnown;
+	Color m_DefaultColor = Color.white;
+	State m_State = State.Normal;
 
 	internal State state
 	{
-		get { return mState; }
+		get { return m_State; }
 	}
 
 	void CaptureColor()
 	{
-		if (mColorKnown)
+		if (m_ColorKnown)
 		{
 			return;
 		}
-		mColorKnown = true;
+		m_ColorKnown = true;
 		UIWidget widget = NGUITools.FindOn<UIWidget>(gameObject);
 		if (widget != null)
 		{
-			mDefaultColor = widget.color;
+			m_DefaultColor = widget.color;
 		}
 	}
 
 	public virtual void SetState(State state, bool instant)
 	{
 		CaptureColor();
-		mState = state;
+		m_State = state;
 		UIWidget widget = NGUITools.FindOn<UIWidget>(gameObject);
 		if (widget != null)
 		{
-			widget.color = state == State.Disabled ? new Color(0.5f, 0.5f, 0.5f, mDefaultColor.a) : mDefaultColor;
+			widget.color = state == State.Disabled ? new Color(0.5f, 0.5f, 0.5f, m_DefaultColor.a) : m_DefaultColor;
 		}
 	}
 }
@@ -55,25 +53,25 @@ public class UIButton : UIButtonColor
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public int methodIndex;
 
-	bool mEnabled = true;
-	string mNormalSprite;
+	bool m_Enabled = true;
+	string m_NormalSprite;
 
 	public bool isEnabled
 	{
-		get { return mEnabled && enabled; }
+		get { return m_Enabled && enabled; }
 		set
 		{
-			mEnabled = value;
+			m_Enabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);
 		}
 	}
 
 	public string normalSprite
 	{
-		get { return mNormalSprite; }
+		get { return m_NormalSprite; }
 		set
 		{
-			mNormalSprite = value;
+			m_NormalSprite = value;
 			if (state == State.Normal)
 			{
 				ShowSprite(value);
@@ -84,9 +82,9 @@ public class UIButton : UIButtonColor
 	public override void SetState(State state, bool instant)
 	{
 		base.SetState(state, instant);
-		if (state == State.Normal && !string.IsNullOrEmpty(mNormalSprite))
+		if (state == State.Normal && !string.IsNullOrEmpty(m_NormalSprite))
 		{
-			ShowSprite(mNormalSprite);
+			ShowSprite(m_NormalSprite);
 		}
 	}
 
@@ -119,106 +117,67 @@ public class UIButton : UIButtonColor
 
 public class UIToggle : MonoBehaviour
 {
-	static List<UIToggle> sList = new List<UIToggle>();
-
 	public static UIToggle current;
 
-	public int group;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	bool mValue;
+	bool m_Value;
 
 	public bool value
 	{
-		get { return mValue; }
-		set { Set(value); }
-	}
-
-	void OnEnable()
-	{
-		if (!sList.Contains(this))
-		{
-			sList.Add(this);
-		}
-	}
-
-	void OnDisable()
-	{
-		sList.Remove(this);
-	}
-
-	void Set(bool state)
-	{
-		if (state == mValue)
-		{
-			return;
-		}
-		if (state && group != 0)
-		{
-			UIToggle[] others = sList.ToArray();
-			for (int i = 0; i < others.Length; i++)
-			{
-				if (others[i] != this && others[i] != null && others[i].group == group && others[i].mValue)
-				{
-					others[i].Set(false);
-				}
-			}
-		}
-		mValue = state;
-		UIToggle previous = current;
-		current = this;
-		EventDelegate.Execute(onChange);
-		current = previous;
-	}
-
-	void OnClick()
-	{
-		if (!enabled || NGUITools.IsClickBlocked(gameObject))
-		{
-			return;
-		}
-		if (group != 0 && mValue)
-		{
-			return;
-		}
-		value = !mValue;
-	}
-
-	internal override string Describe()
-	{
-		return mValue ? "toggle true" : "toggle false";
-	}
-}
-
-public class UIProgressBar : MonoBehaviour
-{
-	public static UIProgressBar current;
-
-	public List<EventDelegate> onChange = new List<EventDelegate>();
-
-	float mValue = 1f;
-
-	public float value
-	{
-		get { return mValue; }
+		get { return m_Value; }
 		set
 		{
-			float v = Mathf.Clamp01(value);
-			if (v == mValue)
+			if (value == m_Value)
 			{
 				return;
 			}
-			mValue = v;
-			UIProgressBar previous = current;
+			m_Value = value;
+			UIToggle previous = current;
 			current = this;
 			EventDelegate.Execute(onChange);
 			current = previous;
 		}
 	}
 
+	void OnClick()
+	{
+		if (enabled && !NGUITools.IsClickBlocked(gameObject))
+		{
+			value = !m_Value;
+		}
+	}
+
 	internal override string Describe()
 	{
-		return "value " + mValue.ToString(CultureInfo.InvariantCulture);
+		return m_Value ? "toggle true" : "toggle false";
+	}
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	float m_Value = 1f;
+
+	public float value
+	{
+		get { return m_Value; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == m_Value)
+			{
+				return;
+			}
+			m_Value = v;
+			EventDelegate.Execute(onChange);
+		}
+	}
+
+	internal override string Describe()
+	{
+		return "value " + m_Value.ToString(CultureInfo.InvariantCulture);
 	}
 }
 
@@ -234,12 +193,7 @@ public class UIEventListener : MonoBehaviour
 
 	public static UIEventListener Get(GameObject go)
 	{
-		UIEventListener listener = NGUITools.FindOn<UIEventListener>(go);
-		if (listener == null)
-		{
-			listener = go.AddComponent<UIEventListener>();
-		}
-		return listener;
+		return go.GetComponent<UIEventListener>();
 	}
 
 	void OnClick()
@@ -260,9 +214,7 @@ public class UIDragDropItem : MonoBehaviour
 	public enum Restriction
 	{
 		None,
-		Horizontal,
 		Vertical,
-		PressAndHold,
 	}
 
 	public Restriction restriction = Restriction.None;
@@ -277,41 +229,12 @@ public class UIDragDropItem : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		CacheReferences();
-		mParent = mTrans.parent;
-		mGrid = NGUITools.FindInParents<UIGrid>(mParent);
-		mTable = NGUITools.FindInParents<UITable>(mParent);
-	}
-
-	void CacheReferences()
-	{
 		mTrans = transform;
 		mCollider = NGUITools.FindOn<Collider>(gameObject);
 		mDragScrollView = NGUITools.FindOn<UIDragScrollView>(gameObject);
-	}
-
-	internal UIDragDropItem BeginDrag()
-	{
-		UIDragDropItem item = this;
-		if (cloneOnDrag)
-		{
-			GameObject copy = NGUITools.AddChild(transform.parent != null ? transform.parent.gameObject : null, gameObject);
-			copy.transform.localPosition = transform.localPosition;
-			copy.transform.localScale = transform.localScale;
-			item = NGUITools.FindOn<UIDragDropItem>(copy);
-			item.cloneOnDrag = true;
-		}
-		item.CacheReferences();
-		item.mParent = item.mTrans.parent;
-		item.mGrid = NGUITools.FindInParents<UIGrid>(item.mParent);
-		item.mTable = NGUITools.FindInParents<UITable>(item.mParent);
-		item.OnDragDropStart();
-		return item;
-	}
-
-	internal void EndDrag(GameObject surface)
-	{
-		OnDragDropRelease(surface);
+		mParent = mTrans.parent;
+		mGrid = NGUITools.FindInParents<UIGrid>(mParent);
+		mTable = NGUITools.FindInParents<UITable>(mParent);
 	}
 
 	protected virtual void OnDragDropStart()

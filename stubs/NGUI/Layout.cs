@@ -9,7 +9,6 @@ public class UIGrid : MonoBehaviour
 	{
 		Horizontal,
 		Vertical,
-		CellSnap,
 	}
 
 	public Arrangement arrangement = Arrangement.Horizontal;
@@ -19,13 +18,15 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200f;
 	public bool repositionNow;
 
-	internal List<Transform> GetChildList()
+	/// <summary>
+	/// The active children of t, ordered by name.
+	/// </summary>
+	internal static List<Transform> GetChildList(Transform t)
 	{
 		List<Transform> list = new List<Transform>();
-		Transform trans = transform;
-		for (int i = 0; i < trans.childCount; i++)
+		for (int i = 0; i < t.childCount; i++)
 		{
-			Transform child = trans.GetChild(i);
+			Transform child = t.GetChild(i);
 			if (child.gameObject.activeSelf)
 			{
 				list.Add(child);
@@ -37,7 +38,7 @@ public class UIGrid : MonoBehaviour
 
 	public Transform GetChild(int index)
 	{
-		List<Transform> list = GetChildList();
+		List<Transform> list = GetChildList(transform);
 		return index >= 0 && index < list.Count ? list[index] : null;
 	}
 
@@ -49,27 +50,14 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Places the children in cells, maxPerLine to a line (0: one line); a Center pivot centres
+	/// the cells on the grid's origin.
+	/// </summary>
 	public void Reposition()
 	{
 		repositionNow = false;
-		List<Transform> list = GetChildList();
-		if (arrangement == Arrangement.CellSnap)
-		{
-			for (int i = 0; i < list.Count; i++)
-			{
-				Vector3 pos = list[i].localPosition;
-				if (cellWidth > 0f)
-				{
-					pos.x = Mathf.Round(pos.x / cellWidth) * cellWidth;
-				}
-				if (cellHeight > 0f)
-				{
-					pos.y = Mathf.Round(pos.y / cellHeight) * cellHeight;
-				}
-				list[i].localPosition = pos;
-			}
-			return;
-		}
+		List<Transform> list = GetChildList(transform);
 		int x = 0;
 		int y = 0;
 		int maxX = 0;
@@ -87,43 +75,17 @@ public class UIGrid : MonoBehaviour
 				y++;
 			}
 		}
-		if (pivot == UIWidget.Pivot.TopLeft || list.Count == 0)
+		if (pivot != UIWidget.Pivot.Center)
 		{
 			return;
 		}
-		Vector2 offset = PivotOffset(pivot);
 		float width = (arrangement == Arrangement.Horizontal ? maxX : maxY) * cellWidth;
 		float height = (arrangement == Arrangement.Horizontal ? maxY : maxX) * cellHeight;
-		float dx = -offset.x * width;
-		float dy = (1f - offset.y) * height;
 		for (int i = 0; i < list.Count; i++)
 		{
 			Vector3 pos = list[i].localPosition;
-			list[i].localPosition = new Vector3(pos.x + dx, pos.y + dy, pos.z);
+			list[i].localPosition = new Vector3(pos.x - width * 0.5f, pos.y + height * 0.5f, pos.z);
 		}
-	}
-
-	internal static Vector2 PivotOffset(UIWidget.Pivot pivot)
-	{
-		float x = 0.5f;
-		float y = 0.5f;
-		if (pivot == UIWidget.Pivot.TopLeft || pivot == UIWidget.Pivot.Left || pivot == UIWidget.Pivot.BottomLeft)
-		{
-			x = 0f;
-		}
-		else if (pivot == UIWidget.Pivot.TopRight || pivot == UIWidget.Pivot.Right || pivot == UIWidget.Pivot.BottomRight)
-		{
-			x = 1f;
-		}
-		if (pivot == UIWidget.Pivot.TopLeft || pivot == UIWidget.Pivot.Top || pivot == UIWidget.Pivot.TopRight)
-		{
-			y = 1f;
-		}
-		else if (pivot == UIWidget.Pivot.BottomLeft || pivot == UIWidget.Pivot.Bottom || pivot == UIWidget.Pivot.BottomRight)
-		{
-			y = 0f;
-		}
-		return new Vector2(x, y);
 	}
 }
 
@@ -143,17 +105,7 @@ public class UITable : MonoBehaviour
 	void Reposition()
 	{
 		repositionNow = false;
-		List<Transform> list = new List<Transform>();
-		Transform trans = transform;
-		for (int i = 0; i < trans.childCount; i++)
-		{
-			Transform child = trans.GetChild(i);
-			if (child.gameObject.activeSelf)
-			{
-				list.Add(child);
-			}
-		}
-		list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		List<Transform> list = UIGrid.GetChildList(transform);
 		float y = 0f;
 		for (int i = 0; i < list.Count; i++)
 		{
@@ -169,16 +121,12 @@ public class UIScrollView : MonoBehaviour
 {
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-	bool mHasStart;
-	Vector3 mStartPosition;
+	bool m_HasStart;
+	Vector3 m_StartPosition;
 
 	public UIPanel panel
 	{
-		get
-		{
-			UIPanel p = NGUITools.FindOn<UIPanel>(gameObject);
-			return p != null ? p : gameObject.AddComponent<UIPanel>();
-		}
+		get { return GetComponent<UIPanel>(); }
 	}
 
 	void Awake()
@@ -188,10 +136,10 @@ public class UIScrollView : MonoBehaviour
 
 	void RememberStart()
 	{
-		if (!mHasStart)
+		if (!m_HasStart)
 		{
-			mHasStart = true;
-			mStartPosition = transform.localPosition;
+			m_HasStart = true;
+			m_StartPosition = transform.localPosition;
 		}
 	}
 
@@ -203,7 +151,7 @@ public class UIScrollView : MonoBehaviour
 		{
 			spring.enabled = false;
 		}
-		transform.localPosition = mStartPosition;
+		transform.localPosition = m_StartPosition;
 	}
 }
 
@@ -227,11 +175,7 @@ public class SpringPanel : MonoBehaviour
 
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
 	{
-		SpringPanel spring = NGUITools.FindOn<SpringPanel>(go);
-		if (spring == null)
-		{
-			spring = go.AddComponent<SpringPanel>();
-		}
+		SpringPanel spring = go.GetComponent<SpringPanel>();
 		spring.target = pos;
 		spring.strength = strength;
 		spring.enabled = true;

@@ -76,12 +76,7 @@ public static class NGUITools
 
 	internal static T FindOn<T>(GameObject go) where T : Component
 	{
-		if (go == null)
-		{
-			return null;
-		}
-		T[] comps = go.GetComponents<T>();
-		return comps.Length > 0 ? comps[0] : null;
+		return go == null ? null : go.FindComponent(typeof(T)) as T;
 	}
 
 	internal static bool IsClickBlocked(GameObject go)

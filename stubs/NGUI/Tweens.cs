@@ -7,38 +7,24 @@ using UnityEngine;
 /// The play direction of a tween. Its values are those of AnimationOrTween.Direction, which the game
 /// assembly holds, so it compares equal to that enum's members.
 /// </summary>
-public struct TweenDirection : IEquatable<TweenDirection>
+public struct TweenDirection
 {
-	readonly int mValue;
+	readonly int m_Value;
 
 	internal TweenDirection(int value)
 	{
-		mValue = value;
-	}
-
-	public bool Equals(TweenDirection other)
-	{
-		return mValue == other.mValue;
+		m_Value = value;
 	}
 
 	public override bool Equals(object obj)
 	{
-		if (obj is TweenDirection)
-		{
-			return Equals((TweenDirection)obj);
-		}
 		Enum e = obj as Enum;
-		return e != null && mValue == Convert.ToInt32(e);
+		return e != null && m_Value == Convert.ToInt32(e);
 	}
 
 	public override int GetHashCode()
 	{
-		return mValue;
-	}
-
-	public override string ToString()
-	{
-		return mValue > 0 ? "Forward" : (mValue < 0 ? "Reverse" : "Toggle");
+		return m_Value;
 	}
 
 	public static bool operator ==(TweenDirection a, Enum b)
@@ -57,7 +43,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
 		PingPong,
 	}
 
@@ -66,69 +51,58 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool mStarted;
-	float mStartTime;
-	float mFactor;
-	float mSign = 1f;
+	bool m_Started;
+	float m_StartTime;
+	float m_Factor;
+	float m_Sign = 1f;
 
 	float amountPerDelta
 	{
-		get { return duration > 0f ? mSign / duration : mSign * 1000f; }
+		get { return duration > 0f ? m_Sign / duration : m_Sign * 1000f; }
 	}
 
 	public TweenDirection direction
 	{
-		get { return new TweenDirection(mSign < 0f ? -1 : 1); }
+		get { return new TweenDirection(m_Sign < 0f ? -1 : 1); }
 	}
 
 	void Update()
 	{
 		float now = Time.time;
-		if (!mStarted)
+		if (!m_Started)
 		{
-			mStarted = true;
-			mStartTime = now + delay;
+			m_Started = true;
+			m_StartTime = now + delay;
 		}
-		if (now < mStartTime)
+		if (now < m_StartTime)
 		{
 			return;
 		}
-		mFactor += amountPerDelta * Time.deltaTime;
-		if (style == Style.Loop)
+		m_Factor += amountPerDelta * Time.deltaTime;
+		if (style == Style.PingPong)
 		{
-			if (mFactor > 1f)
+			if (m_Factor > 1f)
 			{
-				mFactor -= Mathf.Floor(mFactor);
+				m_Factor = 1f - (m_Factor - Mathf.Floor(m_Factor));
+				m_Sign = -m_Sign;
 			}
-			else if (mFactor < 0f)
+			else if (m_Factor < 0f)
 			{
-				mFactor += Mathf.Ceil(-mFactor);
+				m_Factor = -m_Factor;
+				m_Factor -= Mathf.Floor(m_Factor);
+				m_Sign = -m_Sign;
 			}
 		}
-		else if (style == Style.PingPong)
+		if (style == Style.Once && (duration <= 0f || m_Factor >= 1f || m_Factor <= 0f))
 		{
-			if (mFactor > 1f)
-			{
-				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-				mSign = -mSign;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mFactor -= Mathf.Floor(mFactor);
-				mSign = -mSign;
-			}
-		}
-		if (style == Style.Once && (duration <= 0f || mFactor >= 1f || mFactor <= 0f))
-		{
-			mFactor = Mathf.Clamp01(mFactor);
-			OnUpdate(mFactor, true);
+			m_Factor = Mathf.Clamp01(m_Factor);
+			OnUpdate(m_Factor, true);
 			enabled = false;
 			EventDelegate.Execute(onFinished);
 		}
 		else
 		{
-			OnUpdate(mFactor, false);
+			OnUpdate(m_Factor, false);
 		}
 	}
 
@@ -159,33 +133,29 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Play(bool forward)
 	{
-		mSign = forward ? 1f : -1f;
+		m_Sign = forward ? 1f : -1f;
 		if (!enabled)
 		{
-			mStarted = false;
+			m_Started = false;
 		}
 		enabled = true;
 	}
 
 	public void ResetToBeginning()
 	{
-		mStarted = false;
-		mFactor = mSign < 0f ? 1f : 0f;
-		OnUpdate(mFactor, false);
+		m_Started = false;
+		m_Factor = m_Sign < 0f ? 1f : 0f;
+		OnUpdate(m_Factor, false);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	internal static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
-		T comp = NGUITools.FindOn<T>(go);
-		if (comp == null)
-		{
-			comp = go.AddComponent<T>();
-		}
-		comp.mStarted = false;
-		comp.mFactor = 0f;
-		comp.mSign = 1f;
+		T comp = go.GetComponent<T>();
+		comp.m_Started = false;
+		comp.m_Factor = 0f;
+		comp.m_Sign = 1f;
 		comp.duration = duration;
 		comp.style = Style.Once;
 		comp.enabled = true;

@@ -42,44 +42,37 @@ public class UIWidget : UIRect
 	public enum Pivot
 	{
 		TopLeft,
-		Top,
-		TopRight,
-		Left,
 		Center,
-		Right,
-		BottomLeft,
-		Bottom,
-		BottomRight,
 	}
 
-	Color mColor = Color.white;
-	int mWidth = 100;
-	int mHeight = 100;
+	Color m_Color = Color.white;
+	int m_Width = 100;
+	int m_Height = 100;
 
 	public bool autoResizeBoxCollider;
 
 	public Color color
 	{
-		get { return mColor; }
-		set { mColor = value; }
+		get { return m_Color; }
+		set { m_Color = value; }
 	}
 
 	public override float alpha
 	{
-		get { return mColor.a; }
-		set { mColor.a = Mathf.Clamp01(value); }
+		get { return m_Color.a; }
+		set { m_Color.a = Mathf.Clamp01(value); }
 	}
 
 	public virtual int width
 	{
-		get { return mWidth; }
-		set { mWidth = Mathf.Max(2, value); }
+		get { return m_Width; }
+		set { m_Width = Mathf.Max(2, value); }
 	}
 
 	public virtual int height
 	{
-		get { return mHeight; }
-		set { mHeight = Mathf.Max(2, value); }
+		get { return m_Height; }
+		set { m_Height = Mathf.Max(2, value); }
 	}
 
 	public Vector2 localSize
@@ -92,21 +85,21 @@ public class UILabel : UIWidget
 {
 	internal const int FontSize = 20;
 
-	string mText = "";
+	string m_Text = "";
 
 	public string text
 	{
-		get { return mText; }
+		get { return m_Text; }
 		set
 		{
-			mText = value ?? "";
+			m_Text = value ?? "";
 			height = Mathf.Max(FontSize, printedLines.Count * FontSize);
 		}
 	}
 
 	public string processedText
 	{
-		get { return mText; }
+		get { return m_Text; }
 	}
 
 	public Vector2 printedSize
@@ -128,18 +121,18 @@ public class UILabel : UIWidget
 		get
 		{
 			List<string> lines = new List<string>();
-			if (mText.Length == 0)
+			if (m_Text.Length == 0)
 			{
 				return lines;
 			}
-			lines.AddRange(NGUIText.StripSymbols(mText).Split('\n'));
+			lines.AddRange(NGUIText.StripSymbols(m_Text).Split('\n'));
 			return lines;
 		}
 	}
 
 	internal override string Describe()
 	{
-		return "label \"" + mText.Replace("\n", "\\n") + "\"";
+		return "label \"" + m_Text.Replace("\n", "\\n") + "\"";
 	}
 }
 
@@ -171,15 +164,15 @@ public class UITexture : UIWidget
 
 public class UIPanel : UIRect
 {
-	float mAlpha = 1f;
+	float m_Alpha = 1f;
 
 	public int depth;
 	public Vector4 baseClipRegion;
 
 	public override float alpha
 	{
-		get { return mAlpha; }
-		set { mAlpha = Mathf.Clamp01(value); }
+		get { return m_Alpha; }
+		set { m_Alpha = Mathf.Clamp01(value); }
 	}
 
 	public float width
@@ -213,11 +206,9 @@ public class UIAnchor : MonoBehaviour
 		BottomLeft,
 		Left,
 		TopLeft,
-		Top,
 		TopRight,
 		Right,
 		BottomRight,
-		Bottom,
 		Center,
 	}
 
@@ -228,7 +219,7 @@ public class UIAnchor : MonoBehaviour
 
 public static class NGUIText
 {
-	static readonly string[] sPlainSymbols = { "[-]", "[b]", "[/b]", "[i]", "[/i]", "[u]", "[/u]", "[s]", "[/s]", "[c]", "[/c]", "[sub]", "[/sub]", "[sup]", "[/sup]", "[/url]" };
+	static readonly string[] s_PlainSymbols = { "[-]", "[b]", "[/b]", "[i]", "[/i]", "[u]", "[/u]", "[s]", "[/s]", "[c]", "[/c]", "[sub]", "[/sub]", "[sup]", "[/sup]", "[/url]" };
 
 	public static bool ParseSymbol(string text, ref int index)
 	{
@@ -271,9 +262,9 @@ public static class NGUIText
 		{
 			return 0;
 		}
-		for (int i = 0; i < sPlainSymbols.Length; i++)
+		for (int i = 0; i < s_PlainSymbols.Length; i++)
 		{
-			string symbol = sPlainSymbols[i];
+			string symbol = s_PlainSymbols[i];
 			if (string.Compare(text, index, symbol, 0, symbol.Length, StringComparison.OrdinalIgnoreCase) == 0)
 			{
 				return symbol.Length;

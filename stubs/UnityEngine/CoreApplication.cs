@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: Application, scenes, platform and device info (headless).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -9,47 +8,24 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-		WebGLPlayer = 17
+		LinuxEditor = 16
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
 	public enum SystemLanguage
 	{
-		Arabic = 1,
-		Chinese = 6,
-		Dutch = 9,
-		English = 10,
-		French = 14,
-		German = 15,
-		Italian = 21,
-		Japanese = 22,
-		Korean = 23,
-		Portuguese = 28,
-		Russian = 30,
-		Spanish = 34,
-		Turkish = 37,
-		Unknown = 42
+		English = 10
 	}
 
 	public static class Application
 	{
 		private static string s_persistentDataPath;
-		private static string s_loadedLevelName = "";
-		private static int s_loadedLevel = -1;
 
 		public static bool isEditor
 		{
@@ -101,24 +77,9 @@ namespace UnityEngine
 			s_persistentDataPath = dir;
 		}
 
-		public static string loadedLevelName
-		{
-			get { return s_loadedLevelName; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return s_loadedLevel; }
-		}
-
 		public static void LoadLevel(string name)
 		{
 			SceneLoading.Load(name);
-		}
-
-		public static void LoadLevel(int index)
-		{
-			SceneLoading.Load(SceneLoading.NameAt(index));
 		}
 
 		public static void OpenURL(string url)
@@ -143,17 +104,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SetLoadedLevel(string name, int index)
-		{
-			s_loadedLevelName = name ?? "";
-			s_loadedLevel = index;
-		}
-
 		internal static void ResetState()
 		{
 			s_persistentDataPath = null;
-			s_loadedLevelName = "";
-			s_loadedLevel = -1;
 			targetFrameRate = -1;
 		}
 	}
@@ -181,34 +134,6 @@ namespace UnityEngine
 
 	internal static class SceneLoading
 	{
-		internal static string NameAt(int index)
-		{
-			int i = 0;
-			foreach (string key in EngineHost.Scenes.Keys)
-			{
-				if (i == index)
-				{
-					return key;
-				}
-				i++;
-			}
-			return "#" + index;
-		}
-
-		internal static int IndexOf(string name)
-		{
-			int i = 0;
-			foreach (string key in EngineHost.Scenes.Keys)
-			{
-				if (key == name)
-				{
-					return i;
-				}
-				i++;
-			}
-			return -1;
-		}
-
 		internal static void Load(string name)
 		{
 			Action start;
@@ -236,7 +161,6 @@ namespace UnityEngine
 					EngineLoop.DestroyNow(root);
 				}
 			}
-			Application.SetLoadedLevel(name, IndexOf(name));
 			start();
 		}
 	}
@@ -244,48 +168,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		private readonly string m_name;
-		private readonly int m_buildIndex;
-
-		internal Scene(string name, int buildIndex)
-		{
-			m_name = name;
-			m_buildIndex = buildIndex;
-		}
-
-		public string name
-		{
-			get { return m_name; }
-		}
-
-		public int buildIndex
-		{
-			get { return m_buildIndex; }
-		}
-
-		public bool isLoaded
-		{
-			get { return m_name != null; }
-		}
-	}
-
 	public static class SceneManager
 	{
-		public static Scene GetActiveScene()
-		{
-			return new Scene(Application.loadedLevelName, Application.loadedLevel);
-		}
-
 		public static void LoadScene(string sceneName)
 		{
 			SceneLoading.Load(sceneName);
-		}
-
-		public static void LoadScene(int sceneBuildIndex)
-		{
-			SceneLoading.Load(SceneLoading.NameAt(sceneBuildIndex));
 		}
 	}
 }

@@ -21,17 +21,7 @@ namespace UnityEngine
 			Write("", message);
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Write("", message);
-		}
-
 		public static void LogWarning(object message)
-		{
-			Write("Warning", message);
-		}
-
-		public static void LogWarning(object message, Object context)
 		{
 			Write("Warning", message);
 		}
@@ -41,35 +31,9 @@ namespace UnityEngine
 			Write("Error", message);
 		}
 
-		public static void LogError(object message, Object context)
-		{
-			Write("Error", message);
-		}
-
 		public static void LogException(Exception exception)
 		{
 			Write("Exception", exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			Write("Exception", exception);
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition)
-			{
-				Write("Assertion failed", "");
-			}
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition)
-			{
-				Write("Assertion failed", message);
-			}
 		}
 	}
 }

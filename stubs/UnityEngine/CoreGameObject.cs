@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: GameObject, its components and the scene's root list (headless).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -23,15 +22,6 @@ namespace UnityEngine
 		public GameObject(string name)
 			: this(name, typeof(Transform), false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components)
-			: this(name, typeof(Transform), false)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		internal GameObject(string name, Type transformType, bool asAsset)
@@ -104,11 +94,6 @@ namespace UnityEngine
 			}
 			m_activeSelf = value;
 			RefreshLifecycleTree();
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return m_tag == tag;
 		}
 
 		internal void AttachComponentRaw(Component c)
@@ -261,32 +246,9 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_components)
-			{
-				if (!c.m_isDestroyed && type.IsInstanceOfType(c))
-				{
-					list.Add(c);
-				}
-			}
-			return list.ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return (T)(object)GetComponentInChildren(typeof(T), false);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
 		}
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -364,37 +326,6 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			return (T)(object)GetComponentInParent(typeof(T));
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-			{
-				if (t.gameObject.activeInHierarchy)
-				{
-					Component c = t.gameObject.FindComponent(type);
-					if (c != null)
-					{
-						return c;
-					}
-				}
-			}
-			return null;
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			SendMessage(methodName, null, options);
@@ -402,40 +333,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool received = Messaging.Send(this, methodName, value, true);
+			bool received = Messaging.Send(this, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			List<GameObject> nodes = new List<GameObject>();
-			CollectTree(nodes);
-			bool received = false;
-			foreach (GameObject go in nodes)
-			{
-				received |= Messaging.Send(go, methodName, parameter, true);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 			}
 		}
 
@@ -489,19 +390,6 @@ namespace UnityEngine
 		{
 			return FindWithTag(tag);
 		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in SceneRegistry.AllLiveObjects())
-			{
-				if (go.activeInHierarchy && go.m_tag == tag)
-				{
-					list.Add(go);
-				}
-			}
-			return list.ToArray();
-		}
 	}
 
 	internal static class SceneRegistry
@@ -537,34 +425,6 @@ namespace UnityEngine
 					{
 						yield return go;
 					}
-				}
-			}
-		}
-
-		internal static IEnumerable<Object> EnumerateActiveObjects(Type type)
-		{
-			foreach (GameObject go in AllLiveObjects())
-			{
-				if (!go.activeInHierarchy)
-				{
-					continue;
-				}
-				if (type.IsInstanceOfType(go))
-				{
-					yield return go;
-				}
-				foreach (Component c in go.m_components.ToArray())
-				{
-					if (c.m_isDestroyed || !type.IsInstanceOfType(c))
-					{
-						continue;
-					}
-					Behaviour b = c as Behaviour;
-					if (b != null && !b.enabled)
-					{
-						continue;
-					}
-					yield return c;
 				}
 			}
 		}
@@ -612,9 +472,9 @@ namespace UnityEngine
 			return methods;
 		}
 
-		internal static bool Send(GameObject go, string methodName, object value, bool activeOnly)
+		internal static bool Send(GameObject go, string methodName, object value)
 		{
-			if (go == null || go.m_isDestroyed || (activeOnly && !go.activeInHierarchy))
+			if (go == null || go.m_isDestroyed || !go.activeInHierarchy)
 			{
 				return false;
 			}
@@ -728,6 +588,10 @@ namespace UnityEngine
 			if (ft.Assembly != s_stubs)
 			{
 				return null;
+			}
+			if (ft == typeof(AnimationCurve))
+			{
+				return new AnimationCurve();
 			}
 			if (ft == typeof(GameObject))
 			{

@@ -150,17 +150,6 @@ namespace UnityEngine
 			RunFrames(steps + 1);
 		}
 
-		public static void SetPaused(bool paused)
-		{
-			foreach (MonoBehaviour mb in EngineLoop.s_behaviours.ToArray())
-			{
-				if (!mb.m_isDestroyed && mb.m_awoken)
-				{
-					EngineLoop.CallWithArg(mb, "OnApplicationPause", paused);
-				}
-			}
-		}
-
 		public static string DescribeScreen()
 		{
 			StringBuilder sb = new StringBuilder();

@@ -25,13 +25,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse0 = 323
 	}
 
 	public static class Input
@@ -53,39 +48,14 @@ namespace UnityEngine
 			get { return s_touches.ToArray(); }
 		}
 
-		public static Touch GetTouch(int index)
-		{
-			return s_touches[index];
-		}
-
 		public static Vector3 mousePosition
 		{
 			get { return s_mousePosition; }
 		}
 
-		public static bool anyKey
-		{
-			get { return s_held.Count > 0 || s_touches.Count > 0; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_down.Count > 0; }
-		}
-
-		public static bool GetKey(KeyCode key)
-		{
-			return s_held.Contains(key);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return s_down.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return s_up.Contains(key);
 		}
 
 		private static KeyCode MouseKey(int button)

@@ -9,22 +9,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return EngineLoop.s_deltaTime; } }
-		public static float unscaledDeltaTime { get { return EngineLoop.s_unscaledDeltaTime; } }
+		public static float unscaledDeltaTime { get { return EngineLoop.s_deltaTime; } }
 		public static float time { get { return EngineLoop.s_time; } }
-		public static float unscaledTime { get { return EngineLoop.s_unscaledTime; } }
-		public static float realtimeSinceStartup { get { return EngineLoop.s_unscaledTime; } }
-		public static int frameCount { get { return EngineLoop.s_frameCount; } }
-
-		public static float timeScale
-		{
-			get { return EngineLoop.s_timeScale; }
-			set { EngineLoop.s_timeScale = Math.Max(0f, value); }
-		}
-
-		public static float fixedDeltaTime
-		{
-			get { return EngineLoop.FrameStep; }
-		}
+		public static float realtimeSinceStartup { get { return EngineLoop.s_time; } }
 	}
 
 	public class YieldInstruction
@@ -64,56 +51,10 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		private readonly float m_until;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			m_until = Time.realtimeSinceStartup + time;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return Time.realtimeSinceStartup < m_until; }
-		}
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		private readonly Func<bool> m_predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			m_predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return !m_predicate(); }
-		}
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		private readonly Func<bool> m_predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			m_predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return m_predicate(); }
-		}
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_root;
-		internal string m_methodName;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal int m_readyFrame;
@@ -214,10 +155,7 @@ namespace UnityEngine
 		internal const float TimeEpsilon = 0.0001f;
 
 		internal static float s_deltaTime;
-		internal static float s_unscaledDeltaTime;
 		internal static float s_time;
-		internal static float s_unscaledTime;
-		internal static float s_timeScale = 1f;
 		internal static int s_frameCount;
 		internal static bool s_inFrame;
 		internal static bool s_inEndOfFrame;
@@ -260,10 +198,7 @@ namespace UnityEngine
 			s_pendingSceneLoad = null;
 			s_hostActions.Clear();
 			s_deltaTime = 0f;
-			s_unscaledDeltaTime = 0f;
 			s_time = 0f;
-			s_unscaledTime = 0f;
-			s_timeScale = 1f;
 			s_frameCount = 0;
 			s_inFrame = false;
 			s_inEndOfFrame = false;
@@ -324,19 +259,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void CallWithArg(MonoBehaviour mb, string name, object arg)
-		{
-			foreach (MethodInfo m in Messaging.FindMethods(mb.GetType(), name))
-			{
-				ParameterInfo[] ps = m.GetParameters();
-				if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg))
-				{
-					SafeInvoke(mb, m, new object[] { arg });
-					return;
-				}
-			}
-		}
-
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.IsLive)
@@ -353,15 +275,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine, Coroutine coroutine, string methodName)
+		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			foreach (Coroutine c in s_coroutines)
 			{
-				if (c.m_owner != owner)
-				{
-					continue;
-				}
-				if ((routine != null && c.m_root == routine) || (coroutine != null && c == coroutine) || (methodName != null && c.m_methodName == methodName))
+				if (c.m_owner == owner && routine != null && c.m_root == routine)
 				{
 					c.m_done = true;
 				}
@@ -402,19 +320,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
-			s_invokes.RemoveAll(e => e.m_target == target && (method == null || e.m_method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			foreach (InvokeEntry e in s_invokes)
-			{
-				if (e.m_target == target && (method == null || e.m_method == method))
-				{
-					return true;
-				}
-			}
-			return false;
+			s_invokes.RemoveAll(e => e.m_target == target && e.m_method == method);
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay)
@@ -522,10 +428,8 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			s_frameCount++;
-			s_unscaledDeltaTime = FrameStep;
-			s_deltaTime = FrameStep * s_timeScale;
+			s_deltaTime = FrameStep;
 			s_time += s_deltaTime;
-			s_unscaledTime += FrameStep;
 			s_inFrame = true;
 			s_inEndOfFrame = false;
 			try

@@ -12,12 +12,6 @@ namespace UnityEngine
 		DontRequireReceiver = 1
 	}
 
-	public enum Space
-	{
-		World = 0,
-		Self = 1
-	}
-
 	public class Object
 	{
 		private string m_objectName = "";
@@ -44,11 +38,6 @@ namespace UnityEngine
 		internal virtual void SetObjectName(string value)
 		{
 			m_objectName = value ?? "";
-		}
-
-		public int GetInstanceID()
-		{
-			return m_instanceId;
 		}
 
 		public override string ToString()
@@ -106,55 +95,25 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return InstantiateCore(original, null, false, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return InstantiateCore(original, parent, false, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return InstantiateCore(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
+			return InstantiateCore(original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return InstantiateCore(original, null, false, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return InstantiateCore(original, parent, false, true, position, rotation);
+			return InstantiateCore(original, true, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)InstantiateCore(original, null, false, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)InstantiateCore(original, parent, false, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)InstantiateCore(original, parent, worldPositionStays, false, Vector3.zero, Quaternion.identity);
+			return (T)InstantiateCore(original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)InstantiateCore(original, null, false, true, position, rotation);
+			return (T)InstantiateCore(original, true, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)InstantiateCore(original, parent, false, true, position, rotation);
-		}
-
-		private static Object InstantiateCore(Object original, Transform parent, bool worldStays, bool setPose, Vector3 position, Quaternion rotation)
+		private static Object InstantiateCore(Object original, bool setPose, Vector3 position, Quaternion rotation)
 		{
 			if (!IsAlive(original))
 			{
@@ -172,7 +131,7 @@ namespace UnityEngine
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
-			GameObject clone = Cloning.CloneHierarchy(sourceGo, parent, worldStays, setPose, position, rotation);
+			GameObject clone = Cloning.CloneHierarchy(sourceGo, setPose, position, rotation);
 			if (sourceComp != null)
 			{
 				int index = sourceGo.m_components.IndexOf(sourceComp);
@@ -225,47 +184,13 @@ namespace UnityEngine
 				go.transform.root.gameObject.m_dontDestroyOnLoad = true;
 			}
 		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (Object o in SceneRegistry.EnumerateActiveObjects(type))
-			{
-				return o;
-			}
-			return null;
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> result = new List<T>();
-			foreach (Object o in SceneRegistry.EnumerateActiveObjects(typeof(T)))
-			{
-				result.Add((T)o);
-			}
-			return result.ToArray();
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> result = new List<Object>();
-			foreach (Object o in SceneRegistry.EnumerateActiveObjects(type))
-			{
-				result.Add(o);
-			}
-			return result.ToArray();
-		}
 	}
 
 	internal static class Cloning
 	{
 		private static readonly Dictionary<Type, List<FieldInfo>> s_fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-		internal static GameObject CloneHierarchy(GameObject source, Transform parent, bool worldStays, bool setPose, Vector3 position, Quaternion rotation)
+		internal static GameObject CloneHierarchy(GameObject source, bool setPose, Vector3 position, Quaternion rotation)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -276,19 +201,7 @@ namespace UnityEngine
 				CopyFields(pair.Key, pair.Value, map);
 			}
 			clone.m_isAsset = false;
-			if (parent != null)
-			{
-				clone.transform.SetParentCore(parent, false, false);
-				if (worldStays)
-				{
-					clone.transform.position = source.transform.position;
-					clone.transform.rotation = source.transform.rotation;
-				}
-			}
-			else
-			{
-				SceneRegistry.AddRoot(clone);
-			}
+			SceneRegistry.AddRoot(clone);
 			if (setPose)
 			{
 				clone.transform.position = position;
@@ -333,7 +246,7 @@ namespace UnityEngine
 			return clone;
 		}
 
-		internal static List<FieldInfo> GetCopyableFields(Type type)
+		private static List<FieldInfo> GetCopyableFields(Type type)
 		{
 			List<FieldInfo> list;
 			if (s_fieldCache.TryGetValue(type, out list))

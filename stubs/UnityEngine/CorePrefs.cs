@@ -55,13 +55,6 @@ namespace UnityEngine
 							s_values[key] = i;
 						}
 						break;
-					case "f":
-						float f;
-						if (float.TryParse(raw, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-						{
-							s_values[key] = f;
-						}
-						break;
 					case "s":
 						s_values[key] = raw;
 						break;
@@ -106,11 +99,6 @@ namespace UnityEngine
 					type = "i";
 					raw = ((int)kv.Value).ToString(CultureInfo.InvariantCulture);
 				}
-				else if (kv.Value is float)
-				{
-					type = "f";
-					raw = ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture);
-				}
 				else
 				{
 					type = "s";
@@ -139,11 +127,6 @@ namespace UnityEngine
 			Set(key, value);
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, value);
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Set(key, value ?? "");
@@ -160,21 +143,6 @@ namespace UnityEngine
 			if (key != null && Values.TryGetValue(key, out v) && v is int)
 			{
 				return (int)v;
-			}
-			return defaultValue;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			object v;
-			if (key != null && Values.TryGetValue(key, out v) && v is float)
-			{
-				return (float)v;
 			}
 			return defaultValue;
 		}
@@ -205,12 +173,6 @@ namespace UnityEngine
 			{
 				Save();
 			}
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
 		}
 	}
 }

@@ -41,11 +41,6 @@ namespace UnityEngine
 			get { return m_children.Count; }
 		}
 
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			SetParentCore(p, worldPositionStays, true);
@@ -148,70 +143,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string n)
-		{
-			return Find(n);
-		}
-
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-			{
-				if (t == p)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
-		private List<Transform> SiblingList()
-		{
-			return m_parent != null ? m_parent.m_children : null;
-		}
-
-		public int GetSiblingIndex()
-		{
-			List<Transform> list = SiblingList();
-			if (list != null)
-			{
-				return list.IndexOf(this);
-			}
-			return SceneRegistry.s_roots.IndexOf(gameObject);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			List<Transform> list = SiblingList();
-			if (list != null)
-			{
-				list.Remove(this);
-				list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-			}
-			else if (SceneRegistry.s_roots.Remove(gameObject))
-			{
-				SceneRegistry.s_roots.Insert(Math.Max(0, Math.Min(index, SceneRegistry.s_roots.Count)), gameObject);
-			}
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_children.ToArray().GetEnumerator();
@@ -299,59 +230,6 @@ namespace UnityEngine
 			Vector3 q = m_parent == null ? p : m_parent.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(m_localRotation) * (q - m_localPosition);
 			return new Vector3(SafeDiv(v.x, m_localScale.x), SafeDiv(v.y, m_localScale.y), SafeDiv(v.z, m_localScale.z));
-		}
-
-		public Vector3 TransformDirection(Vector3 d)
-		{
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position = relativeTo == Space.World ? position + translation : position + TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(Vector3 eulers)
-		{
-			Rotate(eulers, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = m_localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position, Vector3.up);
 		}
 
 		public void LookAt(Vector3 worldPosition)

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -12,25 +11,17 @@ namespace UnityEngine
 		private static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		private static readonly List<WWW> s_inFlight = new List<WWW>();
 
-		private readonly string m_url;
 		private Task m_task;
 		private volatile bool m_done;
 		private string m_error;
 		private byte[] m_bytes = new byte[0];
-		private Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
-
-		public WWW(string url)
-			: this(url, null, null)
-		{
-		}
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			m_url = url;
 			string target = RewriteUrl(url);
 			if (target == null)
 			{
-				Finish("Network unreachable", null, null);
+				Finish("Network unreachable", null);
 				return;
 			}
 			HttpRequestMessage request;
@@ -40,7 +31,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Finish("Malformed URL: " + e.Message, null, null);
+				Finish("Malformed URL: " + e.Message, null);
 				return;
 			}
 			if (postData != null)
@@ -94,23 +85,13 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await s_client.SendAsync(request).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-					{
-						headers[h.Key] = string.Join(", ", h.Value);
-					}
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-					{
-						headers[h.Key] = string.Join(", ", h.Value);
-					}
 					string error = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
-					Finish(error, body, headers);
+					Finish(error, body);
 				}
 			}
 			catch (Exception e)
 			{
-				Finish(e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host: " + e.Message, null, null);
+				Finish(e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host: " + e.Message, null);
 			}
 			finally
 			{
@@ -118,16 +99,12 @@ namespace UnityEngine
 			}
 		}
 
-		private void Finish(string error, byte[] body, Dictionary<string, string> headers)
+		private void Finish(string error, byte[] body)
 		{
 			m_error = error;
 			if (body != null)
 			{
 				m_bytes = body;
-			}
-			if (headers != null)
-			{
-				m_responseHeaders = headers;
 			}
 			m_done = true;
 			lock (s_inFlight)
@@ -162,21 +139,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url
-		{
-			get { return m_url; }
-		}
-
-		public bool isDone
-		{
-			get { return m_done; }
-		}
-
-		public float progress
-		{
-			get { return m_done ? 1f : 0f; }
-		}
-
 		public override bool keepWaiting
 		{
 			get { return !m_done; }
@@ -187,11 +149,6 @@ namespace UnityEngine
 			get { return m_done ? m_error : null; }
 		}
 
-		public byte[] bytes
-		{
-			get { return m_done ? m_bytes : new byte[0]; }
-		}
-
 		public string text
 		{
 			get
@@ -200,14 +157,8 @@ namespace UnityEngine
 				{
 					return "";
 				}
-				int start = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(m_bytes, start, m_bytes.Length - start);
+				return TextAsset.Decode(m_bytes);
 			}
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_done ? m_responseHeaders : new Dictionary<string, string>(); }
 		}
 
 		public void Dispose()

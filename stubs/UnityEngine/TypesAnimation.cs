@@ -1,14 +1,11 @@
 // Stand-in for Unity's engine: legacy Animation, clips and curves (headless: play state follows the clip length).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -21,14 +18,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 
 		public float length { get { return m_Length; } }
-
-		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
-		{
-			if (curve != null && curve.length > 0)
-			{
-				m_Length = Math.Max(m_Length, curve.keys[curve.length - 1].time);
-			}
-		}
 	}
 
 	public class Animation : Behaviour
@@ -75,17 +64,6 @@ namespace UnityEngine
 			{
 				m_PlayingName = null;
 			}
-		}
-
-		public bool Play(string animation)
-		{
-			if (FindClip(animation) == null)
-			{
-				return false;
-			}
-			m_PlayingName = animation;
-			m_StartTime = Time.time;
-			return true;
 		}
 
 		private AnimationClip FindClip(string name)
@@ -135,36 +113,11 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
-
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-		}
 	}
 
 	public class AnimationCurve
 	{
-		private Keyframe[] m_Keys;
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			SetKeys(keys);
-		}
-
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])m_Keys.Clone(); }
-			set { SetKeys(value); }
-		}
-
-		public int length { get { return m_Keys.Length; } }
-
-		private void SetKeys(Keyframe[] keys)
-		{
-			m_Keys = keys != null ? (Keyframe[])keys.Clone() : new Keyframe[0];
-			Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-		}
+		private Keyframe[] m_Keys = new Keyframe[0];
 
 		public float Evaluate(float time)
 		{

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
 	public enum AudioRolloffMode
 	{
-		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
+		Logarithmic = 0
 	}
 
 	public class AudioClip : Object
@@ -13,14 +11,6 @@ namespace UnityEngine
 		private float m_Length;
 
 		public float length { get { return m_Length; } }
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-			return clip;
-		}
 	}
 
 	public class AudioSource : Behaviour

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: UnityEvent and the EventSystems drag interfaces (events fire when invoked).
+// Stand-in for Unity's engine: UnityEvent listener lists and the EventSystems drag interfaces.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -16,57 +16,21 @@ namespace UnityEngine.Events
 				m_Listeners.Add(call);
 			}
 		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			m_Listeners.Remove(call);
-		}
-
-		public void Invoke(T0 arg0)
-		{
-			UnityAction<T0>[] calls = m_Listeners.ToArray();
-			for (int i = 0; i < calls.Length; i++)
-			{
-				calls[i](arg0);
-			}
-		}
 	}
 }
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : Behaviour
+	public class PointerEventData
 	{
 	}
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem)
-		{
-		}
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public Vector2 position;
-		public Vector2 delta;
-
-		public PointerEventData(EventSystem eventSystem)
-			: base(eventSystem)
-		{
-		}
-	}
-
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IBeginDragHandler : IEventSystemHandler
+	public interface IBeginDragHandler
 	{
 		void OnBeginDrag(PointerEventData eventData);
 	}
 
-	public interface IEndDragHandler : IEventSystemHandler
+	public interface IEndDragHandler
 	{
 		void OnEndDrag(PointerEventData eventData);
 	}

@@ -21,6 +21,5 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center = Vector3.zero;
 	}
 }

@@ -8,9 +8,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGB24 = 3
 	}
 
 	public enum RenderTextureFormat
@@ -20,8 +18,6 @@ namespace UnityEngine
 
 	public enum RenderTextureReadWrite
 	{
-		Default = 0,
-		Linear = 1,
 		sRGB = 2
 	}
 
@@ -39,11 +35,6 @@ namespace UnityEngine
 		private Color[] m_Pixels;
 		private readonly TextureFormat m_Format;
 
-		public Texture2D(int width, int height)
-			: this(width, height, TextureFormat.RGBA32, true)
-		{
-		}
-
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			m_Width = Math.Max(0, width);
@@ -52,23 +43,12 @@ namespace UnityEngine
 			m_Pixels = new Color[m_Width * m_Height];
 		}
 
-		public TextureFormat format { get { return m_Format; } }
-
 		internal override Object CloneAsset()
 		{
 			Texture2D copy = new Texture2D(m_Width, m_Height, m_Format, false);
 			copy.name = name;
 			Array.Copy(m_Pixels, copy.m_Pixels, m_Pixels.Length);
 			return copy;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-			{
-				return Color.clear;
-			}
-			return m_Pixels[y * m_Width + x];
 		}
 
 		public void SetPixel(int x, int y, Color color)
@@ -95,10 +75,6 @@ namespace UnityEngine
 					SetPixel(destX + x, destY + y, c);
 				}
 			}
-		}
-
-		public void Apply()
-		{
 		}
 
 		public byte[] EncodeToPNG()
@@ -272,32 +248,14 @@ namespace UnityEngine
 			m_Textures[propertyName] = value;
 		}
 
-		public Texture GetTexture(string propertyName)
-		{
-			Texture t;
-			return m_Textures.TryGetValue(propertyName, out t) ? t : null;
-		}
-
 		public void SetFloat(string propertyName, float value)
 		{
 			m_Floats[propertyName] = value;
 		}
 
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return m_Floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
-
 		public void SetVector(string propertyName, Vector4 value)
 		{
 			m_Vectors[propertyName] = value;
-		}
-
-		public Vector4 GetVector(string propertyName)
-		{
-			Vector4 v;
-			return m_Vectors.TryGetValue(propertyName, out v) ? v : Vector4.zero;
 		}
 
 		internal override Object CloneAsset()
@@ -490,12 +448,6 @@ namespace UnityEngine
 	{
 		private Mesh m_Mesh;
 
-		public Mesh sharedMesh
-		{
-			get { return m_Mesh; }
-			set { m_Mesh = value; }
-		}
-
 		public Mesh mesh
 		{
 			get
@@ -565,9 +517,6 @@ namespace UnityEngine
 	{
 		private bool m_Playing;
 		private bool m_Paused;
-
-		public bool isPlaying { get { return m_Playing; } }
-		public bool isPaused { get { return m_Paused; } }
 
 		public void Play()
 		{

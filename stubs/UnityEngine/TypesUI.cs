@@ -50,8 +50,7 @@ namespace UnityEngine.UI
 		public enum MovementType
 		{
 			Unrestricted = 0,
-			Elastic = 1,
-			Clamped = 2
+			Elastic = 1
 		}
 
 		public class ScrollRectEvent : UnityEvent<Vector2>

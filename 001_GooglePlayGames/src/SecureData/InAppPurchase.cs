@@ -33,12 +33,13 @@ namespace SecureData
 
 		/// <summary>
 		/// Asks to buy the product: with gold or digi points when the purchase type names one,
-		/// else with either (left gold, right digi); a store product goes to the store.
+		/// else with either (left gold, right digi). A store product, or a purchase of type INAPP,
+		/// goes to the store, which answers unpaid.
 		/// </summary>
 		public void ShowProductPurchasePopup(string productId, ePurchaseType purchaseType = ePurchaseType.NONE, PlayerRobotCardInfo cardInfo = null, int index = 0, string title = null, string message = null, bool isOneTimeDeal = false, string payload = null)
 		{
 			ShopData.ShopItemData item = ShopData.Instance.GetItemData(productId);
-			if (item == null || item.m_ePurchaseType == ePurchaseType.INAPP)
+			if (item == null || item.m_ePurchaseType == ePurchaseType.INAPP || purchaseType == ePurchaseType.INAPP)
 			{
 				Failed(productId);
 				return;
@@ -128,7 +129,8 @@ namespace SecureData
 		}
 
 		/// <summary>
-		/// Adds the product's quantity (at least one) to what the player owns.
+		/// Adds the product's quantity (at least one) to what the player owns; a synergy pack gives
+		/// the synergy and its robots' cards.
 		/// </summary>
 		private bool Grant(ShopData.ShopItemData item)
 		{
@@ -148,6 +150,10 @@ namespace SecureData
 					if (skill == null || skill.robotList == null)
 					{
 						return false;
+					}
+					if (!PlayerGameData.Instance.OwnedSynergyList.Contains(skill.skill))
+					{
+						PlayerGameData.Instance.OwnedSynergyList.Add(skill.skill);
 					}
 					foreach (eRobotCardName robot in skill.robotList)
 					{

@@ -1,11 +1,11 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using CodeStage.AntiCheat.Storage;
 
 namespace SecureData
 {
 	/// <summary>
-	/// The player's settings: music and effect volumes, damage numbers, video button, and whether
-	/// the one-time Facebook login reward was given. Saved whenever they change.
+	/// The player's settings: music and effect volumes, damage numbers and video button (held in
+	/// Globals.bIsDamageButtonTick and Globals.bIsEnableVideoButtonTick), and whether the one-time
+	/// Facebook login reward was given. Saved whenever they change.
 	/// </summary>
 	public class SettingData
 	{
@@ -13,8 +13,6 @@ namespace SecureData
 
 		public float m_TheamSound = 1f;
 		public float m_EventSound = 1f;
-		private bool m_bShowDamage = true;
-		private bool m_bEnableVideo = true;
 		private bool m_bDoneFBLogin;
 
 		public SettingData()
@@ -36,8 +34,8 @@ namespace SecureData
 		{
 			m_TheamSound = theamSound;
 			m_EventSound = eventSound;
-			m_bShowDamage = showDamage;
-			m_bEnableVideo = enableVideo;
+			Globals.bIsDamageButtonTick = showDamage;
+			Globals.bIsEnableVideoButtonTick = enableVideo;
 			SaveToPrefs();
 		}
 
@@ -47,7 +45,7 @@ namespace SecureData
 		public void SaveToPrefs()
 		{
 			string data = (int)System.Math.Round(m_TheamSound * 100f) + "|" + (int)System.Math.Round(m_EventSound * 100f) + "|" +
-				(m_bShowDamage ? 1 : 0) + "|" + (m_bEnableVideo ? 1 : 0) + "|" + (m_bDoneFBLogin ? 1 : 0);
+				(Globals.bIsDamageButtonTick ? 1 : 0) + "|" + (Globals.bIsEnableVideoButtonTick ? 1 : 0) + "|" + (m_bDoneFBLogin ? 1 : 0);
 			ObscuredPrefs.SetString(PREFS_KEY, data);
 		}
 
@@ -68,8 +66,8 @@ namespace SecureData
 			{
 				m_EventSound = value / 100f;
 			}
-			m_bShowDamage = parts[2] == "1";
-			m_bEnableVideo = parts[3] == "1";
+			Globals.bIsDamageButtonTick = parts[2] == "1";
+			Globals.bIsEnableVideoButtonTick = parts[3] == "1";
 			m_bDoneFBLogin = parts[4] == "1";
 		}
 	}
