@@ -9,7 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class MenuTests
 {
-	static void Boot()
+	internal static void Boot()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "menutests-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
@@ -24,13 +24,13 @@ public class MenuTests
 	/// EngineHost.Back runs the frame of the key press; the release is queued for the next frame.
 	/// Then the popup's scale tween has time to open or close.
 	/// </summary>
-	static void PressBack()
+	internal static void PressBack()
 	{
 		EngineHost.Back();
 		EngineHost.RunSeconds(0.5f);
 	}
 
-	static string Label(string path)
+	internal static string Label(string path)
 	{
 		GameObject go = EngineHost.FindPath(path);
 		Assert.NotNull(go);
