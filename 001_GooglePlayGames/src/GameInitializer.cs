@@ -142,6 +142,10 @@ public class GameInitializer : MonoBehaviour
 		TweenScale popUpTween = PopUpController.Instance.transform.Find("Center").GetComponent<TweenScale>();
 		popUpTween.from = Vector3.zero;
 		popUpTween.enabled = false;
+
+		GameObject assetBundles = new GameObject("AssetBundles");
+		assetBundles.AddComponent<AssetBundleUnload>();
+		assetBundles.AddComponent<AssetBundleUpdater>();
 	}
 
 	/// <summary>

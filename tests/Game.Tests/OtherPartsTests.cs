@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class OtherPartsTests
+{
+	/// <summary>
+	/// A bundle server on 127.0.0.1 that answers a Range request with at most 4096 bytes, so a
+	/// download takes several chunks; it records each Range header.
+	/// </summary>
+	sealed class BundleServer : IDisposable
+	{
+		readonly HttpListener m_Listener = new HttpListener();
+		readonly Dictionary<string, byte[]> m_Files;
+		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+		public readonly List<string> Ranges = new List<string>();
+
+		public BundleServer(Dictionary<string, byte[]> files)
+		{
+			m_Files = files;
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			m_Listener.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		}
+
+		void Serve()
+		{
+			while (m_Listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try
+				{
+					ctx = m_Listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				byte[] data;
+				if (!m_Files.TryGetValue(ctx.Request.Url.AbsolutePath, out data))
+				{
+					ctx.Response.StatusCode = 404;
+					ctx.Response.Close();
+					continue;
+				}
+				string range = ctx.Request.Headers["Range"];
+				int from = 0;
+				int to = data.Length - 1;
+				if (range != null)
+				{
+					lock (Ranges)
+					{
+						Ranges.Add(ctx.Request.Url.AbsolutePath + " " + range);
+					}
+					string[] ends = range.Substring("bytes=".Length).Split('-');
+					from = int.Parse(ends[0]);
+					to = Math.Min(Math.Min(int.Parse(ends[1]), to), from + 4095);
+					ctx.Response.StatusCode = 206;
+				}
+				ctx.Response.ContentLength64 = to - from + 1;
+				ctx.Response.OutputStream.Write(data, from, to - from + 1);
+				ctx.Response.Close();
+			}
+		}
+
+		public void Dispose()
+		{
+			m_Listener.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER", m_OldServer);
+		}
+	}
+
+	static byte[] Bytes(int length, int seed)
+	{
+		byte[] data = new byte[length];
+		new System.Random(seed).NextBytes(data);
+		return data;
+	}
+
+	static void WaitForFile(string path, int length)
+	{
+		for (int i = 0; i < 200 && (!File.Exists(path) || new FileInfo(path).Length != length); i++)
+		{
+			Thread.Sleep(50);
+		}
+	}
+
+	[Fact]
+	public void J37_MenuDownloadsEssentialBundlesResumingAPartialFile()
+	{
+		MenuTests.Boot();
+		string dir = Application.persistentDataPath;
+		Assert.False(File.Exists(Path.Combine(dir, "robots")));
+
+		byte[] robots = Bytes(20000, 1);
+		byte[] arenas = Bytes(9000, 2);
+		File.WriteAllBytes(Path.Combine(dir, "robots"), new ArraySegment<byte>(robots, 0, 12000).ToArray());
+		File.WriteAllBytes(Path.Combine(dir, "arenas"), Bytes(9500, 3));
+		File.WriteAllText(Path.Combine(dir, "AssetBundleList.xml"),
+			"<Root><Asset_Bundles><A><Name>robots</Name><Type>RESOURCE</Type><Essential>YES</Essential><Version>2</Version></A>"
+			+ "<B><Name>arenas</Name><Type>SCENE</Type><Essential>YES</Essential><Version>1</Version></B>"
+			+ "<C><Name>extras</Name><Type>RESOURCE</Type><Essential>NO</Essential><Version>1</Version></C></Asset_Bundles></Root>");
+
+		using (BundleServer server = new BundleServer(new Dictionary<string, byte[]> { { "/robots", robots }, { "/arenas", arenas }, { "/extras", arenas } }))
+		{
+			Application.LoadLevel("GameMenu");
+			EngineHost.RunFrames(2);
+			WaitForFile(Path.Combine(dir, "robots"), robots.Length);
+			WaitForFile(Path.Combine(dir, "arenas"), arenas.Length);
+			Assert.Equal(robots, File.ReadAllBytes(Path.Combine(dir, "robots")));
+			// A local file longer than the served one is dropped and fetched again from the start.
+			Assert.Equal(arenas, File.ReadAllBytes(Path.Combine(dir, "arenas")));
+			Assert.False(File.Exists(Path.Combine(dir, "extras")));
+			lock (server.Ranges)
+			{
+				Assert.StartsWith("/robots bytes=12000-", server.Ranges.Find(r => r.StartsWith("/robots")));
+				Assert.StartsWith("/arenas bytes=0-", server.Ranges.Find(r => r.StartsWith("/arenas")));
+			}
+		}
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J37_BundleListFieldsFromThePackagedListOrTheSavedCopy()
+	{
+		MenuTests.Boot();
+		List<AssetsBundleInfo> list = new List<AssetsBundleInfo>();
+		new AssetBundleXmlReader(AssetBundleUpdater.BundleListName, ABXMLReaderBase.eParserType.LOCAL_DATA, true).FillAllABData(ref list);
+		AssetsBundleInfo packaged = Assert.Single(list);
+		Assert.Equal("robots", packaged.BundleName);
+		Assert.Equal(eAssetBundleType.RESOURCE, packaged.BundleType);
+		Assert.True(packaged.IsEssential);
+		Assert.Equal(1, packaged.BundleVersion);
+		Assert.Null(new AssetBundleXmlReader(AssetBundleUpdater.BundleListName, ABXMLReaderBase.eParserType.LOCAL_DATA, false).m_Xml);
+
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "AssetBundleList.xml"),
+			"<Root><Asset_Bundles><X><Name>arenas</Name><Type>scene</Type><Essential>yes</Essential><Version>7</Version></X></Asset_Bundles></Root>");
+		new AssetBundleXmlReader(AssetBundleUpdater.BundleListName, ABXMLReaderBase.eParserType.LOCAL_DATA, false).FillAllABData(ref list);
+		Assert.Equal(2, list.Count);
+		Assert.Equal("arenas", list[1].BundleName);
+		Assert.Equal(eAssetBundleType.SCENE, list[1].BundleType);
+		Assert.False(list[1].IsEssential);
+		Assert.Equal(7, list[1].BundleVersion);
+		Assert.Equal(ABXMLReaderBase.NULL, list[1].SceneList);
+	}
+}
