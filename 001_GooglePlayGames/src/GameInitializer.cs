@@ -146,6 +146,10 @@ public class GameInitializer : MonoBehaviour
 		GameObject assetBundles = new GameObject("AssetBundles");
 		assetBundles.AddComponent<AssetBundleUnload>();
 		assetBundles.AddComponent<AssetBundleUpdater>();
+
+		GameObject debugTools = new GameObject("DebugTools");
+		AddChild(debugTools, "NavigationController").AddComponent<NavigationController>();
+		AddChild(debugTools, "cheatConsole").AddComponent<cheatConsole>();
 	}
 
 	/// <summary>

@@ -95,6 +95,12 @@ namespace UnityEngine
 		public static void Tap(string path)
 		{
 			GameObject target = FindPath(path);
+			if (target == null && path != null && GUI.s_Buttons.Contains(path.Trim()))
+			{
+				GUI.s_Pressed = path.Trim();
+				RunFrames(1);
+				return;
+			}
 			if (target == null)
 			{
 				throw new InvalidOperationException("no active object at " + path);
@@ -179,6 +185,10 @@ namespace UnityEngine
 				}
 				sb.Append('\n');
 			}
+			foreach (string caption in GUI.s_Buttons)
+			{
+				sb.Append("GUI button : ").Append(caption).Append('\n');
+			}
 			return sb.ToString();
 		}
 
@@ -199,6 +209,7 @@ namespace UnityEngine
 			LastException = null;
 			ExceptionCount = 0;
 			OpenedUrls.Clear();
+			GUI.s_Buttons.Clear();
 			ResetExtra();
 		}
 	}

@@ -443,6 +443,9 @@ namespace UnityEngine
 				CoroutinePhase(false);
 				InvokePhase();
 				UpdatePhase("LateUpdate");
+				GUI.s_Buttons.Clear();
+				UpdatePhase("OnGUI");
+				GUI.s_Pressed = null;
 				s_inEndOfFrame = true;
 				CoroutinePhase(true);
 				DestroyPhase();

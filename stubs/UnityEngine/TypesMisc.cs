@@ -49,12 +49,22 @@ namespace UnityEngine
 			set { s_Skin = value ?? new GUISkin(); }
 		}
 
+		internal static readonly System.Collections.Generic.List<string> s_Buttons = new System.Collections.Generic.List<string>();
+		internal static string s_Pressed;
+
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 		}
 
 		public static bool Button(Rect position, string text)
 		{
+			string caption = (text ?? "").Trim();
+			s_Buttons.Add(caption);
+			if (s_Pressed != null && s_Pressed == caption)
+			{
+				s_Pressed = null;
+				return true;
+			}
 			return false;
 		}
 	}

@@ -154,4 +154,29 @@ public class OtherPartsTests
 		Assert.Equal(7, list[1].BundleVersion);
 		Assert.Equal(ABXMLReaderBase.NULL, list[1].SceneList);
 	}
+
+	[Fact]
+	public void J40_DebugMenuButtonsSetTheFightOptionsAndPlayLoadsTheLevel()
+	{
+		MenuTests.Boot();
+		Assert.NotNull(EngineHost.FindPath("DebugTools/NavigationController"));
+		Assert.Null(EngineHost.FindPath("DebugTools/cheatConsole"));
+		Globals.bIsSwipeInput = true;
+		Globals.m_animationType = 1;
+		EngineHost.Tap("Level Name : garage_arena");
+		EngineHost.Tap("AnimationType : 1");
+		EngineHost.Tap("Swipe Based Input");
+		EngineHost.RunFrames(1);
+		Assert.Contains("GUI button : Level Name : temple_ruined", EngineHost.DescribeScreen());
+		Assert.Contains("GUI button : Button Base Input", EngineHost.DescribeScreen());
+		Assert.False(Globals.bIsSwipeInput);
+		Assert.Equal(2, Globals.m_animationType);
+
+		EngineHost.Tap("PLAY");
+		EngineHost.RunFrames(3);
+		Assert.Equal("temple_ruined", Globals.NextLeveltoLoad);
+		Assert.Null(GameObject.Find("MainMenu"));
+		Globals.bIsSwipeInput = true;
+		Globals.m_animationType = 1;
+	}
 }
