@@ -150,6 +150,9 @@ public class GameInitializer : MonoBehaviour
 		GameObject debugTools = new GameObject("DebugTools");
 		AddChild(debugTools, "NavigationController").AddComponent<NavigationController>();
 		AddChild(debugTools, "cheatConsole").AddComponent<cheatConsole>();
+
+		URFMoreGamesNew moreGames = AddChild(menu.transform.Find(MainMenuContoller.FirstScreenName).GetComponent<LandingScreen>().m_Center.gameObject, "more_games").AddComponent<URFMoreGamesNew>();
+		EventDelegate.Add(moreGames.MoreGameBtn.AddComponent<UIButton>().onClick, moreGames.OnClick);
 	}
 
 	/// <summary>

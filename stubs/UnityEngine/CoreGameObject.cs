@@ -24,6 +24,18 @@ namespace UnityEngine
 		{
 		}
 
+		public GameObject(string name, params Type[] components)
+			: this(name, Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform), false)
+		{
+			foreach (Type t in components)
+			{
+				if (!typeof(Transform).IsAssignableFrom(t))
+				{
+					AddComponent(t);
+				}
+			}
+		}
+
 		internal GameObject(string name, Type transformType, bool asAsset)
 		{
 			this.name = name;

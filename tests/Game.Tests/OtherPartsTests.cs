@@ -179,4 +179,38 @@ public class OtherPartsTests
 		Globals.bIsSwipeInput = true;
 		Globals.m_animationType = 1;
 	}
+
+	[Fact]
+	public void J39_MoreGamesCarouselFromTheServerList()
+	{
+		const string games = "[{\"m_BannerImageName\":\"arena_banner\",\"m_GooglePlayStoreLink\":\"https://store/arena\",\"m_DownloadBtnTxt\":\"GET ARENA\"},"
+			+ "{\"m_BannerImageName\":\"racer_banner\",\"m_GooglePlayStoreLink\":\"https://store/racer\",\"m_DownloadBtnTxt\":\"GET RACER\"}]";
+		using (new BundleServer(new Dictionary<string, byte[]> { { "/games.json", System.Text.Encoding.UTF8.GetBytes(games) } }))
+		{
+			MenuTests.Boot();
+			Assert.Equal("arena_banner", EngineHost.FindPath("landing_screen/m_Center/more_games/MoreGameImage").GetComponent<UITexture>().mainTexture.name);
+			Assert.Equal("GET ARENA", MenuTests.Label("MoreGames/carousel/download_button/label"));
+			EngineHost.Tap("MoreGames/carousel/next_button");
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal("GET RACER", MenuTests.Label("MoreGames/carousel/download_button/label"));
+			EngineHost.Tap("MoreGames/carousel/next_button");
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal("GET ARENA", MenuTests.Label("MoreGames/carousel/download_button/label"));
+			EngineHost.Tap("MoreGames/carousel/previous_button");
+			EngineHost.RunSeconds(0.5f);
+			EngineHost.Tap("MoreGames/carousel/download_button");
+			Assert.Equal(new[] { "https://store/racer" }, EngineHost.OpenedUrls);
+
+			EngineHost.Tap("MoreGames/carousel/close_button");
+			Assert.Null(EngineHost.FindPath("MoreGames/carousel"));
+			EngineHost.Tap("landing_screen/m_Center/more_games/MoreGameBtn");
+			Assert.Equal("GET RACER", MenuTests.Label("MoreGames/carousel/download_button/label"));
+		}
+
+		// Without the server the button stays hidden and nothing opens.
+		MenuTests.Boot();
+		Assert.Null(EngineHost.FindPath("landing_screen/m_Center/more_games/MoreGameBtn"));
+		Assert.Null(EngineHost.FindPath("MoreGames/carousel"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
 }
