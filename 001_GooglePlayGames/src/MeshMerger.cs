@@ -36,7 +36,7 @@ public class MeshMerger : MonoBehaviour
 			
 			// Materials come from the first filter only and apply to the whole merged mesh, so
 			// every part is assumed to share one material layout.
-			if (materials==null) 
+			if (materials==null || materials.Length==0) 
 			{
 				materials = filter.gameObject.GetComponent<Renderer>().sharedMaterials;
 			}

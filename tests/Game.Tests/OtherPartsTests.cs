@@ -213,4 +213,42 @@ public class OtherPartsTests
 		Assert.Null(EngineHost.FindPath("MoreGames/carousel"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+
+	static MeshFilter MeshPart(Transform parent, string name, Vector3 offset, Material material)
+	{
+		GameObject part = new GameObject(name);
+		part.transform.parent = parent;
+		Mesh mesh = new Mesh();
+		mesh.vertices = new[] { offset, offset + Vector3.right, offset + Vector3.up };
+		mesh.normals = new[] { Vector3.forward, Vector3.forward, Vector3.forward };
+		mesh.uv = new[] { Vector2.zero, new Vector2(1f, 0f), new Vector2(0f, 1f) };
+		mesh.triangles = new[] { 0, 1, 2 };
+		MeshFilter filter = part.AddComponent<MeshFilter>();
+		filter.mesh = mesh;
+		part.AddComponent<MeshRenderer>().sharedMaterial = material;
+		return filter;
+	}
+
+	[Fact]
+	public void J38_MeshMergerJoinsTheChildMeshesIntoOneSkinnedMesh()
+	{
+		EngineHost.Reset();
+		Material material = new Material();
+		material.name = "robot";
+		GameObject robot = new GameObject("robot");
+		MeshFilter torso = MeshPart(robot.transform, "torso", Vector3.zero, material);
+		MeshFilter arm = MeshPart(robot.transform, "arm", new Vector3(5f, 0f, 0f), material);
+		robot.AddComponent<MeshMerger>();
+
+		SkinnedMeshRenderer skin = robot.GetComponent<SkinnedMeshRenderer>();
+		Mesh merged = skin.sharedMesh;
+		Assert.Equal(new[] { Vector3.zero, Vector3.right, Vector3.up, new Vector3(5f, 0f, 0f), new Vector3(6f, 0f, 0f), new Vector3(5f, 1f, 0f) }, merged.vertices);
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, merged.triangles);
+		Assert.Equal(6, merged.uv.Length);
+		Assert.Equal(new[] { 0, 0, 0, 1, 1, 1 }, Array.ConvertAll(merged.boneWeights, w => w.boneIndex0));
+		Assert.Equal(new[] { torso.transform, arm.transform }, skin.bones);
+		Assert.Equal("robot", skin.sharedMaterials[0].name.Replace(" (Instance)", ""));
+		Assert.False(torso.GetComponent<MeshRenderer>().enabled);
+		Assert.False(arm.GetComponent<MeshRenderer>().enabled);
+	}
 }
