@@ -119,6 +119,10 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layerName)
 		{
+			if (string.IsNullOrEmpty(layerName))
+			{
+				return -1;
+			}
 			int layer = s_Names.IndexOf(layerName);
 			if (layer < 0 && !string.IsNullOrEmpty(layerName) && s_Names.Count < 32)
 			{
