@@ -31,6 +31,7 @@ public static class Program
 			case "wait": EngineHost.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "screen": Console.Write(EngineHost.DescribeScreen()); break;
 			case "quit": return 0;
+			case "set": SetWidget(arg); break;
 			case "": break;
 			default: Console.Error.WriteLine("unknown command: " + line); break;
 			}
@@ -41,5 +42,21 @@ public static class Program
 			Console.Write(EngineHost.DescribeScreen());
 		}
 		return 0;
+	}
+
+	static void SetWidget(string arg)
+	{
+		int space = arg.LastIndexOf(' ');
+		string path = arg.Substring(0, space);
+		string value = arg.Substring(space + 1);
+		bool flag;
+		if (bool.TryParse(value, out flag))
+		{
+			EngineHost.SetToggle(path, flag);
+		}
+		else
+		{
+			EngineHost.SetSlider(path, float.Parse(value, CultureInfo.InvariantCulture));
+		}
 	}
 }

@@ -131,6 +131,7 @@ public class GameInitializer : MonoBehaviour
 			}
 		}
 		AddChild(menu, "inbox_reward_screen").AddComponent<InboxRewardScreen>();
+		BuildSettingScreen(menu.transform.Find("setting_screen").GetComponent<SettingScreen>());
 
 		if (!HasPopUpRoot())
 		{
@@ -178,6 +179,40 @@ public class GameInitializer : MonoBehaviour
 		{
 			AddChild(showCase.m_BottomRight.Find(group).gameObject, group.Substring(2) + "_button");
 		}
+	}
+
+	/// <summary>
+	/// The settings screen's five tab roots under its centre: the setting tab with the sliders (wired
+	/// to the screen's volume handlers), the damage and video toggles, the Facebook button and the
+	/// device id; the language tab with its ten buttons; the social tab's links; the about and help
+	/// scroll lists.
+	/// </summary>
+	static void BuildSettingScreen(SettingScreen setting)
+	{
+		Transform center = setting.m_Center;
+		foreach (string root in new string[] { "setting_root", "Language_root", "About_root", "Social_root", "Help_root" })
+		{
+			setting.transform.Find(root).parent = center;
+		}
+		GameObject settingRoot = center.Find("setting_root").gameObject;
+		EventDelegate.Add(AddChild(settingRoot, "SliderMusic").AddComponent<UISlider>().onChange, setting.OnValueChangeForMusicSlider);
+		EventDelegate.Add(AddChild(settingRoot, "SliderSfx").AddComponent<UISlider>().onChange, setting.OnValueChangeForSfxSlider);
+		foreach (string child in new string[] { "Damage", "EnableVideo", "FaceBookButton", "DeviceId" })
+		{
+			AddChild(settingRoot, child);
+		}
+		foreach (string tab in new string[] { "1_setting_button", "2_language_button", "3_about_button", "4_social_button", "5_help_button" })
+		{
+			AddChild(center.gameObject, tab).AddComponent<UIToggle>().group = 1;
+		}
+		for (int i = 1; i <= 10; i++)
+		{
+			AddChild(center.Find("Language_root").gameObject, i.ToString()).AddComponent<UIToggle>().group = 2;
+		}
+		AddChild(center.Find("Social_root").gameObject, "News");
+		AddChild(center.Find("Social_root").gameObject, "VisitForums");
+		setting.transform.Find("rootAbout").parent = center.Find("About_root");
+		setting.transform.Find("rootHelp").parent = center.Find("Help_root");
 	}
 
 	static bool HasPopUpRoot()

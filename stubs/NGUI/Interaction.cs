@@ -117,9 +117,13 @@ public class UIButton : UIButtonColor
 
 public class UIToggle : MonoBehaviour
 {
+	static readonly List<UIToggle> s_List = new List<UIToggle>();
+
 	public static UIToggle current;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	public int group;
 
 	bool m_Value;
 
@@ -133,6 +137,16 @@ public class UIToggle : MonoBehaviour
 				return;
 			}
 			m_Value = value;
+			if (value && group != 0)
+			{
+				foreach (UIToggle other in s_List.ToArray())
+				{
+					if (other != this && other != null && other.group == group)
+					{
+						other.value = false;
+					}
+				}
+			}
 			UIToggle previous = current;
 			current = this;
 			EventDelegate.Execute(onChange);
@@ -140,9 +154,19 @@ public class UIToggle : MonoBehaviour
 		}
 	}
 
+	void Awake()
+	{
+		s_List.Add(this);
+	}
+
+	void OnDestroy()
+	{
+		s_List.Remove(this);
+	}
+
 	void OnClick()
 	{
-		if (enabled && !NGUITools.IsClickBlocked(gameObject))
+		if (enabled && !NGUITools.IsClickBlocked(gameObject) && !(group != 0 && m_Value))
 		{
 			value = !m_Value;
 		}
