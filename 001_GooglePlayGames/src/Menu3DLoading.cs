@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class Menu3DLoading : MonoBehaviour 
 {
+	void Awake()
+	{
+		ZalreLia.ZalreLiaManager.Initialize();
+	}
+
 	void Start () 
 	{
 		BaseScreen.SelectDefaultLangauge();

@@ -1,4 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using I2.Loc;
 using UnityEngine;
 using Xunit;
@@ -6,6 +12,62 @@ using Xunit;
 [Collection("Engine")]
 public class SettingsSdkTests
 {
+	/// <summary>
+	/// An in-process server on 127.0.0.1 that answers each path with its reply (404 otherwise) and
+	/// records the requests as "METHOD path body".
+	/// </summary>
+	sealed class ReplyServer : IDisposable
+	{
+		readonly HttpListener m_Listener = new HttpListener();
+		public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
+		public readonly List<string> Requests = new List<string>();
+		public readonly string Url;
+
+		public ReplyServer()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Url = "http://127.0.0.1:" + port;
+			m_Listener.Prefixes.Add(Url + "/");
+			m_Listener.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		void Serve()
+		{
+			while (m_Listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = m_Listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+				string reply;
+				lock (Requests)
+				{
+					Requests.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body);
+					Replies.TryGetValue(context.Request.Url.AbsolutePath, out reply);
+				}
+				context.Response.StatusCode = reply != null ? 200 : 404;
+				byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "not found");
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+			}
+		}
+
+		public void Dispose()
+		{
+			m_Listener.Close();
+		}
+	}
+
 	static void WithServer(string server, Action body)
 	{
 		string old = Environment.GetEnvironmentVariable("GAME_SERVER");
@@ -89,5 +151,70 @@ public class SettingsSdkTests
 		Assert.Equal(0.6f, saved.m_EventSound);
 		Assert.Equal(!damage, Globals.bIsDamageButtonTick);
 		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	const string VariablesPath = "/gameapi/getGameVariable/TAGTEAM3_ANDROID_GAME_ID";
+
+	static bool FreeRechargeShown()
+	{
+		MainMenuContoller.Instance.PushScreen("energy_buy_screen");
+		EngineHost.RunSeconds(0.5f);
+		return EngineHost.FindPath("energy_buy_screen/m_BottomRight/free_recharge_btn") != null;
+	}
+
+	[Fact]
+	public void J33_GameVariablesAndFilesFromTheServerAndSavedForOffline()
+	{
+		using (ReplyServer server = new ReplyServer())
+		{
+			server.Replies[VariablesPath] = "{\"variables\":{\"free_energy_on_off\":\"y \",\"des_prepone_cost\":\"7\"}," +
+				"\"files\":[{\"name\":\"balance.txt\",\"url\":\"http://cdn.studio.example/t3/balance.txt\",\"version\":\"2\",\"isRequiredOnLaunch\":\"Y\"}," +
+				"{\"name\":\"extra.txt\",\"url\":\"http://cdn.studio.example/t3/extra.txt\",\"version\":\"1\",\"isRequiredOnLaunch\":\"N\"}]}";
+			server.Replies["/t3/balance.txt"] = "balance data";
+			server.Replies["/t3/extra.txt"] = "extra data";
+			WithServer(server.Url, () =>
+			{
+				MenuTests.Boot();
+				Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
+				Assert.Equal(7, ZalreLia.GameBalancing.GameBalancingPlugin.GetVariableValue<int>("des_prepone_cost", 5));
+				Assert.Equal(5, ZalreLia.GameBalancing.GameBalancingPlugin.GetVariableValue<int>("missing", 5));
+				Assert.True(ZalreLia.GameBalancing.GameBalancingPlugin.IsAllRequiredFilesDownloadComplete());
+				Assert.Equal("balance data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("balance.txt"));
+				Assert.True(ZalreLia.GameBalancing.GameBalancingPlugin.IsAllFilesDownloaded());
+				Assert.Equal("extra data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("extra.txt"));
+				Assert.True(FreeRechargeShown());
+
+				// A new version of a required file on the server is reported as a change.
+				bool? changed = null;
+				ZalreLia.GameBalancing.GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+				EngineHost.RunSeconds(0.5f);
+				Assert.False(changed);
+				server.Replies[VariablesPath] = server.Replies[VariablesPath].Replace("\"version\":\"2\"", "\"version\":\"3\"");
+				ZalreLia.GameBalancing.GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+				EngineHost.RunSeconds(0.5f);
+				Assert.True(changed);
+			});
+		}
+
+		// Offline, the variables saved by the last download are used, and the downloaded files stay.
+		string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		EngineHost.Reset();
+		Program.RegisterScenes();
+		EngineHost.LoadScene("Menu3DLoading");
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(dataDir, Environment.GetEnvironmentVariable("GAME_DATA_DIR"));
+		Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
+		Assert.Equal("balance data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("balance.txt"));
+
+		// Without any download the variables are empty and the callers' defaults apply.
+		MenuTests.Boot();
+		Assert.Equal(string.Empty, PluginsManagerValue("free_energy_on_off"));
+		Assert.False(FreeRechargeShown());
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static string PluginsManagerValue(string name)
+	{
+		return ZalreLia.PluginsManager.GetVariableValue(name);
 	}
 }

@@ -1,6 +1,6 @@
 using System;
-using UnityEngine;
 using ZalreLia.CPPHelper;
+using ZalreLia.GameBalancing;
 using ZalreLia.PELLERIA;
 using ZalreLia.Utilities;
 
@@ -18,19 +18,29 @@ namespace ZalreLia
 				return;
 			}
 
-			string timeStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-			PELLERIAEventBase pelleriaEvent = new PELLERIAEventBase(eventName, subEvent, currencyName, currencyValue, accountBalance, timeStamp);
+			PELLERIAEventBase pelleriaEvent = new PELLERIAEventBase();
+			pelleriaEvent.name = eventName;
+			pelleriaEvent.subEvent = subEvent;
+			pelleriaEvent.currencyName = currencyName;
+			pelleriaEvent.currencyValue = currencyValue;
+			pelleriaEvent.accountBalance = accountBalance;
+			pelleriaEvent.timeStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+			pelleriaEvent.gameVersion = DeviceInfoManager.GetBuildVersion();
 
 			ZalreLiaCPPManager.SendPELLERIAEvent(pelleriaEvent.name, pelleriaEvent.subEvent, pelleriaEvent.currencyName, pelleriaEvent.currencyValue, pelleriaEvent.accountBalance);
+			PELLERIAManager.SendPELLERIA(pelleriaEvent);
+		}
 
-			Debug.Log(string.Format("PELLERIA {0}={1} {2}={3} {4}={5} {6}={7} {8}={9} {10}={11} {12}={13}",
-				PELLERIAEventKeys.NAME, pelleriaEvent.name,
-				PELLERIAEventKeys.SUB_EVENT_NAME, pelleriaEvent.subEvent,
-				PELLERIAEventKeys.CURRENCY_TYPE, pelleriaEvent.currencyName,
-				PELLERIAEventKeys.CURRENCY_VALUE, pelleriaEvent.currencyValue,
-				PELLERIAEventKeys.ACCOUNT_BALANCE, pelleriaEvent.accountBalance,
-				PELLERIAEventKeys.TIME_STAMP, pelleriaEvent.timeStamp,
-				InfoKeys.GAME_VERSION, pelleriaEvent.gameVersion));
+		/// <summary>
+		/// Starts the SDK in the boot scene: device info and native helpers, the analytics transport,
+		/// and the game variables download.
+		/// </summary>
+		public static void Initialize()
+		{
+			ZalreLiaCPPManager.Initialize();
+			RGPELLERIAManager.Initialize();
+			ZalreLiaCPPManager.InitializeRGAnalytics();
+			GameBalancingPlugin.Initialize(I2.Loc.LocalizationManager.CurrentLanguage, false, null);
 		}
 
 		public static void RegisterRGPushNotification()
