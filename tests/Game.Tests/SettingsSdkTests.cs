@@ -8,6 +8,12 @@ using System.Threading;
 using I2.Loc;
 using UnityEngine;
 using Xunit;
+using ZalreLia;
+using ZalreLia.GameBalancing;
+using ZalreLia.IAPVerification;
+using ZalreLia.PricingTool;
+using ZalreLia.ReedemRewardAPI;
+using ZalreLia.Utilities;
 
 [Collection("Engine")]
 public class SettingsSdkTests
@@ -176,21 +182,21 @@ public class SettingsSdkTests
 			{
 				MenuTests.Boot();
 				Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
-				Assert.Equal(7, ZalreLia.GameBalancing.GameBalancingPlugin.GetVariableValue<int>("des_prepone_cost", 5));
-				Assert.Equal(5, ZalreLia.GameBalancing.GameBalancingPlugin.GetVariableValue<int>("missing", 5));
-				Assert.True(ZalreLia.GameBalancing.GameBalancingPlugin.IsAllRequiredFilesDownloadComplete());
-				Assert.Equal("balance data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("balance.txt"));
-				Assert.True(ZalreLia.GameBalancing.GameBalancingPlugin.IsAllFilesDownloaded());
-				Assert.Equal("extra data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("extra.txt"));
+				Assert.Equal(7, GameBalancingPlugin.GetVariableValue<int>("des_prepone_cost", 5));
+				Assert.Equal(5, GameBalancingPlugin.GetVariableValue<int>("missing", 5));
+				Assert.True(GameBalancingPlugin.IsAllRequiredFilesDownloadComplete());
+				Assert.Equal("balance data", GameBalancingPlugin.GetFileData("balance.txt"));
+				Assert.True(GameBalancingPlugin.IsAllFilesDownloaded());
+				Assert.Equal("extra data", GameBalancingPlugin.GetFileData("extra.txt"));
 				Assert.True(FreeRechargeShown());
 
 				// A new version of a required file on the server is reported as a change.
 				bool? changed = null;
-				ZalreLia.GameBalancing.GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+				GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
 				EngineHost.RunSeconds(0.5f);
 				Assert.False(changed);
 				server.Replies[VariablesPath] = server.Replies[VariablesPath].Replace("\"version\":\"2\"", "\"version\":\"3\"");
-				ZalreLia.GameBalancing.GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+				GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
 				EngineHost.RunSeconds(0.5f);
 				Assert.True(changed);
 			});
@@ -204,7 +210,7 @@ public class SettingsSdkTests
 		EngineHost.RunSeconds(3f);
 		Assert.Equal(dataDir, Environment.GetEnvironmentVariable("GAME_DATA_DIR"));
 		Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
-		Assert.Equal("balance data", ZalreLia.GameBalancing.GameBalancingPlugin.GetFileData("balance.txt"));
+		Assert.Equal("balance data", GameBalancingPlugin.GetFileData("balance.txt"));
 
 		// Without any download the variables are empty and the callers' defaults apply.
 		MenuTests.Boot();
@@ -216,5 +222,179 @@ public class SettingsSdkTests
 	static string PluginsManagerValue(string name)
 	{
 		return ZalreLia.PluginsManager.GetVariableValue(name);
+	}
+
+	[Fact]
+	public void J31_PluginSetupPerProjectBlanksDisabledPlugins()
+	{
+		PluginsManager urf = new PluginsManager();
+		ProjectManager.InitilizePlugins(urf, ProjectNames.TagTeam3_URF);
+		Assert.True(urf.isAnalyticsEnabled && urf.isPricingPluginEnabled && urf.isGameBalancingPluginEnabled && urf.isPushNotificationEnabled);
+		Assert.Equal("http://gvt3.studio.example/gameapi/getGameVariable/", urf.gameVariableApiUrl);
+		Assert.Equal("http://rgaeft3.studio.example/", urf.GetDefaultUrlToSendPELLERIA());
+		Assert.Equal("TAGTEAM3_ANDROID_GAME_ID", PluginsManager.gameId);
+
+		PluginsManager realSteel = new PluginsManager();
+		ProjectManager.InitilizePlugins(realSteel, ProjectNames.RealSteel);
+		Assert.False(realSteel.isGameBalancingPluginEnabled);
+		Assert.Equal(string.Empty, realSteel.gameVariableApiUrl);
+		Assert.Equal(string.Empty, realSteel.pricingToolUrl);
+		Assert.Equal("http://aws.verify.example/", realSteel.iapVerificationUrl);
+
+		PluginsManager friends = new PluginsManager();
+		ProjectManager.InitilizePlugins(friends, ProjectNames.RealSteelFriends);
+		Assert.Equal(string.Empty, friends.pelleriaCheckUrl);
+		Assert.Equal(string.Empty, friends.GetDefaultUrlToSendPELLERIA());
+
+		PluginsManager disco = new PluginsManager();
+		ProjectManager.InitilizePlugins(disco, ProjectNames.DiscoPanda);
+		Assert.Equal("http://pushdp.studio.example/DiscoPanda/", disco.pushNotificationUrl);
+
+		// On an Amazon device the Amazon game id is used.
+		DeviceInfoAmazon.Initialize();
+		try
+		{
+			Assert.Equal("TAGTEAM3_AMAZON_GAME_ID", PluginsManager.gameId);
+		}
+		finally
+		{
+			DeviceInfoManager.Initialize(new DeviceInfo());
+		}
+	}
+
+	static string CaptureLog(Action body)
+	{
+		TextWriter old = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			body();
+		}
+		finally
+		{
+			Console.SetError(old);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void J32_AnalyticsEventGoesThroughTheTransportWithNetworkState()
+	{
+		MenuTests.Boot();
+		EngineHost.Tap("landing_screen/m_Center/mode_setting");
+		string fields = ";;;;;;;;;;;;;;;;;;;;;;;;;";
+		string offline = CaptureLog(() => EngineHost.Tap("setting_root/Damage"));
+		Assert.Contains("PELLERIA NetworkStatus=offline Name=Settings Subevent=" + (Globals.bIsDamageButtonTick ? "DT_On" : "DT_Off") + fields + " to http://rgaeft3.studio.example/", offline);
+		string online = null;
+		WithServer("http://127.0.0.1:9", () => online = CaptureLog(() => ZalreLiaManager.SendAnalyticsEvent("Shop", "Packs", "2", "100", "500")));
+		Assert.Contains("PELLERIA NetworkStatus=online Name=Shop Subevent=Packs" + fields + " to", online);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	const string RedeemPath = "/rewardsapi/redeemReward";
+
+	static string Encoded(string json)
+	{
+		return Convert.ToBase64String(Encoding.UTF8.GetBytes(json));
+	}
+
+	static ReedemRewardData Redeem(string code)
+	{
+		ReedemRewardData result = null;
+		ReedemReward.Reedem(code, data => result = data);
+		EngineHost.RunSeconds(0.5f);
+		Assert.NotNull(result);
+		return result;
+	}
+
+	[Fact]
+	public void J34_RedeemCodeAgainstTheServerErrorsAndOffline()
+	{
+		MenuTests.Boot();
+		ReedemRewardData offline = Redeem("OFFLINE1");
+		Assert.True(offline.IsError);
+		Assert.Equal(Error.E000, offline.ErrorCode);
+
+		using (ReplyServer server = new ReplyServer())
+		{
+			WithServer(server.Url, () =>
+			{
+				server.Replies[RedeemPath] = Encoded("{\"status\":\"ok\",\"developerData\":\"GoldPoint:500\"}");
+				ReedemRewardData reward = Redeem("GOLD500");
+				Assert.False(reward.IsError);
+				Assert.Equal("GoldPoint:500", reward.DeveloperData);
+				Assert.True(reward.DidSendAckToServer);
+				Assert.Contains(server.Requests, r => r.StartsWith("POST " + RedeemPath) && r.Contains("\"redeemId\":\"GOLD500\"") &&
+					r.Contains("\"gameId\":\"TAGTEAM3_ANDROID_GAME_ID\"") && r.Contains("\"requestType\":\"reedemReward\""));
+				Assert.Equal(2, server.Requests.Count);
+
+				// Once the game marks it collected, the code is answered locally as already collected.
+				reward.IsCollected = true;
+				ReedemRewardData again = Redeem("GOLD500");
+				Assert.Equal(Error.E003, again.ErrorCode);
+				Assert.Null(again.DeveloperData);
+				Assert.Equal(2, server.Requests.Count);
+
+				// The server's error code and message; an unknown code or a reply that can't be read is E000.
+				server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E003\",\"message\":\"Code used\"}");
+				ReedemRewardData used = Redeem("USED1");
+				Assert.Equal(Error.E003, used.ErrorCode);
+				Assert.Equal("Code used", used.ErrorDesc);
+				server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E999\",\"message\":\"Bad code\"}");
+				ReedemRewardData bad = Redeem("BAD1");
+				Assert.True(bad.IsError);
+				Assert.Equal(Error.E000, bad.ErrorCode);
+				Assert.Equal("Bad code", bad.ErrorDesc);
+				server.Replies[RedeemPath] = "not encoded";
+				Assert.Equal(Error.E000, Redeem("BAD2").ErrorCode);
+				server.Replies.Remove(RedeemPath);
+				Assert.Equal(Error.E000, Redeem("BAD3").ErrorCode);
+			});
+		}
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static Dictionary<string, object> PricingItem(string id, string name, string price1, string currency1, string price2, string currency2)
+	{
+		return Json.Deserialize("{\"ItemId\":\"" + id + "\",\"ItemName\":\"" + name + "\",\"Category\":\"Packs\",\"OnSale\":\"Y\",\"Quantity\":\"3\"," +
+			"\"Price\":{\"Price1\":\"" + price1 + "\",\"Price2\":\"" + price2 + "\"},\"Currency\":{\"Currency1\":\"" + currency1 + "\",\"Currency2\":\"" + currency2 + "\"}," +
+			"\"Order\":\"1\",\"IsDiscounted\":\"N\",\"DiscountValue\":\"0\",\"HotSelling\":\"N\",\"NewItem\":\"Y\"}") as Dictionary<string, object>;
+	}
+
+	[Fact]
+	public void J35_PricingReplyParsedPricesReorderedPurchaseJson()
+	{
+		Dictionary<string, object> reply = new Dictionary<string, object>
+		{
+			{ "Items", new List<object> { PricingItem("1", "pack_1", "2.5", "Cash", "300", "Coins"), PricingItem("2", "pack_2", "40", "Coins", "", "") } }
+		};
+		ItemCollection items = new ItemCollection(reply);
+		Assert.Equal(2, items.Count);
+		Item pack = items.GetItem("pack_1");
+		Assert.Equal(1, pack.Id);
+		Assert.True(pack.IsOnSale);
+		Assert.Equal(3, pack.Quantity);
+		Assert.Equal(2.5f, pack.Price1);
+		Assert.Equal("Cash", pack.Currency1);
+		Assert.Same(pack, items.GetItem(1));
+
+		ItemCollection modified = PricingToolWrapper.GetModifiedPricingList(items);
+		Assert.NotSame(items, modified);
+		Assert.Equal(300f, modified.GetItem("pack_1").Price1);
+		Assert.Equal(2f, modified.GetItem("pack_1").Price2);
+		Assert.Equal(-1f, modified.GetItem("pack_1").Price3);
+		Assert.Equal(40f, modified.GetItem("pack_2").Price1);
+		Assert.Equal(-1f, modified.GetItem("pack_2").Price2);
+		Assert.Equal(2.5f, pack.Price1);
+		Assert.Throws<Exception>(() => new Item(new Dictionary<string, object> { { "ItemName", "no id" } }));
+
+		PurchaseDetails purchase = new PurchaseDetails("GPA.1", "1700000000", "", "0");
+		purchase.productId = "pack_1";
+		Dictionary<string, object> json = Json.Deserialize(purchase.convertToJSONString()) as Dictionary<string, object>;
+		Assert.Equal("GPA.1", json["orderId"]);
+		Assert.Equal("pack_1", json["productId"]);
+		Assert.False(json.ContainsKey("developerPayload"));
+		Assert.False(json.ContainsKey("purchaseToken"));
 	}
 }
