@@ -10,9 +10,12 @@ using UnityEngine;
 using Xunit;
 using ZalreLia;
 using ZalreLia.GameBalancing;
+using ZalreLia.CPPHelper;
 using ZalreLia.IAPVerification;
+using ZalreLia.Leaderboard;
 using ZalreLia.PricingTool;
 using ZalreLia.ReedemRewardAPI;
+using ZalreLia.SignIn;
 using ZalreLia.Utilities;
 
 [Collection("Engine")]
@@ -396,5 +399,27 @@ public class SettingsSdkTests
 		Assert.Equal("pack_1", json["productId"]);
 		Assert.False(json.ContainsKey("developerPayload"));
 		Assert.False(json.ContainsKey("purchaseToken"));
+	}
+
+	[Fact]
+	public void J36_SdkOnThisMachineUserInfoAndFacebookFriends()
+	{
+		MenuTests.Boot();
+		Assert.NotNull(GameObject.Find("ZalreLiaCPPManager"));
+		Assert.Equal(Plateform.Android, DeviceInfoManager.GetPlatform());
+		ZalreLiaCPPManager.SetPBUserId("pb_user");
+		Assert.False(PlayerPrefs.HasKey("RG_PLUGINS_PB_USER_ID_FOR_PELLERIA"));
+
+		UserInfo user = new UserInfo();
+		user.userId = "local_user";
+		user.userDetectionStatus = UserInfo.UserDetectionStatus.Unsupported;
+		Dictionary<string, object> json = JsonHelper.DeserializeObject<Dictionary<string, object>>(user.ToString());
+		Assert.Equal("local_user", json["userId"]);
+		Assert.Equal("Unsupported", json["userDetectionStatus"]);
+
+		List<string> friends = null;
+		new FBLeaderboardManager().GetFacebookFriendsData(ids => friends = ids);
+		Assert.Empty(friends);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
