@@ -36,6 +36,7 @@ public class GameInitializer : MonoBehaviour
 		"setting_screen",
 		MainMenuContoller.EditBuffScreenName,
 		"tier_unlock_screen",
+		LadderScreen.ScreenName,
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -54,6 +55,7 @@ public class GameInitializer : MonoBehaviour
 		typeof(SettingScreen),
 		typeof(EditBuffScreen),
 		typeof(TierUnlockScreen),
+		typeof(LadderScreen),
 	};
 
 	void Awake()
@@ -131,6 +133,7 @@ public class GameInitializer : MonoBehaviour
 			}
 		}
 		AddChild(menu, "inbox_reward_screen").AddComponent<InboxRewardScreen>();
+		BuildPreFightScreen(menu.transform.Find(MainMenuContoller.PrefightScreenName).GetComponent<PreFightScreen>());
 
 		if (!HasPopUpRoot())
 		{
@@ -178,6 +181,37 @@ public class GameInitializer : MonoBehaviour
 		{
 			AddChild(showCase.m_BottomRight.Find(group).gameObject, group.Substring(2) + "_button");
 		}
+	}
+
+	/// <summary>
+	/// The pre-fight screen's grids, three card slots each: the opponents of the current fight and
+	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team.
+	/// </summary>
+	static void BuildPreFightScreen(PreFightScreen prefight)
+	{
+		OpponentGridManager opponents = AddChild(prefight.m_Center.gameObject, "Opponent").AddComponent<OpponentGridManager>();
+		UnityEngine.Object.Destroy(opponents.defeatedgridElements.gameObject);
+		UnityEngine.Object.Destroy(opponents.m_AlphaBg.gameObject);
+		opponents.OpponentgridElements = new UIGrid[3];
+		for (int i = 0; i < opponents.OpponentgridElements.Length; i++)
+		{
+			opponents.OpponentgridElements[i] = AddGrid(opponents.gameObject, "OpponentGrid_" + (i + 1));
+		}
+		opponents.defeatedgridElements = AddGrid(opponents.gameObject, "DefeatedOppGrid");
+		opponents.m_AlphaBg = opponents.transform.Find("AlphaPanel/AlphaBg");
+		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
+		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);
+		player.m_gridElement = AddGrid(player.gameObject, "PlayerGrid");
+	}
+
+	static UIGrid AddGrid(GameObject parent, string name)
+	{
+		GameObject grid = AddChild(parent, name);
+		for (int i = 0; i < 3; i++)
+		{
+			AddChild(grid, "slot_" + (i + 1));
+		}
+		return grid.AddComponent<UIGrid>();
 	}
 
 	static bool HasPopUpRoot()

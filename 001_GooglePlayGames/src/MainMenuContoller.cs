@@ -386,13 +386,17 @@ public class MainMenuContoller : MonoBehaviour
 		throw new System.NotImplementedException("J25");
 	}
 
+	/// <summary>
+	/// After a tier's last fight: the ladder screen plays its rows out, then the tier unlock screen.
+	/// </summary>
 	public void ShowLadderAnimation()
 	{
-		throw new System.NotImplementedException("J18");
+		PushScreen(LadderScreen.ScreenName, null, false);
+		((LadderScreen)GetScreen(LadderScreen.ScreenName)).PlayLadderAnimation();
 	}
 
 	public void HideLadderScreenQuestInfo()
 	{
-		throw new System.NotImplementedException("J18");
+		((LadderScreen)GetScreen(LadderScreen.ScreenName)).HideQuestInfo();
 	}
 }
