@@ -37,6 +37,7 @@ public class GameInitializer : MonoBehaviour
 		MainMenuContoller.EditBuffScreenName,
 		"tier_unlock_screen",
 		LadderScreen.ScreenName,
+		MainMenuContoller.EditTeamScreenName,
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -56,6 +57,7 @@ public class GameInitializer : MonoBehaviour
 		typeof(EditBuffScreen),
 		typeof(TierUnlockScreen),
 		typeof(LadderScreen),
+		typeof(EditTeamScreen),
 	};
 
 	void Awake()

@@ -28,7 +28,7 @@ public class StructTierInfo
 /// </summary>
 public class GameProgressionController
 {
-	private const int TEAM_SIZE = 3;
+	public const int TEAM_SIZE = 3;
 
 	private static GameProgressionController m_Instance;
 
@@ -254,17 +254,18 @@ public class GameProgressionController
 	}
 
 	/// <summary>
-	/// The player's team is the first three owned robots; the opponents are those of the given
-	/// fight of the current ladder.
+	/// The player's team keeps the robots chosen on the edit team screen that are still owned and
+	/// is filled up to three from the owned robots; the opponents are those of the given fight of
+	/// the current ladder.
 	/// </summary>
 	public void SetupPlayerAndOppontRobotcardInfo(int fight)
 	{
-		m_objCurrentPlayerRobotCardInfoList.Clear();
+		m_objCurrentPlayerRobotCardInfoList.RemoveAll(info => !OwnedRobotCardNameList.Contains(info.m_eRobotName));
 		List<eRobotCardName> owned = OwnedRobotCardNameList;
 		for (int i = 0; i < owned.Count && m_objCurrentPlayerRobotCardInfoList.Count < TEAM_SIZE; i++)
 		{
 			PlayerRobotCardInfo cardInfo = GetOwnedRobotCardInfo(owned[i]);
-			if (cardInfo != null)
+			if (cardInfo != null && !m_objCurrentPlayerRobotCardInfoList.Exists(info => info.m_eRobotName == cardInfo.m_eRobotName))
 			{
 				m_objCurrentPlayerRobotCardInfoList.Add(cardInfo);
 			}
