@@ -1,0 +1,213 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using CodeStage.AntiCheat.Storage;
+using SecureData;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class LadderTests
+{
+	const string TierGrid = "tier_selection_screen/m_Center/TierCardsList/Scroll View/Grid/";
+	const string Ladders = "ladder_screen/m_Center/LadderList/";
+
+	/// <summary>
+	/// A saved game that owns four robots with the given battery and gold, at the given tier,
+	/// with the opponents' one-time alerts already seen.
+	/// </summary>
+	static void BootWithRobots(int tier, int battery = 10, int gold = 100)
+	{
+		MenuTests.Boot();
+		string[] robots = { "bubbles", "kawaii", "duhh", "hazmat" };
+		foreach (string robot in robots)
+		{
+			ObscuredPrefs.SetInt("BATTERY_" + robot, battery);
+		}
+		ObscuredPrefs.SetString("PGD_ROBOT_CARDS", string.Join(";", robots).Replace(";", ":1;") + ":1");
+		ObscuredPrefs.SetString("PGD_PROGRESS", tier + ",0,0," + tier + ",0,0,0");
+		ObscuredPrefs.SetInt("WALLET_GOLD_POINTS", gold);
+		Globals.SupportAlertShown = 1;
+		Globals.SynergyAlertShown = 1;
+		Globals.SynergyOPP_Player_AlertShown = 1;
+		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
+		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Clear();
+		GameProgressionController.Instance.m_TempSelectedTier = eTiers.INVALID_INDEX;
+	}
+
+	static void OpenPrefight(string tier)
+	{
+		EngineHost.Tap("landing_screen/m_Center/mode_1");
+		EngineHost.RunSeconds(2f);
+		EngineHost.Tap(TierGrid + tier);
+		EngineHost.RunSeconds(2f);
+		EngineHost.Tap(Ladders + "Ladder_1/Fight_" + (PlayerGameData.Instance.m_CurrentFight + 1));
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+	}
+
+	static string Sprite(string path)
+	{
+		return EngineHost.FindPath(path).GetComponent<UISprite>().spriteName;
+	}
+
+	static List<eRobotCardName> Team()
+	{
+		return GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.ConvertAll(info => info.m_eRobotName);
+	}
+
+	[Fact]
+	public void J18_UnlockedTierOpensItsLaddersLockedTierSaysSoBackAsksToQuit()
+	{
+		BootWithRobots(0);
+		EngineHost.Tap("landing_screen/m_Center/mode_1");
+		EngineHost.RunSeconds(2f);
+
+		EngineHost.Tap(TierGrid + "Tier2");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.True(MainMenuContoller.Instance.IsTierTauntActive());
+		Assert.Equal("tier_locked_text", MenuTests.Label("tier_taunt_screen/m_Center/tauntBg/taunt_title"));
+		MenuTests.PressBack();
+		Assert.False(MainMenuContoller.Instance.IsTierTauntActive());
+
+		MenuTests.PressBack();
+		Assert.True(PopUpController.Instance.m_IsPopUpActive);
+		Assert.Equal("EXIT_TITLE", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
+		MenuTests.PressBack();
+
+		EngineHost.Tap(TierGrid + "Tier1");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("ladder_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("tier1_text", MenuTests.Label("ladder_screen/m_Topleft/tier_title"));
+		Assert.Equal(LadderScreen.FightCurrentSprite, Sprite(Ladders + "Ladder_1/Fight_1"));
+		Assert.Equal(LadderScreen.FightLockedSprite, Sprite(Ladders + "Ladder_1/Fight_3"));
+		Assert.Equal(LadderScreen.FightLockedSprite, Sprite(Ladders + "Ladder_2/Fight_1"));
+		Assert.Null(EngineHost.FindPath(Ladders + "Ladder_3"));
+
+		EngineHost.Tap(Ladders + "Ladder_1/Fight_1");
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void LadderPlaysOnlyTheCurrentFightOfAnUnlockedLadder()
+	{
+		BootWithRobots(1);
+		PlayerGameData data = PlayerGameData.Instance;
+		data.m_UnlockedLadder = 1;
+		data.m_LastFightOfLastUnlockedLaddder = 2;
+		data.m_PlayingLadder = 0;
+		data.m_CurrentFight = 1;
+		Assert.Equal(1, LadderScreen.GetPlayableFight(eTiers.Tier2, 0));
+		Assert.Equal(2, LadderScreen.GetPlayableFight(eTiers.Tier2, 1));
+		Assert.Equal(-1, LadderScreen.GetPlayableFight(eTiers.Tier2, 2));
+		Assert.Equal(0, LadderScreen.GetPlayableFight(eTiers.Tier1, 1));
+		Assert.Equal(-1, LadderScreen.GetPlayableFight(eTiers.Tier3, 0));
+
+		MainMenuContoller.Instance.PushScreen(LadderScreen.ScreenName);
+		Assert.Equal(LadderScreen.FightWonSprite, Sprite(Ladders + "Ladder_1/Fight_1"));
+		Assert.Equal(LadderScreen.FightCurrentSprite, Sprite(Ladders + "Ladder_1/Fight_2"));
+		Assert.Equal(LadderScreen.FightWonSprite, Sprite(Ladders + "Ladder_1/Fight_3"));
+		Assert.Equal(LadderScreen.FightCurrentSprite, Sprite(Ladders + "Ladder_2/Fight_3"));
+
+		EngineHost.Tap(Ladders + "Ladder_2/Fight_1");
+		Assert.Equal(LadderScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		EngineHost.Tap(Ladders + "Ladder_2/Fight_3");
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(1, (int)data.m_PlayingLadder);
+		Assert.Equal(2, (int)data.m_CurrentFight);
+		Assert.Equal(eArena.rooftop, GameProgressionController.Instance.GetCurrentLaddetData().m_eArena);
+	}
+
+	[Fact]
+	public void J19_PrefightShowsTheFightItsOpponentsAndTheTeamThatEditTeamChanges()
+	{
+		BootWithRobots(0);
+		OpenPrefight("Tier1");
+		Assert.Equal("FIGHT_TEXT [FBC441]1/3[-]", MenuTests.Label("prefight_screen/m_Topleft/Fight"));
+		Assert.Equal("[00E3FF]REWARD_TEXT[-]   < 30", MenuTests.Label("prefight_screen/m_Topleft/FightReward"));
+		Assert.Equal("&[7CFF6B]1000[-]", MenuTests.Label("Opponent/OpponentGrid_1/slot_1/bubbles/health_value"));
+		Assert.Equal("^[FF6A4D]110[-]", MenuTests.Label("Opponent/OpponentGrid_2/slot_2/bubbles/damage_value"));
+		Assert.NotNull(EngineHost.FindPath("Opponent/OpponentGrid_3/slot_3/duhh"));
+		Assert.Equal(new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.duhh }, Team());
+		Assert.NotNull(EngineHost.FindPath("Player/PlayerGrid/slot_2/kawaii"));
+
+		EngineHost.Tap("prefight_screen/m_Center/Buttons/EditButton");
+		Assert.Equal("edit_team_screen", MainMenuContoller.Instance.CurrentScreenName);
+		EngineHost.Tap("edit_team_screen/m_Center/TeamGrid/kawaii");
+		EngineHost.Tap("edit_team_screen/m_Bottom/RobotGrid/hazmat");
+		Assert.Equal(new[] { eRobotCardName.bubbles, eRobotCardName.hazmat, eRobotCardName.duhh }, Team());
+		Assert.NotNull(EngineHost.FindPath("edit_team_screen/m_Bottom/RobotGrid/kawaii"));
+		MenuTests.PressBack();
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.NotNull(EngineHost.FindPath("Player/PlayerGrid/slot_2/hazmat"));
+		Assert.Null(EngineHost.FindPath("Player/PlayerGrid/slot_2/kawaii"));
+
+		// The smart system's pick takes the weakest robot's place.
+		MainMenuContoller.Instance.PushScreen("edit_team_screen", eRobotCardName.kawaii, false);
+		Assert.Equal(new[] { eRobotCardName.kawaii, eRobotCardName.hazmat, eRobotCardName.duhh }, Team());
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void OpponentRowsStopAtTheLadderEnd()
+	{
+		BootWithRobots(0);
+		PlayerGameData.Instance.m_LastFightOfLastUnlockedLaddder = 2;
+		PlayerGameData.Instance.m_CurrentFight = 2;
+		OpenPrefight("Tier1");
+		Assert.Equal("FIGHT_TEXT [FBC441]3/3[-]", MenuTests.Label("prefight_screen/m_Topleft/Fight"));
+		Assert.NotNull(EngineHost.FindPath("Opponent/OpponentGrid_1/slot_3/duhh"));
+		Assert.Equal(0, EngineHost.FindPath("Opponent/OpponentGrid_2/slot_1").transform.childCount);
+		Assert.Equal(0, EngineHost.FindPath("Opponent/OpponentGrid_3/slot_1").transform.childCount);
+	}
+
+	[Fact]
+	public void J19_FightLoadsTheArenaWithEnergyAndOpensRechargeWithout()
+	{
+		BootWithRobots(0);
+		OpenPrefight("Tier1");
+		EngineHost.Tap("prefight_screen/m_BottomRight/Fightbutton");
+		Assert.Equal(MainMenuContoller.EditBuffScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		MainMenuContoller.Instance.NavigateToIngame();
+		Assert.Equal("garage_arena", Globals.NextLeveltoLoad);
+
+		BootWithRobots(0, 0);
+		OpenPrefight("Tier1");
+		EngineHost.Tap("prefight_screen/m_BottomRight/Fightbutton");
+		Assert.Equal(MainMenuContoller.RechargeScreenName, MainMenuContoller.Instance.CurrentScreenName);
+	}
+
+	[Fact]
+	public void EqualizeDebitsItsCostAndRaisesTheWeakerRobots()
+	{
+		BootWithRobots(1, 10, 10);
+		OpenPrefight("Tier2");
+		Assert.Equal("equalize_text $40", MenuTests.Label("prefight_screen/m_BottomRight/EqualizeButton/Label"));
+		EngineHost.Tap("prefight_screen/m_BottomRight/EqualizeButton");
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Right_Btn");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(10, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("INSUFFICIENT_GOLD_WARNING", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
+		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
+		EngineHost.RunSeconds(0.5f);
+
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(90, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		EngineHost.Tap("prefight_screen/m_BottomRight/EqualizeButton");
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Right_Btn");
+		Assert.Equal(60, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.True(GameProgressionController.Instance.IsEqualizeActive);
+		PlayerRobotCardInfo duhh = GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.duhh);
+		PlayerRobotCardInfo kawaii = GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.kawaii);
+		PlayerRobotCardInfo bubbles = GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.bubbles);
+		Assert.Equal(new[] { 2100f, 168f }, new[] { duhh.CurrentAPS.Armor, duhh.CurrentAPS.Power });
+		Assert.Equal(new[] { 1959f, 182f }, new[] { kawaii.CurrentAPS.Armor, kawaii.CurrentAPS.Power });
+		Assert.Equal(new[] { 1000f, 100f }, new[] { bubbles.CurrentAPS.Armor, bubbles.CurrentAPS.Power });
+	}
+}
