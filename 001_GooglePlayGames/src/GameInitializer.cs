@@ -90,7 +90,11 @@ public class GameInitializer : MonoBehaviour
 
 	public void GetNewsFeeds()
 	{
-		NewsFeedManager.GetUpdatedNewsFeedList(NewsFeedScreen.SetNewsFeeds);
+		NewsFeedManager.GetUpdatedNewsFeedList(feeds =>
+		{
+			NewsFeedScreen.SetNewsFeeds(feeds);
+			InboxRewardScreen.CountRewards();
+		});
 	}
 
 	/// <summary>

@@ -210,4 +210,39 @@ public class LadderTests
 		Assert.Equal(new[] { 1959f, 182f }, new[] { kawaii.CurrentAPS.Armor, kawaii.CurrentAPS.Power });
 		Assert.Equal(new[] { 1000f, 100f }, new[] { bubbles.CurrentAPS.Armor, bubbles.CurrentAPS.Power });
 	}
+
+	[Fact]
+	public void InboxShowsTheWaitingNewsFeedRewardsAndCollectsThem()
+	{
+		BootWithRobots(0);
+		NewsFeedScreen.SetNewsFeeds(new List<ZalreLia.NewsFeed>
+		{
+			new ZalreLia.NewsFeed { feedName = "inbox_gold", callOfAction = "{\"REWARD\":{\"rwd\":\"GoldPoint\",\"qty\":\"25\"}}" },
+			new ZalreLia.NewsFeed { feedName = "inbox_nav", callOfAction = "{\"NAV\":\"shop_screen\"}" },
+		});
+		InboxRewardScreen.CountRewards();
+		Assert.Equal(1, InboxRewardScreen.inboxCount);
+		EngineHost.Tap("landing_screen/m_Center/mode_1");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("1", MenuTests.Label("Tier2DSelect/NPC_CharacterPanel/button_inbox/icon/badge/qty"));
+
+		string server = System.Environment.GetEnvironmentVariable("GAME_SERVER");
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		try
+		{
+			EngineHost.Tap("Tier2DSelect/NPC_CharacterPanel/button_inbox");
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		}
+		Assert.Equal("inbox_gold", MenuTests.Label("inbox_reward_screen/Center/RewardGrid/reward_1/title"));
+		Assert.Null(EngineHost.FindPath("inbox_reward_screen/Center/RewardGrid/reward_2"));
+		EngineHost.Tap("inbox_reward_screen/Center/RewardGrid/reward_1/button_collect");
+		Assert.Equal(125, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(0, InboxRewardScreen.inboxCount);
+		Assert.Null(EngineHost.FindPath("inbox_reward_screen/Center/RewardGrid/reward_1"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		NewsFeedScreen.SetNewsFeeds(new List<ZalreLia.NewsFeed>());
+	}
 }
