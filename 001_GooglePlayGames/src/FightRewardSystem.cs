@@ -102,6 +102,47 @@ public class FightRewardSystem
 		return m_CatageryRewardList.TryGetValue(catagery, out rewards) && rewards.Count > 0;
 	}
 
+	public List<StructFightReward> GetRewardList(eFightRewardCatagery catagery)
+	{
+		List<StructFightReward> rewards;
+		return m_CatageryRewardList.TryGetValue(catagery, out rewards) ? rewards : new List<StructFightReward>();
+	}
+
+	/// <summary>
+	/// Hands the rewards of that catagery over once: cards and buffs into the player's collection,
+	/// gold, digi points and energy into the wallet.
+	/// </summary>
+	public void ClaimRewards(eFightRewardCatagery catagery)
+	{
+		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
+		foreach (StructFightReward reward in GetRewardList(catagery))
+		{
+			switch (reward.m_eRewardType)
+			{
+				case eRewardTypes.RobotCard:
+					data.IncreaseRobotCardByValue(reward.m_eRobotCardName, reward.m_iQuantity);
+					break;
+				case eRewardTypes.SupportCard:
+					data.IncreaseSupportCardByValue(reward.m_eSupportCardName, reward.m_iQuantity);
+					break;
+				case eRewardTypes.Buff:
+					data.IncreaseBuffCardByValue(reward.m_eBuffType, reward.m_iQuantity);
+					break;
+				case eRewardTypes.GoldPoint:
+					data.m_Wallet.IncreaseCoinsByValue(reward.m_iQuantity, ePurchaseType.GOLD_POINTS, eProcessType.GRINDED);
+					break;
+				case eRewardTypes.DigiPoint:
+					data.m_Wallet.IncreaseCoinsByValue(reward.m_iQuantity, ePurchaseType.DIGI_POINTS, eProcessType.GRINDED);
+					break;
+				case eRewardTypes.EnergyCard:
+					data.m_Wallet.IncreaseEnergyUnitsByValue(reward.m_iQuantity, eProcessType.GRINDED);
+					break;
+			}
+		}
+		m_CatageryRewardList.Remove(catagery);
+		data.SaveToPrefs();
+	}
+
 	private static bool Matches(int wanted, int actual)
 	{
 		return wanted < 0 || wanted == actual;

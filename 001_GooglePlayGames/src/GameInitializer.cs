@@ -38,6 +38,9 @@ public class GameInitializer : MonoBehaviour
 		"tier_unlock_screen",
 		LadderScreen.ScreenName,
 		MainMenuContoller.EditTeamScreenName,
+		SynergyEditTeamScreen.ScreenName,
+		BoostSupportCardScreen.ScreenName,
+		FightRewardScreen.ScreenName,
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -58,6 +61,9 @@ public class GameInitializer : MonoBehaviour
 		typeof(TierUnlockScreen),
 		typeof(LadderScreen),
 		typeof(EditTeamScreen),
+		typeof(SynergyEditTeamScreen),
+		typeof(BoostSupportCardScreen),
+		typeof(FightRewardScreen),
 	};
 
 	void Awake()

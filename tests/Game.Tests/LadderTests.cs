@@ -32,6 +32,9 @@ public class LadderTests
 		Globals.SynergyOPP_Player_AlertShown = 1;
 		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
 		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+		PlayerGameData.Instance.ActivePlayerSynergy = ePassiveSkills.None;
+		GameProgressionController.Instance.BoostSupportCardNameList.Clear();
+		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
 		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
 		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Clear();
 		GameProgressionController.Instance.m_TempSelectedTier = eTiers.INVALID_INDEX;
@@ -244,5 +247,59 @@ public class LadderTests
 		Assert.Null(EngineHost.FindPath("inbox_reward_screen/Center/RewardGrid/reward_1"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 		NewsFeedScreen.SetNewsFeeds(new List<ZalreLia.NewsFeed>());
+	}
+
+	[Fact]
+	public void SynergyTeamAndBoostedPowerCardsAreChosenForTheFight()
+	{
+		BootWithRobots(0);
+		ObscuredPrefs.SetString("PGD_SYNERGY_PACKS", "PassiveSkill_2;PassiveSkill_3");
+		ObscuredPrefs.SetString("PGD_SUPPORT_CARDS", "bubbles_HealthCard:1;common_DamageCard1:1");
+		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
+		PlayerGameData.Instance.IncreaseRobotCardByValue(eRobotCardName.tyrant);
+		OpenPrefight("Tier1");
+
+		EngineHost.Tap("Player/PlayerSynergySystem/PlayerSynBg");
+		Assert.Equal(SynergyEditTeamScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.NotNull(EngineHost.FindPath("SynergyGrid/PassiveSkill_2/locked"));
+		EngineHost.Tap("SynergyGrid/PassiveSkill_2");
+		Assert.Equal(SynergyEditTeamScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		EngineHost.Tap("SynergyGrid/PassiveSkill_3");
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(new[] { eRobotCardName.bubbles, eRobotCardName.hazmat, eRobotCardName.tyrant }, Team());
+		Assert.NotNull(EngineHost.FindPath("Player/PlayerGrid/slot_3/tyrant"));
+		Assert.Equal(ePassiveSkills.PassiveSkill_3, GameProgressionController.Instance.GetCurrentPlayerSynergy());
+
+		MainMenuContoller.Instance.PushScreen(BoostSupportCardScreen.ScreenName);
+		Assert.NotNull(EngineHost.FindPath("RobotList/common/common_DamageCard1"));
+		EngineHost.Tap("RobotList/bubbles/bubbles_HealthCard");
+		Assert.Equal(new[] { eSupportCardID.bubbles_HealthCard }, GameProgressionController.Instance.BoostSupportCardNameList);
+		Assert.True(GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.bubbles).isThisCardBoosted(eSupportCardType.Health));
+		EngineHost.Tap("RobotList/bubbles/bubbles_HealthCard");
+		Assert.Empty(GameProgressionController.Instance.BoostSupportCardNameList);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void TierCompletionPaysTheTierRewardAndReturnsToTierSelect()
+	{
+		BootWithRobots(0);
+		GameProgressionController.Instance.LoadTierData(eTiers.Tier1);
+		GameProgressionController.Instance.UpdateCurrentLadderData(1);
+		FightRewardSystem.Instance.PopulateAllCatageryRewardList(0, 1, 2);
+		Globals.m_eFightEndStatus = eFightEndStatus.TIER_COMPLETED;
+		MainMenuContoller.Instance.ShowLadderAnimation();
+		Assert.Equal(LadderScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("tier_unlock_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		EngineHost.Tap("tier_unlock_screen/m_BottomRight/button_back");
+		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("x50", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/quantity"));
+		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
+		Assert.Equal(150, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.False(FightRewardSystem.Instance.isThereAnyRewardForThisCatagery(eFightRewardCatagery.TierReward));
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
