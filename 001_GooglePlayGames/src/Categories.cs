@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// The challenge categories: the challenge the player has chosen and its selected fight.
+/// The challenge categories: the challenges of challenges/challenge_list.txt (a header line, then
+/// one CChallenge row a line, each with its fights in challenges/&lt;KEY&gt;.txt), the challenge the
+/// player has chosen and its selected fight.
 /// </summary>
 public class Categories
 {
@@ -7,6 +11,16 @@ public class Categories
 
 	public CChallenge m_ActiveChallenge = null;
 	public int m_iCurrentSelectedFight = 0;
+	public List<CChallenge> m_ListChallenges = new List<CChallenge>();
+
+	private Categories()
+	{
+		string[] lines = Utility.GetFileData("challenges/challenge_list.txt");
+		for (int i = 1; i < lines.Length; i++)
+		{
+			m_ListChallenges.Add(new CChallenge(new string[] { lines[i] }));
+		}
+	}
 
 	public static Categories Instance
 	{

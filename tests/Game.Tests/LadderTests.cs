@@ -35,9 +35,18 @@ public class LadderTests
 		PlayerGameData.Instance.ActivePlayerSynergy = ePassiveSkills.None;
 		GameProgressionController.Instance.BoostSupportCardNameList.Clear();
 		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
+		ForgetRobots();
+		GameProgressionController.Instance.m_TempSelectedTier = eTiers.INVALID_INDEX;
+	}
+
+	/// <summary>
+	/// Drops the robots loaded so far, so the next use reads them from the prefs again.
+	/// </summary>
+	static void ForgetRobots()
+	{
 		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
 		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Clear();
-		GameProgressionController.Instance.m_TempSelectedTier = eTiers.INVALID_INDEX;
+		GameProgressionController.Instance.IsEqualizeActive = false;
 	}
 
 	static void OpenPrefight(string tier)
@@ -212,6 +221,7 @@ public class LadderTests
 		Assert.Equal(new[] { 2100f, 168f }, new[] { duhh.CurrentAPS.Armor, duhh.CurrentAPS.Power });
 		Assert.Equal(new[] { 1959f, 182f }, new[] { kawaii.CurrentAPS.Armor, kawaii.CurrentAPS.Power });
 		Assert.Equal(new[] { 1000f, 100f }, new[] { bubbles.CurrentAPS.Armor, bubbles.CurrentAPS.Power });
+		ForgetRobots();
 	}
 
 	[Fact]
@@ -301,5 +311,54 @@ public class LadderTests
 		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.False(FightRewardSystem.Instance.isThereAnyRewardForThisCatagery(eFightRewardCatagery.TierReward));
 		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void ChallengesLoadWithTheirFightsAndApplyTheirEntryTimeAndRewardRules()
+	{
+		BootWithRobots(0);
+		List<CChallenge> challenges = Categories.Instance.m_ListChallenges;
+		Assert.Equal(new[] { "CH_BRONZE_BRAWL", "CH_SILVER_CUP" }, challenges.ConvertAll(challenge => challenge.m_skey));
+		CChallenge brawl = challenges[0];
+		CChallenge cup = challenges[1];
+		Assert.Equal(1, cup.m_iGroup);
+		Assert.Equal(2, brawl.NoOfFights());
+		Assert.Equal(3, brawl.GetRewardsCount());
+		Assert.Equal(100, brawl.m_ListLevelBasedXpInfo[1].m_iXp);
+		Assert.Equal(string.Empty, brawl.GetRemainingTime());
+		Assert.Equal(eChallangeState.ALWAYS_ACTIVE, brawl.m_state);
+		Assert.EndsWith("s", cup.GetRemainingTime());
+		Assert.Equal(eChallangeState.ACTIVE, cup.m_state);
+		Assert.True(cup.CheckVisibility());
+
+		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(0);
+		Assert.Equal(ChEntryConditionStatus.INFO, brawl.m_ChEntryConditions[0].CheckEntryCondition());
+		Assert.Equal(ChEntryConditionStatus.VALID, cup.m_ChEntryConditions[0].CheckEntryCondition());
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[1].CurrentLevel = 2;
+		Assert.Equal(ChEntryConditionStatus.VALID, brawl.m_ChEntryConditions[0].CheckEntryCondition());
+
+		Globals.CurrentGameMode = eGameModes.CHALLENGES;
+		Categories.Instance.m_ActiveChallenge = brawl;
+		Categories.Instance.m_iCurrentSelectedFight = 0;
+		FightAnalysisData.Instance.m_bPlayerWon = true;
+		FightAnalysisData.Instance.m_fDamageTaken = 10f;
+		try
+		{
+			Assert.Equal(2, GameProgressionController.Instance.GetChallengeOpponentList(0).m_objOpponentRobotTeamList.Count);
+			Assert.Equal(40, GameProgressionController.Instance.GetCurrentFightData().m_iCoinsGain);
+			CRewardConditions.Instance.ResetReward();
+			Assert.Equal(new[] { true, false, false }, CRewardConditions.Instance.checkRewardConditions());
+			Assert.True(ChallengePrefs.HasPlayerWonRewardFor("CH_BRONZE_BRAWL", 0, 0));
+			CRewardConditions.Instance.ResetReward();
+			Assert.Equal(new[] { false, false, false }, CRewardConditions.Instance.checkRewardConditions());
+		}
+		finally
+		{
+			Globals.CurrentGameMode = eGameModes.NONE;
+			Categories.Instance.m_ActiveChallenge = null;
+			FightAnalysisData.Instance.m_bPlayerWon = false;
+			FightAnalysisData.Instance.m_fDamageTaken = 0f;
+			ForgetRobots();
+		}
 	}
 }
