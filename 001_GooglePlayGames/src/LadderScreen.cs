@@ -6,8 +6,9 @@ using I2.Loc;
 /// The circuits of the picked tier ("ladder_screen"): a row per ladder under m_Center/LadderList,
 /// named after its eLadders value, with a child per fight ("Fight_1", ...) whose sprite tells won,
 /// current or locked. Tapping a ladder's current fight makes it the fight being played and pushes
-/// the pre-fight screen. After a tier's last fight the rows play out and the tier unlock screen
-/// follows.
+/// the pre-fight screen. Shown after a ladder's last fight, it first lets the pre-fight screen
+/// play the defeated team out; after a tier's last fight the rows play out and the tier unlock
+/// screen follows.
 /// </summary>
 public class LadderScreen : BaseScreen, IScreen
 {
@@ -21,6 +22,7 @@ public class LadderScreen : BaseScreen, IScreen
 	UILabel m_QuestInfoLabel;
 	UILabel m_TierTitle;
 	eTiers m_Tier;
+	bool m_bLadderEndShown;
 
 	protected void Start()
 	{
@@ -170,6 +172,11 @@ public class LadderScreen : BaseScreen, IScreen
 			m_QuestInfoLabel.text = set.NoOfQuestsCompleted + "/" + set.NoOfQuest;
 		}
 		FillLadders();
+		if (Globals.m_eFightEndStatus == eFightEndStatus.LADDER_COMPLETED && !m_bLadderEndShown)
+		{
+			m_bLadderEndShown = true;
+			m_MainMenuController.transform.Find(MainMenuContoller.PrefightScreenName).GetComponent<PreFightScreen>().ShowScreenAnimation();
+		}
 	}
 
 	public void HideScreen()

@@ -361,4 +361,36 @@ public class LadderTests
 			ForgetRobots();
 		}
 	}
+
+	[Fact]
+	public void LadderEndShowsTheDefeatedTeamPaysTheLadderRewardAndOpensTheNextLadder()
+	{
+		BootWithRobots(0);
+		GameProgressionController.Instance.LoadTierData(eTiers.Tier1);
+		GameProgressionController.Instance.UpdateCurrentLadderData(0);
+		FightRewardSystem.Instance.PopulateAllCatageryRewardList(0, 0, 2);
+		PlayerGameData data = PlayerGameData.Instance;
+		data.m_PlayingLadder = 1;
+		data.m_UnlockedLadder = 1;
+		Globals.m_LastLadderCompleted = 0;
+		Globals.m_LastFightCompleted = 2;
+		Globals.m_eFightEndStatus = eFightEndStatus.LADDER_COMPLETED;
+		Globals.MenuScreenToShow = LadderScreen.ScreenName;
+		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.NotNull(EngineHost.FindPath("Opponent/DefeatedOppGrid/slot_3/duhh"));
+
+		EngineHost.RunSeconds(5f);
+		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("duhh_name", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/title"));
+		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
+		Assert.Equal(2, data.GetRobotCardQuantity(eRobotCardName.duhh));
+		Assert.Equal(LadderScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(LadderScreen.FightCurrentSprite, Sprite(Ladders + "Ladder_2/Fight_1"));
+		Assert.Equal(LadderScreen.FightWonSprite, Sprite(Ladders + "Ladder_1/Fight_3"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
+	}
 }
