@@ -36,6 +36,11 @@ public class GameInitializer : MonoBehaviour
 		"setting_screen",
 		MainMenuContoller.EditBuffScreenName,
 		"tier_unlock_screen",
+		LadderScreen.ScreenName,
+		MainMenuContoller.EditTeamScreenName,
+		SynergyEditTeamScreen.ScreenName,
+		BoostSupportCardScreen.ScreenName,
+		FightRewardScreen.ScreenName,
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -54,6 +59,11 @@ public class GameInitializer : MonoBehaviour
 		typeof(SettingScreen),
 		typeof(EditBuffScreen),
 		typeof(TierUnlockScreen),
+		typeof(LadderScreen),
+		typeof(EditTeamScreen),
+		typeof(SynergyEditTeamScreen),
+		typeof(BoostSupportCardScreen),
+		typeof(FightRewardScreen),
 	};
 
 	void Awake()
@@ -86,7 +96,11 @@ public class GameInitializer : MonoBehaviour
 
 	public void GetNewsFeeds()
 	{
-		NewsFeedManager.GetUpdatedNewsFeedList(NewsFeedScreen.SetNewsFeeds);
+		NewsFeedManager.GetUpdatedNewsFeedList(feeds =>
+		{
+			NewsFeedScreen.SetNewsFeeds(feeds);
+			InboxRewardScreen.CountRewards();
+		});
 	}
 
 	/// <summary>
@@ -132,6 +146,7 @@ public class GameInitializer : MonoBehaviour
 		}
 		AddChild(menu, "inbox_reward_screen").AddComponent<InboxRewardScreen>();
 		BuildSettingScreen(menu.transform.Find("setting_screen").GetComponent<SettingScreen>());
+		BuildPreFightScreen(menu.transform.Find(MainMenuContoller.PrefightScreenName).GetComponent<PreFightScreen>());
 
 		if (!HasPopUpRoot())
 		{
@@ -224,6 +239,37 @@ public class GameInitializer : MonoBehaviour
 		AddChild(center.Find("Social_root").gameObject, "VisitForums");
 		setting.transform.Find("rootAbout").parent = center.Find("About_root");
 		setting.transform.Find("rootHelp").parent = center.Find("Help_root");
+	}
+
+	/// <summary>
+	/// The pre-fight screen's grids, three card slots each: the opponents of the current fight and
+	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team.
+	/// </summary>
+	static void BuildPreFightScreen(PreFightScreen prefight)
+	{
+		OpponentGridManager opponents = AddChild(prefight.m_Center.gameObject, "Opponent").AddComponent<OpponentGridManager>();
+		UnityEngine.Object.Destroy(opponents.defeatedgridElements.gameObject);
+		UnityEngine.Object.Destroy(opponents.m_AlphaBg.gameObject);
+		opponents.OpponentgridElements = new UIGrid[3];
+		for (int i = 0; i < opponents.OpponentgridElements.Length; i++)
+		{
+			opponents.OpponentgridElements[i] = AddGrid(opponents.gameObject, "OpponentGrid_" + (i + 1));
+		}
+		opponents.defeatedgridElements = AddGrid(opponents.gameObject, "DefeatedOppGrid");
+		opponents.m_AlphaBg = opponents.transform.Find("AlphaPanel/AlphaBg");
+		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
+		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);
+		player.m_gridElement = AddGrid(player.gameObject, "PlayerGrid");
+	}
+
+	static UIGrid AddGrid(GameObject parent, string name)
+	{
+		GameObject grid = AddChild(parent, name);
+		for (int i = 0; i < 3; i++)
+		{
+			AddChild(grid, "slot_" + (i + 1));
+		}
+		return grid.AddComponent<UIGrid>();
 	}
 
 	static bool HasPopUpRoot()
