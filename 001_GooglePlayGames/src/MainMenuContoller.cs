@@ -319,15 +319,30 @@ public class MainMenuContoller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the tier cards' intro on the tier select screen when it is the one shown.
+	/// The tutorial's tier intro on the tier select screen, when it is the one shown: once the tier
+	/// cards have slid in, the unlocked tier's card plays its unlock animation and the tutorial shows
+	/// its first message.
 	/// </summary>
 	public void PlayTierIntroAnim()
 	{
 		TierSelectScreen tierSelect = GetScreen(TierSelectScreenName) as TierSelectScreen;
 		if (tierSelect != null && m_CurrentScreen == (IScreen)tierSelect)
 		{
-			tierSelect.StartCardAnimation();
+			GetTierCardsTween(tierSelect).AddOnFinished(TierIntroCardsIn);
 		}
+	}
+
+	TweenPosition GetTierCardsTween(TierSelectScreen tierSelect)
+	{
+		return tierSelect.m_Center.Find("TierCardsList/Scroll View/Grid").GetComponent<TweenPosition>();
+	}
+
+	void TierIntroCardsIn()
+	{
+		TierSelectScreen tierSelect = (TierSelectScreen)GetScreen(TierSelectScreenName);
+		GetTierCardsTween(tierSelect).RemoveOnFinished(new EventDelegate(TierIntroCardsIn));
+		tierSelect.animCard.PlayUnlockAnimation();
+		FtueController.Instance.checkpoint_0_1a();
 	}
 
 	public void ShowTierTaunt(string title, string msg)
@@ -381,9 +396,26 @@ public class MainMenuContoller : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// While the tutorial waits for its own back button over the edit team screen, the screen's
+	/// buttons and drag items take no touches.
+	/// </summary>
 	public void BlockTouchInEditTeamInFtue()
 	{
-		throw new System.NotImplementedException("J25");
+		IScreen editTeam = GetEditTeamObj();
+		if (editTeam == null)
+		{
+			return;
+		}
+		GameObject screen = ((MonoBehaviour)editTeam).gameObject;
+		foreach (UIButton button in screen.GetComponentsInChildren<UIButton>(true))
+		{
+			button.isEnabled = false;
+		}
+		foreach (UIDragDropItem item in screen.GetComponentsInChildren<UIDragDropItem>(true))
+		{
+			item.enabled = false;
+		}
 	}
 
 	public void ShowLadderAnimation()

@@ -13,6 +13,7 @@ public class MenuTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "menutests-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
+		Globals.FTUEThirdFightOver = 1;
 		Globals.MenuScreenToShow = string.Empty;
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
 		Program.RegisterScenes();

@@ -1,0 +1,80 @@
+using UnityEngine;
+using I2.Loc;
+
+/// <summary>
+/// The tutorial overlays the scene starts create, as their prefabs hold them. The menu overlay
+/// ("FtueMenu") has one root per checkpoint, with anchor groups holding the state nodes FtueMenu
+/// switches by name: each step's message is a typed text, and the buttons and hints FtueMenu looks
+/// up itself. The fight overlay ("FtueIngame") holds the task dialog with its four tick items.
+/// </summary>
+public static class FtueOverlays
+{
+	public const int TickItemCount = 4;
+
+	static readonly FTUE_CHECKPOINT_ANIM_STATES[] s_MessageStates =
+	{
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_0_1_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_1_1_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_1_2_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_1_3_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_2_1_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_2_2_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_2_3_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_3_1_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_1_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_2_1,
+		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_5_1_1,
+	};
+
+	static readonly string[] s_HintNodes =
+	{
+		"CHECKPOINT_0/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_0_1_3,
+		"CHECKPOINT_0/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_0_1_4,
+		"CHECKPOINT_1/Bottom/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A,
+		"CHECKPOINT_2/Bottom/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A,
+		"CHECKPOINT_4/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_1_2,
+		"CHECKPOINT_4/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_2_2,
+		"CTA/CHECKPOINT_1/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0,
+		"CTA/CHECKPOINT_1/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2,
+		"CTA/CHECKPOINT_2/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0,
+		"CTA/CHECKPOINT_2/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3,
+	};
+
+	/// <summary>
+	/// A step's message sits under the checkpoint's "Bottom" group: a label holding the step's
+	/// term, typed out when the step shows. The store hints cycle through their hand animations.
+	/// </summary>
+	public static void BuildMenu(GameObject ftueMenu)
+	{
+		foreach (FTUE_CHECKPOINT_ANIM_STATES state in s_MessageStates)
+		{
+			string name = state.ToString();
+			string checkPoint = "CHECKPOINT_" + name.Substring("CHECKPOINT_ANIM_STATES_".Length, 1);
+			GameObject text = ftueMenu.transform.Find(checkPoint + "/Bottom/" + name + "/Text").gameObject;
+			text.AddComponent<UILabel>().text = ScriptLocalization.Get(name);
+			text.AddComponent<PlayTypeEffect>();
+		}
+		foreach (string path in s_HintNodes)
+		{
+			ftueMenu.transform.Find(path);
+		}
+		Transform storeHand = ftueMenu.transform.Find("CHECKPOINT_1/Left/CHECKPOINT_STATES_2/StoreHand");
+		storeHand.gameObject.AddComponent<StoreHand>();
+		for (int i = 0; i < 3; i++)
+		{
+			storeHand.Find("HandAnim" + i).gameObject.AddComponent<HandAnimation>();
+		}
+	}
+
+	public static void BuildIngame(GameObject ftueIngame)
+	{
+		Transform tickGrid = ftueIngame.transform.Find("Top/Task/TickGrid");
+		tickGrid.gameObject.AddComponent<UIGrid>();
+		for (int i = 0; i < TickItemCount; i++)
+		{
+			GameObject item = new GameObject("tickItems" + (i + 1));
+			item.transform.parent = tickGrid;
+			item.AddComponent<TickItem>();
+		}
+	}
+}
