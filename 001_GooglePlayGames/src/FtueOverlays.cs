@@ -66,8 +66,14 @@ public static class FtueOverlays
 		}
 	}
 
-	public static void BuildIngame(GameObject ftueIngame)
+	/// <summary>
+	/// The fight overlay, for the fight scene's start: FtueController.SetInGameController finds it
+	/// by its name.
+	/// </summary>
+	public static FtueIngame CreateIngame(Transform parent)
 	{
+		GameObject ftueIngame = new GameObject("FtueIngame");
+		ftueIngame.transform.parent = parent;
 		Transform tickGrid = ftueIngame.transform.Find("Top/Task/TickGrid");
 		tickGrid.gameObject.AddComponent<UIGrid>();
 		for (int i = 0; i < TickItemCount; i++)
@@ -76,5 +82,6 @@ public static class FtueOverlays
 			item.transform.parent = tickGrid;
 			item.AddComponent<TickItem>();
 		}
+		return ftueIngame.AddComponent<FtueIngame>();
 	}
 }

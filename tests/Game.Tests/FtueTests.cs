@@ -85,4 +85,64 @@ public class FtueTests
 		Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Null(GameObject.Find("FtueMenu"));
 	}
+
+	static bool Ticked(int item)
+	{
+		return Shown("FtueIngame/Top/Task/TickGrid/tickItems" + item + "/tick");
+	}
+
+	/// <summary>
+	/// The fight scene's part, as its start joins it: the in-game menu with its HUD and the
+	/// tutorial's fight overlay, registered with the tutorial once the overlay has started.
+	/// </summary>
+	[Fact]
+	public void J25_FightStepsShowTheirTasksAndTheSkipButtonSkipsToTheNextTask()
+	{
+		FreshStart();
+		EngineHost.RunSeconds(3f);
+		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
+		EngineHost.RunSeconds(0.5f);
+		int menuExceptions = EngineHost.ExceptionCount;
+		InGameController controller = new GameObject("ingame_menu").AddComponent<InGameController>();
+		controller.m_objHUDScreen = new GameObject("nguiHUD").AddComponent<HUDScreen>();
+		controller.m_objHUDScreen.transform.parent = controller.transform;
+		FtueOverlays.CreateIngame(controller.transform);
+		EngineHost.RunFrames(1);
+		FtueController.Instance.SetInGameController(controller);
+		FtueController.Instance.ProcessCheckPoint();
+		EngineHost.RunSeconds(2.5f);
+		Assert.Equal("CHECKPOINT_0_2", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2/FtueCTA"));
+		Assert.True(Shown("FtueIngame/Top/Task/TickGrid/tickItems1"));
+		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems2"));
+		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
+
+		// The fight moves on to the next task: the done task is ticked, then its dialog closes.
+		FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A;
+		FtueController.Instance.ProcessIngameNextState();
+		Assert.True(Ticked(1));
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("CHECKPOINT_0_2A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.Equal("SWIPE", MenuTests.Label("FtueIngame/Top/Task/TickGrid/tickItems4/text"));
+		Assert.False(Ticked(1));
+		Assert.False(Shown("FtueIngame/CHECKPOINT_STATES_2"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2A"));
+
+		EngineHost.Tap("FtueIngame/BottomRight/skip_btn");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3A, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal("CHECKPOINT_0_3A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/Top/Task/TickGrid/tickItems3"));
+		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems4"));
+
+		// Skipping the heavy combo leads to the introduction of the team, which moves on by itself.
+		EngineHost.Tap("FtueIngame/BottomRight/skip_btn");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
+		EngineHost.RunSeconds(2.5f);
+		Assert.True(Shown("ingame_menu/nguiHUD/m_TeamPlayers"));
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal("CHECKPOINT_0_4A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_4A"));
+		Assert.Equal(menuExceptions, EngineHost.ExceptionCount);
+	}
 }
