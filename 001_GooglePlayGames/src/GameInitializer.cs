@@ -65,7 +65,7 @@ public class GameInitializer : MonoBehaviour
 			GameProgressionController.Instance.m_controller = PlaylistController.InstanceByName("PlaylistController");
 		}
 		FtueController.Instance.LoadOnLaunch();
-		Globals.IsFTUEActive = Globals.FTUEThirdFightOver == 0;
+		FtueSetup.OnMenuLaunch();
 		SmartSystem.Init();
 	}
 
@@ -106,7 +106,7 @@ public class GameInitializer : MonoBehaviour
 		GameObject ftueMenu = AddChild(menuRoot, "FtueMenu");
 		ftueMenu.AddComponent<FtueMenu>();
 		ftueMenu.AddComponent<FtueAnchorReset>();
-		FtueOverlays.BuildMenu(ftueMenu);
+		FtueSetup.BuildMenu(ftueMenu);
 		GameObject dropDown = AddChild(menuRoot, "DropDownNotification");
 		dropDown.AddComponent<DropDownNotification>();
 		dropDown.AddComponent<DropDownNotificationConroller>();

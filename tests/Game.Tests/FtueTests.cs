@@ -17,10 +17,14 @@ public class FtueTests
 		EngineHost.RunSeconds(3f);
 	}
 
+	/// <summary>
+	/// The game's data is one per process: a fresh install starts at the first fight.
+	/// </summary>
 	static void FreshStart()
 	{
 		MenuTests.Boot();
 		PlayerPrefs.DeleteKey("FTUEThirdFightOver");
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 0;
 		Restart();
 	}
 
@@ -53,6 +57,20 @@ public class FtueTests
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_0, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_1, FtueController.Instance.m_FtueCheckPointStates);
 		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		// The fight is won: the win screen moves the playing fight on and goes back to the menu,
+		// where the tutorial goes on at checkpoint 1, also after a restart.
+		EngineHost.RunSeconds(3f);
+		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 1;
+		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Restart();
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal(1, (int)SecureData.PlayerGameData.Instance.m_CurrentFight);
 	}
 
 	[Fact]
@@ -106,7 +124,7 @@ public class FtueTests
 		InGameController controller = new GameObject("ingame_menu").AddComponent<InGameController>();
 		controller.m_objHUDScreen = new GameObject("nguiHUD").AddComponent<HUDScreen>();
 		controller.m_objHUDScreen.transform.parent = controller.transform;
-		FtueOverlays.CreateIngame(controller.transform);
+		FtueSetup.CreateIngame(controller.transform);
 		EngineHost.RunFrames(1);
 		FtueController.Instance.SetInGameController(controller);
 		FtueController.Instance.ProcessCheckPoint();

@@ -2,14 +2,39 @@ using UnityEngine;
 using I2.Loc;
 
 /// <summary>
-/// The tutorial overlays the scene starts create, as their prefabs hold them. The menu overlay
-/// ("FtueMenu") has one root per checkpoint, with anchor groups holding the state nodes FtueMenu
-/// switches by name: each step's message is a typed text, and the buttons and hints FtueMenu looks
-/// up itself. The fight overlay ("FtueIngame") holds the task dialog with its four tick items.
+/// The tutorial's part of the scene starts. At each menu start the tutorial's progress is read; the
+/// overlays are created as their prefabs hold them: the menu overlay ("FtueMenu") has one root per
+/// checkpoint, with anchor groups holding the state nodes FtueMenu switches by name (each step's
+/// message is a typed text; the buttons and hints FtueMenu looks up itself), and the fight overlay
+/// ("FtueIngame") holds the task dialog with its four tick items.
 /// </summary>
-public static class FtueOverlays
+public static class FtueSetup
 {
 	public const int TickItemCount = 4;
+
+	/// <summary>
+	/// The tutorial is on until its third fight is over. A won tutorial fight, which moved the
+	/// playing fight on, moves the tutorial on: the first fight to checkpoint 1, the second to
+	/// checkpoint 4.
+	/// </summary>
+	public static void OnMenuLaunch()
+	{
+		Globals.IsFTUEActive = Globals.FTUEThirdFightOver == 0;
+		if (!Globals.IsFTUEActive)
+		{
+			return;
+		}
+		FtueController ftue = FtueController.Instance;
+		int fight = SecureData.PlayerGameData.Instance.m_CurrentFight;
+		if (ftue.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0 && fight > 0)
+		{
+			ftue.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_1;
+		}
+		else if (ftue.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_3 && fight > 1)
+		{
+			ftue.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_4;
+		}
+	}
 
 	static readonly FTUE_CHECKPOINT_ANIM_STATES[] s_MessageStates =
 	{
