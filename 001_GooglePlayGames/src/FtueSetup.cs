@@ -51,14 +51,25 @@ public static class FtueSetup
 		FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_5_1_1,
 	};
 
-	static readonly string[] s_HintNodes =
+	static readonly string[] s_StateNodes =
 	{
-		"CHECKPOINT_0/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_0_1_3,
-		"CHECKPOINT_0/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_0_1_4,
-		"CHECKPOINT_1/Bottom/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A,
-		"CHECKPOINT_2/Bottom/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A,
-		"CHECKPOINT_4/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_1_2,
-		"CHECKPOINT_4/Center/" + FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_4_2_2,
+		"CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2",
+		"CHECKPOINT_0/Center/CHECKPOINT_ANIM_STATES_0_1_3",
+		"CHECKPOINT_0/Center/CHECKPOINT_ANIM_STATES_0_1_4",
+		"CHECKPOINT_1/TopRight/CHECKPOINT_ANIM_STATES_1_2_2",
+		"CHECKPOINT_1/Left/CHECKPOINT_STATES_2",
+		"CHECKPOINT_1/BottomRight/CHECKPOINT_STATES_4",
+		"CHECKPOINT_1/Bottom/CHECKPOINT_STATES_4A",
+		"CHECKPOINT_2/Center/CHECKPOINT_ANIM_STATES_2_1_2",
+		"CHECKPOINT_2/Center/CHECKPOINT_ANIM_STATES_2_2_2",
+		"CHECKPOINT_2/TopLeft/CHECKPOINT_ANIM_STATES_2_3_2",
+		"CHECKPOINT_2/Bottom/CHECKPOINT_STATES_4A",
+		"CHECKPOINT_3/BottomRight/CHECKPOINT_ANIM_STATES_3_1_2",
+		"CHECKPOINT_4/Center/CHECKPOINT_STATES_1",
+		"CHECKPOINT_4/Center/CHECKPOINT_ANIM_STATES_4_1_2",
+		"CHECKPOINT_4/Center/CHECKPOINT_ANIM_STATES_4_2_2",
+		"CHECKPOINT_4/TopLeft/CHECKPOINT_STATES_3",
+		"CHECKPOINT_5/BottomRight/CHECKPOINT_ANIM_STATES_5_1_2",
 		"CTA/CHECKPOINT_1/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0,
 		"CTA/CHECKPOINT_1/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2,
 		"CTA/CHECKPOINT_2/Center/" + FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0,
@@ -66,8 +77,9 @@ public static class FtueSetup
 	};
 
 	/// <summary>
-	/// A step's message sits under the checkpoint's "Bottom" group: a label holding the step's
-	/// term, typed out when the step shows. The store hints cycle through their hand animations.
+	/// Every state node starts hidden until its step shows it. A step's message sits under the
+	/// checkpoint's "Bottom" group: a label holding the step's term, typed out when the step
+	/// shows.
 	/// </summary>
 	public static void BuildMenu(GameObject ftueMenu)
 	{
@@ -75,13 +87,15 @@ public static class FtueSetup
 		{
 			string name = state.ToString();
 			string checkPoint = "CHECKPOINT_" + name.Substring("CHECKPOINT_ANIM_STATES_".Length, 1);
-			GameObject text = ftueMenu.transform.Find(checkPoint + "/Bottom/" + name + "/Text").gameObject;
+			Transform node = ftueMenu.transform.Find(checkPoint + "/Bottom/" + name);
+			GameObject text = node.Find("Text").gameObject;
 			text.AddComponent<UILabel>().text = ScriptLocalization.Get(name);
 			text.AddComponent<PlayTypeEffect>();
+			node.gameObject.SetActive(false);
 		}
-		foreach (string path in s_HintNodes)
+		foreach (string path in s_StateNodes)
 		{
-			ftueMenu.transform.Find(path);
+			ftueMenu.transform.Find(path).gameObject.SetActive(false);
 		}
 		Transform storeHand = ftueMenu.transform.Find("CHECKPOINT_1/Left/CHECKPOINT_STATES_2/StoreHand");
 		storeHand.gameObject.AddComponent<StoreHand>();

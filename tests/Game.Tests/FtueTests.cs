@@ -43,6 +43,7 @@ public class FtueTests
 		EngineHost.RunSeconds(3f);
 		Assert.Equal("CHECKPOINT_ANIM_STATES_0_1_1", MenuTests.Label("FtueMenu/CHECKPOINT_0/Bottom/CHECKPOINT_ANIM_STATES_0_1_1/Text"));
 		Assert.True(Shown("FtueMenu/Center/transparentBg"));
+		Assert.False(Shown("FtueMenu/CHECKPOINT_0/Center/CHECKPOINT_ANIM_STATES_0_1_3"));
 		Assert.False(Shown("FtueMenu/CHECKPOINT_1"));
 
 		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
