@@ -18,13 +18,15 @@ public class FtueTests
 	}
 
 	/// <summary>
-	/// The game's data is one per process: a fresh install starts at the first fight.
+	/// The game's data is one per process: a fresh install starts at the first fight, with no fight
+	/// over.
 	/// </summary>
 	static void FreshStart()
 	{
 		MenuTests.Boot();
 		PlayerPrefs.DeleteKey("FTUEThirdFightOver");
 		SecureData.PlayerGameData.Instance.m_CurrentFight = 0;
+		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
 		Restart();
 	}
 
