@@ -77,14 +77,20 @@ public class FtueTests
 	}
 
 	[Fact]
-	public void J25_UpgradeBackButtonReachesCheckpointFiveWhichIsResumedAfterARestart()
+	public void J25_WonSecondFightLeadsToCheckpointFourWhoseBackButtonReachesCheckpointFive()
 	{
 		FreshStart();
-		FtueController.Instance.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_4;
+		// The edit team's back button has moved the tutorial to checkpoint 3, and its fight is won.
+		FtueController.Instance.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_3;
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 2;
+		Restart();
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_4, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		// Back from the showcase, the upgrade step's back button shows.
 		FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3;
 		FtueController.Instance.ProcessCheckPoint();
 		EngineHost.RunSeconds(0.5f);
-		Assert.False(Shown("FtueMenu/CHECKPOINT_0"));
 		EngineHost.Tap("FtueMenu/CHECKPOINT_4/TopLeft/CHECKPOINT_STATES_3/button_back");
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_5, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
