@@ -397,17 +397,12 @@ public class MainMenuContoller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// While the tutorial waits for its own back button over the edit team screen, the screen's
-	/// buttons and drag items take no touches.
+	/// While the tutorial waits for its own back button over the edit team screen, the screen takes
+	/// no touches: its buttons, drag items and touch colliders are switched off.
 	/// </summary>
 	public void BlockTouchInEditTeamInFtue()
 	{
-		IScreen editTeam = GetEditTeamObj();
-		if (editTeam == null)
-		{
-			return;
-		}
-		GameObject screen = ((MonoBehaviour)editTeam).gameObject;
+		GameObject screen = ((MonoBehaviour)GetEditTeamObj()).gameObject;
 		foreach (UIButton button in screen.GetComponentsInChildren<UIButton>(true))
 		{
 			button.isEnabled = false;
@@ -415,6 +410,10 @@ public class MainMenuContoller : MonoBehaviour
 		foreach (UIDragDropItem item in screen.GetComponentsInChildren<UIDragDropItem>(true))
 		{
 			item.enabled = false;
+		}
+		foreach (Collider touchArea in screen.GetComponentsInChildren<Collider>(true))
+		{
+			touchArea.enabled = false;
 		}
 	}
 
