@@ -3,8 +3,17 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class FtueTests
+public class FtueTests : IDisposable
 {
+	/// <summary>
+	/// Tests that start no menu find the tutorial off, as before these.
+	/// </summary>
+	public void Dispose()
+	{
+		Globals.IsFTUEActive = false;
+		Globals.m_IsFirstFight = false;
+	}
+
 	/// <summary>
 	/// Quits and starts the game again on the same data folder.
 	/// </summary>
