@@ -75,6 +75,7 @@ public class GameInitializer : MonoBehaviour
 			GameProgressionController.Instance.m_controller = PlaylistController.InstanceByName("PlaylistController");
 		}
 		FtueController.Instance.LoadOnLaunch();
+		FtueSetup.OnMenuLaunch();
 		SmartSystem.Init();
 	}
 
@@ -119,6 +120,7 @@ public class GameInitializer : MonoBehaviour
 		GameObject ftueMenu = AddChild(menuRoot, "FtueMenu");
 		ftueMenu.AddComponent<FtueMenu>();
 		ftueMenu.AddComponent<FtueAnchorReset>();
+		FtueSetup.BuildMenu(ftueMenu);
 		GameObject dropDown = AddChild(menuRoot, "DropDownNotification");
 		dropDown.AddComponent<DropDownNotification>();
 		dropDown.AddComponent<DropDownNotificationConroller>();

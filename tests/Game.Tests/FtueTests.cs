@@ -1,0 +1,184 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class FtueTests : IDisposable
+{
+	/// <summary>
+	/// Tests that start no menu find the tutorial off, as before these.
+	/// </summary>
+	public void Dispose()
+	{
+		Globals.IsFTUEActive = false;
+		Globals.m_IsFirstFight = false;
+	}
+
+	/// <summary>
+	/// Quits and starts the game again on the same data folder.
+	/// </summary>
+	static void Restart()
+	{
+		EngineHost.Reset();
+		Globals.MenuScreenToShow = string.Empty;
+		Program.RegisterScenes();
+		EngineHost.LoadScene("Menu3DLoading");
+		EngineHost.RunSeconds(3f);
+	}
+
+	/// <summary>
+	/// The game's data is one per process: a fresh install starts at the first fight, with no fight
+	/// over.
+	/// </summary>
+	static void FreshStart()
+	{
+		MenuTests.Boot();
+		PlayerPrefs.DeleteKey("FTUEThirdFightOver");
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 0;
+		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
+		Restart();
+	}
+
+	static bool Shown(string path)
+	{
+		return EngineHost.FindPath(path) != null;
+	}
+
+	[Fact]
+	public void J25_FreshStartTypesTheFirstStepAndItsFightButtonStartsTheTutorialFight()
+	{
+		FreshStart();
+		Assert.True(Globals.IsFTUEActive);
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_0, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
+		EngineHost.RunSeconds(3f);
+		Assert.Equal("CHECKPOINT_ANIM_STATES_0_1_1", MenuTests.Label("FtueMenu/CHECKPOINT_0/Bottom/CHECKPOINT_ANIM_STATES_0_1_1/Text"));
+		Assert.True(Shown("FtueMenu/Center/transparentBg"));
+		Assert.False(Shown("FtueMenu/CHECKPOINT_0/Center/CHECKPOINT_ANIM_STATES_0_1_3"));
+		Assert.False(Shown("FtueMenu/CHECKPOINT_1"));
+
+		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.True(Globals.m_IsFirstFight);
+		Assert.Equal(eGameModes.LADDER, Globals.CurrentGameMode);
+		Assert.Equal(GameProgressionController.Instance.GetCurrentLaddetData().m_eArena.ToString(), Globals.NextLeveltoLoad);
+		Assert.NotEmpty(GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList);
+
+		// Quitting in the fight starts checkpoint 0 over at its first step.
+		Restart();
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_0, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_1, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		// The fight is won: the win screen moves the playing fight on and goes back to the menu,
+		// where the tutorial goes on at checkpoint 1, also after a restart.
+		EngineHost.RunSeconds(3f);
+		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 1;
+		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Restart();
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal(1, (int)SecureData.PlayerGameData.Instance.m_CurrentFight);
+	}
+
+	[Fact]
+	public void J25_WonSecondFightLeadsToCheckpointFourWhoseBackButtonReachesCheckpointFive()
+	{
+		FreshStart();
+		// The edit team's back button has moved the tutorial to checkpoint 3, and its fight is won.
+		FtueController.Instance.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_3;
+		SecureData.PlayerGameData.Instance.m_CurrentFight = 2;
+		Restart();
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_4, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		// Back from the showcase, the upgrade step's back button shows.
+		FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3;
+		FtueController.Instance.ProcessCheckPoint();
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("FtueMenu/CHECKPOINT_4/TopLeft/CHECKPOINT_STATES_3/button_back");
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_5, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(2, (int)SecureData.PlayerGameData.Instance.m_CurrentFight);
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(FTUE_CHECKPOINT_ANIM_STATES.CHECKPOINT_ANIM_STATES_5_1_2, FtueController.Instance.m_FtueCheckPointAnimStates);
+		Assert.True(Shown("FtueMenu/CHECKPOINT_5/BottomRight/CHECKPOINT_ANIM_STATES_5_1_2/Fightbutton"));
+
+		Restart();
+		Assert.True(Globals.IsFTUEActive);
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_5, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.True(Shown("FtueMenu/CHECKPOINT_5"));
+
+		// Once the third tutorial fight is over, the game starts on the landing screen.
+		Globals.FTUEThirdFightOver = 1;
+		Restart();
+		Assert.False(Globals.IsFTUEActive);
+		Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Null(GameObject.Find("FtueMenu"));
+	}
+
+	static bool Ticked(int item)
+	{
+		return Shown("FtueIngame/Top/Task/TickGrid/tickItems" + item + "/tick");
+	}
+
+	/// <summary>
+	/// The fight scene's part, as its start joins it: the in-game menu with its HUD and the
+	/// tutorial's fight overlay, registered with the tutorial once the overlay has started.
+	/// </summary>
+	[Fact]
+	public void J25_FightStepsShowTheirTasksAndTheSkipButtonSkipsToTheNextTask()
+	{
+		FreshStart();
+		EngineHost.RunSeconds(3f);
+		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
+		EngineHost.RunSeconds(0.5f);
+		int menuExceptions = EngineHost.ExceptionCount;
+		InGameController controller = new GameObject("ingame_menu").AddComponent<InGameController>();
+		controller.m_objHUDScreen = new GameObject("nguiHUD").AddComponent<HUDScreen>();
+		controller.m_objHUDScreen.transform.parent = controller.transform;
+		FtueSetup.CreateIngame(controller.transform);
+		EngineHost.RunFrames(1);
+		FtueController.Instance.SetInGameController(controller);
+		FtueController.Instance.ProcessCheckPoint();
+		EngineHost.RunSeconds(2.5f);
+		Assert.Equal("CHECKPOINT_0_2", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2/FtueCTA"));
+		Assert.True(Shown("FtueIngame/Top/Task/TickGrid/tickItems1"));
+		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems2"));
+		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
+
+		// The fight moves on to the next task: the done task is ticked, then its dialog closes.
+		FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A;
+		FtueController.Instance.ProcessIngameNextState();
+		Assert.True(Ticked(1));
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("CHECKPOINT_0_2A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.Equal("SWIPE", MenuTests.Label("FtueIngame/Top/Task/TickGrid/tickItems4/text"));
+		Assert.False(Ticked(1));
+		Assert.False(Shown("FtueIngame/CHECKPOINT_STATES_2"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2A"));
+
+		EngineHost.Tap("FtueIngame/BottomRight/skip_btn");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3A, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal("CHECKPOINT_0_3A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/Top/Task/TickGrid/tickItems3"));
+		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems4"));
+
+		// Skipping the heavy combo leads to the introduction of the team, which moves on by itself.
+		EngineHost.Tap("FtueIngame/BottomRight/skip_btn");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
+		EngineHost.RunSeconds(2.5f);
+		Assert.True(Shown("ingame_menu/nguiHUD/m_TeamPlayers"));
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal("CHECKPOINT_0_4A", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_4A"));
+		Assert.Equal(menuExceptions, EngineHost.ExceptionCount);
+	}
+}
