@@ -125,6 +125,10 @@ public class GameInitializer : MonoBehaviour
 			{
 				BuildShowCaseScreen(screen);
 			}
+			else if (s_ScreenTypes[i] == typeof(ShopScreen))
+			{
+				BuildShopScreen(screen);
+			}
 			else
 			{
 				screen.AddComponent(s_ScreenTypes[i]);
@@ -177,6 +181,30 @@ public class GameInitializer : MonoBehaviour
 		foreach (string group in new string[] { "0_iap_buy", "1_digi_buy", "2_gold_buy" })
 		{
 			AddChild(showCase.m_BottomRight.Find(group).gameObject, group.Substring(2) + "_button");
+		}
+	}
+
+	/// <summary>
+	/// The shop with each tab's grid (the screen's *_root reference) inside its scroll view.
+	/// </summary>
+	static void BuildShopScreen(GameObject screen)
+	{
+		ShopScreen shop = screen.AddComponent<ShopScreen>();
+		string[,] grids =
+		{
+			{ "pack_root", "pack_scroll_view", "grid_pack" },
+			{ "robot_root", "robot_scroll_view", "grid_robot" },
+			{ "supportCard_root", "support_scroll_view", "grid_support" },
+			{ "buff_root", "buff_scroll_view", "grid_buff" },
+			{ "synergy_root", "synergy_scroll_view", "grid_synergy" },
+			{ "ftue_robot_root", "ftue_robot_scroll_view", "ftue_grid_robot" },
+		};
+		for (int i = 0; i < grids.GetLength(0); i++)
+		{
+			Transform grid = screen.transform.Find(grids[i, 0]);
+			grid.name = grids[i, 2];
+			grid.parent = shop.m_Center.Find(grids[i, 1]);
+			grid.parent.GetComponent<UIScrollView>();
 		}
 	}
 

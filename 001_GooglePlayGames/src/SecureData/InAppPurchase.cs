@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
+using Billing;
+using I2.Loc;
+using UnityEngine;
 
 namespace SecureData
 {
 	/// <summary>
 	/// Buying and selling shop items: shows the purchase or sell popup for a product and announces
 	/// the result. Gold and digi point prices are paid from the wallet; real-money products go to
-	/// the store.
+	/// the store billing (Billing.StoreBilling).
 	/// </summary>
 	public class InAppPurchase
 	{
@@ -32,25 +36,23 @@ namespace SecureData
 		}
 
 		/// <summary>
-		/// Asks to buy the product: with gold or digi points when the purchase type names one,
-		/// else with either (left gold, right digi). A store product, or a purchase of type INAPP,
-		/// goes to the store, which answers unpaid.
+		/// Shows the purchase popup for the product. A purchase type of NONE offers the item's own:
+		/// its store price, or its gold and digi point prices that are set (left gold, right digi).
+		/// Gold and digi points are paid from the wallet; a store price goes to the store billing.
 		/// </summary>
 		public void ShowProductPurchasePopup(string productId, ePurchaseType purchaseType = ePurchaseType.NONE, PlayerRobotCardInfo cardInfo = null, int index = 0, string title = null, string message = null, bool isOneTimeDeal = false, string payload = null)
 		{
 			ShopData.ShopItemData item = ShopData.Instance.GetItemData(productId);
-			if (item == null || item.m_ePurchaseType == ePurchaseType.INAPP || purchaseType == ePurchaseType.INAPP)
+			if (item == null)
 			{
 				Failed(productId);
 				return;
 			}
-			ePurchaseType[] types = (purchaseType == ePurchaseType.GOLD_POINTS || purchaseType == ePurchaseType.DIGI_POINTS)
-				? new ePurchaseType[] { purchaseType }
-				: new ePurchaseType[] { ePurchaseType.GOLD_POINTS, ePurchaseType.DIGI_POINTS };
-			string[] prices = Array.ConvertAll(types, t => (t == ePurchaseType.GOLD_POINTS ? Globals.sym_gold_coin : Globals.sym_silver_coin) + GetPrice(item, t));
+			ePurchaseType[] types = GetPurchaseTypes(item, purchaseType);
+			string[] buttonText = Array.ConvertAll(types, t => ScriptLocalization.Get("buy_text").ToUpper());
 			PopUpController.ButtonStates[] states = Array.ConvertAll(types, t => PopUpController.ButtonStates.HIGHLIGHTED);
-			PopUpController.Instance.ShowMsgPopUp((types.Length == 1) ? PopUpController.ButtonMode.WITH_CENTER_BUTTON : PopUpController.ButtonMode.WITH_LEFT_RIGHT_BUTTON,
-				title ?? item.m_PackageDisplayName, message ?? string.Empty, true, prices, states, (pressed, type) =>
+			PopUpController.Instance.ShowPurchasePopUp((types.Length == 1) ? PopUpController.ButtonMode.WITH_CENTER_BUTTON : PopUpController.ButtonMode.WITH_LEFT_RIGHT_BUTTON,
+				title ?? ScriptLocalization.Get(item.m_PackageDisplayName), message ?? string.Empty, null, Array.ConvertAll(types, t => (int)t), buttonText, states, CreateImage(item), productId, (pressed, type) =>
 			{
 				if (pressed == PopUpController.ButtonType.CENTER || pressed == PopUpController.ButtonType.LEFT)
 				{
@@ -65,6 +67,59 @@ namespace SecureData
 					Failed(productId);
 				}
 			});
+			if (isOneTimeDeal)
+			{
+				PopUpController.Instance.ShowOneTimeDealTag();
+			}
+		}
+
+		private static ePurchaseType[] GetPurchaseTypes(ShopData.ShopItemData item, ePurchaseType purchaseType)
+		{
+			if (purchaseType != ePurchaseType.NONE)
+			{
+				return new ePurchaseType[] { purchaseType };
+			}
+			if (item.m_ePurchaseType == ePurchaseType.GOLD_POINTS || item.m_ePurchaseType == ePurchaseType.DIGI_POINTS)
+			{
+				List<ePurchaseType> types = new List<ePurchaseType>();
+				if (item.m_PriceInCoins > 0)
+				{
+					types.Add(ePurchaseType.GOLD_POINTS);
+				}
+				if (item.m_PriceInGrindCoins > 0)
+				{
+					types.Add(ePurchaseType.DIGI_POINTS);
+				}
+				if (types.Count > 0)
+				{
+					return types.ToArray();
+				}
+			}
+			return new ePurchaseType[] { item.m_ePurchaseType };
+		}
+
+		/// <summary>
+		/// The card or icon of the product that the purchase popup shows.
+		/// </summary>
+		private static Transform CreateImage(ShopData.ShopItemData item)
+		{
+			switch (item.m_ProductCategory)
+			{
+				case eProductCategory.ROBOT_CARD:
+					return Globals.InstantiateBasicRobotCard((eRobotCardName)Enum.Parse(typeof(eRobotCardName), item.m_ItemName), null, eCardType.POPUP, false).transform;
+				case eProductCategory.SUPPORT_CARD:
+					return Globals.InstantiateSuportCard((eSupportCardID)Enum.Parse(typeof(eSupportCardID), item.m_ItemName), null, eCardType.POPUP).transform;
+				case eProductCategory.BUFF:
+					return Globals.InstantiateBuffCard((eBuffs)Enum.Parse(typeof(eBuffs), item.m_ItemName), null, eCardType.POPUP).transform;
+				case eProductCategory.PACK_DATA:
+					return Globals.InstantiatePackCard((ePackCardID)Enum.Parse(typeof(ePackCardID), item.m_ItemName), null, eCardType.POPUP).transform;
+				case eProductCategory.SYNERGY_PACK:
+					return Globals.InstantiateSynergyPack((ePassiveSkills)Enum.Parse(typeof(ePassiveSkills), item.m_ItemName), null, eCardType.POPUP, eRobotCardName.none).transform;
+			}
+			GameObject icon = (GameObject)UnityEngine.Object.Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
+			icon.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = item.m_PackageDisplayName;
+			icon.transform.Find("enegy_value").GetComponent<UILabel>().text = (item.m_ProductCategory == eProductCategory.ENERGY) ? Globals.sym_energy + Globals.energy_color + (item.m_iQuantity + item.m_bExtraValue) + "[-]" : string.Empty;
+			return icon.transform;
 		}
 
 		/// <summary>
@@ -106,33 +161,91 @@ namespace SecureData
 		}
 
 		/// <summary>
-		/// Gold price, or the digi price less its discount percentage.
+		/// The gold price less its discount when on discount, or the digi price less its discount.
 		/// </summary>
 		private static int GetPrice(ShopData.ShopItemData item, ePurchaseType purchaseType)
 		{
 			if (purchaseType == ePurchaseType.GOLD_POINTS)
 			{
-				return item.m_PriceInCoins;
+				int discount = item.m_bIsOnDiscount ? Globals.ConvertToInt(item.m_strDiscountText) : 0;
+				return (int)item.m_PriceInCoins * (100 - discount) / 100;
 			}
 			return (int)item.m_PriceInGrindCoins * (100 - (int)item.m_DiscountInGrindCoins) / 100;
 		}
 
 		private void Buy(ShopData.ShopItemData item, ePurchaseType purchaseType)
 		{
-			if (!PlayerGameData.Instance.m_Wallet.DecreaseCoinsByValue(GetPrice(item, purchaseType), purchaseType, eProcessType.PURCHASED))
+			if (purchaseType == ePurchaseType.INAPP)
+			{
+				StoreBilling.Purchase(item.m_ProductID, (productId, paid) =>
+				{
+					if (paid)
+					{
+						Purchased(item, purchaseType);
+						return;
+					}
+					ShowMessage(ScriptLocalization.Get("error_text"), ScriptLocalization.Get("purchase_failed_msg"));
+					Failed(productId);
+				});
+				return;
+			}
+			if (purchaseType != ePurchaseType.GOLD_POINTS && purchaseType != ePurchaseType.DIGI_POINTS)
 			{
 				Failed(item.m_ProductID);
 				return;
 			}
-			Grant(item);
+			if (!PlayerGameData.Instance.m_Wallet.DecreaseCoinsByValue(GetPrice(item, purchaseType), purchaseType, eProcessType.PURCHASED))
+			{
+				ShowMessage(ScriptLocalization.Get("insufficient_gold_warning"), ScriptLocalization.Get((purchaseType == ePurchaseType.GOLD_POINTS) ? "no_gold_msg" : "no_digi_msg"));
+				Failed(item.m_ProductID);
+				return;
+			}
+			Purchased(item, purchaseType);
+		}
+
+		private void Purchased(ShopData.ShopItemData item, ePurchaseType purchaseType)
+		{
+			if (item.m_ProductCategory == eProductCategory.PACK_DATA)
+			{
+				OpenPack(item, purchaseType);
+			}
+			else
+			{
+				Grant(item);
+			}
+			PlayerGameData.Instance.SaveToPrefs();
 			Succeeded(item.m_ProductID, purchaseType);
+		}
+
+		/// <summary>
+		/// Draws the pack's contents, gives each to the player and shows them.
+		/// </summary>
+		private static void OpenPack(ShopData.ShopItemData item, ePurchaseType purchaseType)
+		{
+			StructPackInfo pack = GachaSystem.Instance.GetGachaItems((ePackCardID)Enum.Parse(typeof(ePackCardID), item.m_ItemName), purchaseType);
+			foreach (StructPackItem content in pack.m_objPackContentsList)
+			{
+				ShopData.ShopItemData contentItem = new ShopData.ShopItemData();
+				contentItem.m_ItemName = content.itemName;
+				contentItem.m_ProductCategory = content.categoryName;
+				contentItem.m_iQuantity = content.quantity;
+				Grant(contentItem);
+			}
+			PopUpController.Instance.ShowPackContentPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, ScriptLocalization.Get("congratulations_text"), ScriptLocalization.Get("you_received_text"),
+				new string[] { ScriptLocalization.Get("ok_text").ToUpper() }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.ST_DEFAULT }, pack);
+		}
+
+		private static void ShowMessage(string title, string message)
+		{
+			PopUpController.Instance.ShowMsgPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, title, message, false,
+				new string[] { ScriptLocalization.Get("ok_text").ToUpper() }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.ST_DEFAULT });
 		}
 
 		/// <summary>
 		/// Adds the product's quantity (at least one) to what the player owns; a synergy pack gives
 		/// the synergy and its robots' cards.
 		/// </summary>
-		private bool Grant(ShopData.ShopItemData item)
+		private static bool Grant(ShopData.ShopItemData item)
 		{
 			int quantity = Math.Max(1, (int)item.m_iQuantity);
 			switch (item.m_ProductCategory)
