@@ -36,6 +36,8 @@ public class GameInitializer : MonoBehaviour
 		"setting_screen",
 		MainMenuContoller.EditBuffScreenName,
 		"tier_unlock_screen",
+		"free_energy_screen",
+		"smart_system_screen",
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -54,6 +56,8 @@ public class GameInitializer : MonoBehaviour
 		typeof(SettingScreen),
 		typeof(EditBuffScreen),
 		typeof(TierUnlockScreen),
+		typeof(FreeEnergyScreen),
+		typeof(SmartSystemScreen),
 	};
 
 	void Awake()
@@ -66,6 +70,7 @@ public class GameInitializer : MonoBehaviour
 		}
 		FtueController.Instance.LoadOnLaunch();
 		SmartSystem.Init();
+		SmartSystem.Instance.ResetRecentlyChecked();
 	}
 
 	void Start()

@@ -94,7 +94,7 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
     }
 
     public void GetAllHandler(){
-        for (int i = 0; i < GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Count; i++)
+        for (int i = 0; i < m_PlayerCardHolder.Length; i++)
         {
             m_PlayerCardHolder[i] = m_Center.Find("SlotContainer/Slot"+i+"/cardholder");
             m_RechargeLabel[i] = m_Center.Find("SlotContainer/Slot"+i+"/recharge_time").GetComponent<UILabel>();
