@@ -24,6 +24,11 @@ public class EconomyTests
 		EngineHost.RunSeconds(0.5f);
 	}
 
+	static void PressClose()
+	{
+		Tap("PopUp_1/Center/Buttons/Close_Btn");
+	}
+
 	static string Gold(int price)
 	{
 		return Globals.sym_gold_coin + Globals.gold_color + price + "[-]";
@@ -111,5 +116,85 @@ public class EconomyTests
 	{
 		PlayerGameData data = PlayerGameData.Instance;
 		return data.GetBuffCardQuantity(eBuffs.DAMAGE_BUFF) + data.GetBuffCardQuantity(eBuffs.HEALTH_BUFF) + data.GetBuffCardQuantity(eBuffs.COIN_BUFF);
+	}
+
+	[Fact]
+	public void J14_EnergyShopListsPacksAndBuysEnergy()
+	{
+		Wallet wallet = Boot();
+		wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		MainMenuContoller.Instance.PushScreen("energy_buy_screen");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(Gold(100), MenuTests.Label("energy_buy_screen/m_Center/ScrollView/Grid/000_ENERGY_1/Buy"));
+		Assert.Equal("$1.99", MenuTests.Label("energy_buy_screen/m_Center/ScrollView/Grid/002_ENERGY_3/iap_buy"));
+
+		Tap("energy_buy_screen/m_Center/ScrollView/Grid/000_ENERGY_1");
+		Tap(BuyButton);
+		Assert.Equal(0, (int)wallet.GoldPoint);
+		Assert.Equal(5, (int)wallet.EnergyUnits);
+		Assert.Equal(Globals.sym_energy + Globals.energy_color + "5[-]", MenuTests.Label("energy_buy_screen/m_Bottom/energy_value"));
+
+		// Free energy: offline there is no video; online the rewarded video credits the units the
+		// ad reports.
+		MainMenuContoller.Instance.PushScreen("free_energy_screen");
+		EngineHost.RunSeconds(0.5f);
+		Tap("free_energy_screen/m_Center/free_energy_video_play");
+		Assert.Equal("ERROR_TEXT", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
+		Assert.Equal(5, (int)wallet.EnergyUnits);
+		PressClose();
+		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+		try
+		{
+			Tap("free_energy_screen/m_Center/free_energy_video_play");
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		}
+		Assert.Equal(6, (int)wallet.EnergyUnits);
+		PressClose();
+		Tap("free_energy_screen/m_Topleft/button_back");
+		Assert.Equal("energy_buy_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J15_RechargeRefillsABatteryForOneEnergyUnit()
+	{
+		Wallet wallet = Boot();
+		GameProgressionController progression = GameProgressionController.Instance;
+		((System.Collections.IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progression)).Clear();
+		CodeStage.AntiCheat.Storage.ObscuredPrefs.SetInt("BATTERY_kawaii", 3);
+		progression.m_objCurrentPlayerRobotCardInfoList.Clear();
+		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
+		{
+			PlayerGameData.Instance.IncreaseRobotCardByValue(robot, 1);
+			progression.m_objCurrentPlayerRobotCardInfoList.Add(progression.GetOwnedRobotCardInfo(robot));
+		}
+		progression.LoadTierData(eTiers.Tier1);
+		progression.UpdateCurrentLadderData(0);
+		MainMenuContoller.Instance.bShowFightBtnOnRechargeScreen = true;
+		MainMenuContoller.Instance.PushScreen(MainMenuContoller.RechargeScreenName);
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("3", MenuTests.Label("recharge_robot_screen/m_Center/SlotContainer/Slot1/battery_units"));
+
+		// No energy: the popup offers the energy shop.
+		Tap("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
+		Assert.Equal("INSUFFICIENT_CHARGE_TITLE", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
+		Tap("PopUp_1/Center/Buttons/Center_Btn");
+		Assert.Equal("energy_buy_screen", MainMenuContoller.Instance.CurrentScreenName);
+		MenuTests.PressBack();
+		Assert.Equal(MainMenuContoller.RechargeScreenName, MainMenuContoller.Instance.CurrentScreenName);
+
+		wallet.IncreaseEnergyUnitsByValue(2, eProcessType.FREE);
+		Tap("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
+		Assert.Equal("10", MenuTests.Label("recharge_robot_screen/m_Center/SlotContainer/Slot1/battery_units"));
+		Assert.Equal(1, (int)wallet.EnergyUnits);
+		Assert.Equal(10, progression.GetOwnedRobotCardInfo(eRobotCardName.kawaii).Energy.Level);
+
+		// All charged: the fight goes on to the buffs before the fight.
+		Tap("recharge_robot_screen/m_BottomRight/Fightbutton");
+		Assert.Equal(MainMenuContoller.EditBuffScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }

@@ -118,7 +118,7 @@ namespace SecureData
 			}
 			GameObject icon = (GameObject)UnityEngine.Object.Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
 			icon.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = item.m_PackageDisplayName;
-			icon.transform.Find("enegy_value").GetComponent<UILabel>().text = (item.m_ProductCategory == eProductCategory.ENERGY) ? Globals.sym_energy + Globals.energy_color + (item.m_iQuantity + item.m_bExtraValue) + "[-]" : string.Empty;
+			icon.transform.Find("enegy_value").GetComponent<UILabel>().text = (item.m_ProductCategory == eProductCategory.ENERGY) ? Globals.sym_energy + Globals.energy_color + item.m_iQuantity + "[-]" : string.Empty;
 			return icon.transform;
 		}
 
