@@ -197,4 +197,84 @@ public class EconomyTests
 		Assert.Equal(MainMenuContoller.EditBuffScreenName, MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
+
+	[Fact]
+	public void J16_SmartSystemSuggestsARemedyAfterLostFightsInARow()
+	{
+		Boot();
+		SmartSystem.ClearInstance();
+		SmartSystem.Init();
+		GameProgressionController progression = GameProgressionController.Instance;
+		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
+		{
+			PlayerGameData.Instance.IncreaseRobotCardByValue(robot, 1);
+		}
+		progression.LoadTierData(eTiers.Tier1);
+		progression.UpdateCurrentLadderData(0);
+		progression.SetupPlayerAndOppontRobotcardInfo(2);
+
+		// One count a fight: a second report before the next menu start is not counted.
+		for (int fight = 0; fight < GameCalculation.Instance.GetFightLostInRow; fight++)
+		{
+			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+			SmartSystem.Instance.IncrementFight(true);
+			SmartSystem.Instance.IncrementFight(true);
+			if (fight < GameCalculation.Instance.GetFightLostInRow - 1)
+			{
+				Application.LoadLevel("GameMenu");
+				EngineHost.RunSeconds(3f);
+			}
+		}
+		EngineHost.RunSeconds(0.5f);
+		// The opponents form a synergy that no owned robot can: the remedy is a synergy pack.
+		Assert.Equal("smart_system_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("SS_SYNERGY_UNAVAILABLE_PACK_TITLE", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
+		Tap(BuyButton);
+		Assert.Equal("shop_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.True(EngineHost.FindPath("shop_screen/m_Bottom/SynergyPacksButton").GetComponent<UIToggle>().value);
+		Assert.NotNull(EngineHost.FindPath("grid_synergy/000_PassiveSkill_1"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J17_AdRewardRowsMatchWithWildcardsAndAreGranted()
+	{
+		Wallet wallet = Boot();
+		AdmonetizationRewardSystem ads = AdmonetizationRewardSystem.Instance;
+		Assert.Equal(eTiers.Tier1, ads.GetButtonAppearnce());
+
+		// An exact row; a row with any tier that needs two attempts; a row with any tier, ladder and fight.
+		AdmonetizationRewardStructure reward = ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_1, (int)eFightNumber.Fight1, 1);
+		Assert.Equal(eFightRewardID.Reward_0, reward.m_eFightRewardID);
+		Assert.Same(reward, ads.m_activeReward);
+		Assert.Null(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_1, (int)eFightNumber.Fight2, 1));
+		Assert.Equal(eFightRewardID.Reward_1, ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier2, (int)eLadders.Ladder_1, (int)eFightNumber.Fight2, 2).m_eFightRewardID);
+		Assert.Equal(eFightRewardID.Reward_5, ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier3, (int)eLadders.Ladder_5, (int)eFightNumber.Fight7, 3).m_eFightRewardID);
+
+		// The video is reported watched; the reward is the game's own grant.
+		bool watched = false;
+		RGAdSupportManager.ShowVideoRewardAd("Prefight_reward", result => watched = result.IsRequestSuccessfull && result.ShouldReleaseReward);
+		Assert.True(watched);
+		ads.ProcessReward(reward);
+		Assert.Equal(100, (int)wallet.GoldPoint);
+		ads.ProcessReward(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_1, (int)eFightNumber.Fight2, 2));
+		Assert.Equal(2, (int)wallet.EnergyUnits);
+		ads.ProcessReward(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_2, (int)eFightNumber.Fight1, 1));
+		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles) + PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.kawaii));
+		ads.ProcessReward(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier3, (int)eLadders.Ladder_5, (int)eFightNumber.Fight7, 3));
+		Assert.Equal(1.5f, GameProgressionController.Instance.m_AdMonetisationCoinBonus);
+
+		// A player who has paid gets the paid table.
+		Globals.UserSpentValue = 1f;
+		try
+		{
+			Assert.Equal(eTiers.Tier2, ads.GetButtonAppearnce());
+			ads.ProcessReward(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_1, (int)eFightNumber.Fight1, 1));
+			Assert.Equal(20, (int)wallet.DigiPoint);
+		}
+		finally
+		{
+			Globals.UserSpentValue = 0f;
+		}
+	}
 }
