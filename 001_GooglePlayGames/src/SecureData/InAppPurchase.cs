@@ -152,10 +152,15 @@ namespace SecureData
 		public bool UnlockProduct(string productId, ePurchaseType purchaseType)
 		{
 			ShopData.ShopItemData item = ShopData.Instance.GetItemData(productId);
-			if (item == null || !Grant(item))
+			if (item == null || (item.m_ProductCategory != eProductCategory.PACK_DATA && !Grant(item)))
 			{
 				return false;
 			}
+			if (item.m_ProductCategory == eProductCategory.PACK_DATA)
+			{
+				OpenPack(item, purchaseType);
+			}
+			PlayerGameData.Instance.SaveToPrefs();
 			Succeeded(productId, purchaseType);
 			return true;
 		}
