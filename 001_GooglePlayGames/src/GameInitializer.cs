@@ -209,7 +209,6 @@ public class GameInitializer : MonoBehaviour
 			Transform grid = screen.transform.Find(grids[i, 0]);
 			grid.name = grids[i, 2];
 			grid.parent = shop.m_Center.Find(grids[i, 1]);
-			grid.parent.GetComponent<UIScrollView>();
 		}
 	}
 

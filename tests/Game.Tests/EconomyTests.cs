@@ -234,6 +234,7 @@ public class EconomyTests
 		Assert.True(EngineHost.FindPath("shop_screen/m_Bottom/SynergyPacksButton").GetComponent<UIToggle>().value);
 		Assert.NotNull(EngineHost.FindPath("grid_synergy/000_PassiveSkill_1"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
+		SmartSystem.ClearInstance();
 	}
 
 	[Fact]
