@@ -278,4 +278,31 @@ public class EconomyTests
 			Globals.UserSpentValue = 0f;
 		}
 	}
+
+	[Fact]
+	public void SpecialPowerUpgradeIsPricedFromTheCardsCosts()
+	{
+		Wallet wallet = Boot();
+		wallet.IncreaseCoinsByValue(100, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
+		PlayerGameData.Instance.IncreaseRobotCardByValue(eRobotCardName.bubbles, 1);
+		PlayerRobotCardInfo card = GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.bubbles);
+		ePurchaseType paidWith = ePurchaseType.NONE;
+		System.Action<string, ePurchaseType> onBought = (id, type) => paidWith = type;
+		InAppPurchase.purchaseSuccessfull += onBought;
+		try
+		{
+			InAppPurchase.Instance.ShowProductPurchasePopup(ShopData.Instance.GetItemDataFromItemName("SP_1_BRONZE").m_ProductID, ePurchaseType.NONE, card, 0, null, null, false, "test");
+			EngineHost.RunSeconds(0.5f);
+			// Left: gold for every level from level 1 up to 10; right: digi points for level 2.
+			Assert.Equal(Gold(2700), MenuTests.Label("SpUpgradePurchasePopUp/Coin1_value"));
+			Assert.Equal(Globals.sym_silver_coin + Globals.silver_color + "10[-]", MenuTests.Label("SpUpgradePurchasePopUp/Coin2_value"));
+			Tap("PopUp_1/Center/Buttons/Right_Btn");
+		}
+		finally
+		{
+			InAppPurchase.purchaseSuccessfull -= onBought;
+		}
+		Assert.Equal(ePurchaseType.DIGI_POINTS, paidWith);
+		Assert.Equal(90, (int)wallet.DigiPoint);
+	}
 }

@@ -37,8 +37,10 @@ namespace SecureData
 
 		/// <summary>
 		/// Shows the purchase popup for the product. A purchase type of NONE offers the item's own:
-		/// its store price, or its gold and digi point prices that are set (left gold, right digi).
-		/// Gold and digi points are paid from the wallet; a store price goes to the store billing.
+		/// its store price, or its gold and digi point prices that are set (left gold, right digi);
+		/// a special power upgrade of a card offers gold for all levels up to the top or digi
+		/// points for the next one, at the card's costs. Gold and digi points are paid from the
+		/// wallet; a store price goes to the store billing.
 		/// </summary>
 		public void ShowProductPurchasePopup(string productId, ePurchaseType purchaseType = ePurchaseType.NONE, PlayerRobotCardInfo cardInfo = null, int index = 0, string title = null, string message = null, bool isOneTimeDeal = false, string payload = null)
 		{
@@ -51,8 +53,8 @@ namespace SecureData
 			ePurchaseType[] types = GetPurchaseTypes(item, purchaseType);
 			string[] buttonText = Array.ConvertAll(types, t => ScriptLocalization.Get("buy_text").ToUpper());
 			PopUpController.ButtonStates[] states = Array.ConvertAll(types, t => PopUpController.ButtonStates.HIGHLIGHTED);
-			PopUpController.Instance.ShowPurchasePopUp((types.Length == 1) ? PopUpController.ButtonMode.WITH_CENTER_BUTTON : PopUpController.ButtonMode.WITH_LEFT_RIGHT_BUTTON,
-				title ?? ScriptLocalization.Get(item.m_PackageDisplayName), message ?? string.Empty, null, Array.ConvertAll(types, t => (int)t), buttonText, states, CreateImage(item), productId, (pressed, type) =>
+			PopUpController.ButtonMode mode = (types.Length == 1) ? PopUpController.ButtonMode.WITH_CENTER_BUTTON : PopUpController.ButtonMode.WITH_LEFT_RIGHT_BUTTON;
+			PopUpController.OnPopUpButtonPressed onPressed = (pressed, type) =>
 			{
 				if (pressed == PopUpController.ButtonType.CENTER || pressed == PopUpController.ButtonType.LEFT)
 				{
@@ -66,7 +68,20 @@ namespace SecureData
 				{
 					Failed(productId);
 				}
-			});
+			};
+			if (item.m_ProductCategory == eProductCategory.SP_UPGRADE && cardInfo != null)
+			{
+				Transform card = Globals.InstantiateBasicRobotCard(cardInfo.m_eRobotName, null, eCardType.POPUP, false).transform;
+				PopUpController.Instance.ShowSpUpgradePurchasePopUp(mode, message, Array.ConvertAll(types, t => (int)t), buttonText, states, card, productId, payload, cardInfo, index, onPressed);
+			}
+			else
+			{
+				PopUpController.Instance.ShowPurchasePopUp(mode, title ?? ScriptLocalization.Get(item.m_PackageDisplayName), message ?? string.Empty, null, Array.ConvertAll(types, t => (int)t), buttonText, states, CreateImage(item), productId, onPressed);
+				if (item.m_ProductCategory == eProductCategory.ROBOT_CARD)
+				{
+					PopUpController.Instance.ShowRankUpDetails(cardInfo);
+				}
+			}
 			if (isOneTimeDeal)
 			{
 				PopUpController.Instance.ShowOneTimeDealTag();
@@ -78,6 +93,10 @@ namespace SecureData
 			if (purchaseType != ePurchaseType.NONE)
 			{
 				return new ePurchaseType[] { purchaseType };
+			}
+			if (item.m_ProductCategory == eProductCategory.SP_UPGRADE && !item.m_ProductID.Contains("full"))
+			{
+				return new ePurchaseType[] { ePurchaseType.GOLD_POINTS, ePurchaseType.DIGI_POINTS };
 			}
 			if (item.m_ePurchaseType == ePurchaseType.GOLD_POINTS || item.m_ePurchaseType == ePurchaseType.DIGI_POINTS)
 			{
