@@ -41,6 +41,8 @@ public class GameInitializer : MonoBehaviour
 		SynergyEditTeamScreen.ScreenName,
 		BoostSupportCardScreen.ScreenName,
 		FightRewardScreen.ScreenName,
+		"free_energy_screen",
+		"smart_system_screen",
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -64,6 +66,8 @@ public class GameInitializer : MonoBehaviour
 		typeof(SynergyEditTeamScreen),
 		typeof(BoostSupportCardScreen),
 		typeof(FightRewardScreen),
+		typeof(FreeEnergyScreen),
+		typeof(SmartSystemScreen),
 	};
 
 	void Awake()
@@ -77,6 +81,7 @@ public class GameInitializer : MonoBehaviour
 		FtueController.Instance.LoadOnLaunch();
 		FtueSetup.OnMenuLaunch();
 		SmartSystem.Init();
+		SmartSystem.Instance.ResetRecentlyChecked();
 	}
 
 	void Start()
@@ -140,6 +145,10 @@ public class GameInitializer : MonoBehaviour
 			else if (s_ScreenTypes[i] == typeof(ShowCaseScreen))
 			{
 				BuildShowCaseScreen(screen);
+			}
+			else if (s_ScreenTypes[i] == typeof(ShopScreen))
+			{
+				BuildShopScreen(screen);
 			}
 			else
 			{
@@ -272,6 +281,29 @@ public class GameInitializer : MonoBehaviour
 			AddChild(grid, "slot_" + (i + 1));
 		}
 		return grid.AddComponent<UIGrid>();
+	}
+
+	/// <summary>
+	/// The shop with each tab's grid (the screen's *_root reference) inside its scroll view.
+	/// </summary>
+	static void BuildShopScreen(GameObject screen)
+	{
+		ShopScreen shop = screen.AddComponent<ShopScreen>();
+		string[,] grids =
+		{
+			{ "pack_root", "pack_scroll_view", "grid_pack" },
+			{ "robot_root", "robot_scroll_view", "grid_robot" },
+			{ "supportCard_root", "support_scroll_view", "grid_support" },
+			{ "buff_root", "buff_scroll_view", "grid_buff" },
+			{ "synergy_root", "synergy_scroll_view", "grid_synergy" },
+			{ "ftue_robot_root", "ftue_robot_scroll_view", "ftue_grid_robot" },
+		};
+		for (int i = 0; i < grids.GetLength(0); i++)
+		{
+			Transform grid = screen.transform.Find(grids[i, 0]);
+			grid.name = grids[i, 2];
+			grid.parent = shop.m_Center.Find(grids[i, 1]);
+		}
 	}
 
 	static bool HasPopUpRoot()

@@ -11,6 +11,7 @@ public class LandingScreen : BaseScreen, IScreen
 	public const string LadderModeName = "mode_1";
 	public const string ExhibitionModeName = "mode_3";
 	public const string SettingModeName = "mode_setting";
+	public const string ShopModeName = "mode_shop";
 
 	Transform m_LadderMode;
 	Transform m_ExhibitionSlot;
@@ -33,6 +34,13 @@ public class LandingScreen : BaseScreen, IScreen
 		UIEventListener.Get(m_LadderMode.gameObject).onClick += LadderModePressed;
 		m_ExhibitionSlot = m_Center.Find(ExhibitionModeName);
 		UIEventListener.Get(m_Center.Find(SettingModeName).gameObject).onClick += SettingModePressed;
+		UIEventListener.Get(m_Center.Find(ShopModeName).gameObject).onClick += ShopModePressed;
+	}
+
+	void ShopModePressed(GameObject obj)
+	{
+		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+		m_MainMenuController.PushScreen("shop_screen");
 	}
 
 	void LadderModePressed(GameObject obj)
