@@ -131,6 +131,7 @@ public class GameInitializer : MonoBehaviour
 			}
 		}
 		AddChild(menu, "inbox_reward_screen").AddComponent<InboxRewardScreen>();
+		CollectionScreenLayout.Build(menu);
 
 		if (!HasPopUpRoot())
 		{

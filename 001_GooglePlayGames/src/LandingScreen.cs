@@ -10,6 +10,7 @@ public class LandingScreen : BaseScreen, IScreen
 {
 	public const string LadderModeName = "mode_1";
 	public const string ExhibitionModeName = "mode_3";
+	public const string DeckModeName = "mode_deck";
 
 	Transform m_LadderMode;
 	Transform m_ExhibitionSlot;
@@ -31,6 +32,15 @@ public class LandingScreen : BaseScreen, IScreen
 		m_LadderMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("tier_select_title");
 		UIEventListener.Get(m_LadderMode.gameObject).onClick += LadderModePressed;
 		m_ExhibitionSlot = m_Center.Find(ExhibitionModeName);
+		Transform deckMode = m_Center.Find(DeckModeName);
+		deckMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("deck_text");
+		UIEventListener.Get(deckMode.gameObject).onClick += DeckModePressed;
+	}
+
+	void DeckModePressed(GameObject obj)
+	{
+		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+		m_MainMenuController.PushScreen("deck_screen");
 	}
 
 	void LadderModePressed(GameObject obj)

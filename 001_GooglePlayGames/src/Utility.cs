@@ -108,6 +108,7 @@ public static class Utility
 		foreach (UITweener tween in tweens)
 		{
 			tween.ResetToBeginning();
+			tween.PlayForward();
 		}
 	}
 }

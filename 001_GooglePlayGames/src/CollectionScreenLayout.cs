@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
+/// roots are the grids inside its scroll views; the upgrade screen's rank-up overlay has a
+/// highlight under each new value and a scale tween that hands on to the screen when it ends.
+/// </summary>
+public static class CollectionScreenLayout
+{
+	public static void Build(GameObject menu)
+	{
+		Transform deck = menu.transform.Find("deck_screen");
+		DeckScreen deckScreen = deck.GetComponent<DeckScreen>();
+		MoveRoot(deck, "robot_root", deckScreen.m_Center.Find("robot_scroll_view"), "grid_robot");
+		MoveRoot(deck, "supportCard_root", deckScreen.m_Center.Find("support_scroll_view"), "grid_support");
+		MoveRoot(deck, "sell_root", deckScreen.m_Center.Find("sell_scroll_view"), "grid_sell");
+		MoveRoot(deck, "buff_root", deckScreen.m_Center.Find("buff_scroll_view"), "grid_buff");
+		MoveRoot(deck, "synergy_root", deckScreen.m_Center.Find("synergy_scroll_view"), "grid_synergy");
+
+		UpgradeCardScreen upgradeScreen = menu.transform.Find(MainMenuContoller.UpgradeCardScreenName).GetComponent<UpgradeCardScreen>();
+		GameObject rankUpAnim = upgradeScreen.m_Center.Find("rank_up_anim/anim").gameObject;
+		foreach (string value in new string[] { "0_rank_value", "1_damage_value", "2_health_value" })
+		{
+			rankUpAnim.transform.Find("grid_upgrade_value/" + value + "/highlight");
+		}
+		TweenScale rankUpTween = rankUpAnim.AddComponent<TweenScale>();
+		rankUpTween.enabled = false;
+		rankUpTween.AddOnFinished(() => upgradeScreen.OnScaleAnimFinished(rankUpAnim));
+	}
+
+	static void MoveRoot(Transform screen, string rootName, Transform parent, string gridName)
+	{
+		Transform root = screen.Find(rootName);
+		root.name = gridName;
+		root.parent = parent;
+		root.gameObject.AddComponent<UIGrid>();
+	}
+}
