@@ -3,7 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
 /// roots are the grids inside its scroll views; the upgrade screen's rank-up overlay has a
-/// highlight under each new value and a scale tween that hands on to the screen when it ends.
+/// highlight under each new value and a scale tween that hands on to the screen when it ends; the
+/// showcase scene holds its special camera rig ("spcam", whose first child is the animated camera)
+/// that hands back to the showcase camera, and the full-screen toggle shows its icon and the buy table holds the three price groups.
 /// </summary>
 public static class CollectionScreenLayout
 {
@@ -26,6 +28,21 @@ public static class CollectionScreenLayout
 		TweenScale rankUpTween = rankUpAnim.AddComponent<TweenScale>();
 		rankUpTween.enabled = false;
 		rankUpTween.AddOnFinished(() => upgradeScreen.OnScaleAnimFinished(rankUpAnim));
+
+		ShowCaseScreen showCase = menu.transform.Find("showcase_screen").GetComponent<ShowCaseScreen>();
+		GameObject spcam = new GameObject("spcam");
+		spcam.transform.parent = showCase.m_showCaseScene;
+		showCase.m_showCaseAnimCamera.name = "specialcamera";
+		showCase.m_showCaseAnimCamera.parent = spcam.transform;
+		ShowcaseSpecialCamera specialCamera = spcam.AddComponent<ShowcaseSpecialCamera>();
+		Object.Destroy(specialCamera.ShowcaseNormalCam.gameObject);
+		specialCamera.ShowcaseNormalCam = showCase.m_showCaseCamera.GetComponent<Camera>();
+		showCase.m_BottomRight.Find("ScreenToggleBtn/icon");
+		Transform buyTable = showCase.m_BottomRight.Find("buy_table");
+		foreach (string group in new string[] { "0_iap_buy", "1_digi_buy", "2_gold_buy" })
+		{
+			showCase.m_BottomRight.Find(group).parent = buyTable;
+		}
 	}
 
 	static void MoveRoot(Transform screen, string rootName, Transform parent, string gridName)

@@ -2,7 +2,8 @@ using UnityEngine;
 using I2.Loc;
 
 /// <summary>
-/// Fills a synergy pack card from its passive skill: the skill's icon, name and description.
+/// Fills a synergy pack card from its passive skill: the skill's icon, name and description, and
+/// a small card, named after its robot, in each robot slot (robot_0 to robot_2).
 /// </summary>
 public class SynergyPackHandler : MonoBehaviour
 {
@@ -23,5 +24,10 @@ public class SynergyPackHandler : MonoBehaviour
 		synergy_icon.spriteName = skill.ToString().ToLower();
 		synergy_name.text = ScriptLocalization.Get(skill.ToString() + "_text").ToUpper();
 		synergy_desc.text = ScriptLocalization.Get(skill.ToString() + "_disc_text");
+		SkillInfo info = PassiveSkills.Instance.GetSkillInfo(skill);
+		for (int i = 0; info != null && info.robotList != null && i < info.robotList.Count && i < 3; i++)
+		{
+			Globals.InstantiateBasicRobotCard(info.robotList[i], Utility.FindTransform(cardObj.transform, "robot_" + i), cardType, false);
+		}
 	}
 }
