@@ -32,6 +32,7 @@ public static class Program
 			case "screen": Console.Write(EngineHost.DescribeScreen()); break;
 			case "quit": return 0;
 			case "": break;
+			case "drag": string[] ends = arg.Split(new[] { ' ' }, 2); EngineHost.Drag(ends[0], ends.Length > 1 ? ends[1].Trim() : null); break;
 			default: Console.Error.WriteLine("unknown command: " + line); break;
 			}
 			EngineHost.RunFrames(5);

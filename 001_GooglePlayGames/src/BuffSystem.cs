@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The buffs: a Buff for each type, and spending the buffs placed in the slots for the next fight.
+/// The buffs: a Buff for each type from "BuffData/buff_data.txt" (buff, frame colour, whether it
+/// lasts a set time; '#' lines are comments), and spending the buffs placed in the slots for the
+/// next fight.
 /// </summary>
 public class BuffSystem
 {
@@ -23,6 +26,18 @@ public class BuffSystem
 
 	private BuffSystem()
 	{
+		foreach (string line in Utility.GetFileData("BuffData/buff_data.txt"))
+		{
+			string[] values = Globals.Split(line, ',', true);
+			if (line.StartsWith("#") || values.Length < 3)
+			{
+				continue;
+			}
+			Buff buff = new Buff((eBuffs)Enum.Parse(typeof(eBuffs), values[0].Trim()));
+			buff.buffColor = values[1].Trim();
+			buff.isThisTimeBase = values[2].Trim() == "1";
+			m_Buffs[buff.m_eBuffType] = buff;
+		}
 	}
 
 	public Buff GetBuff(eBuffs buffType)

@@ -237,6 +237,26 @@ public class UIDragDropItem : MonoBehaviour
 		mTable = NGUITools.FindInParents<UITable>(mParent);
 	}
 
+	/// <summary>
+	/// The host's drag: the item (or, with cloneOnDrag, a copy made beside it) is picked up and
+	/// released over surface, or over nothing when surface is null.
+	/// </summary>
+	internal void Drag(GameObject surface)
+	{
+		UIDragDropItem item = this;
+		if (cloneOnDrag)
+		{
+			GameObject clone = Object.Instantiate(gameObject);
+			clone.transform.parent = transform.parent;
+			clone.transform.localPosition = transform.localPosition;
+			clone.transform.localScale = transform.localScale;
+			item = clone.GetComponent<UIDragDropItem>();
+		}
+		item.Start();
+		item.OnDragDropStart();
+		item.OnDragDropRelease(surface);
+	}
+
 	protected virtual void OnDragDropStart()
 	{
 		if (mDragScrollView != null)

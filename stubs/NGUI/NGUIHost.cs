@@ -1,4 +1,4 @@
-// Stand-in for the player's hand on NGUI widgets: set a toggle or slider.
+// Stand-in for the player's hand on NGUI widgets: set a toggle or slider, drag an item onto a surface.
 using System;
 
 namespace UnityEngine
@@ -24,6 +24,22 @@ namespace UnityEngine
 				throw new InvalidOperationException("no UISlider or UIProgressBar at " + path);
 			}
 			EngineLoop.QueueHostAction(() => bar.value = value);
+			RunFrames(1);
+		}
+
+		/// <summary>
+		/// Drags the UIDragDropItem at from and releases it over the object at to (over nothing
+		/// when to is empty).
+		/// </summary>
+		public static void Drag(string from, string to)
+		{
+			UIDragDropItem item = NGUITools.FindOn<UIDragDropItem>(FindWidgetObject(from));
+			if (item == null)
+			{
+				throw new InvalidOperationException("no UIDragDropItem at " + from);
+			}
+			GameObject surface = string.IsNullOrEmpty(to) ? null : FindWidgetObject(to);
+			EngineLoop.QueueHostAction(() => item.Drag(surface));
 			RunFrames(1);
 		}
 

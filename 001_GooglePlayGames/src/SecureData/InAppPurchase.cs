@@ -68,7 +68,8 @@ namespace SecureData
 		}
 
 		/// <summary>
-		/// Asks to sell one owned card of the product for its sell price in gold points.
+		/// Asks to sell one owned card of the product for its sell price in gold points; the
+		/// listeners of sellSuccessfull take the card.
 		/// </summary>
 		public void ShowProductSellPopup(string productId)
 		{
@@ -80,7 +81,7 @@ namespace SecureData
 			PopUpController.Instance.ShowMsgPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, item.m_PackageDisplayName, string.Empty, true,
 				new string[] { Globals.sym_gold_coin + item.m_SellPriceInCoins }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.HIGHLIGHTED }, (pressed, type) =>
 			{
-				if (pressed == PopUpController.ButtonType.CENTER && ChangeCardCount(item, -1))
+				if (pressed == PopUpController.ButtonType.CENTER)
 				{
 					PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(item.m_SellPriceInCoins, ePurchaseType.GOLD_POINTS, eProcessType.SOLD_EARNED);
 					if (sellSuccessfull != null)
