@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using SecureData;
 using UnityEngine;
@@ -10,7 +11,8 @@ public class CollectionTests
 	const string ProductPrefix = "com.example.robotgame.";
 
 	/// <summary>
-	/// A saved game with the given cards, then the menu start; the shop lists the robot cards.
+	/// A saved game with the given cards, loaded as a new start does; the shop lists the robot and
+	/// buff cards.
 	/// </summary>
 	static void BootWith(string robots, string buffs = "")
 	{
@@ -19,6 +21,7 @@ public class CollectionTests
 		PlayerPrefs.SetString("PGD_BUFF_CARDS", buffs);
 		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
 		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
 		ShopData.Instance.m_RobotsDataList.Clear();
 		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.duhh })
 		{
