@@ -14,11 +14,13 @@ public class CollectionTests
 	/// A saved game with the given cards, loaded as a new start does; the shop lists the robot and
 	/// buff cards.
 	/// </summary>
-	static void BootWith(string robots, string buffs = "")
+	static void BootWith(string robots, string buffs = "", string supportCards = "", string synergies = "")
 	{
 		MenuTests.Boot();
 		PlayerPrefs.SetString("PGD_ROBOT_CARDS", robots);
 		PlayerPrefs.SetString("PGD_BUFF_CARDS", buffs);
+		PlayerPrefs.SetString("PGD_SUPPORT_CARDS", supportCards);
+		PlayerPrefs.SetString("PGD_SYNERGY_PACKS", synergies);
 		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
 		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
 		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
@@ -131,6 +133,193 @@ public class CollectionTests
 		Assert.Equal("showcase_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal("DUHH_NAME", MenuTests.Label("showcase_screen/m_BottomLeft/robot_name"));
 		Assert.Equal("^[FF6A4D]130[-]", MenuTests.Label("BL/Stats/damage_base_value"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J12_CardsAreFilledFromTheirData()
+	{
+		BootWith("bubbles:1", "", "bubbles_DamageCard:1", "PassiveSkill_2");
+		OpenDeck();
+		EngineHost.Tap("deck_screen/m_Bottom/DeckSupportCardsButton");
+		Assert.Equal("bubbles_DamageCard", EngineHost.FindPath("grid_support/0_bubbles_DamageCard/card_icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("+10%", MenuTests.Label("grid_support/0_bubbles_DamageCard/card_value"));
+		Assert.Equal("bubbles_name", MenuTests.Label("grid_support/0_bubbles_DamageCard/card_robot"));
+		EngineHost.Tap("deck_screen/m_Bottom/DeckSynergyTeamButton");
+		Assert.Equal("PASSIVESKILL_2_TEXT", MenuTests.Label("grid_synergy/0_PassiveSkill_2/synergy_name"));
+		Assert.Equal("&[7CFF6B]1500[-]", MenuTests.Label("grid_synergy/0_PassiveSkill_2/robot_0/hazmat/health_value"));
+
+		ShopData.ShopItemData pack = new ShopData.ShopItemData();
+		pack.m_ItemName = ePackCardID.GACHA_PACK_1.ToString();
+		pack.m_PackageDisplayName = "gacha_pack_1";
+		pack.m_ProductID = ProductPrefix + "gacha_pack_1";
+		ShopData.Instance.m_PacksDataList.Add(pack);
+		PackCardHandler packCard = Globals.InstantiatePackCard(ePackCardID.GACHA_PACK_1, null, eCardType.Basic);
+		Assert.Equal("gacha_pack_1", Utility.FindTransform(packCard.transform, "gacha_card").GetComponent<UISprite>().spriteName);
+
+		StructPrefightSupportCard support = new StructPrefightSupportCard();
+		support.cardType = eRobotCardTypes.gold;
+		support.isDamageCardAvailable = true;
+		PrefightSupportCardHandler prefightCard = Globals.InstantiatePrefightSupportCard(support, null, eCardType.Opponent);
+		Assert.Equal("gold", Utility.FindTransform(prefightCard.transform, "frame").GetComponent<UISprite>().spriteName);
+		Assert.Equal(Color.white, Utility.FindTransform(prefightCard.transform, "power_icon").GetComponent<UISprite>().color);
+		Assert.NotEqual(Color.white, Utility.FindTransform(prefightCard.transform, "armour_icon").GetComponent<UISprite>().color);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static void PushShowcase(eRobotCardName robot)
+	{
+		ShowCaseRobotStruct info = new ShowCaseRobotStruct();
+		info.robotName = robot;
+		info.prevScreen = "own_robot_synergy_screen";
+		MainMenuContoller.Instance.PushScreen("showcase_screen", info);
+		EngineHost.RunSeconds(1f);
+	}
+
+	[Fact]
+	public void J10_ShowcaseSellsTheRobotForGoldAndTheStoreStaysUnpaid()
+	{
+		BootWith("bubbles:1");
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(500, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
+		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
+		MainMenuContoller.Instance.PushScreen("deck_screen");
+		PushShowcase(eRobotCardName.kawaii);
+		Assert.Equal("KAWAII_NAME", MenuTests.Label("showcase_screen/m_BottomLeft/robot_name"));
+		Assert.Equal("$[FFC441]300[-]", MenuTests.Label("buy_table/2_gold_buy/gold_point_value"));
+		Assert.Equal("#[D8E4EC]20[-]", MenuTests.Label("buy_table/1_digi_buy/digi_point_value"));
+
+		EngineHost.Tap("buy_table/2_gold_buy/gold_buy_button");
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.kawaii));
+		Assert.Equal(gold - 300, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal("deck_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+		// A store price goes to the billing stand-in, which answers unpaid.
+		ShopData.Instance.GetItemDataFromItemName("duhh").m_ePurchaseType = ePurchaseType.INAPP;
+		ShopData.Instance.m_InappProductList[ProductPrefix + "duhh"] = "$0.99";
+		PlayerGameData.Instance.m_SettingData.DoneFB_Login = true;
+		PushShowcase(eRobotCardName.duhh);
+		Assert.Equal("$0.99", MenuTests.Label("buy_table/0_iap_buy/iap_value"));
+		EngineHost.Tap("buy_table/0_iap_buy/iap_buy_button");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(0, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.duhh));
+		Assert.Equal("showcase_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J10_FacebookLoginOnTheShowcaseUnlocksDuhh()
+	{
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+		try
+		{
+			BootWith("bubbles:1");
+			PlayerGameData.Instance.m_SettingData.DoneFB_Login = false;
+			PushShowcase(eRobotCardName.duhh);
+			Assert.Null(EngineHost.FindPath("showcase_screen/m_BottomRight/buy_table"));
+			EngineHost.Tap("showcase_screen/m_BottomRight/fbloginbtn");
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.duhh));
+			Assert.True(PlayerGameData.Instance.m_SettingData.DoneFB_Login);
+			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		}
+	}
+
+	static void OpenEditBuffs(string buffs)
+	{
+		BootWith("bubbles:1", buffs);
+		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(0);
+		MainMenuContoller.Instance.NavigateToEditBuffScreen();
+		EngineHost.RunSeconds(1f);
+	}
+
+	static string SlotBuff(int slot)
+	{
+		Transform grid = EngineHost.FindPath("SlotTree/slotBg_" + slot + "/SlotGrid").transform;
+		return grid.childCount > 0 ? grid.GetChild(0).name : "-";
+	}
+
+	[Fact]
+	public void J11_DraggingABuffIntoASlotSpendsItAndDraggingItOutRestoresIt()
+	{
+		OpenEditBuffs("DAMAGE_BUFF:2;HEALTH_BUFF:1");
+		Assert.Equal("x2", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
+
+		EngineHost.Drag("ScrollGrid/DAMAGE_BUFF", "SlotTree/slotBg_1");
+		Assert.Equal("DAMAGE_BUFF", SlotBuff(1));
+		Assert.Equal("DAMAGE_BUFF_title", MenuTests.Label("slotBg_1/buff_name"));
+		Assert.Equal("x1", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
+
+		// The same buff on the same slot is not spent twice; another buff replaces it.
+		EngineHost.Drag("ScrollGrid/DAMAGE_BUFF", "SlotTree/slotBg_1");
+		Assert.Equal("x1", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
+		EngineHost.Drag("ScrollGrid/HEALTH_BUFF", "SlotTree/slotBg_1");
+		EngineHost.RunFrames(1);
+		Assert.Equal("HEALTH_BUFF", SlotBuff(1));
+		Assert.Equal("x2", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
+		Assert.Equal("x0", MenuTests.Label("ScrollGrid/HEALTH_BUFF/buff_count"));
+
+		// Out of the slot onto the inventory: the slot empties and the count comes back.
+		EngineHost.Drag("slotBg_1/SlotGrid/HEALTH_BUFF", "ScrollGrid/XP_BUFF");
+		EngineHost.RunFrames(1);
+		Assert.Equal("-", SlotBuff(1));
+		Assert.Equal("NONE_BUFF_title", MenuTests.Label("slotBg_1/buff_name"));
+		Assert.Equal("x1", MenuTests.Label("ScrollGrid/HEALTH_BUFF/buff_count"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J11_SlotCardsMoveAndSwapWithoutSpendingAndNextSpendsTheEquippedBuffs()
+	{
+		OpenEditBuffs("DAMAGE_BUFF:2;HEALTH_BUFF:1");
+		EngineHost.Drag("ScrollGrid/DAMAGE_BUFF", "SlotTree/slotBg_1");
+		EngineHost.Drag("ScrollGrid/HEALTH_BUFF", "SlotTree/slotBg_2");
+
+		EngineHost.Drag("slotBg_1/SlotGrid/DAMAGE_BUFF", "SlotTree/slotBg_2");
+		Assert.Equal("HEALTH_BUFF", SlotBuff(1));
+		Assert.Equal("DAMAGE_BUFF", SlotBuff(2));
+		Assert.Equal("HEALTH_BUFF_title", MenuTests.Label("slotBg_1/buff_name"));
+		Assert.Equal("DAMAGE_BUFF_title", MenuTests.Label("slotBg_2/buff_name"));
+
+		EngineHost.Drag("slotBg_1/SlotGrid/HEALTH_BUFF", "SlotTree/slotBg_3");
+		EngineHost.RunFrames(1);
+		Assert.Equal("-", SlotBuff(1));
+		Assert.Equal("HEALTH_BUFF", SlotBuff(3));
+		Assert.Equal("x1", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
+		Assert.Equal("x0", MenuTests.Label("ScrollGrid/HEALTH_BUFF/buff_count"));
+
+		EngineHost.Tap("edit_buff_screen/m_BottomRight/next_button");
+		Assert.Equal(1, PlayerGameData.Instance.GetBuffCardQuantity(eBuffs.DAMAGE_BUFF));
+		Assert.Equal(0, PlayerGameData.Instance.GetBuffCardQuantity(eBuffs.HEALTH_BUFF));
+		Assert.Equal(GameProgressionController.Instance.GetCurrentLaddetData().m_eArena.ToString(), Globals.NextLeveltoLoad);
+	}
+
+	[Fact]
+	public void J11_ABuffNoneOwnedIsBoughtInTheSlotAndThugWaysIsRefused()
+	{
+		OpenEditBuffs("");
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
+		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
+		EngineHost.Drag("ScrollGrid/COIN_BUFF", "SlotTree/slotBg_1");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("COIN_BUFF_purchasing", SlotBuff(1));
+		EngineHost.Tap("PopUp_1/Center/Buttons/Left_Btn");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("COIN_BUFF", SlotBuff(1));
+		Assert.Equal(gold - 50, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+
+		EngineHost.Drag("ScrollGrid/THUG_WAYS", "SlotTree/slotBg_2");
+		EngineHost.RunFrames(1);
+		Assert.Equal("-", SlotBuff(2));
+		Assert.Equal("THUG_WAYS_BUY_POPUP_HEADING", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
