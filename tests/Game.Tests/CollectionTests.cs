@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using SecureData;
 using UnityEngine;
@@ -10,9 +11,22 @@ public class CollectionTests
 {
 	const string ProductPrefix = "com.example.robotgame.";
 
+	static ShopData.ShopItemData AddItem(List<ShopData.ShopItemData> list, string name, eProductCategory category, int gold, int digi)
+	{
+		ShopData.ShopItemData item = new ShopData.ShopItemData();
+		item.m_ItemName = name;
+		item.m_ProductID = ProductPrefix + name.ToLower();
+		item.m_ProductCategory = category;
+		item.m_ePurchaseType = ePurchaseType.GOLD_POINTS;
+		item.m_PriceInCoins = gold;
+		item.m_PriceInGrindCoins = digi;
+		list.Add(item);
+		return item;
+	}
+
 	/// <summary>
-	/// A saved game with the given cards, loaded as a new start does; the shop lists the robot and
-	/// buff cards.
+	/// A saved game with the given cards, loaded as a new start does; the shop lists the robot,
+	/// buff and support cards and a skill upgrade.
 	/// </summary>
 	static void BootWith(string robots, string buffs = "", string supportCards = "", string synergies = "")
 	{
@@ -27,25 +41,17 @@ public class CollectionTests
 		ShopData.Instance.m_RobotsDataList.Clear();
 		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.duhh })
 		{
-			ShopData.ShopItemData item = new ShopData.ShopItemData();
-			item.m_ItemName = robot.ToString();
-			item.m_ProductID = ProductPrefix + robot;
-			item.m_ProductCategory = eProductCategory.ROBOT_CARD;
-			item.m_PriceInCoins = 300;
-			item.m_PriceInGrindCoins = 20;
-			item.m_SellPriceInCoins = 75;
-			ShopData.Instance.m_RobotsDataList.Add(item);
+			AddItem(ShopData.Instance.m_RobotsDataList, robot.ToString(), eProductCategory.ROBOT_CARD, 300, 20).m_SellPriceInCoins = 75;
 		}
 		ShopData.Instance.m_buffDataList.Clear();
 		for (eBuffs buff = eBuffs.THUG_WAYS; buff <= eBuffs.FREE_BUFF; buff++)
 		{
-			ShopData.ShopItemData item = new ShopData.ShopItemData();
-			item.m_ItemName = buff.ToString();
-			item.m_ProductID = ProductPrefix + buff.ToString().ToLower();
-			item.m_ProductCategory = eProductCategory.BUFF;
-			item.m_PriceInCoins = 50;
-			ShopData.Instance.m_buffDataList.Add(item);
+			AddItem(ShopData.Instance.m_buffDataList, buff.ToString(), eProductCategory.BUFF, 50, 5);
 		}
+		ShopData.Instance.m_SupportCardDataList.Clear();
+		AddItem(ShopData.Instance.m_SupportCardDataList, "bubbles_HealthCard", eProductCategory.SUPPORT_CARD, 40, 4);
+		AddItem(ShopData.Instance.m_SupportCardDataList, "SP_1_BRONZE", eProductCategory.SP_UPGRADE, 30, 3);
+		ShopData.Instance.m_PacksDataList.Clear();
 	}
 
 	static void OpenDeck()
@@ -110,6 +116,39 @@ public class CollectionTests
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	[Fact]
+	public void J08_SkillAndPowerCardPurchasesSpendTheWallet()
+	{
+		BootWith("bubbles:1");
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(10, ePurchaseType.DIGI_POINTS, eProcessType.PURCHASED);
+		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
+		int digi = PlayerGameData.Instance.m_Wallet.DigiPoint;
+		OpenDeck();
+		EngineHost.Tap("grid_robot/0_bubbles");
+		Assert.Equal(0.1f, EngineHost.FindPath("grid_skills/skill_1/bar").GetComponent<UIProgressBar>().value, 3);
+
+		// Digi points buy one level (a gold purchase, type 0, fills the skill).
+		EngineHost.Tap("grid_skills/skill_1");
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Right_Btn");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(digi - 3, (int)PlayerGameData.Instance.m_Wallet.DigiPoint);
+		Assert.Equal(0.2f, EngineHost.FindPath("grid_skills/skill_1/bar").GetComponent<UIProgressBar>().value, 3);
+		// The next level is offered at once; closing it buys nothing.
+		Assert.True(PopUpController.Instance.m_IsPopUpActive);
+		MenuTests.PressBack();
+
+		EngineHost.Tap("support_cards_holder/bubbles_HealthCard");
+		EngineHost.RunSeconds(0.5f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Left_Btn");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(gold - 40, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(1, PlayerGameData.Instance.GetSupportCardQuantity(eSupportCardID.bubbles_HealthCard));
+		Assert.Equal("ACTIVE_POWERCARD_TEXT [ffc441]1/3[-]", MenuTests.Label("upgrade_card_screen/m_Center/support_cards"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	/// <summary>
 	/// Nothing shown pushes the synergy screen (the upgrade screen keeps its synergy button
 	/// hidden), so it is pushed by name as that button would.
@@ -149,11 +188,7 @@ public class CollectionTests
 		Assert.Equal("PASSIVESKILL_2_TEXT", MenuTests.Label("grid_synergy/0_PassiveSkill_2/synergy_name"));
 		Assert.Equal("&[7CFF6B]1500[-]", MenuTests.Label("grid_synergy/0_PassiveSkill_2/robot_0/hazmat/health_value"));
 
-		ShopData.ShopItemData pack = new ShopData.ShopItemData();
-		pack.m_ItemName = ePackCardID.GACHA_PACK_1.ToString();
-		pack.m_PackageDisplayName = "gacha_pack_1";
-		pack.m_ProductID = ProductPrefix + "gacha_pack_1";
-		ShopData.Instance.m_PacksDataList.Add(pack);
+		AddItem(ShopData.Instance.m_PacksDataList, ePackCardID.GACHA_PACK_1.ToString(), eProductCategory.NONE, 0, 0).m_PackageDisplayName = "gacha_pack_1";
 		PackCardHandler packCard = Globals.InstantiatePackCard(ePackCardID.GACHA_PACK_1, null, eCardType.Basic);
 		Assert.Equal("gacha_pack_1", Utility.FindTransform(packCard.transform, "gacha_card").GetComponent<UISprite>().spriteName);
 
