@@ -5,7 +5,8 @@ using UnityEngine;
 /// roots are the grids inside its scroll views; the upgrade screen's rank-up overlay has a
 /// highlight under each new value and a scale tween that hands on to the screen when it ends; the
 /// showcase scene holds its special camera rig ("spcam", whose first child is the animated camera)
-/// that hands back to the showcase camera, and the full-screen toggle shows its icon and the buy table holds the three price groups.
+/// that hands back to the showcase camera, the full-screen toggle shows its icon, the buy table
+/// holds the three price groups and the Facebook button its text.
 /// </summary>
 public static class CollectionScreenLayout
 {
@@ -38,6 +39,8 @@ public static class CollectionScreenLayout
 		Object.Destroy(specialCamera.ShowcaseNormalCam.gameObject);
 		specialCamera.ShowcaseNormalCam = showCase.m_showCaseCamera.GetComponent<Camera>();
 		showCase.m_BottomRight.Find("ScreenToggleBtn/icon");
+		showCase.m_BottomRight.Find("fbloginbtn/fb_login_txt");
+		showCase.m_BottomRight.Find("fbloginbtn/login_description");
 		Transform buyTable = showCase.m_BottomRight.Find("buy_table");
 		foreach (string group in new string[] { "0_iap_buy", "1_digi_buy", "2_gold_buy" })
 		{
