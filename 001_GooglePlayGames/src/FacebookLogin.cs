@@ -1,11 +1,16 @@
-// Stand-in for the Facebook sign-in service: logs in a local user with a fixed local id.
 using System;
+using System.Collections.Generic;
+using Facebook.Unity;
 using UnityEngine;
 
+/// <summary>
+/// The game's Facebook session over the Facebook SDK: logs in asking to publish, tells whether
+/// that login newly granted publishing (re-authorised) or found it granted, logs out, and posts a
+/// robot's picture.
+/// </summary>
 public class FacebookLogin
 {
-	private const string LOCAL_USER_ID = "local_user";
-	private const string KEY_SESSION_VALID = "FacebookLogin_SessionValid";
+	public const string PublishPermission = "publish_actions";
 
 	public static event Action fbUserLoginFailed;
 	public static event Action fbUserLogout;
@@ -29,51 +34,54 @@ public class FacebookLogin
 
 	public static bool IsAutherizeForPublish
 	{
-		get { return Instance.IsSessionValid; }
+		get
+		{
+			AccessToken token = AccessToken.CurrentAccessToken;
+			return token != null && new List<string>(token.Permissions).Contains(PublishPermission);
+		}
 	}
 
 	public bool IsFacebookInitialised
 	{
-		get { return true; }
+		get { return FB.IsInitialized; }
 	}
 
 	public bool IsSessionValid
 	{
-		get { return PlayerPrefs.GetInt(KEY_SESSION_VALID, 0) == 1; }
+		get { return FB.IsLoggedIn; }
+	}
+
+	private FacebookLogin()
+	{
+		FB.Init();
 	}
 
 	public void Login(Action<bool> callback)
 	{
-		bool wasLoggedIn = IsSessionValid;
-		PlayerPrefs.SetInt(KEY_SESSION_VALID, 1);
-		PlayerPrefs.Save();
-		Debug.Log("FacebookLogin: logged in as " + LOCAL_USER_ID);
-		if (callback != null)
+		if (!Utility.CheckInternetConnection())
 		{
-			callback(true);
+			Raise(fbNetworkError);
+			callback(false);
+			return;
 		}
-		if (wasLoggedIn)
+		bool wasAutherized = IsAutherizeForPublish;
+		FB.LogInWithPublishPermissions(new string[] { PublishPermission }, result =>
 		{
-			if (fbUserLoginWithoutReAuth != null)
+			if (result.AccessToken == null)
 			{
-				fbUserLoginWithoutReAuth();
+				Raise(fbUserLoginFailed);
+				callback(false);
+				return;
 			}
-		}
-		else if (fbUserLoginWithReAuth != null)
-		{
-			fbUserLoginWithReAuth();
-		}
+			callback(true);
+			Raise((IsAutherizeForPublish && !wasAutherized) ? fbUserLoginWithReAuth : fbUserLoginWithoutReAuth);
+		});
 	}
 
 	public void Logout()
 	{
-		PlayerPrefs.SetInt(KEY_SESSION_VALID, 0);
-		PlayerPrefs.Save();
-		Debug.Log("FacebookLogin: logged out");
-		if (fbUserLogout != null)
-		{
-			fbUserLogout();
-		}
+		FB.LogOut();
+		Raise(fbUserLogout);
 	}
 
 	public void FacebookImagePosting(eRobotCardName robotName, byte[] imageBytes)
@@ -82,6 +90,17 @@ public class FacebookLogin
 		{
 			return;
 		}
-		Debug.Log("FacebookLogin: posted " + robotName + " image (" + imageBytes.Length + " bytes) for " + LOCAL_USER_ID);
+		Dictionary<string, string> form = new Dictionary<string, string>();
+		form["caption"] = robotName.ToString();
+		form["image"] = Convert.ToBase64String(imageBytes);
+		FB.API("me/photos", HttpMethod.POST, result => Debug.Log("FacebookLogin: posted " + robotName + " image: " + result.RawResult), form);
+	}
+
+	private static void Raise(Action fbEvent)
+	{
+		if (fbEvent != null)
+		{
+			fbEvent();
+		}
 	}
 }
