@@ -217,11 +217,16 @@ public class CollectionTests
 		BootWith("bubbles:1");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(500, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
 		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
+		ShopData.ShopItemData kawaii = ShopData.Instance.GetItemDataFromItemName("kawaii");
+		kawaii.m_bIsOnDiscount = true;
+		kawaii.m_strDiscountText = "20";
+		kawaii.m_DiscountInGrindCoins = 50;
 		MainMenuContoller.Instance.PushScreen("deck_screen");
 		PushShowcase(eRobotCardName.kawaii);
 		Assert.Equal("KAWAII_NAME", MenuTests.Label("showcase_screen/m_BottomLeft/robot_name"));
-		Assert.Equal("$[FFC441]300[-]", MenuTests.Label("buy_table/2_gold_buy/gold_point_value"));
-		Assert.Equal("#[D8E4EC]20[-]", MenuTests.Label("buy_table/1_digi_buy/digi_point_value"));
+		Assert.Equal("$[FFC441]240[-]", MenuTests.Label("buy_table/2_gold_buy/gold_point_value"));
+		Assert.Equal("#[D8E4EC]10[-]", MenuTests.Label("buy_table/1_digi_buy/digi_point_value"));
+		kawaii.m_bIsOnDiscount = false;
 
 		EngineHost.Tap("buy_table/2_gold_buy/gold_buy_button");
 		EngineHost.RunSeconds(0.5f);
