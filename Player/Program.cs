@@ -33,6 +33,7 @@ public static class Program
 			case "quit": return 0;
 			case "set": SetWidget(arg); break;
 			case "": break;
+			case "drag": string[] ends = arg.Split(new[] { ' ' }, 2); EngineHost.Drag(ends[0], ends.Length > 1 ? ends[1].Trim() : null); break;
 			default: Console.Error.WriteLine("unknown command: " + line); break;
 			}
 			EngineHost.RunFrames(5);

@@ -158,6 +158,7 @@ public class GameInitializer : MonoBehaviour
 		AddChild(menu, "inbox_reward_screen").AddComponent<InboxRewardScreen>();
 		BuildSettingScreen(menu.transform.Find("setting_screen").GetComponent<SettingScreen>());
 		BuildPreFightScreen(menu.transform.Find(MainMenuContoller.PrefightScreenName).GetComponent<PreFightScreen>());
+		CollectionScreenLayout.Build(menu);
 
 		if (!HasPopUpRoot())
 		{

@@ -12,6 +12,7 @@ public class LandingScreen : BaseScreen, IScreen
 	public const string ExhibitionModeName = "mode_3";
 	public const string SettingModeName = "mode_setting";
 	public const string ShopModeName = "mode_shop";
+	public const string DeckModeName = "mode_deck";
 
 	Transform m_LadderMode;
 	Transform m_ExhibitionSlot;
@@ -35,12 +36,21 @@ public class LandingScreen : BaseScreen, IScreen
 		m_ExhibitionSlot = m_Center.Find(ExhibitionModeName);
 		UIEventListener.Get(m_Center.Find(SettingModeName).gameObject).onClick += SettingModePressed;
 		UIEventListener.Get(m_Center.Find(ShopModeName).gameObject).onClick += ShopModePressed;
+		Transform deckMode = m_Center.Find(DeckModeName);
+		deckMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("deck_text");
+		UIEventListener.Get(deckMode.gameObject).onClick += DeckModePressed;
 	}
 
 	void ShopModePressed(GameObject obj)
 	{
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
 		m_MainMenuController.PushScreen("shop_screen");
+	}
+
+	void DeckModePressed(GameObject obj)
+	{
+		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+		m_MainMenuController.PushScreen("deck_screen");
 	}
 
 	void LadderModePressed(GameObject obj)

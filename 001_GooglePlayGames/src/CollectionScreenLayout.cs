@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
+/// roots are the grids inside its scroll views; the upgrade screen's rank-up overlay has a
+/// highlight under each new value and a scale tween that hands on to the screen when it ends; the
+/// showcase scene holds its special camera rig ("spcam", whose first child is the animated camera)
+/// that hands back to the showcase camera, the full-screen toggle shows its icon, the buy table
+/// holds the three price groups and the Facebook button its text.
+/// </summary>
+public static class CollectionScreenLayout
+{
+	public static void Build(GameObject menu)
+	{
+		Transform deck = menu.transform.Find("deck_screen");
+		DeckScreen deckScreen = deck.GetComponent<DeckScreen>();
+		MoveRoot(deck, "robot_root", deckScreen.m_Center.Find("robot_scroll_view"), "grid_robot");
+		MoveRoot(deck, "supportCard_root", deckScreen.m_Center.Find("support_scroll_view"), "grid_support");
+		MoveRoot(deck, "sell_root", deckScreen.m_Center.Find("sell_scroll_view"), "grid_sell");
+		MoveRoot(deck, "buff_root", deckScreen.m_Center.Find("buff_scroll_view"), "grid_buff");
+		MoveRoot(deck, "synergy_root", deckScreen.m_Center.Find("synergy_scroll_view"), "grid_synergy");
+
+		UpgradeCardScreen upgradeScreen = menu.transform.Find(MainMenuContoller.UpgradeCardScreenName).GetComponent<UpgradeCardScreen>();
+		GameObject rankUpAnim = upgradeScreen.m_Center.Find("rank_up_anim/anim").gameObject;
+		foreach (string value in new string[] { "0_rank_value", "1_damage_value", "2_health_value" })
+		{
+			rankUpAnim.transform.Find("grid_upgrade_value/" + value + "/highlight");
+		}
+		TweenScale rankUpTween = rankUpAnim.AddComponent<TweenScale>();
+		rankUpTween.enabled = false;
+		rankUpTween.AddOnFinished(() => upgradeScreen.OnScaleAnimFinished(rankUpAnim));
+
+		ShowCaseScreen showCase = menu.transform.Find("showcase_screen").GetComponent<ShowCaseScreen>();
+		GameObject spcam = new GameObject("spcam");
+		spcam.transform.parent = showCase.m_showCaseScene;
+		showCase.m_showCaseAnimCamera.name = "specialcamera";
+		showCase.m_showCaseAnimCamera.parent = spcam.transform;
+		ShowcaseSpecialCamera specialCamera = spcam.AddComponent<ShowcaseSpecialCamera>();
+		Object.Destroy(specialCamera.ShowcaseNormalCam.gameObject);
+		specialCamera.ShowcaseNormalCam = showCase.m_showCaseCamera.GetComponent<Camera>();
+		showCase.m_BottomRight.Find("ScreenToggleBtn/icon");
+		showCase.m_BottomRight.Find("fbloginbtn/fb_login_txt");
+		showCase.m_BottomRight.Find("fbloginbtn/login_description");
+		Transform buyTable = showCase.m_BottomRight.Find("buy_table");
+		foreach (string group in new string[] { "0_iap_buy", "1_digi_buy", "2_gold_buy" })
+		{
+			showCase.m_BottomRight.Find(group).parent = buyTable;
+		}
+	}
+
+	static void MoveRoot(Transform screen, string rootName, Transform parent, string gridName)
+	{
+		Transform root = screen.Find(rootName);
+		root.name = gridName;
+		root.parent = parent;
+		root.gameObject.AddComponent<UIGrid>();
+	}
+}
