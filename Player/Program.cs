@@ -9,6 +9,13 @@ public static class Program
 		EngineHost.Scenes["Menu3DLoading"] = () => new GameObject("Menu3DLoading").AddComponent<Menu3DLoading>();
 		EngineHost.Scenes["GameMenu"] = GameInitializer.CreateMenuScene;
 		EngineHost.Scenes["Loading"] = () => new GameObject("Loading").AddComponent<LevelLoader>();
+		foreach (eArena arena in Enum.GetValues(typeof(eArena)))
+		{
+			if (arena > eArena.GameMenu)
+			{
+				EngineHost.Scenes[arena.ToString()] = InGameController.CreateArenaScene;
+			}
+		}
 	}
 
 	public static int Main(string[] args)

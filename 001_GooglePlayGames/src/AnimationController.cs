@@ -1,8 +1,11 @@
 using UnityEngine;
+using Custom.InputTree;
 
 /// <summary>
-/// Drives a fighting robot's moves: the quick-time-event move it is playing, its upper block and
-/// its health.
+/// Drives a fighting robot's moves: the active player robot takes the moves matched by the swipe
+/// buffer (high priority first), asks for the quick-time event a move names, and every attack
+/// takes the robot's current power off the current opponent's armour. Also its upper block and
+/// its health, which starts at its current armour.
 /// </summary>
 public class AnimationController : MonoBehaviour
 {
@@ -10,15 +13,92 @@ public class AnimationController : MonoBehaviour
 
 	private eCharacterState m_eQTEAction = eCharacterState.None;
 	private bool m_bIsUpperBlocked = false;
+	private eCharacterState m_eCurrentState = eCharacterState.Stance;
+	private SecureData.RobotCardInfo m_CardInfo;
+
+	public eCharacterState CurrentState
+	{
+		get { return m_eCurrentState; }
+	}
+
+	public void Init(SecureData.RobotCardInfo cardInfo)
+	{
+		m_CardInfo = cardInfo;
+		HealthSystemReference = new HealthSystem();
+		HealthSystemReference.m_fMaxHealth = cardInfo.CurrentAPS.Armor;
+		HealthSystemReference.m_fCurrentHealth = cardInfo.CurrentAPS.Armor;
+	}
+
+	void Update()
+	{
+		if(GameStateMachine.GetState() != GameState.Fight_With_AI || QTEventManager.Instance.IsActive)
+		{
+			return;
+		}
+		TagTeamController tagTeam = TagTeamController.GetInstance();
+		if(tagTeam == null || tagTeam.GetCurrentPlayer() == null || tagTeam.GetCurrentPlayer().m_acRobot != this)
+		{
+			return;
+		}
+		SwipeInputBuffer buffer = SwipeInputBuffer.Instance;
+		CustomQueueStructure queue = buffer.PrimaryBuffer != null && buffer.PrimaryBuffer.HasContents ? buffer.PrimaryBuffer : buffer.SecondaryBuffer;
+		if(queue == null || !queue.HasContents)
+		{
+			return;
+		}
+		CustomTreeStructure move = queue.Dequeue();
+		PlayState(move.ActionType);
+		RequestQTE(move.QTevent);
+	}
+
+	void RequestQTE(string key)
+	{
+		if(string.IsNullOrEmpty(key) || key == ABXMLReaderBase.NULL || key == "None")
+		{
+			return;
+		}
+		QTEventManager manager = QTEventManager.Instance;
+		QTEStructure qte = manager.RequestQTE(key);
+		if(qte == null)
+		{
+			return;
+		}
+		manager.Init(this);
+		manager.Init(0f, -1, 1);
+		manager.InitProgressDepletion(qte.DepletionStatus, qte.DepletionRate);
+	}
+
+	public void PlayState(eCharacterState state)
+	{
+		m_eCurrentState = state;
+		if(state == eCharacterState.UpperBlock)
+		{
+			m_bIsUpperBlocked = true;
+		}
+		if(state < eCharacterState.LP1 || state > eCharacterState.SP3 || state == eCharacterState.SP1Fail || state == eCharacterState.SP2Fail)
+		{
+			return;
+		}
+		RobotData opponent = TagTeamController.GetInstance().GetCurrentOpponent();
+		if(opponent == null || opponent.m_acRobot.HealthSystemReference.IsZeroHealth)
+		{
+			return;
+		}
+		HealthSystem opponentHealth = opponent.m_acRobot.HealthSystemReference;
+		opponentHealth.m_fCurrentHealth = Mathf.Max(0f, opponentHealth.m_fCurrentHealth - m_CardInfo.CurrentAPS.Power);
+	}
 
 	public void ExecuteQTE(eCharacterState action)
 	{
 		m_eQTEAction = action;
+		PlayState(action);
+		QTEManager.GetInstance().PlaySucessTextAnimation(action);
 	}
 
 	public void StopQTE()
 	{
 		m_eQTEAction = eCharacterState.None;
+		QTEManager.GetInstance().PlayLp4MissAnimation();
 	}
 
 	public void UnblockUpperblock()

@@ -7,4 +7,5 @@ public enum GameState
 	Fight_With_AI,
 	GamePaused,
 	GameWon,
+	GameLost,
 }

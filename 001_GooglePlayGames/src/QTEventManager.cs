@@ -44,10 +44,6 @@ public class QTEventManager : MonoBehaviour
         instance = Instance;
     }
 
-    /// <summary>
-    /// When an object named QTEManager already exists, it is not used to fill the cached instance,
-    /// so the getter can return null.
-    /// </summary>
     public static QTEventManager Instance
     {
         get
@@ -61,6 +57,10 @@ public class QTEventManager : MonoBehaviour
                     GameObject managerObj = Instantiate(AssetBundles.LoadResource("QTEvents/QTEManager") as GameObject) as GameObject;
                     managerObj.name = "QTEManager";
                     instance = managerObj.GetComponent<QTEventManager>();
+                }
+                else
+                {
+                    instance = manager.GetComponent<QTEventManager>();
                 }
             }
             return instance;

@@ -52,6 +52,19 @@ public class RobotBattery
 	}
 
 	/// <summary>
+	/// Spends units for a fight; a full battery starts regaining from now.
+	/// </summary>
+	public void UseBattery(int units)
+	{
+		Regenerate();
+		if (m_iLevel >= MAX_BATTERY_LEVEL)
+		{
+			m_lLastUpdateTicks = DateTime.UtcNow.Ticks;
+		}
+		SetLevel(Math.Max(0, m_iLevel - units));
+	}
+
+	/// <summary>
 	/// Time left until the next unit comes back, as "mm:ss"; empty when the battery is full.
 	/// </summary>
 	public string WaitTime()

@@ -1,11 +1,40 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// The special power meter of the fight HUD; it announces when a special-move quick-time event
-/// starts (with its type) and stops (with the part it stopped on).
+/// (a "Special" key of the event table) starts (with its type) and stops (with its key).
 /// </summary>
-public class SpecialPowerMeter
+public class SpecialPowerMeter : MonoBehaviour
 {
 	public static event Action<eQTEType> OnSpecialQTEStarted;
 	public static event Action<string> OnSpecialQTEStopped;
+
+	void OnEnable()
+	{
+		QTEventManager.OnQTEStarted += QTEStarted;
+		QTEventManager.OnQTEStopped += QTEStopped;
+	}
+
+	void OnDisable()
+	{
+		QTEventManager.OnQTEStarted -= QTEStarted;
+		QTEventManager.OnQTEStopped -= QTEStopped;
+	}
+
+	void QTEStarted(string key)
+	{
+		if(key.Contains("Special") && OnSpecialQTEStarted != null)
+		{
+			OnSpecialQTEStarted(eQTEType.DAMAGE_QTE);
+		}
+	}
+
+	void QTEStopped(string key)
+	{
+		if(key.Contains("Special") && OnSpecialQTEStopped != null)
+		{
+			OnSpecialQTEStopped(key);
+		}
+	}
 }

@@ -59,6 +59,14 @@ public class StatsData
 		return m_PlayerFightTime[index];
 	}
 
+	public void SetPlayerFightTime(int index, float fightTime)
+	{
+		if (index >= 0 && index < m_PlayerFightTime.Length)
+		{
+			m_PlayerFightTime[index] = fightTime;
+		}
+	}
+
 	public void AchievementWithLevelID(ACHIEVEMENTS achievement, int progress, string extraTarget = null, LEVEL level = LEVEL.NONE)
 	{
 		AchievementsController.SetAchievementProgress(achievement, progress, extraTarget, level);

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The tag-team fight: the player's and the opponent's robots, which of each is fighting now,
-/// the fight camera and its camera effect.
+/// The tag-team fight: the player's and the opponent's robots (the current teams of
+/// GameProgressionController, each robot an object with its AnimationController), which of each
+/// is fighting now, the fight camera and its camera effect.
 /// </summary>
 public class TagTeamController : MonoBehaviour
 {
@@ -20,6 +21,27 @@ public class TagTeamController : MonoBehaviour
 	void Awake()
 	{
 		Instance_TagteamController = this;
+		foreach(PlayerRobotCardInfo card in GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList)
+		{
+			m_PlayerList.Add(CreateRobot(card, "player_"));
+		}
+		foreach(SecureData.RobotCardInfo card in GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList)
+		{
+			m_OpponentList.Add(CreateRobot(card, "opponent_"));
+		}
+	}
+
+	RobotData CreateRobot(SecureData.RobotCardInfo card, string side)
+	{
+		RobotData robot = new RobotData();
+		GameObject robotObject = new GameObject(side + card.RobotName);
+		robotObject.transform.parent = transform;
+		robot.m_acRobot = robotObject.AddComponent<AnimationController>();
+		robot.m_acRobot.Init(card);
+		robot.m_goSPCam = new GameObject("sp_cam");
+		robot.m_goSPCam.transform.parent = robotObject.transform;
+		robot.m_goSPCam.AddComponent<Camera>().enabled = false;
+		return robot;
 	}
 
 	void OnDestroy()

@@ -1,4 +1,4 @@
-// Stand-in for FingerGestures' gesture sample: tap, long tap and swipe recognition from Input (headless).
+// Stand-in for FingerGestures' gesture sample: tap, long tap and swipe recognition from Input (headless); a swipe sends "OnSwipe" with its direction to the object.
 using UnityEngine;
 
 public class BasicGesturesSample : MonoBehaviour
@@ -64,6 +64,7 @@ public class BasicGesturesSample : MonoBehaviour
 			if (delta.magnitude >= m_swipeMinDistance)
 			{
 				IsSwipe = true;
+				gameObject.SendMessage("OnSwipe", Direction(delta), SendMessageOptions.DontRequireReceiver);
 			}
 			else if (!IsLongTap)
 			{
@@ -72,6 +73,15 @@ public class BasicGesturesSample : MonoBehaviour
 		}
 		IsLongTap = false;
 		IsDualLongTap = false;
+	}
+
+	static FingerGestures.SwipeDirection Direction(Vector2 delta)
+	{
+		if (Mathf.Abs(delta.x) >= Mathf.Abs(delta.y))
+		{
+			return delta.x > 0f ? FingerGestures.SwipeDirection.Right : FingerGestures.SwipeDirection.Left;
+		}
+		return delta.y > 0f ? FingerGestures.SwipeDirection.Up : FingerGestures.SwipeDirection.Down;
 	}
 
 	static bool IsReleased(TouchPhase phase)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: legacy Animation, clips and curves (headless: play state follows the clip length).
+// Stand-in for Unity's engine: legacy Animation, clips and curves (headless: a played clip plays for its length; a blank clip lasts one second).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,7 +13,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		private float m_Length;
+		private float m_Length = 1f;
 
 		public WrapMode wrapMode;
 
@@ -28,7 +28,31 @@ namespace UnityEngine
 		private float m_StartTime;
 
 		public AnimationClip clip;
-		public bool playAutomatically = true;
+		private bool m_PlayAutomatically = true;
+
+		public bool playAutomatically
+		{
+			get { return m_PlayAutomatically; }
+			set
+			{
+				m_PlayAutomatically = value;
+				if (value && clip != null)
+				{
+					Play(clip.name);
+				}
+			}
+		}
+
+		public bool Play(string name)
+		{
+			if (FindClip(name) == null)
+			{
+				return false;
+			}
+			m_PlayingName = name;
+			m_StartTime = Time.time;
+			return true;
+		}
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -113,11 +137,27 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
+
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+		}
 	}
 
 	public class AnimationCurve
 	{
 		private Keyframe[] m_Keys = new Keyframe[0];
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			m_Keys = keys ?? new Keyframe[0];
+		}
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+		}
 
 		public float Evaluate(float time)
 		{

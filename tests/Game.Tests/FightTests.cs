@@ -1,0 +1,227 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class FightTests
+{
+	/// <summary>
+	/// Boots the menu with a team of three, then loads the current ladder's arena through the
+	/// "Loading" scene, as the pre-fight screen's Fight button does.
+	/// </summary>
+	internal static void StartFight()
+	{
+		MenuTests.Boot();
+		Globals.IsFTUEActive = false;
+		Globals.m_IsFirstFight = false;
+		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
+		{
+			if (SecureData.PlayerGameData.Instance.GetRobotCardQuantity(robot) == 0)
+			{
+				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(robot);
+			}
+		}
+		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(GameProgressionController.Instance.CurrentFightNumber);
+		Globals.NextLeveltoLoad = GameProgressionController.Instance.GetCurrentLaddetData().m_eArena.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+	}
+
+	static AnimationController Player
+	{
+		get { return TagTeamController.GetInstance().GetCurrentPlayer().m_acRobot; }
+	}
+
+	static float OpponentArmour
+	{
+		get { return TagTeamController.GetInstance().GetCurrentOpponent().m_acRobot.HealthSystemReference.m_fCurrentHealth; }
+	}
+
+	static float Power
+	{
+		get { return GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].CurrentAPS.Power; }
+	}
+
+	static void Swipe(string direction)
+	{
+		EngineHost.Swipe(direction);
+		EngineHost.RunFrames(4);
+	}
+
+	static bool Shown(string path)
+	{
+		return EngineHost.FindPath(path) != null;
+	}
+
+	[Fact]
+	public void J26_SwipesPlayTheMovesOfTheRobotsTree()
+	{
+		StartFight();
+		float armour = OpponentArmour;
+		Assert.Equal(armour.ToString(), MenuTests.Label("nguiHUD/opponent_armour"));
+
+		Swipe("left");
+		Assert.Equal(eCharacterState.LP1, Player.CurrentState);
+		Swipe("right");
+		Assert.Equal(eCharacterState.LP2, Player.CurrentState);
+		Assert.Equal(armour - 2 * Power, OpponentArmour);
+
+		// After the combo window the tree starts again at its root; Up then Down is not in it.
+		EngineHost.RunSeconds(1f);
+		Swipe("up");
+		Assert.Equal(eCharacterState.HP1, Player.CurrentState);
+		Swipe("down");
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(eCharacterState.HP1, Player.CurrentState);
+		Assert.Equal(armour - 3 * Power, OpponentArmour);
+		Assert.Equal((armour - 3 * Power).ToString(), MenuTests.Label("nguiHUD/opponent_armour"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	static string StartQTEByCombo()
+	{
+		EngineHost.RunSeconds(1f);
+		Swipe("left");
+		Swipe("left");
+		Swipe("left");
+		Assert.Equal(eCharacterState.LP3, Player.CurrentState);
+		Assert.True(QTEventManager.Instance.IsActive);
+		Assert.True(SwipeInputBuffer.Instance.ShouldLockBuffer);
+		string key = QTEventManager.Instance.QTEStructure.QTEKey;
+		Assert.True(Shown("nguiHUD/QTE/" + key));
+		return key;
+	}
+
+	[Fact]
+	public void J27_QuickTimeEventAnsweredPlaysItsMoveAndMissedStopsIt()
+	{
+		StartFight();
+		float armour = OpponentArmour;
+
+		string key = StartQTEByCombo();
+		string direction = QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower();
+		Swipe(direction);
+		Assert.True(QTEventManager.Instance.IsActive);
+		Swipe(direction);
+		Assert.False(QTEventManager.Instance.IsActive);
+		Assert.Equal(eCharacterState.LP4, Player.CurrentState);
+		Assert.Equal(armour - 4 * Power, OpponentArmour);
+		Assert.False(Shown("nguiHUD/QTE/" + key));
+		Assert.Equal("light_attack_combo_text", MenuTests.Label("nguiHUD/QTE/m_strSucessText"));
+		Assert.False(SwipeInputBuffer.Instance.ShouldLockBuffer);
+
+		key = StartQTEByCombo();
+		string wrong = key == "QTELeft" ? "right" : "left";
+		Swipe(wrong);
+		Assert.False(QTEventManager.Instance.IsActive);
+		Assert.False(QTEventManager.Instance.Result);
+		Assert.Equal(armour - 7 * Power, OpponentArmour);
+		Assert.Equal("combo_missed_text", MenuTests.Label("nguiHUD/QTE/m_strMissText"));
+		Assert.False(Shown("nguiHUD/QTE/" + key));
+		Assert.False(SwipeInputBuffer.Instance.ShouldLockBuffer);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J28_PauseResumesSavesSettingsAndQuitsToTheMenu()
+	{
+		StartFight();
+		int time = int.Parse(MenuTests.Label("nguiHUD/timer"));
+		MenuTests.PressBack();
+		Assert.Equal(GameState.GamePaused, GameStateMachine.GetState());
+		Assert.True(Shown("pause_screen/m_Center/button_root/1_Resume"));
+		Assert.False(Shown("nguiHUD"));
+		EngineHost.RunSeconds(3f);
+		EngineHost.Tap("pause_screen/m_Center/button_root/1_Resume");
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+		Assert.True(Shown("nguiHUD"));
+		EngineHost.RunFrames(1);
+		Assert.InRange(int.Parse(MenuTests.Label("nguiHUD/timer")), time - 1, time);
+
+		MenuTests.PressBack();
+		EngineHost.Tap("pause_screen/m_Center/button_root/2_Quest");
+		Assert.True(Shown("pause_screen/m_Center/quest_root/no_quest_text"));
+		MenuTests.PressBack();
+		EngineHost.Tap("pause_screen/m_Center/button_root/4_Help");
+		Assert.True(Shown("pause_screen/m_Center/Help_root/rootHelp"));
+		EngineHost.Tap("pause_screen/m_Center/Help_root/BackButton2");
+		EngineHost.Tap("pause_screen/m_Center/button_root/3_Setting");
+		bool damage = Globals.bIsDamageButtonTick;
+		EngineHost.Tap("pause_screen/m_Center/setting_root/Damage");
+		EngineHost.Tap("pause_screen/m_Center/setting_root/Close");
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+		Assert.Equal(!damage, Globals.bIsDamageButtonTick);
+		Assert.Equal(damage ? "0" : "1", CodeStage.AntiCheat.Storage.ObscuredPrefs.GetString("SETTING_DATA", string.Empty).Split('|')[2]);
+
+		MenuTests.PressBack();
+		EngineHost.Tap("pause_screen/m_Center/button_root/5_Quit");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(eFightEndStatus.FIGHT_QUIT, Globals.m_eFightEndStatus);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+	}
+
+	static void WinFight()
+	{
+		while (GameStateMachine.GetState() == GameState.Fight_With_AI)
+		{
+			EngineHost.Swipe("up");
+			for (int i = 0; i < 15 && GameStateMachine.GetState() == GameState.Fight_With_AI; i++)
+			{
+				EngineHost.RunFrames(1);
+			}
+		}
+	}
+
+	[Fact]
+	public void J29_WinPaysRecordsAndAdvancesTheFightThenNextGoesToTheMenu()
+	{
+		StartFight();
+		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
+		int coins = data.m_Wallet.DigiPoint;
+		int fight = (int)data.m_CurrentFight;
+		int battery = GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].Energy.Level;
+		int reward = GameProgressionController.Instance.GetCurrentFightData().m_iCoinsGain;
+
+		WinFight();
+		Assert.Equal(GameState.GameWon, GameStateMachine.GetState());
+		Assert.True(Shown("win_screen/m_Center/result_title"));
+		Assert.Contains("YOU_WIN_TEXT", MenuTests.Label("win_screen/m_Center/result_title"));
+		Assert.Equal(coins + reward, (int)data.m_Wallet.DigiPoint);
+		Assert.Equal(fight + 1, (int)data.m_CurrentFight);
+		Assert.Equal("prefight_screen", Globals.MenuScreenToShow);
+		Assert.Equal(battery - GameProgressionController.Instance.GetCurrentLaddetData().m_iEnergyCost, GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].Energy.Level);
+		Assert.True(FightAnalysisData.Instance.IsPlayerWon());
+		Assert.True(StatsData.Instance.FightTime > 0f);
+		Assert.Equal(StatsData.Instance.FightTime, StatsData.Instance.GetPlayerFightTime(0));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+
+		EngineHost.RunSeconds(8f);
+		EngineHost.Tap("win_screen/m_BottomRight/forwardbtn");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+	}
+
+	[Fact]
+	public void TimeOutLosesWithoutAdvancingTheFight()
+	{
+		StartFight();
+		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
+		int coins = data.m_Wallet.DigiPoint;
+		int fight = (int)data.m_CurrentFight;
+		int losses = Globals.consecutive_loss_count;
+
+		EngineHost.RunSeconds(InGameController.DefaultFightTime - 2f);
+		while (GameStateMachine.GetState() == GameState.Fight_With_AI)
+		{
+			EngineHost.RunFrames(1);
+		}
+		Assert.Equal(GameState.GameLost, GameStateMachine.GetState());
+		Assert.Contains("YOU_LOSE_TEXT", MenuTests.Label("win_screen/m_Center/result_title"));
+		Assert.Equal(coins, (int)data.m_Wallet.DigiPoint);
+		Assert.Equal(fight, (int)data.m_CurrentFight);
+		Assert.Equal(losses + 1, Globals.consecutive_loss_count);
+		Assert.Equal(eFightEndStatus.FIGHT_LOSE, Globals.m_eFightEndStatus);
+		Assert.False(FightAnalysisData.Instance.IsPlayerWon());
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+}
