@@ -71,6 +71,7 @@ public class AnimationController : MonoBehaviour
 	public void PlayState(eCharacterState state)
 	{
 		m_eCurrentState = state;
+		Debug.Log(name + " plays " + state);
 		if(state == eCharacterState.UpperBlock)
 		{
 			m_bIsUpperBlocked = true;

@@ -44,6 +44,7 @@ public class InGameController : MonoBehaviour
 		m_TimerLabel = m_objHUDScreen.transform.Find("timer").GetComponent<UILabel>();
 		m_OpponentArmourLabel = m_objHUDScreen.transform.Find("opponent_armour").GetComponent<UILabel>();
 		ShowScreen(HUDScreenName);
+		FtueController.Instance.SetInGameController(this);
 		QTEManager.GetInstance().HideQTE();
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
 		GameStateMachine.SetState(GameState.Fight_With_AI);
@@ -151,7 +152,8 @@ public class InGameController : MonoBehaviour
 	/// quick-time event manager (its difficulty curves flat, each matching input adding the event's
 	/// progress value), the crowd sounds, and under "ingame_menu" the HUD (with the special power
 	/// meter and the quick-time prompts), the pause screen and the result screen (its AI text the
-	/// tutorial's result description), all active so their Start runs on the first frame.
+	/// tutorial's result description), and the in-fight tutorial overlay, all active so their Start
+	/// runs on the first frame.
 	/// </summary>
 	public static void CreateArenaScene()
 	{
@@ -191,6 +193,8 @@ public class InGameController : MonoBehaviour
 		PauseScreen pause = BuildPauseScreen(AddChild(menu, PauseScreenName));
 		WinScreenFtue result = AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
 		result.m_BottomLeft.Find("ai_text").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("ftue_win_description");
+
+		AddChild(root, "FtueIngame").AddComponent<FtueIngame>();
 
 		InGameController controller = menu.AddComponent<InGameController>();
 		controller.m_objHUDScreen = hudScreen;

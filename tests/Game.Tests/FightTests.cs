@@ -126,6 +126,7 @@ public class FightTests
 	public void J28_PauseResumesSavesSettingsAndQuitsToTheMenu()
 	{
 		StartFight();
+		Globals.m_IsFirstFight = true;
 		int time = int.Parse(MenuTests.Label("nguiHUD/timer"));
 		MenuTests.PressBack();
 		Assert.Equal(GameState.GamePaused, GameStateMachine.GetState());
@@ -135,6 +136,7 @@ public class FightTests
 		EngineHost.Tap("pause_screen/m_Center/button_root/1_Resume");
 		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
 		Assert.True(Shown("nguiHUD"));
+		Assert.True(Shown("FtueIngame"));
 		EngineHost.RunFrames(1);
 		Assert.InRange(int.Parse(MenuTests.Label("nguiHUD/timer")), time - 1, time);
 
