@@ -24,6 +24,7 @@ public class InGameController : MonoBehaviour
 	private WinScreenFtue m_ResultScreen;
 	private UILabel m_TimerLabel;
 	private UILabel m_OpponentArmourLabel;
+	private ImpactEffect m_OpponentArmourImpact;
 
 	void OnEnable()
 	{
@@ -43,6 +44,7 @@ public class InGameController : MonoBehaviour
 		m_fTimeLeft = (countDown != null && countDown.param > 0f) ? countDown.param : DefaultFightTime;
 		m_TimerLabel = m_objHUDScreen.transform.Find("timer").GetComponent<UILabel>();
 		m_OpponentArmourLabel = m_objHUDScreen.transform.Find("opponent_armour").GetComponent<UILabel>();
+		m_OpponentArmourImpact = m_OpponentArmourLabel.GetComponent<ImpactEffect>();
 		ShowScreen(HUDScreenName);
 		FtueController.Instance.SetInGameController(this);
 		QTEManager.GetInstance().HideQTE();
@@ -75,7 +77,12 @@ public class InGameController : MonoBehaviour
 			m_fTimeLeft = Mathf.Max(0f, m_fTimeLeft - Time.deltaTime);
 		}
 		m_TimerLabel.text = ((int)Mathf.Ceil(m_fTimeLeft)).ToString();
-		m_OpponentArmourLabel.text = ((int)Mathf.Ceil(opponent.m_acRobot.HealthSystemReference.m_fCurrentHealth)).ToString();
+		string armour = ((int)Mathf.Ceil(opponent.m_acRobot.HealthSystemReference.m_fCurrentHealth)).ToString();
+		if(m_OpponentArmourLabel.text != armour)
+		{
+			m_OpponentArmourLabel.text = armour;
+			m_OpponentArmourImpact.SetEnable(true);
+		}
 		if(m_fTimeLeft <= 0f)
 		{
 			EndFight(false);
@@ -151,9 +158,9 @@ public class InGameController : MonoBehaviour
 	/// An arena scene: the tag-team fight with both teams, the gesture input and swipe buffer, the
 	/// quick-time event manager (its difficulty curves flat, each matching input adding the event's
 	/// progress value), the crowd sounds, and under "ingame_menu" the HUD (with the special power
-	/// meter and the quick-time prompts), the pause screen and the result screen (its AI text the
-	/// tutorial's result description), and the in-fight tutorial overlay, all active so their Start
-	/// runs on the first frame.
+	/// meter, the quick-time prompts and the opponent's armour, which punches in on each hit), the
+	/// pause screen and the result screen (its AI text the tutorial's result description), and the
+	/// in-fight tutorial overlay, all active so their Start runs on the first frame.
 	/// </summary>
 	public static void CreateArenaScene()
 	{
@@ -189,6 +196,7 @@ public class InGameController : MonoBehaviour
 		GameObject hud = AddChild(menu, HUDScreenName);
 		HUDScreen hudScreen = hud.AddComponent<HUDScreen>();
 		hud.AddComponent<SpecialPowerMeter>();
+		AddChild(hud, "opponent_armour").AddComponent<ImpactEffect>();
 		AddChild(hud, "QTE").AddComponent<QTEManager>();
 		PauseScreen pause = BuildPauseScreen(AddChild(menu, PauseScreenName));
 		WinScreenFtue result = AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
