@@ -4,8 +4,8 @@ using UnityEngine;
 /// The fight scene's menu root ("ingame_menu"): shows one of its screens (its children) by name,
 /// runs the HUD's fight timer (paused and resumed by the pause screen) and ends the fight: the
 /// current opponent's armour at zero wins it, the timer running out loses it. At the end the team's
-/// batteries are spent, the fight times recorded and the result screen shown.
-/// CreateArenaScene builds the scene of every arena.
+/// batteries are spent, the fight times recorded and the result screen shown. Once the arena is up,
+/// the next level the "Loading" scene opens is the menu. CreateArenaScene builds every arena.
 /// </summary>
 public class InGameController : MonoBehaviour
 {

@@ -43,7 +43,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Play(string name)
+		private bool Play(string name)
 		{
 			if (FindClip(name) == null)
 			{
