@@ -119,6 +119,16 @@ public class FightTests
 		Assert.Equal("combo_missed_text", MenuTests.Label("nguiHUD/QTE/m_strMissText"));
 		Assert.False(Shown("nguiHUD/QTE/" + key));
 		Assert.False(SwipeInputBuffer.Instance.ShouldLockBuffer);
+
+		// Down, Down is the special move; the special power meter announces its event and the HUD
+		// shows the damage bonus of each matching input.
+		EngineHost.RunSeconds(1f);
+		Swipe("down");
+		Swipe("down");
+		Assert.Equal(eCharacterState.SP1, Player.CurrentState);
+		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
+		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
+		Assert.Equal("134 % damage_text", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
