@@ -142,6 +142,7 @@ public class GameInitializer : MonoBehaviour
 		TweenScale popUpTween = PopUpController.Instance.transform.Find("Center").GetComponent<TweenScale>();
 		popUpTween.from = Vector3.zero;
 		popUpTween.enabled = false;
+		QuestMenuPrefabs.Build(menuRoot.transform.Find("QuestMenu").gameObject);
 	}
 
 	/// <summary>

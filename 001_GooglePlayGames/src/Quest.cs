@@ -23,8 +23,32 @@ public class Quest
 	public string SkipData;
 	public int Target;
 	public int CurrentValue;
+	public string TargetEvent;
 
 	public QuestState State = QuestState.QuestInactive;
+
+	string PrefsKey
+	{
+		get { return "QUEST_" + Section + "_" + Set.ToString(System.Globalization.CultureInfo.InvariantCulture) + "_" + Id; }
+	}
+
+	/// <summary>
+	/// Stored as "state|value".
+	/// </summary>
+	public void SaveState()
+	{
+		PlayerPrefs.SetString(PrefsKey, (int)State + "|" + CurrentValue);
+	}
+
+	public void LoadState()
+	{
+		string[] values = PlayerPrefs.GetString(PrefsKey, string.Empty).Split('|');
+		if(values.Length == 2)
+		{
+			State = (QuestState)System.Convert.ToInt32(values[0]);
+			CurrentValue = System.Convert.ToInt32(values[1]);
+		}
+	}
 
 	public bool IsValid
 	{

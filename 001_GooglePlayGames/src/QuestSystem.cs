@@ -1,19 +1,159 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
-/// Holds the quest sections (one per tier), the active section and its current set, and carries
-/// out claiming and skipping of the active set's quests.
+/// Holds the quest sections (one per tier) from QuestData/quest_data.txt, the active section and
+/// its current set, counts the QuestTarget events for the active set's quests, and carries out
+/// claiming and skipping. Quest states are kept in PlayerPrefs under "QUEST_&lt;section&gt;_&lt;set&gt;_&lt;id&gt;".
 /// </summary>
 public class QuestSystem
 {
+	public const string QuestDataPath = "QuestData/quest_data.txt";
+
 	private static QuestSystem instance = null;
 
 	public static QuestSection ActiveSection;
 	public static QuestSet ActiveSet;
 
+	public static event Action<QuestSection, QuestSet> OnSectionActivated;
+	public static event Action<QuestSection> OnSectionCompletedEvent;
+	public static event Action<QuestSection, QuestSet> OnSetActivatedEvent;
+	public static event Action<QuestSection, QuestSet> OnSetCompletedEvent;
+	public static event Action<QuestSection, QuestSet, Quest> OnQuestProgressEvent;
+	public static event Action<QuestSection, QuestSet, Quest> OnQuestCompletedEvent;
+	public static event Action<QuestSection, QuestSet, Quest> OnQuestReadyForClaimEvent;
+
 	public List<QuestSection> m_QuestSections = new List<QuestSection>();
+
+	private QuestSystem()
+	{
+		LoadQuestData();
+		QuestTarget.OnFightEndEvent += (player, opponent, result) => AddProgress("FIGHT_END");
+		QuestTarget.OnRobotRankUpEvent += (robot, rank) => AddProgress("RANK_UP");
+		QuestTarget.OnUnlockSPEvent += (robot, sp) => AddProgress("UNLOCK_SP");
+		QuestTarget.OnUpgradeSPEvent += (robot, sp, level) => AddProgress("UPGRADE_SP");
+	}
+
+	/// <summary>
+	/// Forgets the loaded quests and the active set, so the next Instance reads data and saved
+	/// states again.
+	/// </summary>
+	public static void Reset()
+	{
+		instance = null;
+		ActiveSection = null;
+		ActiveSet = null;
+	}
+
+	/// <summary>
+	/// Lines "Section|Set|NPC|Id|TextId|Event|Target|Reward|Skip"; '#' lines are comments.
+	/// </summary>
+	private void LoadQuestData()
+	{
+		foreach(string line in Utility.GetFileData(QuestDataPath))
+		{
+			if(line.StartsWith("#"))
+			{
+				continue;
+			}
+			string[] columns = line.Split('|');
+			Quest quest = new Quest();
+			quest.Section = Convert.ToInt32(columns[0].Trim());
+			quest.Set = Convert.ToSingle(columns[1].Trim(), System.Globalization.CultureInfo.InvariantCulture);
+			quest.Id = Convert.ToInt32(columns[3].Trim());
+			quest.TextId = columns[4].Trim();
+			quest.TargetEvent = columns[5].Trim();
+			quest.Target = Convert.ToInt32(columns[6].Trim());
+			quest.RewardData = columns[7].Trim();
+			quest.SkipData = columns[8].Trim();
+			quest.LoadState();
+
+			QuestSection section = GetQuestSection(quest.Section);
+			if(section == null)
+			{
+				section = new QuestSection();
+				section.Section = quest.Section;
+				m_QuestSections.Add(section);
+			}
+			QuestSet set = section.QuestSets.Find(s => s.Id == quest.Set);
+			if(set == null)
+			{
+				set = new QuestSet();
+				set.Id = quest.Set;
+				set.Section = quest.Section;
+				set.NPCName = columns[2].Trim();
+				section.QuestSets.Add(set);
+			}
+			set.QuestList.Add(quest);
+		}
+	}
+
+	/// <summary>
+	/// Counts one event for each active quest of the active set that targets it; a quest that
+	/// reaches its target waits for its claim.
+	/// </summary>
+	private void AddProgress(string targetEvent)
+	{
+		if(ActiveSet == null)
+		{
+			return;
+		}
+		foreach(Quest quest in ActiveSet.QuestList)
+		{
+			if(quest.State != Quest.QuestState.QuestActive || quest.TargetEvent != targetEvent)
+			{
+				continue;
+			}
+			quest.CurrentValue++;
+			if(quest.CurrentValue >= quest.Target)
+			{
+				quest.State = Quest.QuestState.QuestWaitingForClaim;
+			}
+			quest.SaveState();
+			if(OnQuestProgressEvent != null)
+			{
+				OnQuestProgressEvent(ActiveSection, ActiveSet, quest);
+			}
+			if(quest.IsWaitingForClaim && OnQuestReadyForClaimEvent != null)
+			{
+				OnQuestReadyForClaimEvent(ActiveSection, ActiveSet, quest);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Saves a claimed or skipped quest and announces it; when that finishes the set, announces the
+	/// set (and the section when it is done too) and moves on to the next set.
+	/// </summary>
+	private static void QuestDone(Quest quest)
+	{
+		quest.SaveState();
+		QuestSection section = ActiveSection;
+		QuestSet set = ActiveSet;
+		if(OnQuestCompletedEvent != null)
+		{
+			OnQuestCompletedEvent(section, set, quest);
+		}
+		if(!set.IsCompleted)
+		{
+			return;
+		}
+		if(OnSetCompletedEvent != null)
+		{
+			OnSetCompletedEvent(section, set);
+		}
+		if(section.IsCompleted)
+		{
+			if(OnSectionCompletedEvent != null)
+			{
+				OnSectionCompletedEvent(section);
+			}
+			return;
+		}
+		Instance.ActivateSection(section.Section, true);
+	}
 
 	public static QuestSystem Instance
 	{
@@ -66,6 +206,22 @@ public class QuestSystem
 		{
 			ActiveSet = questSection.QuestSets[questSection.QuestSets.Count - 1];
 		}
+		foreach(Quest quest in ActiveSet.QuestList)
+		{
+			if(quest.State == Quest.QuestState.QuestInactive)
+			{
+				quest.State = Quest.QuestState.QuestActive;
+				quest.SaveState();
+			}
+		}
+		if(OnSectionActivated != null)
+		{
+			OnSectionActivated(ActiveSection, ActiveSet);
+		}
+		if(OnSetActivatedEvent != null)
+		{
+			OnSetActivatedEvent(ActiveSection, ActiveSet);
+		}
 	}
 
 	/// <summary>
@@ -103,15 +259,64 @@ public class QuestSystem
 				case eRewardTypes.Buff:
 					SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(reward.BuffID);
 					break;
-				case eRewardTypes.INVALID:
+				case eRewardTypes.SynergyPack:
+					SkillInfo skillInfo = PassiveSkills.Instance.GetSkillInfo(reward.SynergyPack);
+					if(skillInfo != null && skillInfo.robotList != null)
+					{
+						foreach(eRobotCardName robot in skillInfo.robotList)
+						{
+							SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(robot);
+						}
+					}
 					break;
-				default:
-					throw new NotImplementedException("J21");
+				case eRewardTypes.Pack:
+					SecureData.StructPackInfo packInfo = reward.PackCardID.ToString().Contains("GACHA_PACK")
+						? GachaSystem.Instance.GetGachaItems(reward.PackCardID, reward.Gacha_Pack_Pch_Type)
+						: GameProgressionController.Instance.GetPackCardBasicInfo(reward.PackCardID);
+					foreach(SecureData.StructPackItem content in packInfo.m_objPackContentsList)
+					{
+						GrantPackContent(content);
+					}
+					break;
+				case eRewardTypes.CoinMultiplier:
+					GameProgressionController.Instance.m_AdMonetisationCoinBonus = 1f + reward.Quantity / 100f;
+					break;
+				case eRewardTypes.DamageMultiplier:
+					GameProgressionController.Instance.m_AdMonetisationDamageMultiplier = 1f + reward.Quantity / 100f;
+					break;
 			}
+			SecureData.PlayerGameData.Instance.SaveToPrefs();
 		}
 
 		quest.State = Quest.QuestState.QuestCompleted;
+		QuestDone(quest);
 		return true;
+	}
+
+	private static void GrantPackContent(SecureData.StructPackItem content)
+	{
+		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
+		switch(content.categoryName)
+		{
+			case eProductCategory.ROBOT_CARD:
+				data.IncreaseRobotCardByValue((eRobotCardName)Enum.Parse(typeof(eRobotCardName), content.itemName, true), content.quantity);
+				break;
+			case eProductCategory.SUPPORT_CARD:
+				data.IncreaseSupportCardByValue((eSupportCardID)Enum.Parse(typeof(eSupportCardID), content.itemName, true), content.quantity);
+				break;
+			case eProductCategory.BUFF:
+				data.IncreaseBuffCardByValue((eBuffs)Enum.Parse(typeof(eBuffs), content.itemName, true), content.quantity);
+				break;
+			case eProductCategory.GOLD_POINTS:
+				data.m_Wallet.IncreaseCoinsByValue(content.quantity, ePurchaseType.GOLD_POINTS, eProcessType.GRINDED);
+				break;
+			case eProductCategory.DIGI_POINTS:
+				data.m_Wallet.IncreaseCoinsByValue(content.quantity, ePurchaseType.DIGI_POINTS, eProcessType.GRINDED);
+				break;
+			case eProductCategory.ENERGY:
+				data.m_Wallet.IncreaseEnergyUnitsByValue(content.quantity, eProcessType.GRINDED);
+				break;
+		}
 	}
 
 	/// <summary>
@@ -149,6 +354,7 @@ public class QuestSystem
 		}
 
 		quest.State = Quest.QuestState.QuestSkipped;
+		QuestDone(quest);
 		return true;
 	}
 }
