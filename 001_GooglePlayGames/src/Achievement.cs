@@ -68,9 +68,9 @@ public class Achievement
 		{
 			return;
 		}
-		if(!string.IsNullOrEmpty(extraTargets[target]))
+		if(!string.IsNullOrEmpty(extraTargets[target]) && !IsExtraTargetMet(extraTargets[target], extraTarget))
 		{
-			throw new NotImplementedException("J22");
+			return;
 		}
 
 		curPrgress += progress;
@@ -102,6 +102,33 @@ public class Achievement
 				achievementUpdated(missionId);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The "$"-joined values of the event (robot health left, robot names) against the level's
+	/// extra target: a number is the highest value any may reach, a name one of them must be.
+	/// </summary>
+	static bool IsExtraTargetMet(string required, string values)
+	{
+		if(string.IsNullOrEmpty(values))
+		{
+			return false;
+		}
+		string[] items = values.Split('$');
+		float limit;
+		if(float.TryParse(required, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out limit))
+		{
+			foreach(string item in items)
+			{
+				float value;
+				if(!float.TryParse(item, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) || value > limit)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+		return Array.Exists(items, item => string.Equals(item.Trim(), required, StringComparison.OrdinalIgnoreCase));
 	}
 
 	/// <summary>

@@ -36,6 +36,7 @@ public class GameInitializer : MonoBehaviour
 		"setting_screen",
 		MainMenuContoller.EditBuffScreenName,
 		"tier_unlock_screen",
+		"achievement_screen",
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -54,6 +55,7 @@ public class GameInitializer : MonoBehaviour
 		typeof(SettingScreen),
 		typeof(EditBuffScreen),
 		typeof(TierUnlockScreen),
+		typeof(AchievementScreen),
 	};
 
 	void Awake()
@@ -143,6 +145,7 @@ public class GameInitializer : MonoBehaviour
 		popUpTween.from = Vector3.zero;
 		popUpTween.enabled = false;
 		QuestMenuPrefabs.Build(menuRoot.transform.Find("QuestMenu").gameObject);
+		NewsFeedScreenButtons.Build(menu.transform.Find("news_feed_screen").gameObject);
 	}
 
 	/// <summary>

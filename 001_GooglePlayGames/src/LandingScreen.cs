@@ -31,6 +31,7 @@ public class LandingScreen : BaseScreen, IScreen
 		m_LadderMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("tier_select_title");
 		UIEventListener.Get(m_LadderMode.gameObject).onClick += LadderModePressed;
 		m_ExhibitionSlot = m_Center.Find(ExhibitionModeName);
+		UIEventListener.Get(m_Center.Find("mode_news_feed").gameObject).onClick += NewsFeedModePressed;
 	}
 
 	void LadderModePressed(GameObject obj)
@@ -118,5 +119,11 @@ public class LandingScreen : BaseScreen, IScreen
 		{
 			Application.Quit();
 		}
+	}
+
+	void NewsFeedModePressed(GameObject obj)
+	{
+		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+		m_MainMenuController.PushScreen("news_feed_screen");
 	}
 }
