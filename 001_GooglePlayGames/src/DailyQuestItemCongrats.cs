@@ -1,9 +1,10 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// The daily exhibition card as the quest congratulations panel shows it: a display copy, with
-/// the quest buttons of the panel's card layout that the panel unhooks.
+/// the quest buttons of the panel's card layout that the panel unhooks. Those buttons do what the
+/// card's own do: skip the wait (prepone), collect (claim), play (fight), close the less-coins
+/// panel, and the reward packs collect the reward.
 /// </summary>
 public partial class DailyQuestItem
 {
@@ -35,36 +36,36 @@ public partial class DailyQuestItem
 
 	public void SkipButtonClicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		PaidFightButtonPressed(obj);
 	}
 
 	public void CollectTriesButtonClicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		ClaimButtonPressed(obj);
 	}
 
 	public void CompleteButtonClicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		FightButtonPressed(obj);
 	}
 
 	public void LessCoinsPopupButtonClicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		LessCoinOkButtonClicked(obj);
 	}
 
 	public void OpenPack1Clicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		ClaimButtonPressed(obj);
 	}
 
 	public void OpenPack2Clicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		ClaimButtonPressed(obj);
 	}
 
 	public void OpenPack3Clicked(GameObject obj)
 	{
-		throw new NotImplementedException("J23");
+		ClaimButtonPressed(obj);
 	}
 }

@@ -283,6 +283,7 @@ public class MainMenuContoller : MonoBehaviour
 		if (Globals.CurrentGameMode == eGameModes.EXHIBITION && DailyExhibitionSystem.Instance.CurrentExhibition != null)
 		{
 			arena = DailyExhibitionSystem.Instance.CurrentExhibition.Arena;
+			Exhibition.SetExhibitionInTransist(DailyExhibitionSystem.Instance.CurrentExhibition);
 		}
 		Globals.NextLeveltoLoad = arena.ToString();
 		Application.LoadLevel("Loading");

@@ -96,7 +96,7 @@ public class QuestSystem
 	/// </summary>
 	private void AddProgress(string targetEvent)
 	{
-		if(ActiveSet == null)
+		if(ActiveSet == null || instance != this)
 		{
 			return;
 		}

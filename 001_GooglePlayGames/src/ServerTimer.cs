@@ -1,11 +1,15 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using SecureData;
+using ZalreLia;
 
 /// <summary>
-/// The daily timer that paces the daily exhibition. Each timer lasts one UTC day; its id is the
-/// day number. Without a network connection the timer reports an error instead. It counts down
-/// every frame and announces the expiry together with the next timer.
+/// The daily timer that paces the daily exhibition. The server's time comes from
+/// "&lt;gameVariableApiUrl&gt;servertime/&lt;game id&gt;" (JSON {"server_time": unix seconds}); each timer
+/// lasts one UTC day of that time and its id is the day number. Without a network connection, or
+/// when the server does not answer, the timer reports an error instead. It counts down every frame
+/// from the server time and announces the expiry together with the next timer.
 /// </summary>
 public class ServerTimer : MonoBehaviour
 {
@@ -20,6 +24,7 @@ public class ServerTimer : MonoBehaviour
 	private bool m_bIsErrorOccured = false;
 	private double m_dTimeRemaining = -1;
 	private string m_strTimeRemaining = string.Empty;
+	private TimeSpan m_ServerClockOffset = TimeSpan.Zero;
 
 	public static void Init()
 	{
@@ -72,22 +77,48 @@ public class ServerTimer : MonoBehaviour
 
 		if(Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			m_bIsErrorOccured = true;
-			m_dTimeRemaining = -1;
-			m_strTimeRemaining = string.Empty;
-			if(OnTimerErrorEvent != null)
-			{
-				OnTimerErrorEvent(CurrentTimerId, "No internet connection");
-			}
+			TimerError("No internet connection");
 			return;
 		}
+		StartCoroutine(FetchServerTime());
+	}
 
+	IEnumerator FetchServerTime()
+	{
+		PluginsManager plugins = ProjectManager.GetInstance();
+		WWW www = new WWW(plugins.gameVariableApiUrl + "servertime/" + plugins.GameId, null, null);
+		yield return www;
+		Hashtable data = string.IsNullOrEmpty(www.error) ? T3Json.jsonDecode(www.text) as Hashtable : null;
+		if(data == null || !data.ContainsKey("server_time"))
+		{
+			TimerError(string.IsNullOrEmpty(www.error) ? "No server time" : www.error);
+			yield break;
+		}
+
+		DateTime serverTime = DateTime.UnixEpoch.AddSeconds(Convert.ToDouble(data["server_time"]));
+		m_ServerClockOffset = serverTime - DateTime.UtcNow;
 		m_bIsErrorOccured = false;
-		m_CurrentTimer = CreateTimer(DateTime.UtcNow);
+		m_CurrentTimer = CreateTimer(ServerNow);
 		UpdateTimeRemaining();
 		if(OnTimerUpdateEvent != null)
 		{
 			OnTimerUpdateEvent(m_CurrentTimer);
+		}
+	}
+
+	private DateTime ServerNow
+	{
+		get { return DateTime.UtcNow + m_ServerClockOffset; }
+	}
+
+	private void TimerError(string error)
+	{
+		m_bIsErrorOccured = true;
+		m_dTimeRemaining = -1;
+		m_strTimeRemaining = string.Empty;
+		if(OnTimerErrorEvent != null)
+		{
+			OnTimerErrorEvent(CurrentTimerId, error);
 		}
 	}
 
@@ -102,7 +133,7 @@ public class ServerTimer : MonoBehaviour
 		if(m_dTimeRemaining <= 0)
 		{
 			long expiredTimerId = m_CurrentTimer.TimerId;
-			m_CurrentTimer = CreateTimer(DateTime.UtcNow);
+			m_CurrentTimer = CreateTimer(ServerNow);
 			UpdateTimeRemaining();
 			if(OnTimerExpiredEvent != null)
 			{
@@ -121,7 +152,7 @@ public class ServerTimer : MonoBehaviour
 
 	private void UpdateTimeRemaining()
 	{
-		TimeSpan left = m_CurrentTimer.EndTime - DateTime.UtcNow;
+		TimeSpan left = m_CurrentTimer.EndTime - ServerNow;
 		m_dTimeRemaining = left.TotalMilliseconds;
 		if(left < TimeSpan.Zero)
 		{

@@ -358,6 +358,8 @@ public class WinScreenFtue : BaseScreen, IScreen
         RegisterPELLERIA(bGameWon);
         if (bGameWon)
         {
+            if (Globals.CurrentGameMode == eGameModes.EXHIBITION)
+                Exhibition.SetExhibitionUnderClaim(DailyExhibitionSystem.Instance.CurrentExhibition);
             EvaluateAchievement();
             // This runs before UpdateGameProgression. It compares against the fight number from
             // before this win, and UpdateGameProgression advances that number.

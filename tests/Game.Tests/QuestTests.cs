@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class QuestTests
+{
+	const string Row = "QuestPanel/Panel/QuestLog/SubPanel/Table/";
+	const string Card = "landing_screen/m_Center/mode_3/mode_3(Clone)/";
+	const string News = "news_feed_screen/Center/";
+
+	static SecureData.Wallet Wallet
+	{
+		get { return SecureData.PlayerGameData.Instance.m_Wallet; }
+	}
+
+	static void BootQuests()
+	{
+		MenuTests.Boot();
+		Wallet.LoadFromPrefs();
+		QuestSystem.Reset();
+	}
+
+	static void OpenQuestPanel()
+	{
+		EngineHost.Tap("QuestMenu/QuestButton/QuestButtonImage");
+		EngineHost.RunSeconds(3f);
+	}
+
+	[Fact]
+	public void J21_QuestPanelListsTierQuestsSkipsWithGoldAndClaimPays()
+	{
+		BootQuests();
+		Wallet.IncreaseCoinsByValue(30, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		OpenQuestPanel();
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.Equal("[FFC441]1.[-] quest_0_1_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
+		Assert.Equal("[FFC441]3.[-] quest_0_1_3", MenuTests.Label(Row + "2/quest_item/m_MainDescription"));
+		Assert.Equal("0/3", MenuTests.Label(Row + "0/quest_item/m_ProgressText"));
+
+		EngineHost.Tap(Row + "0/quest_item/quest_bg/m_SkipButton");
+		EngineHost.Tap(Row + "0/quest_item/quest_bg/quest_skip_bg/yes_btn");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(10, (int)Wallet.GoldPoint);
+		Assert.Equal(Quest.QuestState.QuestSkipped, QuestSystem.ActiveSet.GetQuest(1).State);
+
+		QuestTarget.FireOnRobotRankUpEvent(eRobotCardName.kawaii, eRobotRanks.Normal);
+		EngineHost.RunFrames(2);
+		Assert.Equal("1", MenuTests.Label("QuestMenu/QuestButton/quest_badge/quest_badge_count"));
+		OpenQuestPanel();
+		int energy = Wallet.EnergyUnits;
+		EngineHost.Tap(Row + "1/quest_item/quest_bg/m_ClaimButton");
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.Equal(energy + 2, (int)Wallet.EnergyUnits);
+		Assert.Equal(Quest.QuestState.QuestCompleted, QuestSystem.ActiveSet.GetQuest(2).State);
+		Assert.Equal("3|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+	}
+
+	[Fact]
+	public void QuestSkipCostsByTypeAndTheSetMovesOnWhenDone()
+	{
+		BootQuests();
+		QuestSystem.Instance.ActivateSection(0);
+		Wallet.IncreaseCoinsByValue(4, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
+
+		Assert.False(QuestSystem.Skip(1));
+		Assert.Equal(Quest.QuestState.QuestActive, QuestSystem.ActiveSet.GetQuest(1).State);
+		Assert.True(QuestSystem.Skip(2));
+		Assert.Equal(4, (int)Wallet.DigiPoint);
+		Assert.True(QuestSystem.Skip(3));
+		Assert.Equal(1, (int)Wallet.DigiPoint);
+		Assert.False(QuestSystem.ClaimReward(3));
+
+		Wallet.IncreaseCoinsByValue(20, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		Assert.True(QuestSystem.Skip(1));
+		Assert.Equal(0, (int)Wallet.GoldPoint);
+		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
+		Assert.Equal(Quest.QuestState.QuestActive, QuestSystem.ActiveSet.GetQuest(1).State);
+
+		QuestSystem.Reset();
+		QuestSystem.Instance.ActivateSection(0);
+		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
+		Assert.True(QuestSystem.Instance.GetQuestSet(0, 1f).IsCompleted);
+	}
+
+	[Fact]
+	public void J22_AchievementScreenShowsProgressAndClaimPays()
+	{
+		BootQuests();
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_1);
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		EngineHost.RunSeconds(1f);
+		string row = "achievement_screen/m_Center/AchievementList/";
+		Assert.Equal("unlock_achievement_neural_linking_0", MenuTests.Label(row + "Neural_Linking/achievement_description"));
+		Assert.Equal("0/1", MenuTests.Label(row + "Cutting_it_Close/progressbar/progress"));
+
+		EngineHost.Tap(row + "Neural_Linking/collect_button");
+		EngineHost.RunFrames(2);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.Equal(20, (int)Wallet.GoldPoint);
+		Assert.Equal(LEVEL.LEVEL_1, AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking).curlevel);
+		Assert.Equal("0|0|1|-1", PlayerPrefs.GetString("ACHIEVEMENT_Neural_Linking"));
+	}
+
+	[Fact]
+	public void AchievementLevelsClaimInTurnAndExtraTargetsFilterProgress()
+	{
+		BootQuests();
+		Achievement feather = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Robots_of_a_Feather);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Robots_of_a_Feather, 1, "tyrant$duhh$hazmat");
+		Assert.Equal(LEVEL.NONE, feather.curlevel);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Robots_of_a_Feather, 1, "duhh$bubbles$hazmat");
+		Assert.Equal(LEVEL.LEVEL_1, feather.curlevel);
+		Assert.Equal(30, feather.GetPendingReward());
+
+		Achievement close = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Cutting_it_Close);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Cutting_it_Close, 1, "0.5$0.1$0");
+		Assert.Equal(LEVEL.NONE, close.curlevel);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Cutting_it_Close, 1, "0.2$0.1$0");
+		Assert.Equal(LEVEL.LEVEL_1, close.curlevel);
+
+		Achievement linking = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_1);
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
+		Assert.Equal(4, AchievementsController.GetNoOfUnclaimedReward());
+		AchievementsController.ClaimReward(ACHIEVEMENTS.Neural_Linking);
+		Assert.Equal(1, linking.pendingReward);
+		Assert.Equal(40, linking.GetPendingReward());
+		AchievementsController.ClaimReward(ACHIEVEMENTS.Neural_Linking);
+		Assert.Equal(-1, linking.pendingReward);
+		Assert.Equal(60, (int)Wallet.GoldPoint);
+		AchievementsController.ClaimReward(ACHIEVEMENTS.Neural_Linking);
+		Assert.Equal(60, (int)Wallet.GoldPoint);
+	}
+
+	[Fact]
+	public void J23_ExhibitionGoesFromOfferToClaimToPreponeAndFight()
+	{
+		using (LocalServer server = new LocalServer())
+		{
+			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
+			AddRobotsForSale();
+			BootQuests();
+			EngineHost.RunSeconds(1f);
+			Exhibition exhibition = DailyExhibitionSystem.Instance.CurrentExhibition;
+			Assert.NotNull(exhibition);
+			Assert.Equal(Exhibition.ExhibitionState.Fight, exhibition.State);
+			Assert.Equal((long)(DateTime.UtcNow.Date - DateTime.UnixEpoch).TotalDays, exhibition.TimerId);
+			Assert.Equal("fight_player_opp_text", MenuTests.Label(Card + "m_MainDescription"));
+			Assert.NotEqual(string.Empty, MenuTests.Label(Card + "m_TimerText"));
+
+			Exhibition.SetExhibitionInTransist(exhibition);
+			Exhibition.SetExhibitionUnderClaim(exhibition);
+			QuestMenuController.Instance.NewGetQuestDailyExhibition().UpdateDailyExhibitionQuest();
+			EngineHost.RunFrames(2);
+			Assert.Equal("claim_reward_exhibition", MenuTests.Label(Card + "m_MainDescription"));
+			int reward = exhibition.Reward;
+			EngineHost.Tap(Card + "m_ClaimButton");
+			Assert.Equal(reward, (int)Wallet.DigiPoint);
+			Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			Assert.Equal("prepone_fight_text", MenuTests.Label(Card + "m_MainDescription"));
+
+			EngineHost.Tap(Card + "m_PaidFightButton");
+			Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			Wallet.IncreaseCoinsByValue(7, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+			Assert.Equal(0, EngineHost.ExceptionCount);
+			EngineHost.Tap(Card + "m_PaidFightButton");
+			Assert.Equal(2, (int)Wallet.GoldPoint);
+			Assert.Equal(Exhibition.ExhibitionState.Intransit, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			Assert.Equal(eGameModes.EXHIBITION, Globals.CurrentGameMode);
+		}
+	}
+
+	[Fact]
+	public void ExhibitionOfflineShowsTheErrorLayoutAndRetryRecovers()
+	{
+		AddRobotsForSale();
+		BootQuests();
+		Assert.True(ServerTimer.Instance.IsErrorOccured);
+		Assert.Null(DailyExhibitionSystem.Instance.CurrentExhibition);
+		Assert.Equal("no_internet_daily_exhibition", MenuTests.Label(Card + "m_MainDescription"));
+
+		using (LocalServer server = new LocalServer())
+		{
+			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": 86399}";
+			EngineHost.Tap(Card + "m_RetryButton");
+			EngineHost.RunFrames(3);
+			Assert.False(ServerTimer.Instance.IsErrorOccured);
+			Assert.Equal(0, ServerTimer.Instance.CurrentTimerId);
+			Assert.Equal(Exhibition.ExhibitionState.Fight, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			Assert.Equal("fight_player_opp_text", MenuTests.Label(Card + "m_MainDescription"));
+		}
+	}
+
+	[Fact]
+	public void J24_NewsFeedScreenShowsServedFeedsAndEachCallToActionActs()
+	{
+		using (LocalServer server = new LocalServer())
+		{
+			server.Replies["/gameapi/getGameVariable/newsfeed/TAGTEAM3_ANDROID_GAME_ID"] = "{\"newsfeeds\":["
+				+ "{\"name\":\"gift\",\"cta\":\"{\\\"REWARD\\\":{\\\"rwd\\\":\\\"GoldPoint\\\",\\\"qty\\\":\\\"100\\\"}}\",\"new\":true},"
+				+ "{\"name\":\"goals\",\"cta\":\"{\\\"NAV\\\":{\\\"screen\\\":\\\"achievement_screen\\\"}}\",\"new\":false},"
+				+ "{\"name\":\"site\",\"cta\":\"http://news.example/page\",\"external\":true,\"new\":false},"
+				+ "{\"name\":\"bye\",\"cta\":\"{\\\"CLOSE\\\":{}}\",\"new\":false},"
+				+ "{\"name\":\"MR_hidden\",\"cta\":\"\"}]}";
+			BootQuests();
+			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("news_feed_screen", MainMenuContoller.Instance.CurrentScreenName);
+			Assert.Equal("news_feeds_title[FBC441] 1/4[-]", MenuTests.Label("news_feed_screen/title_text"));
+
+			EngineHost.Tap(News + "preview/call_to_action_button");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(100, (int)Wallet.GoldPoint);
+			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+			Assert.False(PlayerPrefs.GetInt("rg_newsfeed_gift_canShow", 1) == 1);
+
+			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("news_feeds_title[FBC441] 1/3[-]", MenuTests.Label("news_feed_screen/title_text"));
+			EngineHost.Tap(News + "thumbnails_scroll/thumbnails_grid/thumbnail_1");
+			EngineHost.Tap(News + "preview/call_to_action_button");
+			Assert.Contains("http://news.example/page", EngineHost.OpenedUrls);
+			EngineHost.Tap(News + "thumbnails_scroll/thumbnails_grid/thumbnail_2");
+			EngineHost.Tap(News + "preview/call_to_action_button");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+
+			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
+			EngineHost.RunSeconds(1f);
+			EngineHost.Tap(News + "preview/call_to_action_button");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("achievement_screen", MainMenuContoller.Instance.CurrentScreenName);
+			Assert.Equal(100, (int)Wallet.GoldPoint);
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		}
+	}
+
+	static void AddRobotsForSale()
+	{
+		List<SecureData.ShopData.ShopItemData> robots = SecureData.ShopData.Instance.m_RobotsDataList;
+		foreach (string name in new string[] { "tyrant", "myrmillo", "hazmat", "duhh" })
+		{
+			if (SecureData.ShopData.Instance.GetItemDataFromItemName(name) == null)
+			{
+				SecureData.ShopData.ShopItemData item = new SecureData.ShopData.ShopItemData();
+				item.m_ItemName = name;
+				item.m_eProductStatus = true;
+				robots.Add(item);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Answers the game's requests on 127.0.0.1 from a path -> body table while GAME_SERVER points
+	/// at it; 404 for other paths.
+	/// </summary>
+	sealed class LocalServer : IDisposable
+	{
+		public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
+		readonly HttpListener m_Listener = new HttpListener();
+		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+
+		public LocalServer()
+		{
+			int port = 18000 + new System.Random().Next(2000);
+			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			m_Listener.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		void Serve()
+		{
+			while (m_Listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = m_Listener.GetContext();
+				}
+				catch (HttpListenerException)
+				{
+					return;
+				}
+				string body;
+				lock (Replies)
+				{
+					Replies.TryGetValue(context.Request.Url.AbsolutePath, out body);
+				}
+				context.Response.StatusCode = body == null ? 404 : 200;
+				byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+			}
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER", m_OldServer);
+			m_Listener.Stop();
+		}
+	}
+}
