@@ -52,19 +52,14 @@ public class Achievement
 	}
 
 	/// <summary>
-	/// Adds progress towards the target level. A call for a given level counts only while that
-	/// level is the target. Reaching the target raises the level, queues its reward and
-	/// announces the mission; otherwise the update is announced.
+	/// Adds progress towards the next level, or towards the given level while it is not reached
+	/// (levels may be reached out of turn). Reaching it raises the level, queues the reward of the
+	/// first level not yet claimed and announces the mission; otherwise the update is announced.
 	/// </summary>
 	public void UpdateAchievementInfoWRTProgress(int progress, string extraTarget, LEVEL level)
 	{
-		if(curlevel == LEVEL.LEVEL_3)
-		{
-			return;
-		}
-
-		int target = TargetLevel();
-		if(level != LEVEL.NONE && (int)level != target)
+		int target = (level != LEVEL.NONE) ? (int)level : (int)curlevel + 1;
+		if(target <= (int)curlevel || target > 2)
 		{
 			return;
 		}
@@ -76,13 +71,13 @@ public class Achievement
 		curPrgress += progress;
 		if(curPrgress >= levelTargets[target])
 		{
+			if(pendingReward == -1)
+			{
+				pendingReward = (int)curlevel + 1;
+			}
 			curlevel = (LEVEL)target;
 			levelCompletion = target + 1;
 			curPrgress = 0;
-			if(pendingReward == -1)
-			{
-				pendingReward = target;
-			}
 			if(AchievementsController.recentAchievementsAccomplished == null)
 			{
 				AchievementsController.recentAchievementsAccomplished = new List<ACHIEVEMENTS>();

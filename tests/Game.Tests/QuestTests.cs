@@ -104,8 +104,9 @@ public class QuestTests
 		EngineHost.RunFrames(2);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 		Assert.Equal(20, (int)Wallet.GoldPoint);
-		Assert.Equal(LEVEL.LEVEL_1, AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking).curlevel);
-		Assert.Equal("0|0|1|-1", PlayerPrefs.GetString("ACHIEVEMENT_Neural_Linking"));
+		Assert.Equal(LEVEL.LEVEL_2, AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking).curlevel);
+		Assert.Equal("0|1|2|1", PlayerPrefs.GetString("ACHIEVEMENT_Neural_Linking"));
+		Assert.Equal("unlock_achievement_neural_linking_1", MenuTests.Label(row + "Neural_Linking/achievement_description"));
 	}
 
 	[Fact]
