@@ -52,7 +52,7 @@ public static class Globals
 	public static bool IsInboxFTUEActive;
 	public static bool isInboxFtueShowPanel;
 	public static bool bContentLock;
-	public static bool bExhibitionLocalPush;
+	public static bool bExhibitionLocalPush = true;
 	public static bool bIsDamageButtonTick = true;
 	public static bool bIsEnableVideoButtonTick;
 	public static bool bIsFreeToPlay;

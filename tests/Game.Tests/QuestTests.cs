@@ -206,6 +206,7 @@ public class QuestTests
 		{
 			server.Replies["/gameapi/getGameVariable/newsfeed/TAGTEAM3_ANDROID_GAME_ID"] = "{\"newsfeeds\":["
 				+ "{\"name\":\"gift\",\"cta\":\"{\\\"REWARD\\\":{\\\"rwd\\\":\\\"GoldPoint\\\",\\\"qty\\\":\\\"100\\\"}}\",\"new\":true},"
+				+ "{\"name\":\"charge\",\"cta\":\"{\\\"UNLOCK\\\":{\\\"purchase_id\\\":\\\"test_energy_5\\\"}}\",\"new\":true},"
 				+ "{\"name\":\"goals\",\"cta\":\"{\\\"NAV\\\":{\\\"screen\\\":\\\"achievement_screen\\\"}}\",\"new\":false},"
 				+ "{\"name\":\"site\",\"cta\":\"http://news.example/page\",\"external\":true,\"new\":false},"
 				+ "{\"name\":\"bye\",\"cta\":\"{\\\"CLOSE\\\":{}}\",\"new\":false},"
@@ -214,13 +215,29 @@ public class QuestTests
 			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
 			EngineHost.RunSeconds(1f);
 			Assert.Equal("news_feed_screen", MainMenuContoller.Instance.CurrentScreenName);
-			Assert.Equal("news_feeds_title[FBC441] 1/4[-]", MenuTests.Label("news_feed_screen/title_text"));
+			Assert.Equal("news_feeds_title[FBC441] 1/5[-]", MenuTests.Label("news_feed_screen/title_text"));
 
 			EngineHost.Tap(News + "preview/call_to_action_button");
 			EngineHost.RunSeconds(1f);
 			Assert.Equal(100, (int)Wallet.GoldPoint);
 			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
 			Assert.False(PlayerPrefs.GetInt("rg_newsfeed_gift_canShow", 1) == 1);
+
+			SecureData.ShopData.ShopItemData energy = new SecureData.ShopData.ShopItemData();
+			energy.m_ProductID = "test_energy_5";
+			energy.m_ItemName = "test_energy_5";
+			energy.m_ProductCategory = eProductCategory.ENERGY;
+			energy.m_iQuantity = 5;
+			SecureData.ShopData.Instance.m_EnergyDataList.Add(energy);
+			int energyUnits = Wallet.EnergyUnits;
+			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("news_feeds_title[FBC441] 1/4[-]", MenuTests.Label("news_feed_screen/title_text"));
+			EngineHost.Tap(News + "preview/call_to_action_button");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(energyUnits + 5, (int)Wallet.EnergyUnits);
+			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+			SecureData.ShopData.Instance.m_EnergyDataList.Remove(energy);
 
 			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
 			EngineHost.RunSeconds(1f);
