@@ -37,17 +37,6 @@ public class QuestSystem
 	}
 
 	/// <summary>
-	/// Forgets the loaded quests and the active set, so the next Instance reads data and saved
-	/// states again.
-	/// </summary>
-	public static void Reset()
-	{
-		instance = null;
-		ActiveSection = null;
-		ActiveSet = null;
-	}
-
-	/// <summary>
 	/// Lines "Section|Set|NPC|Id|TextId|Event|Target|Reward|Skip"; '#' lines are comments.
 	/// </summary>
 	private void LoadQuestData()

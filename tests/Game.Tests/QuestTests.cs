@@ -22,7 +22,17 @@ public class QuestTests
 	{
 		MenuTests.Boot();
 		Wallet.LoadFromPrefs();
-		QuestSystem.Reset();
+		ReloadQuests();
+	}
+
+	/// <summary>
+	/// A new quest system, as at the program's start, reading the data and the saved states.
+	/// </summary>
+	static void ReloadQuests()
+	{
+		typeof(QuestSystem).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		QuestSystem.ActiveSection = null;
+		QuestSystem.ActiveSet = null;
 	}
 
 	static void OpenQuestPanel()
@@ -82,7 +92,7 @@ public class QuestTests
 		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
 		Assert.Equal(Quest.QuestState.QuestActive, QuestSystem.ActiveSet.GetQuest(1).State);
 
-		QuestSystem.Reset();
+		ReloadQuests();
 		QuestSystem.Instance.ActivateSection(0);
 		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
 		Assert.True(QuestSystem.Instance.GetQuestSet(0, 1f).IsCompleted);
