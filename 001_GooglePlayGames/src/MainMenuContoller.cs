@@ -134,6 +134,10 @@ public class MainMenuContoller : MonoBehaviour
 		{
 			PopUpController.Instance.DeviceBackKeyPressed();
 		}
+		else if (QuestMenuController.Instance != null && QuestMenuController.Instance.AnyPanelOpened())
+		{
+			QuestMenuController.Instance.ClosePanelOnBackKey();
+		}
 		else if (m_CurrentScreen != null)
 		{
 			m_CurrentScreen.DeviceBackKeyPressed();

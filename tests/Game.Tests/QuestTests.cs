@@ -69,6 +69,12 @@ public class QuestTests
 		Assert.Equal(energy + 2, (int)Wallet.EnergyUnits);
 		Assert.Equal(Quest.QuestState.QuestCompleted, QuestSystem.ActiveSet.GetQuest(2).State);
 		Assert.Equal("3|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+
+		Assert.True(QuestMenuController.Instance.isPanelOpened());
+		MenuTests.PressBack();
+		EngineHost.RunSeconds(1f);
+		Assert.False(QuestMenuController.Instance.isPanelOpened());
+		Assert.False(PopUpController.Instance.m_IsPopUpActive);
 	}
 
 	[Fact]
