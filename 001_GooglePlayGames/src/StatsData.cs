@@ -11,6 +11,7 @@ public class StatsData
 {
 	private const string PREFS_KEY = "STATS_DATA";
 	private const string SHARED_KEY = "STATS_IMAGE_SHARED";
+	private const string REPORTED_KEY = "STATS_IMAGE_SHARED_REPORTED";
 
 	private static StatsData m_Instance;
 
@@ -105,9 +106,18 @@ public class StatsData
 		return m_ImageSharedRobots.Count;
 	}
 
+	/// <summary>
+	/// Moves the achievement by the robots shared since the last report, so sharing the same
+	/// robot again adds nothing.
+	/// </summary>
 	public void AcheivementFacebookImageSaved(ACHIEVEMENTS achievement, int sharedCount)
 	{
-		AchievementsController.SetAchievementProgress(achievement, sharedCount);
+		int reported = ObscuredPrefs.GetInt(REPORTED_KEY, 0);
+		if (sharedCount > reported)
+		{
+			ObscuredPrefs.SetInt(REPORTED_KEY, sharedCount);
+			AchievementsController.SetAchievementProgress(achievement, sharedCount - reported);
+		}
 	}
 
 	/// <summary>

@@ -356,6 +356,7 @@ public class WinScreenFtue : BaseScreen, IScreen
 
 
         RegisterPELLERIA(bGameWon);
+        QuestTarget.FireOnFightEndEvent(TagTeamController.GetInstance().GetCurrentPlayerIndex(), TagTeamController.GetInstance().GetCurrentOpponentIndex(), QuestTarget.Result.None);
         if (bGameWon)
         {
             if (Globals.CurrentGameMode == eGameModes.EXHIBITION)

@@ -142,10 +142,17 @@ public class QuestTests
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Cutting_it_Close, 1, "0.2$0.1$0");
 		Assert.Equal(LEVEL.LEVEL_1, close.curlevel);
 
+		Achievement social = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Being_Social);
+		StatsData.Instance.AcheivementFacebookImageSaved(ACHIEVEMENTS.Being_Social, 1);
+		StatsData.Instance.AcheivementFacebookImageSaved(ACHIEVEMENTS.Being_Social, 1);
+		StatsData.Instance.AcheivementFacebookImageSaved(ACHIEVEMENTS.Being_Social, 2);
+		Assert.Equal(LEVEL.LEVEL_1, social.curlevel);
+		Assert.Equal(1, social.curPrgress);
+
 		Achievement linking = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking);
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_1);
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
-		Assert.Equal(4, AchievementsController.GetNoOfUnclaimedReward());
+		Assert.Equal(5, AchievementsController.GetNoOfUnclaimedReward());
 		AchievementsController.ClaimReward(ACHIEVEMENTS.Neural_Linking);
 		Assert.Equal(1, linking.pendingReward);
 		Assert.Equal(40, linking.GetPendingReward());
