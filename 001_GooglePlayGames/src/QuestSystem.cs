@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Holds the quest sections (one per tier) from QuestData/quest_data.txt, the active section and
