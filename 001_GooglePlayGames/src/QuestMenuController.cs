@@ -1891,7 +1891,7 @@ public class QuestMenuController : MonoBehaviour
         Invoke("InitExhibitionTable", 1.5f);
         // The exhibition item is only shown in this panel once the exhibition is both completed
         // and its reward claimed.
-        if(DailyExhibitionSystem.Instance.CurrentExhibition.IsCompleted && DailyExhibitionSystem.Instance.CurrentExhibition.IsRewardClaimed)
+        if(DailyExhibitionSystem.Instance.CurrentExhibition != null && DailyExhibitionSystem.Instance.CurrentExhibition.IsCompleted && DailyExhibitionSystem.Instance.CurrentExhibition.IsRewardClaimed)
         {
             //(T95-563) load exhibition quest prefab at first index of the first table child
             UnloadExhibitionPrefabs();

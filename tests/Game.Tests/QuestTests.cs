@@ -105,6 +105,32 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void FinishedSetsOpenTheNextSetAndAFinishedTierShowsItsPanel()
+	{
+		BootQuests();
+		Wallet.IncreaseCoinsByValue(60, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		Wallet.IncreaseCoinsByValue(8, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
+		OpenQuestPanel();
+		foreach (int row in new int[] { 0, 1, 2, 0, 1 })
+		{
+			EngineHost.Tap(Row + row + "/quest_item/quest_bg/m_SkipButton");
+			EngineHost.Tap(Row + row + "/quest_item/quest_bg/quest_skip_bg/yes_btn");
+			EngineHost.RunSeconds(row == 2 ? 10f : 3f);
+			if (row == 2)
+			{
+				Assert.Equal("[FFC441]1.[-] quest_0_2_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
+				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_Dialoguetext"));
+			}
+		}
+		EngineHost.RunSeconds(8f);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Assert.True(QuestSystem.Instance.GetQuestSection(0).IsCompleted);
+		Assert.Equal("quest_text 2/2", MenuTests.Label("SectionCompletedPanel/Panel/section_completed_quest_info/setInfo"));
+		Assert.Equal(0, (int)Wallet.GoldPoint);
+		Assert.Equal(0, (int)Wallet.DigiPoint);
+	}
+
+	[Fact]
 	public void J22_AchievementScreenShowsProgressAndClaimPays()
 	{
 		BootQuests();
