@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class QuestTests
+public class QuestTests : IDisposable
 {
 	const string Row = "QuestPanel/Panel/QuestLog/SubPanel/Table/";
 	const string Card = "landing_screen/m_Center/mode_3/mode_3(Clone)/";
@@ -33,6 +33,11 @@ public class QuestTests
 		typeof(QuestSystem).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		QuestSystem.ActiveSection = null;
 		QuestSystem.ActiveSet = null;
+	}
+
+	public void Dispose()
+	{
+		ReloadQuests();
 	}
 
 	static void OpenQuestPanel()
