@@ -233,6 +233,43 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
+	public void ExhibitionPreponeIsFreeAfterTheRewardedVideo()
+	{
+		using (LocalServer server = new LocalServer())
+		{
+			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
+			AddRobotsForSale();
+			BootQuests();
+			EngineHost.RunSeconds(1f);
+			Exhibition.SetExhibitionInTransist(DailyExhibitionSystem.Instance.CurrentExhibition);
+			Exhibition.SetExhibitionUnderClaim(DailyExhibitionSystem.Instance.CurrentExhibition);
+			Assert.True(DailyExhibitionSystem.Instance.ClaimReward());
+			Dictionary<string, string> variables = (Dictionary<string, string>)typeof(ZalreLia.GameVariables.GameVariableAPI)
+				.GetField("m_Variables", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+			variables["daily_exhibition_free_button"] = "1";
+			variables["watch_counter"] = "1";
+			try
+			{
+				QuestMenuController.Instance.NewGetQuestDailyExhibition().UpdateDailyExhibitionQuest();
+				EngineHost.RunFrames(2);
+				Assert.Equal("watch_description_text", MenuTests.Label(Card + "m_WatchDescription"));
+				EngineHost.Tap(Card + "m_WatchAdButton");
+				Assert.Equal(1, Globals.WatchCounter);
+				Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+				EngineHost.Tap(Card + "m_WatchAdButton");
+				Assert.Equal(0, Globals.WatchCounter);
+				Assert.False(Globals.bIsFreeToPlay);
+				Assert.Equal(0, (int)Wallet.GoldPoint);
+				Assert.Equal(Exhibition.ExhibitionState.Intransit, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			}
+			finally
+			{
+				variables.Clear();
+			}
+		}
+	}
+
+	[Fact]
 	public void ExhibitionOfflineShowsTheErrorLayoutAndRetryRecovers()
 	{
 		AddRobotsForSale();
