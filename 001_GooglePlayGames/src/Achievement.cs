@@ -52,37 +52,32 @@ public class Achievement
 	}
 
 	/// <summary>
-	/// Adds progress towards the target level. A call for a given level counts only while that
-	/// level is the target. Reaching the target raises the level, queues its reward and
-	/// announces the mission; otherwise the update is announced.
+	/// Adds progress towards the next level, or towards the given level while it is not reached
+	/// (levels may be reached out of turn). Reaching it raises the level, queues the reward of the
+	/// first level not yet claimed and announces the mission; otherwise the update is announced.
 	/// </summary>
 	public void UpdateAchievementInfoWRTProgress(int progress, string extraTarget, LEVEL level)
 	{
-		if(curlevel == LEVEL.LEVEL_3)
+		int target = (level != LEVEL.NONE) ? (int)level : (int)curlevel + 1;
+		if(target <= (int)curlevel || target > 2)
 		{
 			return;
 		}
-
-		int target = TargetLevel();
-		if(level != LEVEL.NONE && (int)level != target)
+		if(!string.IsNullOrEmpty(extraTargets[target]) && !IsExtraTargetMet(extraTargets[target], extraTarget))
 		{
 			return;
-		}
-		if(!string.IsNullOrEmpty(extraTargets[target]))
-		{
-			throw new NotImplementedException("J22");
 		}
 
 		curPrgress += progress;
 		if(curPrgress >= levelTargets[target])
 		{
+			if(pendingReward == -1)
+			{
+				pendingReward = (int)curlevel + 1;
+			}
 			curlevel = (LEVEL)target;
 			levelCompletion = target + 1;
 			curPrgress = 0;
-			if(pendingReward == -1)
-			{
-				pendingReward = target;
-			}
 			if(AchievementsController.recentAchievementsAccomplished == null)
 			{
 				AchievementsController.recentAchievementsAccomplished = new List<ACHIEVEMENTS>();
@@ -102,6 +97,33 @@ public class Achievement
 				achievementUpdated(missionId);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The "$"-joined values of the event (robot health left, robot names) against the level's
+	/// extra target: a number is the highest value any may reach, a name one of them must be.
+	/// </summary>
+	static bool IsExtraTargetMet(string required, string values)
+	{
+		if(string.IsNullOrEmpty(values))
+		{
+			return false;
+		}
+		string[] items = values.Split('$');
+		float limit;
+		if(float.TryParse(required, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out limit))
+		{
+			foreach(string item in items)
+			{
+				float value;
+				if(!float.TryParse(item, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) || value > limit)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+		return Array.Exists(items, item => string.Equals(item.Trim(), required, StringComparison.OrdinalIgnoreCase));
 	}
 
 	/// <summary>

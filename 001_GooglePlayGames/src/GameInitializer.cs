@@ -43,6 +43,7 @@ public class GameInitializer : MonoBehaviour
 		FightRewardScreen.ScreenName,
 		"free_energy_screen",
 		"smart_system_screen",
+		"achievement_screen",
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -68,6 +69,7 @@ public class GameInitializer : MonoBehaviour
 		typeof(FightRewardScreen),
 		typeof(FreeEnergyScreen),
 		typeof(SmartSystemScreen),
+		typeof(AchievementScreen),
 	};
 
 	void Awake()
@@ -181,6 +183,8 @@ public class GameInitializer : MonoBehaviour
 
 		URFMoreGamesNew moreGames = AddChild(menu.transform.Find(MainMenuContoller.FirstScreenName).GetComponent<LandingScreen>().m_Center.gameObject, "more_games").AddComponent<URFMoreGamesNew>();
 		EventDelegate.Add(moreGames.MoreGameBtn.AddComponent<UIButton>().onClick, moreGames.OnClick);
+		QuestMenuPrefabs.Build(menuRoot.transform.Find("QuestMenu").gameObject);
+		NewsFeedScreenButtons.Build(menu.transform.Find("news_feed_screen").gameObject);
 	}
 
 	/// <summary>

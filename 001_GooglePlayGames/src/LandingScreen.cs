@@ -39,6 +39,7 @@ public class LandingScreen : BaseScreen, IScreen
 		Transform deckMode = m_Center.Find(DeckModeName);
 		deckMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("deck_text");
 		UIEventListener.Get(deckMode.gameObject).onClick += DeckModePressed;
+		UIEventListener.Get(m_Center.Find("mode_news_feed").gameObject).onClick += NewsFeedModePressed;
 	}
 
 	void ShopModePressed(GameObject obj)
@@ -144,5 +145,11 @@ public class LandingScreen : BaseScreen, IScreen
 	{
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
 		m_MainMenuController.PushScreen("setting_screen");
+	}
+
+	void NewsFeedModePressed(GameObject obj)
+	{
+		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+		m_MainMenuController.PushScreen("news_feed_screen");
 	}
 }

@@ -134,6 +134,10 @@ public class MainMenuContoller : MonoBehaviour
 		{
 			PopUpController.Instance.DeviceBackKeyPressed();
 		}
+		else if (QuestMenuController.Instance != null && QuestMenuController.Instance.AnyPanelOpened())
+		{
+			QuestMenuController.Instance.ClosePanelOnBackKey();
+		}
 		else if (m_CurrentScreen != null)
 		{
 			m_CurrentScreen.DeviceBackKeyPressed();
@@ -283,6 +287,7 @@ public class MainMenuContoller : MonoBehaviour
 		if (Globals.CurrentGameMode == eGameModes.EXHIBITION && DailyExhibitionSystem.Instance.CurrentExhibition != null)
 		{
 			arena = DailyExhibitionSystem.Instance.CurrentExhibition.Arena;
+			Exhibition.SetExhibitionInTransist(DailyExhibitionSystem.Instance.CurrentExhibition);
 		}
 		Globals.NextLeveltoLoad = arena.ToString();
 		Application.LoadLevel("Loading");

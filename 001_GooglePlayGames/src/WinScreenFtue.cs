@@ -356,8 +356,11 @@ public class WinScreenFtue : BaseScreen, IScreen
 
 
         RegisterPELLERIA(bGameWon);
+        QuestTarget.FireOnFightEndEvent(TagTeamController.GetInstance().GetCurrentPlayerIndex(), TagTeamController.GetInstance().GetCurrentOpponentIndex(), QuestTarget.Result.None);
         if (bGameWon)
         {
+            if (Globals.CurrentGameMode == eGameModes.EXHIBITION)
+                Exhibition.SetExhibitionUnderClaim(DailyExhibitionSystem.Instance.CurrentExhibition);
             EvaluateAchievement();
             // This runs before UpdateGameProgression. It compares against the fight number from
             // before this win, and UpdateGameProgression advances that number.
