@@ -44,6 +44,8 @@ public class GameInitializer : MonoBehaviour
 		"free_energy_screen",
 		"smart_system_screen",
 		"achievement_screen",
+		"coins_buy_screen",
+		"free_coins_screen",
 	};
 
 	static readonly Type[] s_ScreenTypes =
@@ -70,6 +72,8 @@ public class GameInitializer : MonoBehaviour
 		typeof(FreeEnergyScreen),
 		typeof(SmartSystemScreen),
 		typeof(AchievementScreen),
+		typeof(CoinsBuyScreen),
+		typeof(FreeCoinsScreen),
 	};
 
 	void Awake()

@@ -45,6 +45,15 @@ public class MainMenuContoller : MonoBehaviour
 	[HideInInspector]
 	public bool bShowFightBtnOnRechargeScreen = true;
 
+	/// <summary>
+	/// Names that links use for a tab of a registered screen: the screen and the tab it shows when
+	/// pushed without a param.
+	/// </summary>
+	static readonly Dictionary<string, KeyValuePair<string, object>> s_ScreenAliases = new Dictionary<string, KeyValuePair<string, object>>
+	{
+		{ "synergy_screen", new KeyValuePair<string, object>("deck_screen", DeckScreen.DeckType.deckSynergyTeam) },
+	};
+
 	Dictionary<string, IScreen> m_Screens = new Dictionary<string, IScreen>();
 	Stack<ScreenEntry> m_BackStack = new Stack<ScreenEntry>();
 	IScreen m_CurrentScreen;
@@ -195,6 +204,12 @@ public class MainMenuContoller : MonoBehaviour
 	/// </summary>
 	public void PushScreen(string screenName, object param = null, bool bAddToBackStack = true, bool bHideCurrent = true)
 	{
+		KeyValuePair<string, object> alias;
+		if (screenName != null && s_ScreenAliases.TryGetValue(screenName, out alias))
+		{
+			screenName = alias.Key;
+			param = param ?? alias.Value;
+		}
 		IScreen next = GetScreen(screenName);
 		if (next == null)
 		{
