@@ -200,7 +200,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// <summary>
 	/// Shows the named screen with param. With bAddToBackStack the covered screen is kept so
 	/// PopScreen returns to it; without, the covered screen is left behind. With bHideCurrent the
-	/// covered screen is hidden, else it stays shown under the new one.
+	/// covered screen is hidden, else it stays shown under the new one. An alias name shows its
+	/// screen's tab.
 	/// </summary>
 	public void PushScreen(string screenName, object param = null, bool bAddToBackStack = true, bool bHideCurrent = true)
 	{
