@@ -72,6 +72,7 @@ public class AnimationController : MonoBehaviour
 	{
 		m_eCurrentState = state;
 		Debug.Log(name + " plays " + state);
+		FtueFightSteps.MovePlayed(state);
 		if(state == eCharacterState.UpperBlock)
 		{
 			m_bIsUpperBlocked = true;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using I2.Loc;
 
@@ -13,9 +14,10 @@ public static class FtueSetup
 	public const int TickItemCount = 4;
 
 	/// <summary>
-	/// The tutorial is on until its third fight is over. A won tutorial fight, which moved the
-	/// playing fight on, moves the tutorial on: the first fight to checkpoint 1, the second to
-	/// checkpoint 4.
+	/// The tutorial is on until its third fight is over. A player who owns no robot yet starts it
+	/// with a team: the bronze robots, then the silver ones, up to a team of three. A won tutorial
+	/// fight, which moved the playing fight on, moves the tutorial on: the first fight to
+	/// checkpoint 1, the second to checkpoint 4.
 	/// </summary>
 	public static void OnMenuLaunch()
 	{
@@ -23,6 +25,15 @@ public static class FtueSetup
 		if (!Globals.IsFTUEActive)
 		{
 			return;
+		}
+		if (SecureData.PlayerGameData.Instance.OwnedRobotCardNameList.Count == 0)
+		{
+			List<eRobotCardName> team = new List<eRobotCardName>(GameProgressionController.Instance.m_objBronzeRobotList);
+			team.AddRange(GameProgressionController.Instance.m_objSilverRobotList);
+			for (int i = 0; i < team.Count && i < GameProgressionController.TEAM_SIZE; i++)
+			{
+				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(team[i]);
+			}
 		}
 		FtueController ftue = FtueController.Instance;
 		int fight = SecureData.PlayerGameData.Instance.m_CurrentFight;

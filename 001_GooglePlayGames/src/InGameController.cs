@@ -47,6 +47,10 @@ public class InGameController : MonoBehaviour
 		m_OpponentArmourImpact = m_OpponentArmourLabel.GetComponent<ImpactEffect>();
 		ShowScreen(HUDScreenName);
 		FtueController.Instance.SetInGameController(this);
+		if(FtueController.Instance.m_FtueIngame.gameObject.activeSelf && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0)
+		{
+			FtueController.Instance.ProcessCheckPoint();
+		}
 		QTEManager.GetInstance().HideQTE();
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
 		GameStateMachine.SetState(GameState.Fight_With_AI);
@@ -109,6 +113,11 @@ public class InGameController : MonoBehaviour
 	void EndFight(bool won)
 	{
 		GameStateMachine.SetState(won ? GameState.GameWon : GameState.GameLost);
+		if(won && Globals.IsFTUEActive && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0)
+		{
+			FtueController.Instance.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_1;
+			FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_MAX;
+		}
 		QTEManager.GetInstance().HideQTE();
 		FightAnalysisData.Instance.m_bPlayerWon = won;
 		FightAnalysisData.Instance.m_fFightTime = m_fFightTime;
@@ -164,12 +173,18 @@ public class InGameController : MonoBehaviour
 	/// </summary>
 	public static void CreateArenaScene()
 	{
+		GameProgressionController progression = GameProgressionController.Instance;
+		if(progression.m_objCurrentPlayerRobotCardInfoList.Count == 0)
+		{
+			progression.SetupPlayerAndOppontRobotcardInfo(progression.CurrentFightNumber);
+		}
 		TagTeamController tagTeam = new GameObject("TagTeamController").AddComponent<TagTeamController>();
 
 		GameObject gestures = new GameObject("Gesture Input Handler");
 		gestures.AddComponent<BasicGesturesSample>();
 		gestures.AddComponent<GestureInputHandler>();
-		SwipeInputBuffer.Instance.Init(tagTeam.GetCurrentPlayer().m_acRobot);
+		RobotData player = tagTeam.GetCurrentPlayer();
+		SwipeInputBuffer.Instance.Init(player != null ? player.m_acRobot : null);
 
 		QTEventManager qteEvents = new GameObject("QTEManager").AddComponent<QTEventManager>();
 		qteEvents.m_difficultyCurveSwipe = AnimationCurve.Linear(0f, 1f, 1f, 1f);
@@ -202,7 +217,7 @@ public class InGameController : MonoBehaviour
 		WinScreenFtue result = AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
 		result.m_BottomLeft.Find("ai_text").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("ftue_win_description");
 
-		AddChild(root, "FtueIngame").AddComponent<FtueIngame>();
+		FtueSetup.CreateIngame(root.transform);
 
 		InGameController controller = menu.AddComponent<InGameController>();
 		controller.m_objHUDScreen = hudScreen;

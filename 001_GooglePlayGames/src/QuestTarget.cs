@@ -8,7 +8,9 @@ public class QuestTarget
 {
 	public enum Result
 	{
-		None
+		None,
+		Won,
+		Lost
 	}
 
 	public static event Action<int, int, Result> OnFightEndEvent;

@@ -386,9 +386,8 @@ public class ShopScreen : BaseScreen, IScreen
         {
             for (int index = 0; index < 3; index++)
             {
-                // Reads the first three FTUE children, so the FTUE grid needs at least three
-                // children here or GetChild throws.
-                if (ftue_robot_root.transform.GetChild(index))
+                // Reads the first three FTUE children that the grid holds.
+                if (index < ftue_robot_root.transform.childCount)
                 {
                     FtueController.Instance.m_FtueMenu.SetHandAnimationPosition(index, ftue_robot_root.transform.GetChild(index).position);
                 }

@@ -356,7 +356,7 @@ public class WinScreenFtue : BaseScreen, IScreen
 
 
         RegisterPELLERIA(bGameWon);
-        QuestTarget.FireOnFightEndEvent(TagTeamController.GetInstance().GetCurrentPlayerIndex(), TagTeamController.GetInstance().GetCurrentOpponentIndex(), QuestTarget.Result.None);
+        QuestTarget.FireOnFightEndEvent(TagTeamController.GetInstance().GetCurrentPlayerIndex(), TagTeamController.GetInstance().GetCurrentOpponentIndex(), bGameWon ? QuestTarget.Result.Won : QuestTarget.Result.Lost);
         if (bGameWon)
         {
             if (Globals.CurrentGameMode == eGameModes.EXHIBITION)

@@ -5,8 +5,8 @@ using Xunit;
 public class FightTests
 {
 	/// <summary>
-	/// Boots the menu with a team of three, then loads the current ladder's arena through the
-	/// "Loading" scene, as the pre-fight screen's Fight button does.
+	/// Boots the menu with a team of three, then, as the pre-fight screen's Fight button does,
+	/// activates the tier's quests and loads the current ladder's arena through the "Loading" scene.
 	/// </summary>
 	internal static void StartFight()
 	{
@@ -21,6 +21,8 @@ public class FightTests
 			}
 		}
 		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(GameProgressionController.Instance.CurrentFightNumber);
+		QuestSystem.Instance.ActivateSection((int)SecureData.PlayerGameData.Instance.m_PlayingTier, true);
+		Globals.CurrentQuestListInfo.Clear();
 		Globals.NextLeveltoLoad = GameProgressionController.Instance.GetCurrentLaddetData().m_eArena.ToString();
 		Application.LoadLevel("Loading");
 		EngineHost.RunSeconds(1f);
@@ -152,7 +154,8 @@ public class FightTests
 
 		MenuTests.PressBack();
 		EngineHost.Tap("pause_screen/m_Center/button_root/2_Quest");
-		Assert.True(Shown("pause_screen/m_Center/quest_root/no_quest_text"));
+		Assert.False(Shown("pause_screen/m_Center/quest_root/no_quest_text"));
+		Assert.Equal("[ffc441]1.[-] " + QuestSystem.ActiveSet.QuestList[0].TextId, MenuTests.Label("pause_screen/m_Center/quest_root/QuestGrid/0/discription"));
 		MenuTests.PressBack();
 		EngineHost.Tap("pause_screen/m_Center/button_root/4_Help");
 		Assert.True(Shown("pause_screen/m_Center/Help_root/rootHelp"));
@@ -172,7 +175,7 @@ public class FightTests
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 	}
 
-	static void WinFight()
+	internal static void WinFight()
 	{
 		while (GameStateMachine.GetState() == GameState.Fight_With_AI)
 		{

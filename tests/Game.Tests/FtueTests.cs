@@ -70,14 +70,21 @@ public class FtueTests : IDisposable
 		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_1, FtueController.Instance.m_FtueCheckPointStates);
 		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
 
-		// The fight is won: the win screen moves the playing fight on and goes back to the menu,
-		// where the tutorial goes on at checkpoint 1, also after a restart.
+		// The fight is won: the first win closes the fight's tutorial at checkpoint 1, the win
+		// screen moves the playing fight on and its Next goes back to the menu, where the tutorial
+		// goes on at checkpoint 1, also after a restart.
 		EngineHost.RunSeconds(3f);
 		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
-		SecureData.PlayerGameData.Instance.m_CurrentFight = 1;
-		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
-		Application.LoadLevel("Loading");
 		EngineHost.RunSeconds(1f);
+		Assert.Equal("CHECKPOINT_0_2", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		FightTests.WinFight();
+		Assert.Equal(GameState.GameWon, GameStateMachine.GetState());
+		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_MAX, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal(1, (int)SecureData.PlayerGameData.Instance.m_CurrentFight);
+		EngineHost.RunSeconds(8f);
+		EngineHost.Tap("win_screen/m_BottomRight/forwardbtn");
+		EngineHost.RunSeconds(2f);
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Restart();
@@ -128,8 +135,8 @@ public class FtueTests : IDisposable
 	}
 
 	/// <summary>
-	/// The fight scene's part, as its start joins it: the in-game menu with its HUD and the
-	/// tutorial's fight overlay, registered with the tutorial once the overlay has started.
+	/// The fight scene's part: the tutorial's Fight button loads the arena, whose start shows the
+	/// first task; the player's moves and the skip button move the tasks on.
 	/// </summary>
 	[Fact]
 	public void J25_FightStepsShowTheirTasksAndTheSkipButtonSkipsToTheNextTask()
@@ -139,13 +146,6 @@ public class FtueTests : IDisposable
 		EngineHost.Tap("FtueMenu/CHECKPOINT_0/BottomRight/CHECKPOINT_ANIM_STATES_0_1_2/Fightbutton");
 		EngineHost.RunSeconds(0.5f);
 		int menuExceptions = EngineHost.ExceptionCount;
-		InGameController controller = new GameObject("ingame_menu").AddComponent<InGameController>();
-		controller.m_objHUDScreen = new GameObject("nguiHUD").AddComponent<HUDScreen>();
-		controller.m_objHUDScreen.transform.parent = controller.transform;
-		FtueSetup.CreateIngame(controller.transform);
-		EngineHost.RunFrames(1);
-		FtueController.Instance.SetInGameController(controller);
-		FtueController.Instance.ProcessCheckPoint();
 		EngineHost.RunSeconds(2.5f);
 		Assert.Equal("CHECKPOINT_0_2", MenuTests.Label("FtueIngame/Top/Task/Text"));
 		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2/FtueCTA"));
@@ -153,9 +153,11 @@ public class FtueTests : IDisposable
 		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems2"));
 		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
 
-		// The fight moves on to the next task: the done task is ticked, then its dialog closes.
-		FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A;
-		FtueController.Instance.ProcessIngameNextState();
+		// A move does the task: it is ticked, then its dialog closes and the light combo's task
+		// shows, whose moves tick its items in order.
+		EngineHost.Swipe("right");
+		EngineHost.RunFrames(4);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A, FtueController.Instance.m_FtueCheckPointStates);
 		Assert.True(Ticked(1));
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal("CHECKPOINT_0_2A", MenuTests.Label("FtueIngame/Top/Task/Text"));
@@ -163,6 +165,14 @@ public class FtueTests : IDisposable
 		Assert.False(Ticked(1));
 		Assert.False(Shown("FtueIngame/CHECKPOINT_STATES_2"));
 		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_2A"));
+		EngineHost.Swipe("right");
+		EngineHost.RunFrames(4);
+		EngineHost.Swipe("right");
+		EngineHost.RunFrames(4);
+		Assert.True(Ticked(1));
+		Assert.True(Ticked(2));
+		Assert.False(Ticked(3));
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A, FtueController.Instance.m_FtueCheckPointStates);
 
 		EngineHost.Tap("FtueIngame/BottomRight/skip_btn");
 		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3A, FtueController.Instance.m_FtueCheckPointStates);

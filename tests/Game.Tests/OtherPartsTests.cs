@@ -173,9 +173,10 @@ public class OtherPartsTests
 		Assert.Equal(2, Globals.m_animationType);
 
 		EngineHost.Tap("PLAY");
-		EngineHost.RunFrames(3);
 		Assert.Equal("temple_ruined", Globals.NextLeveltoLoad);
+		EngineHost.RunFrames(3);
 		Assert.Null(GameObject.Find("MainMenu"));
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
 		Globals.bIsSwipeInput = true;
 		Globals.m_animationType = 1;
 	}
