@@ -272,6 +272,7 @@ public class GameInitializer : MonoBehaviour
 			opponents.OpponentgridElements[i] = AddGrid(opponents.gameObject, "OpponentGrid_" + (i + 1));
 		}
 		opponents.defeatedgridElements = AddGrid(opponents.gameObject, "DefeatedOppGrid");
+		EventDelegate.Add(opponents.OpponentgridElements[0].GetComponent<TweenPosition>().onFinished, prefight.DefeatAnimationOver);
 		opponents.m_AlphaBg = opponents.transform.Find("AlphaPanel/AlphaBg");
 		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
 		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);

@@ -87,6 +87,11 @@ public class FtueTests : IDisposable
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		// Once the defeated opponent has gone, the quest button opens the quests: the next step.
+		EngineHost.RunSeconds(4f);
+		Assert.True(Shown("FtueMenu/CHECKPOINT_1/Bottom/CHECKPOINT_ANIM_STATES_1_1_1"));
+		EngineHost.Tap("QuestMenu/QuestButton/QuestButtonImage");
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2, FtueController.Instance.m_FtueCheckPointStates);
 		Restart();
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_1, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal(1, (int)SecureData.PlayerGameData.Instance.m_CurrentFight);
