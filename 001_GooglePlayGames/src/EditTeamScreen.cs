@@ -6,7 +6,8 @@ using UnityEngine;
 /// other owned robots in m_Bottom/RobotGrid. Tapping a team robot picks its place, tapping an
 /// owned robot puts it there (in the weakest robot's place when none is picked). Shown with a
 /// robot, the smart system's pick, that robot goes in at once. Back returns to the pre-fight
-/// screen.
+/// screen. In the tutorial's team step the hand shows the new robot's way into the team, and
+/// putting a robot in moves the tutorial to its next step.
 /// </summary>
 public class EditTeamScreen : BaseScreen, IScreen
 {
@@ -51,8 +52,18 @@ public class EditTeamScreen : BaseScreen, IScreen
 		else
 		{
 			PutInTeam(robot);
+			if (IsFtueStep(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2))
+			{
+				FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_3;
+				FtueController.Instance.ProcessCheckPoint();
+			}
 		}
 		FillCards();
+	}
+
+	static bool IsFtueStep(FTUE_CHECKPOINT_STATES state)
+	{
+		return Globals.IsFTUEActive && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_2 && FtueController.Instance.m_FtueCheckPointStates == state;
 	}
 
 	/// <summary>
@@ -134,6 +145,10 @@ public class EditTeamScreen : BaseScreen, IScreen
 			PutInTeam((eRobotCardName)obj);
 		}
 		FillCards();
+		if (IsFtueStep(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2) && m_RobotGrid.transform.childCount > 0)
+		{
+			FtueController.Instance.m_FtueMenu.SetHandCard(m_RobotGrid.transform.GetChild(0).position, m_TeamGrid.transform.position);
+		}
 	}
 
 	public void HideScreen()

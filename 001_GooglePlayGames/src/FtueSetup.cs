@@ -15,7 +15,8 @@ public static class FtueSetup
 
 	/// <summary>
 	/// The tutorial is on until its third fight is over. A player who owns no robot yet starts it
-	/// with a team: the bronze robots, then the silver ones, up to a team of three. A won tutorial
+	/// with a team (the bronze robots, then the silver ones, up to a team of three) and the gold
+	/// for the silver robot its shop step buys (the dearest silver robot in gold). A won tutorial
 	/// fight, which moved the playing fight on, moves the tutorial on: the first fight to
 	/// checkpoint 1, the second to checkpoint 4.
 	/// </summary>
@@ -34,6 +35,16 @@ public static class FtueSetup
 			{
 				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(team[i]);
 			}
+			int gold = 0;
+			foreach (eRobotCardName robot in GameProgressionController.Instance.m_objSilverRobotList)
+			{
+				SecureData.ShopData.ShopItemData item = SecureData.ShopData.Instance.GetItemDataFromItemName(robot.ToString());
+				if (item != null)
+				{
+					gold = Mathf.Max(gold, item.m_PriceInCoins);
+				}
+			}
+			SecureData.PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(gold, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
 		}
 		FtueController ftue = FtueController.Instance;
 		int fight = SecureData.PlayerGameData.Instance.m_CurrentFight;
