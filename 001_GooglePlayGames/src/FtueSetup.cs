@@ -16,7 +16,8 @@ public static class FtueSetup
 	/// <summary>
 	/// The tutorial is on until its third fight is over. A player who owns no robot yet starts it
 	/// with a team (the bronze robots, then the silver ones, up to a team of three) and the gold
-	/// for the silver robot its shop step buys (the dearest silver robot in gold). A won tutorial
+	/// for the two cards it buys: a silver robot in its shop step and a copy of a bronze team
+	/// robot for its rank-up step (the dearest of each in gold). A won tutorial
 	/// fight, which moved the playing fight on, moves the tutorial on: the first fight to
 	/// checkpoint 1, the second to checkpoint 4.
 	/// </summary>
@@ -35,15 +36,7 @@ public static class FtueSetup
 			{
 				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(team[i]);
 			}
-			int gold = 0;
-			foreach (eRobotCardName robot in GameProgressionController.Instance.m_objSilverRobotList)
-			{
-				SecureData.ShopData.ShopItemData item = SecureData.ShopData.Instance.GetItemDataFromItemName(robot.ToString());
-				if (item != null)
-				{
-					gold = Mathf.Max(gold, item.m_PriceInCoins);
-				}
-			}
+			int gold = DearestInGold(GameProgressionController.Instance.m_objSilverRobotList) + DearestInGold(GameProgressionController.Instance.m_objBronzeRobotList);
 			SecureData.PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(gold, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
 		}
 		FtueController ftue = FtueController.Instance;
@@ -56,6 +49,20 @@ public static class FtueSetup
 		{
 			ftue.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_4;
 		}
+	}
+
+	static int DearestInGold(List<eRobotCardName> robots)
+	{
+		int gold = 0;
+		foreach (eRobotCardName robot in robots)
+		{
+			SecureData.ShopData.ShopItemData item = SecureData.ShopData.Instance.GetItemDataFromItemName(robot.ToString());
+			if (item != null)
+			{
+				gold = Mathf.Max(gold, item.m_PriceInCoins);
+			}
+		}
+		return gold;
 	}
 
 	static readonly FTUE_CHECKPOINT_ANIM_STATES[] s_MessageStates =
