@@ -47,7 +47,17 @@ public class FtueTests : IDisposable
 	[Fact]
 	public void J25_FreshStartTypesTheFirstStepAndItsFightButtonStartsTheTutorialFight()
 	{
+		// A player who owns no robot starts the tutorial with a team and the gold for its
+		// purchases: a silver robot (2000) and a copy of a bronze one (1500).
+		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
+		foreach (eRobotCardName robot in data.OwnedRobotCardNameList.ToArray())
+		{
+			data.DecreaseRobotCardByValue(robot, data.GetRobotCardQuantity(robot));
+		}
+		int gold = data.m_Wallet.GoldPoint;
 		FreshStart();
+		Assert.Equal(new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat }, data.OwnedRobotCardNameList);
+		Assert.Equal(gold + 3500, (int)data.m_Wallet.GoldPoint);
 		Assert.True(Globals.IsFTUEActive);
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_0, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
