@@ -5,7 +5,9 @@ using UnityEngine;
 /// runs the HUD's fight timer (paused and resumed by the pause screen) and ends the fight: the
 /// current opponent's armour at zero wins it, the timer running out loses it. At the end the team's
 /// batteries are spent, the fight times recorded and the result screen shown. Once the arena is up,
-/// the next level the "Loading" scene opens is the menu. CreateArenaScene builds every arena.
+/// the next level the "Loading" scene opens is the menu. In the first fight the tutorial's fight
+/// part starts with the team and the special-power bar hidden until it introduces them; winning
+/// that fight closes it at checkpoint 1. CreateArenaScene builds every arena.
 /// </summary>
 public class InGameController : MonoBehaviour
 {
@@ -49,6 +51,8 @@ public class InGameController : MonoBehaviour
 		FtueController.Instance.SetInGameController(this);
 		if(FtueController.Instance.m_FtueIngame.gameObject.activeSelf && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0)
 		{
+			m_objHUDScreen.m_TeamPlayers.SetActive(false);
+			m_objHUDScreen.m_SpBar.SetActive(false);
 			FtueController.Instance.ProcessCheckPoint();
 		}
 		QTEManager.GetInstance().HideQTE();

@@ -167,6 +167,7 @@ public class FtueTests : IDisposable
 		Assert.True(Shown("FtueIngame/Top/Task/TickGrid/tickItems1"));
 		Assert.False(Shown("FtueIngame/Top/Task/TickGrid/tickItems2"));
 		Assert.False(Shown("FtueIngame/BottomRight/skip_btn"));
+		Assert.False(Shown("ingame_menu/nguiHUD/m_TeamPlayers"));
 
 		// A move does the task: it is ticked, then its dialog closes and the light combo's task
 		// shows, whose moves tick its items in order.
