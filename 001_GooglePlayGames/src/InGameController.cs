@@ -119,6 +119,7 @@ public class InGameController : MonoBehaviour
 		GameStateMachine.SetState(won ? GameState.GameWon : GameState.GameLost);
 		if(won && Globals.IsFTUEActive && FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0)
 		{
+			FtueController.Instance.CancelInvoke("ProcessInGameCTAEvent");
 			FtueController.Instance.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_1;
 			FtueController.Instance.m_FtueCheckPointStates = FTUE_CHECKPOINT_STATES.CHECKPOINT_MAX;
 		}
