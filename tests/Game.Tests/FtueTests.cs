@@ -205,6 +205,19 @@ public class FtueTests : IDisposable
 		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_4A, FtueController.Instance.m_FtueCheckPointStates);
 		Assert.Equal("CHECKPOINT_0_4A", MenuTests.Label("FtueIngame/Top/Task/Text"));
 		Assert.True(Shown("FtueIngame/CHECKPOINT_STATES_4A"));
+
+		// Any move does the team's task; the block's task takes only a block.
+		EngineHost.Swipe("right");
+		EngineHost.RunFrames(4);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_5, FtueController.Instance.m_FtueCheckPointStates);
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("CHECKPOINT_0_5", MenuTests.Label("FtueIngame/Top/Task/Text"));
+		EngineHost.Swipe("up");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_5, FtueController.Instance.m_FtueCheckPointStates);
+		EngineHost.Swipe("down");
+		EngineHost.RunFrames(4);
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_6, FtueController.Instance.m_FtueCheckPointStates);
 		Assert.Equal(menuExceptions, EngineHost.ExceptionCount);
 	}
 }
