@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using I2.Loc;
 
@@ -13,9 +14,12 @@ public static class FtueSetup
 	public const int TickItemCount = 4;
 
 	/// <summary>
-	/// The tutorial is on until its third fight is over. A won tutorial fight, which moved the
-	/// playing fight on, moves the tutorial on: the first fight to checkpoint 1, the second to
-	/// checkpoint 4.
+	/// The tutorial is on until its third fight is over. A player who owns no robot yet starts it
+	/// with a team (the bronze robots, then the silver ones, up to a team of three) and the gold
+	/// for the two cards it buys: a silver robot in its shop step and a copy of a bronze team
+	/// robot for its rank-up step (the dearest of each in gold). A won tutorial
+	/// fight, which moved the playing fight on, moves the tutorial on: the first fight to
+	/// checkpoint 1, the second to checkpoint 4.
 	/// </summary>
 	public static void OnMenuLaunch()
 	{
@@ -23,6 +27,17 @@ public static class FtueSetup
 		if (!Globals.IsFTUEActive)
 		{
 			return;
+		}
+		if (SecureData.PlayerGameData.Instance.OwnedRobotCardNameList.Count == 0)
+		{
+			List<eRobotCardName> team = new List<eRobotCardName>(GameProgressionController.Instance.m_objBronzeRobotList);
+			team.AddRange(GameProgressionController.Instance.m_objSilverRobotList);
+			for (int i = 0; i < team.Count && i < GameProgressionController.TEAM_SIZE; i++)
+			{
+				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(team[i]);
+			}
+			int gold = DearestInGold(GameProgressionController.Instance.m_objSilverRobotList) + DearestInGold(GameProgressionController.Instance.m_objBronzeRobotList);
+			SecureData.PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(gold, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
 		}
 		FtueController ftue = FtueController.Instance;
 		int fight = SecureData.PlayerGameData.Instance.m_CurrentFight;
@@ -34,6 +49,20 @@ public static class FtueSetup
 		{
 			ftue.m_FtueCheckPoint = FTUE_CHECKPOINT.CHECKPOINT_4;
 		}
+	}
+
+	static int DearestInGold(List<eRobotCardName> robots)
+	{
+		int gold = 0;
+		foreach (eRobotCardName robot in robots)
+		{
+			SecureData.ShopData.ShopItemData item = SecureData.ShopData.Instance.GetItemDataFromItemName(robot.ToString());
+			if (item != null)
+			{
+				gold = Mathf.Max(gold, item.m_PriceInCoins);
+			}
+		}
+		return gold;
 	}
 
 	static readonly FTUE_CHECKPOINT_ANIM_STATES[] s_MessageStates =
