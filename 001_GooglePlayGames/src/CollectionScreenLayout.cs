@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
-/// roots are the grids inside its scroll views; the upgrade screen's rank-up overlay has a
+/// roots are the grids inside its scroll views, and its tab buttons are one toggle group, each
+/// showing its own scroll view alone; the upgrade screen's rank-up overlay has a
 /// highlight under each new value and a scale tween that hands on to the screen when it ends; the
 /// showcase scene holds its special camera rig ("spcam", whose first child is the animated camera)
 /// that hands back to the showcase camera, the full-screen toggle shows its icon, the buy table
@@ -19,6 +20,8 @@ public static class CollectionScreenLayout
 		MoveRoot(deck, "sell_root", deckScreen.m_Center.Find("sell_scroll_view"), "grid_sell");
 		MoveRoot(deck, "buff_root", deckScreen.m_Center.Find("buff_scroll_view"), "grid_buff");
 		MoveRoot(deck, "synergy_root", deckScreen.m_Center.Find("synergy_scroll_view"), "grid_synergy");
+		JoinTabs(deckScreen.m_Bottom, new string[] { "DeckRobotsButton", "DeckSupportCardsButton", "DeckSellCardsButton", "DeckSynergyTeamButton", "DeckBuffCardsButton" },
+			deckScreen.m_Center, new string[] { "robot_scroll_view", "support_scroll_view", "sell_scroll_view", "synergy_scroll_view", "buff_scroll_view" }, 3);
 
 		UpgradeCardScreen upgradeScreen = menu.transform.Find(MainMenuContoller.UpgradeCardScreenName).GetComponent<UpgradeCardScreen>();
 		GameObject rankUpAnim = upgradeScreen.m_Center.Find("rank_up_anim/anim").gameObject;
@@ -45,6 +48,31 @@ public static class CollectionScreenLayout
 		foreach (string group in new string[] { "0_iap_buy", "1_digi_buy", "2_gold_buy" })
 		{
 			showCase.m_BottomRight.Find(group).parent = buyTable;
+		}
+	}
+
+	/// <summary>
+	/// Tab buttons as one toggle group; turning a tab on shows its view alone.
+	/// </summary>
+	public static void JoinTabs(Transform buttons, string[] tabs, Transform viewParent, string[] views, int group)
+	{
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			UIToggle tab = buttons.Find(tabs[i]).gameObject.AddComponent<UIToggle>();
+			tab.group = group;
+			GameObject shown = viewParent.Find(views[i]).gameObject;
+			EventDelegate.Add(tab.onChange, () =>
+			{
+				if (!tab.value)
+				{
+					return;
+				}
+				foreach (string view in views)
+				{
+					viewParent.Find(view).gameObject.SetActive(false);
+				}
+				shown.SetActive(true);
+			});
 		}
 	}
 

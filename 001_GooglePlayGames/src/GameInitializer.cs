@@ -309,6 +309,8 @@ public class GameInitializer : MonoBehaviour
 			grid.name = grids[i, 2];
 			grid.parent = shop.m_Center.Find(grids[i, 1]);
 		}
+		CollectionScreenLayout.JoinTabs(shop.m_Bottom, new string[] { "PacksButton", "RobotsButton", "SupportCardsButton", "BuffCardsButton", "SynergyPacksButton" },
+			shop.m_Center, new string[] { "pack_scroll_view", "robot_scroll_view", "support_scroll_view", "buff_scroll_view", "synergy_scroll_view" }, 4);
 	}
 
 	static bool HasPopUpRoot()

@@ -1,9 +1,12 @@
+using System;
 using UnityEngine;
 using I2.Loc;
+using SecureData;
 
 /// <summary>
 /// Fills a power (support) card, or its small icon form, from the card's definition: the card
-/// sprite, the boost in percent, the boosted stat and the robot it works for.
+/// sprite, the boost in percent, the boosted stat and the robot it works for; a shop card shows its
+/// price and a sell card its sell price, as the robot cards do.
 /// </summary>
 public class SupportCardHandler : MonoBehaviour
 {
@@ -31,6 +34,38 @@ public class SupportCardHandler : MonoBehaviour
 		else
 		{
 			card_robot.text = ScriptLocalization.Get(cardDetail.RobotNameList[0].ToString() + "_name");
+		}
+		ShowPrice(cardObj.transform, cardDetail.SupportCardId.ToString(), cardType);
+	}
+
+	public static void ShowPrice(Transform cardObj, string itemName, eCardType cardType)
+	{
+		ShopData.ShopItemData item = ShopData.Instance.GetItemDataFromItemName(itemName);
+		if (item == null || (cardType != eCardType.Basic && cardType != eCardType.Sell))
+		{
+			return;
+		}
+		UILabel price = cardObj.Find("price_value").GetComponent<UILabel>();
+		UILabel iapPrice = cardObj.Find("iap_price_value").GetComponent<UILabel>();
+		bool inApp = cardType == eCardType.Basic && item.m_ePurchaseType == ePurchaseType.INAPP;
+		iapPrice.gameObject.SetActive(inApp);
+		price.gameObject.SetActive(!inApp);
+		if (cardType == eCardType.Sell)
+		{
+			price.text = Globals.sym_silver_coin + " " + item.m_SellPriceInCoins;
+		}
+		else if (inApp)
+		{
+			iapPrice.text = ShopData.Instance.m_InappProductList[item.m_ProductID];
+		}
+		else if (item.m_ePurchaseType == ePurchaseType.DIGI_POINTS)
+		{
+			price.text = Globals.sym_silver_coin + Globals.silver_color + item.m_PriceInGrindCoins * (100 - item.m_DiscountInGrindCoins) / 100 + "[-]";
+		}
+		else
+		{
+			int discount = item.m_bIsOnDiscount ? Convert.ToInt32(item.m_strDiscountText.Trim()) : 0;
+			price.text = Globals.sym_gold_coin + Globals.gold_color + item.m_PriceInCoins * (100 - discount) / 100 + "[-]";
 		}
 	}
 

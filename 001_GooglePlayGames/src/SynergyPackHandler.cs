@@ -3,7 +3,7 @@ using I2.Loc;
 
 /// <summary>
 /// Fills a synergy pack card from its passive skill: the skill's icon, name and description, and
-/// a small card, named after its robot, in each robot slot (robot_0 to robot_2).
+/// a small card, named after its robot, in each robot slot (robot_0 to robot_2); in the shop, its price.
 /// </summary>
 public class SynergyPackHandler : MonoBehaviour
 {
@@ -29,5 +29,6 @@ public class SynergyPackHandler : MonoBehaviour
 		{
 			Globals.InstantiateBasicRobotCard(info.robotList[i], Utility.FindTransform(cardObj.transform, "robot_" + i), cardType, false);
 		}
+		SupportCardHandler.ShowPrice(cardObj.transform, skill.ToString(), cardType);
 	}
 }

@@ -70,6 +70,7 @@ public class CollectionTests
 
 		// Only a card owned more than once is offered for sale.
 		EngineHost.Tap("deck_screen/m_Bottom/DeckSellCardsButton");
+		Assert.Null(EngineHost.FindPath("grid_robot/0_bubbles"));
 		Assert.Null(EngineHost.FindPath("grid_sell/0_kawaii"));
 		Assert.Equal("# 75", MenuTests.Label("grid_sell/0_bubbles/price_value"));
 		Assert.Equal("X 2", MenuTests.Label("grid_sell/0_bubbles/quantity_value"));

@@ -46,6 +46,14 @@ public class EconomyTests
 		Assert.Equal(Gold(1200), MenuTests.Label("grid_robot/001_kawaii/price_value"));
 		Tap("shop_screen/m_Bottom/BuffCardsButton");
 		Assert.Equal(Gold(120), MenuTests.Label("grid_buff/003_XP_BUFF/price_0"));
+		Assert.Null(EngineHost.FindPath("grid_robot/001_kawaii"));
+		Tap("shop_screen/m_Bottom/SupportCardsButton");
+		Assert.Equal(Gold(200), MenuTests.Label("grid_support/000_common_HealthCard1/price_value"));
+		Tap("shop_screen/m_Bottom/SynergyPacksButton");
+		Assert.Equal(Globals.sym_silver_coin + Globals.silver_color + "150[-]", MenuTests.Label("grid_synergy/000_PassiveSkill_1/price_value"));
+		Assert.Equal("$4.99", MenuTests.Label("grid_synergy/003_PassiveSkill_4/iap_price_value"));
+		Assert.Null(EngineHost.FindPath("grid_support/000_common_HealthCard1"));
+		Tap("shop_screen/m_Bottom/BuffCardsButton");
 
 		Tap("grid_buff/003_XP_BUFF");
 		Assert.Equal(Gold(120), MenuTests.Label("PopUp_1/Center/PurchasePopUp/Coin1_value"));
