@@ -1,8 +1,10 @@
-// Stand-in for Unity's engine: PlayerPrefs stored in a text file under Application.persistentDataPath.
+// Stand-in for Unity's engine: PlayerPrefs stored in a text file under Application.persistentDataPath;
+// safe to call from other threads (the game's finalizers save through it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace UnityEngine
@@ -29,6 +31,7 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, FileName); }
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		internal static void Reload()
 		{
 			s_values = new Dictionary<string, object>();
@@ -87,6 +90,7 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void Save()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -112,6 +116,7 @@ namespace UnityEngine
 			File.Move(temp, path, true);
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static void Set(string key, object value)
 		{
 			if (key == null)
@@ -137,6 +142,7 @@ namespace UnityEngine
 			return GetInt(key, 0);
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static int GetInt(string key, int defaultValue)
 		{
 			object v;
@@ -152,6 +158,7 @@ namespace UnityEngine
 			return GetString(key, "");
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static string GetString(string key, string defaultValue)
 		{
 			object v;
@@ -162,11 +169,13 @@ namespace UnityEngine
 			return defaultValue;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static bool HasKey(string key)
 		{
 			return key != null && Values.ContainsKey(key);
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void DeleteKey(string key)
 		{
 			if (key != null && Values.Remove(key))

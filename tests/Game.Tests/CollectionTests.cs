@@ -9,24 +9,8 @@ using Xunit;
 [Collection("Engine")]
 public class CollectionTests
 {
-	const string ProductPrefix = "com.example.robotgame.";
-
-	static ShopData.ShopItemData AddItem(List<ShopData.ShopItemData> list, string name, eProductCategory category, int gold, int digi)
-	{
-		ShopData.ShopItemData item = new ShopData.ShopItemData();
-		item.m_ItemName = name;
-		item.m_ProductID = ProductPrefix + name.ToLower();
-		item.m_ProductCategory = category;
-		item.m_ePurchaseType = ePurchaseType.GOLD_POINTS;
-		item.m_PriceInCoins = gold;
-		item.m_PriceInGrindCoins = digi;
-		list.Add(item);
-		return item;
-	}
-
 	/// <summary>
-	/// A saved game with the given cards, loaded as a new start does; the shop lists the robot,
-	/// buff and support cards and a skill upgrade.
+	/// A saved game with the given cards, loaded as a new start does; the shop holds its data file.
 	/// </summary>
 	static void BootWith(string robots, string buffs = "", string supportCards = "", string synergies = "")
 	{
@@ -38,19 +22,6 @@ public class CollectionTests
 		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
 		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
 		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
-		ShopData.Instance.m_RobotsDataList.Clear();
-		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.duhh })
-		{
-			AddItem(ShopData.Instance.m_RobotsDataList, robot.ToString(), eProductCategory.ROBOT_CARD, 300, 20).m_SellPriceInCoins = 75;
-		}
-		ShopData.Instance.m_buffDataList.Clear();
-		for (eBuffs buff = eBuffs.THUG_WAYS; buff <= eBuffs.FREE_BUFF; buff++)
-		{
-			AddItem(ShopData.Instance.m_buffDataList, buff.ToString(), eProductCategory.BUFF, 50, 5);
-		}
-		ShopData.Instance.m_SupportCardDataList.Clear();
-		AddItem(ShopData.Instance.m_SupportCardDataList, "bubbles_HealthCard", eProductCategory.SUPPORT_CARD, 40, 4);
-		ShopData.Instance.m_PacksDataList.Clear();
 	}
 
 	static void OpenDeck()
@@ -72,14 +43,14 @@ public class CollectionTests
 		EngineHost.Tap("deck_screen/m_Bottom/DeckSellCardsButton");
 		Assert.Null(EngineHost.FindPath("grid_robot/0_bubbles"));
 		Assert.Null(EngineHost.FindPath("grid_sell/0_kawaii"));
-		Assert.Equal("# 75", MenuTests.Label("grid_sell/0_bubbles/price_value"));
+		Assert.Equal("# 250", MenuTests.Label("grid_sell/0_bubbles/price_value"));
 		Assert.Equal("X 2", MenuTests.Label("grid_sell/0_bubbles/quantity_value"));
 		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
 		EngineHost.Tap("grid_sell/0_bubbles");
 		EngineHost.RunSeconds(0.5f);
 		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(gold + 75, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(gold + 250, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 		Assert.Equal(2, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles));
 		Assert.Equal("X 1", MenuTests.Label("grid_sell/0_bubbles/quantity_value"));
 
@@ -120,7 +91,7 @@ public class CollectionTests
 	public void J08_SkillAndPowerCardPurchasesSpendTheWallet()
 	{
 		BootWith("bubbles:1");
-		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(300, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(10, ePurchaseType.DIGI_POINTS, eProcessType.PURCHASED);
 		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
 		int digi = PlayerGameData.Instance.m_Wallet.DigiPoint;
@@ -141,9 +112,9 @@ public class CollectionTests
 
 		EngineHost.Tap("support_cards_holder/bubbles_HealthCard");
 		EngineHost.RunSeconds(0.5f);
-		EngineHost.Tap("PopUp_1/Center/Buttons/Left_Btn");
+		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(gold - 40, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(gold - 300, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 		Assert.Equal(1, PlayerGameData.Instance.GetSupportCardQuantity(eSupportCardID.bubbles_HealthCard));
 		Assert.Equal("ACTIVE_POWERCARD_TEXT [ffc441]1/3[-]", MenuTests.Label("upgrade_card_screen/m_Center/support_cards"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
@@ -188,7 +159,6 @@ public class CollectionTests
 		Assert.Equal("PASSIVESKILL_2_TEXT", MenuTests.Label("grid_synergy/0_PassiveSkill_2/synergy_name"));
 		Assert.Equal("&[7CFF6B]1500[-]", MenuTests.Label("grid_synergy/0_PassiveSkill_2/robot_0/hazmat/health_value"));
 
-		AddItem(ShopData.Instance.m_PacksDataList, ePackCardID.GACHA_PACK_1.ToString(), eProductCategory.NONE, 0, 0).m_PackageDisplayName = "gacha_pack_1";
 		PackCardHandler packCard = Globals.InstantiatePackCard(ePackCardID.GACHA_PACK_1, null, eCardType.Basic);
 		Assert.Equal("gacha_pack_1", Utility.FindTransform(packCard.transform, "gacha_card").GetComponent<UISprite>().spriteName);
 
@@ -215,36 +185,28 @@ public class CollectionTests
 	public void J10_ShowcaseSellsTheRobotForGoldAndTheStoreStaysUnpaid()
 	{
 		BootWith("bubbles:1");
-		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(500, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
+		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(1200, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
 		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
-		ShopData.ShopItemData kawaii = ShopData.Instance.GetItemDataFromItemName("kawaii");
-		kawaii.m_bIsOnDiscount = true;
-		kawaii.m_strDiscountText = "20";
-		kawaii.m_DiscountInGrindCoins = 50;
 		MainMenuContoller.Instance.PushScreen("deck_screen");
 		PushShowcase(eRobotCardName.kawaii);
 		Assert.Equal("KAWAII_NAME", MenuTests.Label("showcase_screen/m_BottomLeft/robot_name"));
-		Assert.Equal("$[FFC441]240[-]", MenuTests.Label("buy_table/2_gold_buy/gold_point_value"));
-		Assert.Equal("#[D8E4EC]10[-]", MenuTests.Label("buy_table/1_digi_buy/digi_point_value"));
-		kawaii.m_bIsOnDiscount = false;
+		// 1500 gold at the listed 20% off.
+		Assert.Equal("$[FFC441]1200[-]", MenuTests.Label("buy_table/2_gold_buy/gold_point_value"));
 
 		EngineHost.Tap("buy_table/2_gold_buy/gold_buy_button");
 		EngineHost.RunSeconds(0.5f);
 		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.kawaii));
-		Assert.Equal(gold - 300, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(gold - 1200, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 		Assert.Equal("deck_screen", MainMenuContoller.Instance.CurrentScreenName);
 
 		// A store price goes to the billing stand-in, which answers unpaid.
-		ShopData.Instance.GetItemDataFromItemName("duhh").m_ePurchaseType = ePurchaseType.INAPP;
-		ShopData.Instance.m_InappProductList[ProductPrefix + "duhh"] = "$0.99";
-		PlayerGameData.Instance.m_SettingData.DoneFB_Login = true;
-		PushShowcase(eRobotCardName.duhh);
-		Assert.Equal("$0.99", MenuTests.Label("buy_table/0_iap_buy/iap_value"));
+		PushShowcase(eRobotCardName.myrmillo);
+		Assert.Equal("$2.99", MenuTests.Label("buy_table/0_iap_buy/iap_value"));
 		EngineHost.Tap("buy_table/0_iap_buy/iap_buy_button");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(0, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.duhh));
+		Assert.Equal(0, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.myrmillo));
 		Assert.Equal("showcase_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
@@ -348,13 +310,13 @@ public class CollectionTests
 		OpenEditBuffs("");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
 		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
-		EngineHost.Drag("ScrollGrid/COIN_BUFF", "SlotTree/slotBg_1");
+		EngineHost.Drag("ScrollGrid/HEALTH_BUFF", "SlotTree/slotBg_1");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal("COIN_BUFF_purchasing", SlotBuff(1));
-		EngineHost.Tap("PopUp_1/Center/Buttons/Left_Btn");
+		Assert.Equal("HEALTH_BUFF_purchasing", SlotBuff(1));
+		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal("COIN_BUFF", SlotBuff(1));
-		Assert.Equal(gold - 50, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal("HEALTH_BUFF", SlotBuff(1));
+		Assert.Equal(gold - 100, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 
 		EngineHost.Drag("ScrollGrid/THUG_WAYS", "SlotTree/slotBg_2");
 		EngineHost.RunFrames(1);

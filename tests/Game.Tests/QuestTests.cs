@@ -297,7 +297,7 @@ public class QuestTests : IDisposable
 		{
 			server.Replies["/gameapi/getGameVariable/newsfeed/TAGTEAM3_ANDROID_GAME_ID"] = "{\"newsfeeds\":["
 				+ "{\"name\":\"gift\",\"cta\":\"{\\\"REWARD\\\":{\\\"rwd\\\":\\\"GoldPoint\\\",\\\"qty\\\":\\\"100\\\"}}\",\"new\":true},"
-				+ "{\"name\":\"charge\",\"cta\":\"{\\\"UNLOCK\\\":{\\\"purchase_id\\\":\\\"test_energy_5\\\"}}\",\"new\":true},"
+				+ "{\"name\":\"charge\",\"cta\":\"{\\\"UNLOCK\\\":{\\\"purchase_id\\\":\\\"com.seldetro.urf.energy1\\\"}}\",\"new\":true},"
 				+ "{\"name\":\"goals\",\"cta\":\"{\\\"NAV\\\":{\\\"screen\\\":\\\"achievement_screen\\\"}}\",\"new\":false},"
 				+ "{\"name\":\"site\",\"cta\":\"http://news.example/page\",\"external\":true,\"new\":false},"
 				+ "{\"name\":\"bye\",\"cta\":\"{\\\"CLOSE\\\":{}}\",\"new\":false},"
@@ -314,12 +314,6 @@ public class QuestTests : IDisposable
 			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
 			Assert.False(PlayerPrefs.GetInt("rg_newsfeed_gift_canShow", 1) == 1);
 
-			SecureData.ShopData.ShopItemData energy = new SecureData.ShopData.ShopItemData();
-			energy.m_ProductID = "test_energy_5";
-			energy.m_ItemName = "test_energy_5";
-			energy.m_ProductCategory = eProductCategory.ENERGY;
-			energy.m_iQuantity = 5;
-			SecureData.ShopData.Instance.m_EnergyDataList.Add(energy);
 			int energyUnits = Wallet.EnergyUnits;
 			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
 			EngineHost.RunSeconds(1f);
@@ -328,7 +322,6 @@ public class QuestTests : IDisposable
 			EngineHost.RunSeconds(1f);
 			Assert.Equal(energyUnits + 5, (int)Wallet.EnergyUnits);
 			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
-			SecureData.ShopData.Instance.m_EnergyDataList.Remove(energy);
 
 			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
 			EngineHost.RunSeconds(1f);
