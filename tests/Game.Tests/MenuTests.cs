@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +14,28 @@ public class MenuTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "menutests-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
+		ForgetSavedGame();
 		Globals.FTUEThirdFightOver = 1;
 		Globals.MenuScreenToShow = string.Empty;
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
 		Program.RegisterScenes();
 		EngineHost.LoadScene("Menu3DLoading");
 		EngineHost.RunSeconds(3f);
+	}
+
+	/// <summary>
+	/// The player's save, progression and quests, as the last test left them, are dropped: they
+	/// are built again from this test's fresh prefs, as on a new start of the program.
+	/// </summary>
+	static void ForgetSavedGame()
+	{
+		foreach (Type type in new[] { typeof(SecureData.PlayerGameData), typeof(GameProgressionController) })
+		{
+			type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+		typeof(QuestSystem).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		QuestSystem.ActiveSection = null;
+		QuestSystem.ActiveSet = null;
 	}
 
 	/// <summary>
