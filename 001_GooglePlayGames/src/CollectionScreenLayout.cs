@@ -3,11 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
 /// roots are the grids inside its scroll views, and its tab buttons are one toggle group, each
-/// showing its own scroll view alone; the upgrade screen's rank-up overlay has a
-/// highlight under each new value and a scale tween that hands on to the screen when it ends; the
-/// showcase scene holds its special camera rig ("spcam", whose first child is the animated camera)
-/// that hands back to the showcase camera, the full-screen toggle shows its icon, the buy table
-/// holds the three price groups and the Facebook button its text.
+/// showing its own scroll view alone; the upgrade screen's rank-up overlay has a highlight under
+/// each new value and a scale tween that hands on to the screen when it ends; the showcase scene
+/// holds its special camera rig ("spcam", whose first child is the animated camera) that hands
+/// back to the showcase camera and whose clips' events fade that camera's view, the full-screen
+/// toggle shows its icon, the buy table holds the three price groups and the Facebook button its
+/// text.
 /// </summary>
 public static class CollectionScreenLayout
 {
@@ -41,6 +42,7 @@ public static class CollectionScreenLayout
 		ShowcaseSpecialCamera specialCamera = spcam.AddComponent<ShowcaseSpecialCamera>();
 		Object.Destroy(specialCamera.ShowcaseNormalCam.gameObject);
 		specialCamera.ShowcaseNormalCam = showCase.m_showCaseCamera.GetComponent<Camera>();
+		spcam.AddComponent<MenuSpCamAnimEvents>().CameraFadeHandle = showCase.m_showCaseAnimCamera.gameObject.AddComponent<FadeInOut>();
 		showCase.m_BottomRight.Find("ScreenToggleBtn/icon");
 		showCase.m_BottomRight.Find("fbloginbtn/fb_login_txt");
 		showCase.m_BottomRight.Find("fbloginbtn/login_description");

@@ -212,6 +212,22 @@ public class CollectionTests
 	}
 
 	[Fact]
+	public void J30_ShowcaseCameraCutsFadeTheViewThroughTheirAnimationEvents()
+	{
+		BootWith("bubbles:1");
+		PushShowcase(eRobotCardName.kawaii);
+		MenuSpCamAnimEvents events = EngineHost.FindPath("showcase_screen/m_showCaseScene/spcam").GetComponent<MenuSpCamAnimEvents>();
+		UIWidget fade = events.CameraFadeHandle.m_FadeWidget;
+		events.FadeOutCurrentCut(0.5f);
+		EngineHost.RunSeconds(0.25f);
+		Assert.InRange(fade.alpha, 0.2f, 0.8f);
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal(1f, fade.alpha);
+		events.FadeInCurrentCut(0f);
+		Assert.Equal(0f, fade.alpha);
+	}
+
+	[Fact]
 	public void J10_FacebookLoginOnTheShowcaseUnlocksDuhh()
 	{
 		string server = Environment.GetEnvironmentVariable("GAME_SERVER");
