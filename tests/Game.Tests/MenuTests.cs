@@ -25,13 +25,18 @@ public class MenuTests
 
 	/// <summary>
 	/// The player's save, progression and quests, as the last test left them, are dropped: they
-	/// are built again from this test's fresh prefs, as on a new start of the program.
+	/// are built again from this test's fresh prefs, as on a new start of the program (the save
+	/// and progression in place, so a test may hold them across a boot).
 	/// </summary>
 	static void ForgetSavedGame()
 	{
 		foreach (Type type in new[] { typeof(SecureData.PlayerGameData), typeof(GameProgressionController) })
 		{
-			type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			object instance = type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			if (instance != null)
+			{
+				type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(instance, null);
+			}
 		}
 		typeof(QuestSystem).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		QuestSystem.ActiveSection = null;
