@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,14 +12,40 @@ public class MenuTests
 {
 	internal static void Boot()
 	{
+		// The game's finalizers save (an Exhibition's does): the last test's objects are dropped
+		// and finalized while its prefs are still the current ones.
+		EngineHost.Reset();
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "menutests-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
+		ForgetSavedGame();
 		Globals.FTUEThirdFightOver = 1;
 		Globals.MenuScreenToShow = string.Empty;
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
 		Program.RegisterScenes();
 		EngineHost.LoadScene("Menu3DLoading");
 		EngineHost.RunSeconds(3f);
+	}
+
+	/// <summary>
+	/// The player's save, progression and quests, as the last test left them, are dropped: they
+	/// are built again from this test's fresh prefs, as on a new start of the program (the save
+	/// and progression in place, so a test may hold them across a boot).
+	/// </summary>
+	static void ForgetSavedGame()
+	{
+		foreach (Type type in new[] { typeof(SecureData.PlayerGameData), typeof(GameProgressionController) })
+		{
+			object instance = type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			if (instance != null)
+			{
+				type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(instance, null);
+			}
+		}
+		typeof(QuestSystem).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		QuestSystem.ActiveSection = null;
+		QuestSystem.ActiveSet = null;
 	}
 
 	/// <summary>
