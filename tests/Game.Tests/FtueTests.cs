@@ -54,10 +54,9 @@ public class FtueTests : IDisposable
 		{
 			data.DecreaseRobotCardByValue(robot, data.GetRobotCardQuantity(robot));
 		}
-		int gold = data.m_Wallet.GoldPoint;
 		FreshStart();
 		Assert.Equal(new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat }, data.OwnedRobotCardNameList);
-		Assert.Equal(gold + 3500, (int)data.m_Wallet.GoldPoint);
+		Assert.Equal(3500, (int)data.m_Wallet.GoldPoint);
 		Assert.True(Globals.IsFTUEActive);
 		Assert.Equal(FTUE_CHECKPOINT.CHECKPOINT_0, FtueController.Instance.m_FtueCheckPoint);
 		Assert.Equal("tier_selection_screen", MainMenuContoller.Instance.CurrentScreenName);
