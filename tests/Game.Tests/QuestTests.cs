@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -197,7 +194,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void J23_ExhibitionGoesFromOfferToClaimToPreponeAndFight()
 	{
-		using (LocalServer server = new LocalServer())
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
 			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
 			AddRobotsForSale();
@@ -235,7 +232,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void ExhibitionPreponeIsFreeAfterTheRewardedVideo()
 	{
-		using (LocalServer server = new LocalServer())
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
 			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
 			AddRobotsForSale();
@@ -278,7 +275,7 @@ public class QuestTests : IDisposable
 		Assert.Null(DailyExhibitionSystem.Instance.CurrentExhibition);
 		Assert.Equal("no_internet_daily_exhibition", MenuTests.Label(Card + "m_MainDescription"));
 
-		using (LocalServer server = new LocalServer())
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
 			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": 86399}";
 			EngineHost.Tap(Card + "m_RetryButton");
@@ -293,7 +290,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void J24_NewsFeedScreenShowsServedFeedsAndEachCallToActionActs()
 	{
-		using (LocalServer server = new LocalServer())
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
 			server.Replies["/gameapi/getGameVariable/newsfeed/TAGTEAM3_ANDROID_GAME_ID"] = "{\"newsfeeds\":["
 				+ "{\"name\":\"gift\",\"cta\":\"{\\\"REWARD\\\":{\\\"rwd\\\":\\\"GoldPoint\\\",\\\"qty\\\":\\\"100\\\"}}\",\"new\":true},"
@@ -356,57 +353,6 @@ public class QuestTests : IDisposable
 				item.m_eProductStatus = true;
 				robots.Add(item);
 			}
-		}
-	}
-
-	/// <summary>
-	/// Answers the game's requests on 127.0.0.1 from a path -> body table while GAME_SERVER points
-	/// at it; 404 for other paths.
-	/// </summary>
-	sealed class LocalServer : IDisposable
-	{
-		public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
-		readonly HttpListener m_Listener = new HttpListener();
-		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
-
-		public LocalServer()
-		{
-			int port = 18000 + new System.Random().Next(2000);
-			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			m_Listener.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
-			new Thread(Serve) { IsBackground = true }.Start();
-		}
-
-		void Serve()
-		{
-			while (m_Listener.IsListening)
-			{
-				HttpListenerContext context;
-				try
-				{
-					context = m_Listener.GetContext();
-				}
-				catch (HttpListenerException)
-				{
-					return;
-				}
-				string body;
-				lock (Replies)
-				{
-					Replies.TryGetValue(context.Request.Url.AbsolutePath, out body);
-				}
-				context.Response.StatusCode = body == null ? 404 : 200;
-				byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
-			}
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER", m_OldServer);
-			m_Listener.Stop();
 		}
 	}
 }

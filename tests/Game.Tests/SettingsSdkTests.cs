@@ -22,12 +22,13 @@ using ZalreLia.Utilities;
 public class SettingsSdkTests
 {
 	/// <summary>
-	/// An in-process server on 127.0.0.1 that answers each path with its reply (404 otherwise) and
-	/// records the requests as "METHOD path body".
+	/// An in-process server on 127.0.0.1 that answers each path with its reply (404 otherwise),
+	/// records the requests as "METHOD path body" and is GAME_SERVER while it runs.
 	/// </summary>
-	sealed class ReplyServer : IDisposable
+	internal sealed class ReplyServer : IDisposable
 	{
 		readonly HttpListener m_Listener = new HttpListener();
+		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
 		public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
 		public readonly List<string> Requests = new List<string>();
 		public readonly string Url;
@@ -42,6 +43,7 @@ public class SettingsSdkTests
 			m_Listener.Prefixes.Add(Url + "/");
 			m_Listener.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER", Url);
 		}
 
 		void Serve()
@@ -74,6 +76,7 @@ public class SettingsSdkTests
 		public void Dispose()
 		{
 			m_Listener.Close();
+			Environment.SetEnvironmentVariable("GAME_SERVER", m_OldServer);
 		}
 	}
 
