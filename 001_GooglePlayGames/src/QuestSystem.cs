@@ -263,7 +263,7 @@ public class QuestSystem
 						: GameProgressionController.Instance.GetPackCardBasicInfo(reward.PackCardID);
 					foreach(SecureData.StructPackItem content in packInfo.m_objPackContentsList)
 					{
-						GrantPackContent(content);
+						SecureData.InAppPurchase.GrantPackContent(content);
 					}
 					break;
 				case eRewardTypes.CoinMultiplier:
@@ -279,32 +279,6 @@ public class QuestSystem
 		quest.State = Quest.QuestState.QuestCompleted;
 		QuestDone(quest);
 		return true;
-	}
-
-	private static void GrantPackContent(SecureData.StructPackItem content)
-	{
-		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
-		switch(content.categoryName)
-		{
-			case eProductCategory.ROBOT_CARD:
-				data.IncreaseRobotCardByValue((eRobotCardName)Enum.Parse(typeof(eRobotCardName), content.itemName, true), content.quantity);
-				break;
-			case eProductCategory.SUPPORT_CARD:
-				data.IncreaseSupportCardByValue((eSupportCardID)Enum.Parse(typeof(eSupportCardID), content.itemName, true), content.quantity);
-				break;
-			case eProductCategory.BUFF:
-				data.IncreaseBuffCardByValue((eBuffs)Enum.Parse(typeof(eBuffs), content.itemName, true), content.quantity);
-				break;
-			case eProductCategory.GOLD_POINTS:
-				data.m_Wallet.IncreaseCoinsByValue(content.quantity, ePurchaseType.GOLD_POINTS, eProcessType.GRINDED);
-				break;
-			case eProductCategory.DIGI_POINTS:
-				data.m_Wallet.IncreaseCoinsByValue(content.quantity, ePurchaseType.DIGI_POINTS, eProcessType.GRINDED);
-				break;
-			case eProductCategory.ENERGY:
-				data.m_Wallet.IncreaseEnergyUnitsByValue(content.quantity, eProcessType.GRINDED);
-				break;
-		}
 	}
 
 	/// <summary>

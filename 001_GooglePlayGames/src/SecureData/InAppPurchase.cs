@@ -250,14 +250,22 @@ namespace SecureData
 			StructPackInfo pack = GachaSystem.Instance.GetGachaItems((ePackCardID)Enum.Parse(typeof(ePackCardID), item.m_ItemName), purchaseType);
 			foreach (StructPackItem content in pack.m_objPackContentsList)
 			{
-				ShopData.ShopItemData contentItem = new ShopData.ShopItemData();
-				contentItem.m_ItemName = content.itemName;
-				contentItem.m_ProductCategory = content.categoryName;
-				contentItem.m_iQuantity = content.quantity;
-				Grant(contentItem);
+				GrantPackContent(content);
 			}
 			PopUpController.Instance.ShowPackContentPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, ScriptLocalization.Get("congratulations_text"), ScriptLocalization.Get("you_received_text"),
 				new string[] { ScriptLocalization.Get("ok_text").ToUpper() }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.ST_DEFAULT }, pack);
+		}
+
+		/// <summary>
+		/// Gives the player one content of an opened pack.
+		/// </summary>
+		public static void GrantPackContent(StructPackItem content)
+		{
+			ShopData.ShopItemData contentItem = new ShopData.ShopItemData();
+			contentItem.m_ItemName = content.itemName;
+			contentItem.m_ProductCategory = content.categoryName;
+			contentItem.m_iQuantity = content.quantity;
+			Grant(contentItem);
 		}
 
 		private static void ShowMessage(string title, string message)
