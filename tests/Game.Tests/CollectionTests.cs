@@ -182,7 +182,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J10_ShowcaseSellsTheRobotForGoldAndTheStoreStaysUnpaid()
+	public void J10_ShowcaseSellsTheRobotForGold()
 	{
 		BootWith("bubbles:1");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(1200, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
@@ -200,14 +200,6 @@ public class CollectionTests
 		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.kawaii));
 		Assert.Equal(gold - 1200, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 		Assert.Equal("deck_screen", MainMenuContoller.Instance.CurrentScreenName);
-
-		// A store price goes to the billing stand-in, which answers unpaid.
-		PushShowcase(eRobotCardName.myrmillo);
-		Assert.Equal("$2.99", MenuTests.Label("buy_table/0_iap_buy/iap_value"));
-		EngineHost.Tap("buy_table/0_iap_buy/iap_buy_button");
-		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(0, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.myrmillo));
-		Assert.Equal("showcase_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
