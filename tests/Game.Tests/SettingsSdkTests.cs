@@ -184,28 +184,25 @@ public class SettingsSdkTests
 				"{\"name\":\"extra.txt\",\"url\":\"http://cdn.studio.example/t3/extra.txt\",\"version\":\"1\",\"isRequiredOnLaunch\":\"N\"}]}";
 			server.Replies["/t3/balance.txt"] = "balance data";
 			server.Replies["/t3/extra.txt"] = "extra data";
-			WithServer(server.Url, () =>
-			{
-				MenuTests.Boot();
-				Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
-				Assert.Equal(7, GameBalancingPlugin.GetVariableValue<int>("des_prepone_cost", 5));
-				Assert.Equal(5, GameBalancingPlugin.GetVariableValue<int>("missing", 5));
-				Assert.True(GameBalancingPlugin.IsAllRequiredFilesDownloadComplete());
-				Assert.Equal("balance data", GameBalancingPlugin.GetFileData("balance.txt"));
-				Assert.True(GameBalancingPlugin.IsAllFilesDownloaded());
-				Assert.Equal("extra data", GameBalancingPlugin.GetFileData("extra.txt"));
-				Assert.True(FreeRechargeShown());
+			MenuTests.Boot();
+			Assert.Equal("y ", PluginsManagerValue("free_energy_on_off"));
+			Assert.Equal(7, GameBalancingPlugin.GetVariableValue<int>("des_prepone_cost", 5));
+			Assert.Equal(5, GameBalancingPlugin.GetVariableValue<int>("missing", 5));
+			Assert.True(GameBalancingPlugin.IsAllRequiredFilesDownloadComplete());
+			Assert.Equal("balance data", GameBalancingPlugin.GetFileData("balance.txt"));
+			Assert.True(GameBalancingPlugin.IsAllFilesDownloaded());
+			Assert.Equal("extra data", GameBalancingPlugin.GetFileData("extra.txt"));
+			Assert.True(FreeRechargeShown());
 
-				// A new version of a required file on the server is reported as a change.
-				bool? changed = null;
-				GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
-				EngineHost.RunSeconds(0.5f);
-				Assert.False(changed);
-				server.Replies[VariablesPath] = server.Replies[VariablesPath].Replace("\"version\":\"2\"", "\"version\":\"3\"");
-				GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
-				EngineHost.RunSeconds(0.5f);
-				Assert.True(changed);
-			});
+			// A new version of a required file on the server is reported as a change.
+			bool? changed = null;
+			GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+			EngineHost.RunSeconds(0.5f);
+			Assert.False(changed);
+			server.Replies[VariablesPath] = server.Replies[VariablesPath].Replace("\"version\":\"2\"", "\"version\":\"3\"");
+			GameBalancingPlugin.IsAnyRequiredFileChangeOnServer(result => changed = result);
+			EngineHost.RunSeconds(0.5f);
+			Assert.True(changed);
 		}
 
 		// Offline, the variables saved by the last download are used, and the downloaded files stay.
@@ -324,39 +321,36 @@ public class SettingsSdkTests
 
 		using (ReplyServer server = new ReplyServer())
 		{
-			WithServer(server.Url, () =>
-			{
-				server.Replies[RedeemPath] = Encoded("{\"status\":\"ok\",\"developerData\":\"GoldPoint:500\"}");
-				ReedemRewardData reward = Redeem("GOLD500");
-				Assert.False(reward.IsError);
-				Assert.Equal("GoldPoint:500", reward.DeveloperData);
-				Assert.True(reward.DidSendAckToServer);
-				Assert.Contains(server.Requests, r => r.StartsWith("POST " + RedeemPath) && r.Contains("\"redeemId\":\"GOLD500\"") &&
-					r.Contains("\"gameId\":\"TAGTEAM3_ANDROID_GAME_ID\"") && r.Contains("\"requestType\":\"reedemReward\""));
-				Assert.Equal(2, server.Requests.Count);
+			server.Replies[RedeemPath] = Encoded("{\"status\":\"ok\",\"developerData\":\"GoldPoint:500\"}");
+			ReedemRewardData reward = Redeem("GOLD500");
+			Assert.False(reward.IsError);
+			Assert.Equal("GoldPoint:500", reward.DeveloperData);
+			Assert.True(reward.DidSendAckToServer);
+			Assert.Contains(server.Requests, r => r.StartsWith("POST " + RedeemPath) && r.Contains("\"redeemId\":\"GOLD500\"") &&
+				r.Contains("\"gameId\":\"TAGTEAM3_ANDROID_GAME_ID\"") && r.Contains("\"requestType\":\"reedemReward\""));
+			Assert.Equal(2, server.Requests.Count);
 
-				// Once the game marks it collected, the code is answered locally as already collected.
-				reward.IsCollected = true;
-				ReedemRewardData again = Redeem("GOLD500");
-				Assert.Equal(Error.E003, again.ErrorCode);
-				Assert.Null(again.DeveloperData);
-				Assert.Equal(2, server.Requests.Count);
+			// Once the game marks it collected, the code is answered locally as already collected.
+			reward.IsCollected = true;
+			ReedemRewardData again = Redeem("GOLD500");
+			Assert.Equal(Error.E003, again.ErrorCode);
+			Assert.Null(again.DeveloperData);
+			Assert.Equal(2, server.Requests.Count);
 
-				// The server's error code and message; an unknown code or a reply that can't be read is E000.
-				server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E003\",\"message\":\"Code used\"}");
-				ReedemRewardData used = Redeem("USED1");
-				Assert.Equal(Error.E003, used.ErrorCode);
-				Assert.Equal("Code used", used.ErrorDesc);
-				server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E999\",\"message\":\"Bad code\"}");
-				ReedemRewardData bad = Redeem("BAD1");
-				Assert.True(bad.IsError);
-				Assert.Equal(Error.E000, bad.ErrorCode);
-				Assert.Equal("Bad code", bad.ErrorDesc);
-				server.Replies[RedeemPath] = "not encoded";
-				Assert.Equal(Error.E000, Redeem("BAD2").ErrorCode);
-				server.Replies.Remove(RedeemPath);
-				Assert.Equal(Error.E000, Redeem("BAD3").ErrorCode);
-			});
+			// The server's error code and message; an unknown code or a reply that can't be read is E000.
+			server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E003\",\"message\":\"Code used\"}");
+			ReedemRewardData used = Redeem("USED1");
+			Assert.Equal(Error.E003, used.ErrorCode);
+			Assert.Equal("Code used", used.ErrorDesc);
+			server.Replies[RedeemPath] = Encoded("{\"status\":\"error\",\"code\":\"E999\",\"message\":\"Bad code\"}");
+			ReedemRewardData bad = Redeem("BAD1");
+			Assert.True(bad.IsError);
+			Assert.Equal(Error.E000, bad.ErrorCode);
+			Assert.Equal("Bad code", bad.ErrorDesc);
+			server.Replies[RedeemPath] = "not encoded";
+			Assert.Equal(Error.E000, Redeem("BAD2").ErrorCode);
+			server.Replies.Remove(RedeemPath);
+			Assert.Equal(Error.E000, Redeem("BAD3").ErrorCode);
 		}
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
