@@ -37,8 +37,6 @@ public static class QuestMenuPrefabs
 		s_QuestItem = prefab;
 		Transform bg = prefab.transform.Find("quest_bg");
 		bg.GetComponent<UIPlayTween>();
-		Wire(bg.Find("quest_skip_bg").GetComponent<TweenPosition>(), null, null);
-		Wire(bg.Find("quest_less_coins_bg").GetComponent<TweenPosition>(), null, null);
 		prefab.GetComponent<QuestType>();
 		prefab.GetComponent<TweenScale>();
 		QuestItem item = prefab.GetComponent<QuestItem>();
@@ -73,16 +71,13 @@ public static class QuestMenuPrefabs
 	static void Wire(UITweener tween, MonoBehaviour target, string method, bool inScene = false)
 	{
 		tween.enabled = false;
-		if (target != null)
+		TweenFinishedCall call = tween.gameObject.AddComponent<TweenFinishedCall>();
+		call.m_Tween = tween;
+		call.m_Target = target;
+		call.m_Method = method;
+		if (inScene)
 		{
-			TweenFinishedCall call = tween.gameObject.AddComponent<TweenFinishedCall>();
-			call.m_Tween = tween;
-			call.m_Target = target;
-			call.m_Method = method;
-			if (inScene)
-			{
-				call.Register();
-			}
+			call.Register();
 		}
 	}
 }
