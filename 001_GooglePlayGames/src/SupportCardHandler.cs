@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using I2.Loc;
 using SecureData;
@@ -60,12 +59,11 @@ public class SupportCardHandler : MonoBehaviour
 		}
 		else if (item.m_ePurchaseType == ePurchaseType.DIGI_POINTS)
 		{
-			price.text = Globals.sym_silver_coin + Globals.silver_color + item.m_PriceInGrindCoins * (100 - item.m_DiscountInGrindCoins) / 100 + "[-]";
+			price.text = Globals.sym_silver_coin + Globals.silver_color + InAppPurchase.GetPrice(item, ePurchaseType.DIGI_POINTS) + "[-]";
 		}
 		else
 		{
-			int discount = item.m_bIsOnDiscount ? Convert.ToInt32(item.m_strDiscountText.Trim()) : 0;
-			price.text = Globals.sym_gold_coin + Globals.gold_color + item.m_PriceInCoins * (100 - discount) / 100 + "[-]";
+			price.text = Globals.sym_gold_coin + Globals.gold_color + InAppPurchase.GetPrice(item, ePurchaseType.GOLD_POINTS) + "[-]";
 		}
 	}
 

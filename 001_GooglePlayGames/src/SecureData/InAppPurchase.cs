@@ -188,7 +188,7 @@ namespace SecureData
 		/// <summary>
 		/// The gold price less its discount when on discount, or the digi price less its discount.
 		/// </summary>
-		private static int GetPrice(ShopData.ShopItemData item, ePurchaseType purchaseType)
+		public static int GetPrice(ShopData.ShopItemData item, ePurchaseType purchaseType)
 		{
 			if (purchaseType == ePurchaseType.GOLD_POINTS)
 			{
