@@ -6,7 +6,7 @@ using Xunit;
 public class FtueTests : IDisposable
 {
 	/// <summary>
-	/// Tests that start no menu find the tutorial off, as before these.
+	/// Tests that start no menu find the tutorial off.
 	/// </summary>
 	public void Dispose()
 	{
