@@ -13,8 +13,6 @@ public class EconomyTests
 	static Wallet Boot()
 	{
 		MenuTests.Boot();
-		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
-		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
 		return PlayerGameData.Instance.m_Wallet;
 	}
 

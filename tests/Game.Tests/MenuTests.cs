@@ -43,6 +43,14 @@ public class MenuTests
 				type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(instance, null);
 			}
 		}
+		ForgetQuests();
+	}
+
+	/// <summary>
+	/// A new quest system, as at the program's start, reading the data and the saved states.
+	/// </summary>
+	internal static void ForgetQuests()
+	{
 		typeof(QuestSystem).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		QuestSystem.ActiveSection = null;
 		QuestSystem.ActiveSet = null;

@@ -15,26 +15,9 @@ public class QuestTests : IDisposable
 		get { return SecureData.PlayerGameData.Instance.m_Wallet; }
 	}
 
-	static void BootQuests()
-	{
-		MenuTests.Boot();
-		Wallet.LoadFromPrefs();
-		ReloadQuests();
-	}
-
-	/// <summary>
-	/// A new quest system, as at the program's start, reading the data and the saved states.
-	/// </summary>
-	static void ReloadQuests()
-	{
-		typeof(QuestSystem).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		QuestSystem.ActiveSection = null;
-		QuestSystem.ActiveSet = null;
-	}
-
 	public void Dispose()
 	{
-		ReloadQuests();
+		MenuTests.ForgetQuests();
 	}
 
 	static void OpenQuestPanel()
@@ -46,7 +29,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void J21_QuestPanelListsTierQuestsSkipsWithGoldAndClaimPays()
 	{
-		BootQuests();
+		MenuTests.Boot();
 		Wallet.IncreaseCoinsByValue(30, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
 		OpenQuestPanel();
 		Assert.Equal(0, EngineHost.ExceptionCount);
@@ -82,7 +65,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void QuestSkipCostsByTypeAndTheSetMovesOnWhenDone()
 	{
-		BootQuests();
+		MenuTests.Boot();
 		QuestSystem.Instance.ActivateSection(0);
 		Wallet.IncreaseCoinsByValue(4, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
 
@@ -100,7 +83,7 @@ public class QuestTests : IDisposable
 		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
 		Assert.Equal(Quest.QuestState.QuestActive, QuestSystem.ActiveSet.GetQuest(1).State);
 
-		ReloadQuests();
+		MenuTests.ForgetQuests();
 		QuestSystem.Instance.ActivateSection(0);
 		Assert.Equal(2f, QuestSystem.ActiveSet.Id);
 		Assert.True(QuestSystem.Instance.GetQuestSet(0, 1f).IsCompleted);
@@ -109,7 +92,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void FinishedSetsOpenTheNextSetAndAFinishedTierShowsItsPanel()
 	{
-		BootQuests();
+		MenuTests.Boot();
 		Wallet.IncreaseCoinsByValue(60, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
 		Wallet.IncreaseCoinsByValue(8, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
 		OpenQuestPanel();
@@ -135,7 +118,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void J22_AchievementScreenShowsProgressAndClaimPays()
 	{
-		BootQuests();
+		MenuTests.Boot();
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_1);
 		MainMenuContoller.Instance.PushScreen("achievement_screen");
@@ -156,7 +139,7 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void AchievementLevelsClaimInTurnAndExtraTargetsFilterProgress()
 	{
-		BootQuests();
+		MenuTests.Boot();
 		Achievement feather = AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Robots_of_a_Feather);
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Robots_of_a_Feather, 1, "tyrant$duhh$hazmat");
 		Assert.Equal(LEVEL.NONE, feather.curlevel);
@@ -198,7 +181,7 @@ public class QuestTests : IDisposable
 		{
 			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
 			AddRobotsForSale();
-			BootQuests();
+			MenuTests.Boot();
 			EngineHost.RunSeconds(1f);
 			Exhibition exhibition = DailyExhibitionSystem.Instance.CurrentExhibition;
 			Assert.NotNull(exhibition);
@@ -236,7 +219,7 @@ public class QuestTests : IDisposable
 		{
 			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
 			AddRobotsForSale();
-			BootQuests();
+			MenuTests.Boot();
 			EngineHost.RunSeconds(1f);
 			Exhibition.SetExhibitionInTransist(DailyExhibitionSystem.Instance.CurrentExhibition);
 			Exhibition.SetExhibitionUnderClaim(DailyExhibitionSystem.Instance.CurrentExhibition);
@@ -270,7 +253,7 @@ public class QuestTests : IDisposable
 	public void ExhibitionOfflineShowsTheErrorLayoutAndRetryRecovers()
 	{
 		AddRobotsForSale();
-		BootQuests();
+		MenuTests.Boot();
 		Assert.True(ServerTimer.Instance.IsErrorOccured);
 		Assert.Null(DailyExhibitionSystem.Instance.CurrentExhibition);
 		Assert.Equal("no_internet_daily_exhibition", MenuTests.Label(Card + "m_MainDescription"));
@@ -299,7 +282,7 @@ public class QuestTests : IDisposable
 				+ "{\"name\":\"site\",\"cta\":\"http://news.example/page\",\"external\":true,\"new\":false},"
 				+ "{\"name\":\"bye\",\"cta\":\"{\\\"CLOSE\\\":{}}\",\"new\":false},"
 				+ "{\"name\":\"MR_hidden\",\"cta\":\"\"}]}";
-			BootQuests();
+			MenuTests.Boot();
 			EngineHost.Tap("landing_screen/m_Center/mode_news_feed");
 			EngineHost.RunSeconds(1f);
 			Assert.Equal("news_feed_screen", MainMenuContoller.Instance.CurrentScreenName);
