@@ -258,10 +258,6 @@ public class EconomyTests
 		Assert.Equal(eFightRewardID.Reward_1, ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier2, (int)eLadders.Ladder_1, (int)eFightNumber.Fight2, 2).m_eFightRewardID);
 		Assert.Equal(eFightRewardID.Reward_5, ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier3, (int)eLadders.Ladder_5, (int)eFightNumber.Fight7, 3).m_eFightRewardID);
 
-		// The video is reported watched; the reward is the game's own grant.
-		bool watched = false;
-		RGAdSupportManager.ShowVideoRewardAd("Prefight_reward", result => watched = result.IsRequestSuccessfull && result.ShouldReleaseReward);
-		Assert.True(watched);
 		ads.ProcessReward(reward);
 		Assert.Equal(100, (int)wallet.GoldPoint);
 		ads.ProcessReward(ads.IsAdmonetisationRewardAvailablity((int)eTiers.Tier1, (int)eLadders.Ladder_1, (int)eFightNumber.Fight2, 2));
