@@ -34,24 +34,20 @@ public class LandingScreen : BaseScreen, IScreen
 		m_LadderMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("tier_select_title");
 		UIEventListener.Get(m_LadderMode.gameObject).onClick += LadderModePressed;
 		m_ExhibitionSlot = m_Center.Find(ExhibitionModeName);
-		UIEventListener.Get(m_Center.Find(SettingModeName).gameObject).onClick += SettingModePressed;
-		UIEventListener.Get(m_Center.Find(ShopModeName).gameObject).onClick += ShopModePressed;
-		Transform deckMode = m_Center.Find(DeckModeName);
-		deckMode.Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("deck_text");
-		UIEventListener.Get(deckMode.gameObject).onClick += DeckModePressed;
-		UIEventListener.Get(m_Center.Find("mode_news_feed").gameObject).onClick += NewsFeedModePressed;
+		AddModeButton(SettingModeName, "setting_screen");
+		AddModeButton(ShopModeName, "shop_screen");
+		m_Center.Find(DeckModeName).Find("label").GetComponent<UILabel>().text = ScriptLocalization.Get("deck_text");
+		AddModeButton(DeckModeName, "deck_screen");
+		AddModeButton("mode_news_feed", "news_feed_screen");
 	}
 
-	void ShopModePressed(GameObject obj)
+	void AddModeButton(string modeName, string screenName)
 	{
-		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
-		m_MainMenuController.PushScreen("shop_screen");
-	}
-
-	void DeckModePressed(GameObject obj)
-	{
-		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
-		m_MainMenuController.PushScreen("deck_screen");
+		UIEventListener.Get(m_Center.Find(modeName).gameObject).onClick += obj =>
+		{
+			Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
+			m_MainMenuController.PushScreen(screenName);
+		};
 	}
 
 	void LadderModePressed(GameObject obj)
@@ -139,17 +135,5 @@ public class LandingScreen : BaseScreen, IScreen
 		{
 			Application.Quit();
 		}
-	}
-
-	void SettingModePressed(GameObject obj)
-	{
-		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
-		m_MainMenuController.PushScreen("setting_screen");
-	}
-
-	void NewsFeedModePressed(GameObject obj)
-	{
-		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
-		m_MainMenuController.PushScreen("news_feed_screen");
 	}
 }
