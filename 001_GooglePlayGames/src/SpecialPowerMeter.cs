@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The special power meter of the fight HUD; it announces when a special-move quick-time event
-/// (a "Special" key of the event table) starts (with its type) and stops (with its key).
+/// (a "Special" key of the event table) starts (with its type: defence for a block, else damage)
+/// and stops (with its key).
 /// </summary>
 public class SpecialPowerMeter : MonoBehaviour
 {
@@ -26,7 +27,9 @@ public class SpecialPowerMeter : MonoBehaviour
 	{
 		if(key.Contains("Special") && OnSpecialQTEStarted != null)
 		{
-			OnSpecialQTEStarted(eQTEType.DAMAGE_QTE);
+			QTEStructure qte = QTEventManager.Instance.QTEventAnalyser.RequestQTE(key);
+			bool isBlock = qte != null && qte.Action >= eCharacterState.UpperBlock && qte.Action <= eCharacterState.UpperBlockReaction;
+			OnSpecialQTEStarted(isBlock ? eQTEType.DEFENCE_QTE : eQTEType.DAMAGE_QTE);
 		}
 	}
 
