@@ -90,7 +90,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// Registers the screens under this object. Their own Start runs on the first frame while they
 	/// are all active; after that they and the overlays are hidden and the first screen is shown:
 	/// the tutorial's step while it is on, else the screen the fight asked for
-	/// (Globals.MenuScreenToShow), else the landing screen.
+	/// (Globals.MenuScreenToShow), else the landing screen. After a tier's last fight the pre-fight
+	/// screen first plays the defeated team out, as the ladder screen has it do after a ladder's.
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -118,7 +119,14 @@ public class MainMenuContoller : MonoBehaviour
 		{
 			string first = string.IsNullOrEmpty(Globals.MenuScreenToShow) ? FirstScreenName : Globals.MenuScreenToShow;
 			Globals.MenuScreenToShow = string.Empty;
-			PushScreen(first, null, false);
+			if (first == TierSelectScreenName && Globals.m_eFightEndStatus == eFightEndStatus.TIER_COMPLETED)
+			{
+				((PreFightScreen)GetScreen(PrefightScreenName)).ShowScreenAnimation();
+			}
+			else
+			{
+				PushScreen(first, null, false);
+			}
 		}
 	}
 

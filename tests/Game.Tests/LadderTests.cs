@@ -297,10 +297,18 @@ public class LadderTests
 		GameProgressionController.Instance.LoadTierData(eTiers.Tier1);
 		GameProgressionController.Instance.UpdateCurrentLadderData(1);
 		FightRewardSystem.Instance.PopulateAllCatageryRewardList(0, 1, 2);
+		PlayerGameData.Instance.m_PlayingTier = 1;
+		PlayerGameData.Instance.m_UnlockedTier = 1;
+		Globals.m_LastLadderCompleted = 1;
+		Globals.m_LastFightCompleted = 2;
 		Globals.m_eFightEndStatus = eFightEndStatus.TIER_COMPLETED;
-		MainMenuContoller.Instance.ShowLadderAnimation();
-		Assert.Equal(LadderScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
-		EngineHost.RunSeconds(2f);
+		Globals.MenuScreenToShow = MainMenuContoller.TierSelectScreenName;
+		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(3, EngineHost.FindPath("Opponent/DefeatedOppGrid").transform.childCount);
+		EngineHost.RunSeconds(5f);
 		Assert.Equal("tier_unlock_screen", MainMenuContoller.Instance.CurrentScreenName);
 
 		EngineHost.Tap("tier_unlock_screen/m_BottomRight/button_back");
