@@ -208,8 +208,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// <summary>
 	/// Shows the named screen with param. With bAddToBackStack the covered screen is kept so
 	/// PopScreen returns to it; without, the covered screen is left behind. With bHideCurrent the
-	/// covered screen is hidden, else it stays shown under the new one. An alias name shows its
-	/// screen's tab.
+	/// covered screen is hidden, else it stays shown under the new one; the screen on show pushed
+	/// again is hidden first, so it is shown afresh. An alias name shows its screen's tab.
 	/// </summary>
 	public void PushScreen(string screenName, object param = null, bool bAddToBackStack = true, bool bHideCurrent = true)
 	{
@@ -231,7 +231,7 @@ public class MainMenuContoller : MonoBehaviour
 			{
 				m_BackStack.Push(new ScreenEntry(m_CurrentScreenName, m_CurrentParam, m_CurrentScreen.GetIndex(), m_CurrentScreen.GetSubIndex()));
 			}
-			if (bHideCurrent && m_CurrentScreen != next)
+			if (bHideCurrent)
 			{
 				LeaveCurrentScreen();
 			}

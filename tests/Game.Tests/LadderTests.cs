@@ -161,6 +161,11 @@ public class LadderTests
 		// The smart system's pick takes the weakest robot's place.
 		MainMenuContoller.Instance.PushScreen("edit_team_screen", eRobotCardName.kawaii, false);
 		Assert.Equal(new[] { eRobotCardName.kawaii, eRobotCardName.hazmat, eRobotCardName.duhh }, Team());
+		// As in the tutorial: its back button shows the pre-fight screen, then the next step pushes it again.
+		EngineHost.Tap("edit_team_screen/m_Topleft/button_back");
+		MainMenuContoller.Instance.PushScreen("prefight_screen", null, false);
+		EngineHost.RunFrames(1);
+		Assert.Equal(1, EngineHost.FindPath("Player/PlayerGrid/slot_1").GetComponentsInChildren<RobotCardHandler>(true).Length);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
