@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Types the UILabel on the same object out letter by letter each time the component is enabled.
+/// The text is read on the first frame after enabling, so a text set after the label is shown is
+/// the one typed.
 /// </summary>
 public class TypeEffect : MonoBehaviour
 {
@@ -10,18 +12,17 @@ public class TypeEffect : MonoBehaviour
 	UILabel m_Label;
 	string m_FullText = string.Empty;
 	float m_Shown;
+	bool m_bStarted;
 
 	void OnEnable()
 	{
 		m_Label = GetComponent<UILabel>();
-		m_FullText = m_Label.text ?? string.Empty;
-		m_Shown = 0f;
-		m_Label.text = string.Empty;
+		m_bStarted = false;
 	}
 
 	void OnDisable()
 	{
-		if (m_Label != null)
+		if (m_Label != null && m_bStarted)
 		{
 			m_Label.text = m_FullText;
 		}
@@ -29,7 +30,17 @@ public class TypeEffect : MonoBehaviour
 
 	void Update()
 	{
-		if (m_Label == null || m_Shown >= m_FullText.Length)
+		if (m_Label == null)
+		{
+			return;
+		}
+		if (!m_bStarted)
+		{
+			m_bStarted = true;
+			m_FullText = m_Label.text ?? string.Empty;
+			m_Shown = 0f;
+		}
+		if (m_Shown >= m_FullText.Length)
 		{
 			return;
 		}

@@ -165,7 +165,7 @@ public class LadderTests
 		EngineHost.Tap("edit_team_screen/m_Topleft/button_back");
 		MainMenuContoller.Instance.PushScreen("prefight_screen", null, false);
 		EngineHost.RunFrames(1);
-		Assert.Equal(1, EngineHost.FindPath("Player/PlayerGrid/slot_1").GetComponentsInChildren<RobotCardHandler>(true).Length);
+		Assert.Single(EngineHost.FindPath("Player/PlayerGrid/slot_1").GetComponentsInChildren<RobotCardHandler>(true));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
