@@ -263,7 +263,8 @@ public class GameInitializer : MonoBehaviour
 
 	/// <summary>
 	/// The pre-fight screen's grids, three card slots each: the opponents of the current fight and
-	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team.
+	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team. The rows' tweens
+	/// wait until the defeated team's animation plays them.
 	/// </summary>
 	static void BuildPreFightScreen(PreFightScreen prefight)
 	{
@@ -278,6 +279,14 @@ public class GameInitializer : MonoBehaviour
 		opponents.defeatedgridElements = AddGrid(opponents.gameObject, "DefeatedOppGrid");
 		EventDelegate.Add(opponents.OpponentgridElements[0].GetComponent<TweenPosition>().onFinished, prefight.DefeatAnimationOver);
 		opponents.m_AlphaBg = opponents.transform.Find("AlphaPanel/AlphaBg");
+		for (int i = 0; i < 3; i++)
+		{
+			opponents.OpponentgridElements[i].GetComponent<TweenPosition>().enabled = false;
+			opponents.defeatedgridElements.transform.GetChild(i).Find("cross").GetComponent<TweenScale>().enabled = false;
+		}
+		opponents.defeatedgridElements.GetComponent<TweenPosition>().enabled = false;
+		opponents.defeatedgridElements.GetComponent<TweenAlpha>().enabled = false;
+		opponents.m_AlphaBg.GetComponent<TweenAlpha>().enabled = false;
 		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
 		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);
 		player.m_gridElement = AddGrid(player.gameObject, "PlayerGrid");

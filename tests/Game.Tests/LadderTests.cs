@@ -170,6 +170,22 @@ public class LadderTests
 	}
 
 	[Fact]
+	public void PrefightShowsOneAlertAtATime()
+	{
+		BootWithRobots(0);
+		Globals.SynergyOPP_Player_AlertShown = 0;
+		Globals.SupportAlertShown = 0;
+		PlayerGameData.Instance.m_LastFightOfLastUnlockedLaddder = 2;
+		PlayerGameData.Instance.m_CurrentFight = 2;
+		OpenPrefight("Tier1");
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(eSecondaryFtue.OPP_PLAYER_SYNERGY_ALERT, Globals.m_eSecondaryFtue);
+		Assert.False(PopUpController.Instance.m_IsPopUpActive);
+		Assert.Equal(0, Globals.SupportAlertShown);
+		Globals.m_eSecondaryFtue = eSecondaryFtue.NONE;
+	}
+
+	[Fact]
 	public void OpponentRowsStopAtTheLadderEnd()
 	{
 		BootWithRobots(0);
@@ -313,7 +329,7 @@ public class LadderTests
 		EngineHost.RunSeconds(1f);
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(3, EngineHost.FindPath("Opponent/DefeatedOppGrid").transform.childCount);
-		EngineHost.RunSeconds(5f);
+		EngineHost.RunSeconds(8f);
 		Assert.Equal("tier_unlock_screen", MainMenuContoller.Instance.CurrentScreenName);
 
 		EngineHost.Tap("tier_unlock_screen/m_BottomRight/button_back");
