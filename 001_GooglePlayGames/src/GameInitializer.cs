@@ -264,7 +264,8 @@ public class GameInitializer : MonoBehaviour
 	/// <summary>
 	/// The pre-fight screen's grids, three card slots each: the opponents of the current fight and
 	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team. The rows' tweens
-	/// wait until the defeated team's animation plays them.
+	/// wait until the defeated team's animation plays them. The tutorial alerts' labels hold their
+	/// terms.
 	/// </summary>
 	static void BuildPreFightScreen(PreFightScreen prefight)
 	{
@@ -287,6 +288,9 @@ public class GameInitializer : MonoBehaviour
 		opponents.defeatedgridElements.GetComponent<TweenPosition>().enabled = false;
 		opponents.defeatedgridElements.GetComponent<TweenAlpha>().enabled = false;
 		opponents.m_AlphaBg.GetComponent<TweenAlpha>().enabled = false;
+		prefight.m_Center.Find("TransparentPanel/secftue_msg").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("synergy_ftue_01");
+		prefight.m_Center.Find("SecFTUETransPanel/opp_player_synergy_msg").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("opp_player_synergy_msg");
+		prefight.m_Center.Find("SecFTUETransPanel/tap_to_continue_txt").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("tap_to_continue_text");
 		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
 		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);
 		player.m_gridElement = AddGrid(player.gameObject, "PlayerGrid");

@@ -182,6 +182,11 @@ public class LadderTests
 		Assert.Equal(eSecondaryFtue.OPP_PLAYER_SYNERGY_ALERT, Globals.m_eSecondaryFtue);
 		Assert.False(PopUpController.Instance.m_IsPopUpActive);
 		Assert.Equal(0, Globals.SupportAlertShown);
+		// A swipe skips the alert's typing to its end.
+		EngineHost.Swipe("left");
+		EngineHost.RunFrames(5);
+		Assert.Equal("opp_player_synergy_msg", MenuTests.Label("SecFTUETransPanel/opp_player_synergy_msg"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
 		Globals.m_eSecondaryFtue = eSecondaryFtue.NONE;
 	}
 
