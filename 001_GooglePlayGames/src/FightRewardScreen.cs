@@ -7,7 +7,7 @@ using I2.Loc;
 /// FightRewardSystem.m_eCurrentRewardType: a row per reward under m_Center/RewardGrid. The claim
 /// button hands them over and goes on: after a tier's rewards to the tier select screen, after a
 /// ladder's to the ladder screen (or, when the tier is done too, its closing animation), else to
-/// the next fight.
+/// the screen the fight's end asked for (the screen's param), else the next fight.
 /// </summary>
 public class FightRewardScreen : BaseScreen, IScreen
 {
@@ -15,6 +15,7 @@ public class FightRewardScreen : BaseScreen, IScreen
 
 	UIGrid m_RewardGrid;
 	eFightRewardCatagery m_Catagery = eFightRewardCatagery.None;
+	string m_NextScreen;
 
 	protected void Start()
 	{
@@ -84,7 +85,7 @@ public class FightRewardScreen : BaseScreen, IScreen
 		}
 		else
 		{
-			m_MainMenuController.PushScreen(MainMenuContoller.PrefightScreenName, null, false);
+			m_MainMenuController.ShowFightEndScreen(string.IsNullOrEmpty(m_NextScreen) ? MainMenuContoller.PrefightScreenName : m_NextScreen);
 		}
 	}
 
@@ -97,6 +98,7 @@ public class FightRewardScreen : BaseScreen, IScreen
 		GetAllHandler();
 		gameObject.SetActive(true);
 		m_Catagery = FightRewardSystem.Instance.m_eCurrentRewardType;
+		m_NextScreen = obj as string;
 		FillRewards();
 	}
 

@@ -90,8 +90,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// Registers the screens under this object. Their own Start runs on the first frame while they
 	/// are all active; after that they and the overlays are hidden and the first screen is shown:
 	/// the tutorial's step while it is on, else the screen the fight asked for
-	/// (Globals.MenuScreenToShow), else the landing screen. After a tier's last fight the pre-fight
-	/// screen first plays the defeated team out, as the ladder screen has it do after a ladder's.
+	/// (Globals.MenuScreenToShow), after the won fight's own rewards when it has some, else the
+	/// landing screen.
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -119,14 +119,30 @@ public class MainMenuContoller : MonoBehaviour
 		{
 			string first = string.IsNullOrEmpty(Globals.MenuScreenToShow) ? FirstScreenName : Globals.MenuScreenToShow;
 			Globals.MenuScreenToShow = string.Empty;
-			if (first == TierSelectScreenName && Globals.m_eFightEndStatus == eFightEndStatus.TIER_COMPLETED)
+			if (FightRewardSystem.Instance.m_eCurrentRewardType == eFightRewardCatagery.FightReward && FightRewardSystem.Instance.isThereAnyRewardForThisCatagery(eFightRewardCatagery.FightReward))
 			{
-				((PreFightScreen)GetScreen(PrefightScreenName)).ShowScreenAnimation();
+				PushScreen(FightRewardScreen.ScreenName, first, false);
 			}
 			else
 			{
-				PushScreen(first, null, false);
+				ShowFightEndScreen(first);
 			}
+		}
+	}
+
+	/// <summary>
+	/// Shows the screen a fight's end asked for. After a tier's last fight the pre-fight screen
+	/// first plays the defeated team out, as the ladder screen has it do after a ladder's.
+	/// </summary>
+	public void ShowFightEndScreen(string screenName)
+	{
+		if (screenName == TierSelectScreenName && Globals.m_eFightEndStatus == eFightEndStatus.TIER_COMPLETED)
+		{
+			((PreFightScreen)GetScreen(PrefightScreenName)).ShowScreenAnimation();
+		}
+		else
+		{
+			PushScreen(screenName, null, false);
 		}
 	}
 

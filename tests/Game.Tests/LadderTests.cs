@@ -411,12 +411,18 @@ public class LadderTests
 		Globals.m_eFightEndStatus = eFightEndStatus.LADDER_COMPLETED;
 		Globals.MenuScreenToShow = LadderScreen.ScreenName;
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		FightRewardSystem.Instance.m_eCurrentRewardType = eFightRewardCatagery.FightReward;
 		Application.LoadLevel("Loading");
 		EngineHost.RunSeconds(1f);
+		// The won fight's own reward comes first, then the way the fight's end asked for.
+		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("common_HealthCard1", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/title"));
+		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
+		Assert.Equal(1, data.GetSupportCardQuantity(eSupportCardID.common_HealthCard1));
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.NotNull(EngineHost.FindPath("Opponent/DefeatedOppGrid/slot_3/duhh"));
 
-		EngineHost.RunSeconds(5f);
+		EngineHost.RunSeconds(6f);
 		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal("duhh_name", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/title"));
 		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
