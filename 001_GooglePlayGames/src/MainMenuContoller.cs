@@ -90,7 +90,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// Registers the screens under this object. Their own Start runs on the first frame while they
 	/// are all active; after that they and the overlays are hidden and the first screen is shown:
 	/// the tutorial's step while it is on, else the screen the fight asked for
-	/// (Globals.MenuScreenToShow), else the landing screen.
+	/// (Globals.MenuScreenToShow), after the won fight's own rewards when it has some, else the
+	/// landing screen.
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -118,7 +119,30 @@ public class MainMenuContoller : MonoBehaviour
 		{
 			string first = string.IsNullOrEmpty(Globals.MenuScreenToShow) ? FirstScreenName : Globals.MenuScreenToShow;
 			Globals.MenuScreenToShow = string.Empty;
-			PushScreen(first, null, false);
+			if (FightRewardSystem.Instance.m_eCurrentRewardType == eFightRewardCatagery.FightReward && FightRewardSystem.Instance.isThereAnyRewardForThisCatagery(eFightRewardCatagery.FightReward))
+			{
+				PushScreen(FightRewardScreen.ScreenName, first, false);
+			}
+			else
+			{
+				ShowFightEndScreen(first);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Shows the screen a fight's end asked for. After a tier's last fight the pre-fight screen
+	/// first plays the defeated team out, as the ladder screen has it do after a ladder's.
+	/// </summary>
+	public void ShowFightEndScreen(string screenName)
+	{
+		if (screenName == TierSelectScreenName && Globals.m_eFightEndStatus == eFightEndStatus.TIER_COMPLETED)
+		{
+			((PreFightScreen)GetScreen(PrefightScreenName)).ShowScreenAnimation();
+		}
+		else
+		{
+			PushScreen(screenName, null, false);
 		}
 	}
 
@@ -200,8 +224,8 @@ public class MainMenuContoller : MonoBehaviour
 	/// <summary>
 	/// Shows the named screen with param. With bAddToBackStack the covered screen is kept so
 	/// PopScreen returns to it; without, the covered screen is left behind. With bHideCurrent the
-	/// covered screen is hidden, else it stays shown under the new one. An alias name shows its
-	/// screen's tab.
+	/// covered screen is hidden, else it stays shown under the new one; the screen on show pushed
+	/// again is hidden first, so it is shown afresh. An alias name shows its screen's tab.
 	/// </summary>
 	public void PushScreen(string screenName, object param = null, bool bAddToBackStack = true, bool bHideCurrent = true)
 	{
@@ -223,7 +247,7 @@ public class MainMenuContoller : MonoBehaviour
 			{
 				m_BackStack.Push(new ScreenEntry(m_CurrentScreenName, m_CurrentParam, m_CurrentScreen.GetIndex(), m_CurrentScreen.GetSubIndex()));
 			}
-			if (bHideCurrent && m_CurrentScreen != next)
+			if (bHideCurrent)
 			{
 				LeaveCurrentScreen();
 			}

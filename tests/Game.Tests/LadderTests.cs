@@ -161,7 +161,33 @@ public class LadderTests
 		// The smart system's pick takes the weakest robot's place.
 		MainMenuContoller.Instance.PushScreen("edit_team_screen", eRobotCardName.kawaii, false);
 		Assert.Equal(new[] { eRobotCardName.kawaii, eRobotCardName.hazmat, eRobotCardName.duhh }, Team());
+		// As in the tutorial: its back button shows the pre-fight screen, then the next step pushes it again.
+		EngineHost.Tap("edit_team_screen/m_Topleft/button_back");
+		MainMenuContoller.Instance.PushScreen("prefight_screen", null, false);
+		EngineHost.RunFrames(1);
+		Assert.Single(EngineHost.FindPath("Player/PlayerGrid/slot_1").GetComponentsInChildren<RobotCardHandler>(true));
 		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void PrefightShowsOneAlertAtATime()
+	{
+		BootWithRobots(0);
+		Globals.SynergyOPP_Player_AlertShown = 0;
+		Globals.SupportAlertShown = 0;
+		PlayerGameData.Instance.m_LastFightOfLastUnlockedLaddder = 2;
+		PlayerGameData.Instance.m_CurrentFight = 2;
+		OpenPrefight("Tier1");
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(eSecondaryFtue.OPP_PLAYER_SYNERGY_ALERT, Globals.m_eSecondaryFtue);
+		Assert.False(PopUpController.Instance.m_IsPopUpActive);
+		Assert.Equal(0, Globals.SupportAlertShown);
+		// A swipe skips the alert's typing to its end.
+		EngineHost.Swipe("left");
+		EngineHost.RunFrames(5);
+		Assert.Equal("opp_player_synergy_msg", MenuTests.Label("SecFTUETransPanel/opp_player_synergy_msg"));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+		Globals.m_eSecondaryFtue = eSecondaryFtue.NONE;
 	}
 
 	[Fact]
@@ -297,10 +323,18 @@ public class LadderTests
 		GameProgressionController.Instance.LoadTierData(eTiers.Tier1);
 		GameProgressionController.Instance.UpdateCurrentLadderData(1);
 		FightRewardSystem.Instance.PopulateAllCatageryRewardList(0, 1, 2);
+		PlayerGameData.Instance.m_PlayingTier = 1;
+		PlayerGameData.Instance.m_UnlockedTier = 1;
+		Globals.m_LastLadderCompleted = 1;
+		Globals.m_LastFightCompleted = 2;
 		Globals.m_eFightEndStatus = eFightEndStatus.TIER_COMPLETED;
-		MainMenuContoller.Instance.ShowLadderAnimation();
-		Assert.Equal(LadderScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
-		EngineHost.RunSeconds(2f);
+		Globals.MenuScreenToShow = MainMenuContoller.TierSelectScreenName;
+		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		Application.LoadLevel("Loading");
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(3, EngineHost.FindPath("Opponent/DefeatedOppGrid").transform.childCount);
+		EngineHost.RunSeconds(8f);
 		Assert.Equal("tier_unlock_screen", MainMenuContoller.Instance.CurrentScreenName);
 
 		EngineHost.Tap("tier_unlock_screen/m_BottomRight/button_back");
@@ -377,12 +411,18 @@ public class LadderTests
 		Globals.m_eFightEndStatus = eFightEndStatus.LADDER_COMPLETED;
 		Globals.MenuScreenToShow = LadderScreen.ScreenName;
 		Globals.NextLeveltoLoad = eArena.GameMenu.ToString();
+		FightRewardSystem.Instance.m_eCurrentRewardType = eFightRewardCatagery.FightReward;
 		Application.LoadLevel("Loading");
 		EngineHost.RunSeconds(1f);
+		// The won fight's own reward comes first, then the way the fight's end asked for.
+		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("common_HealthCard1", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/title"));
+		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
+		Assert.Equal(1, data.GetSupportCardQuantity(eSupportCardID.common_HealthCard1));
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.NotNull(EngineHost.FindPath("Opponent/DefeatedOppGrid/slot_3/duhh"));
 
-		EngineHost.RunSeconds(5f);
+		EngineHost.RunSeconds(6f);
 		Assert.Equal(FightRewardScreen.ScreenName, MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal("duhh_name", MenuTests.Label("FightRewardScreen/m_Center/RewardGrid/reward_1/title"));
 		EngineHost.Tap("FightRewardScreen/m_BottomRight/button_claim");
