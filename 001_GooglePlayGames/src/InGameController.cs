@@ -173,7 +173,7 @@ public class InGameController : MonoBehaviour
 	/// quick-time event manager (its difficulty curves flat, each matching input adding the event's
 	/// progress value), the crowd sounds, and under "ingame_menu" the HUD (with the special power
 	/// meter, the quick-time prompts and the opponent's armour, which punches in on each hit), the
-	/// pause screen and the result screen (its AI text the tutorial's result description), and the
+	/// pause screen and the result screen (its AI text the tutorial's result description, with its typing effect), and the
 	/// in-fight tutorial overlay, all active so their Start runs on the first frame.
 	/// </summary>
 	public static void CreateArenaScene()
@@ -221,6 +221,7 @@ public class InGameController : MonoBehaviour
 		PauseScreen pause = BuildPauseScreen(AddChild(menu, PauseScreenName));
 		WinScreenFtue result = AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
 		result.m_BottomLeft.Find("ai_text").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("ftue_win_description");
+		result.m_BottomLeft.Find("ai_text").gameObject.AddComponent<PlayTypeEffect>();
 
 		FtueSetup.CreateIngame(root.transform);
 

@@ -217,7 +217,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TimeOutLosesWithoutAdvancingTheFight()
+	public void TimeOutLosesWithoutAdvancingTheFightAndATouchSkipsTheResultReveal()
 	{
 		StartFight();
 		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;
@@ -237,6 +237,14 @@ public class FightTests
 		Assert.Equal(losses + 1, Globals.consecutive_loss_count);
 		Assert.Equal(eFightEndStatus.FIGHT_LOSE, Globals.m_eFightEndStatus);
 		Assert.False(FightAnalysisData.Instance.IsPlayerWon());
+
+		// A touch once the result has slammed in skips the reveal to its end: the AI text and Next.
+		EngineHost.RunSeconds(1.5f);
+		EngineHost.Swipe("up");
+		EngineHost.RunFrames(2);
+		Assert.False(Shown("win_screen/m_Center/result_title"));
+		Assert.True(Shown("win_screen/m_BottomRight/forwardbtn"));
+		Assert.Equal(I2.Loc.ScriptLocalization.Get("ftue_win_description"), MenuTests.Label("win_screen/m_BottomLeft/ai_text"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 }
