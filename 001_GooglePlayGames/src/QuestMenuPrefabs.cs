@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The quest menu's scene and prefab parts that its scripts find by name: the badge under the
-/// quest button, the panel tweens and their finished callbacks, and the quest row prefabs
+/// quest button, the panel tweens (the quest button's played by the controller alone, as the click
+/// is its image's) and their finished callbacks, and the quest row prefabs
 /// (Prefabs/quest_item, Prefabs/quest_reward) with their buttons and effects wired as the prefabs
 /// would be. QuestSystemEvents passes the quest system's events on to the controller.
 /// </summary>
@@ -17,7 +18,9 @@ public static class QuestMenuPrefabs
 		Transform questButton = questMenu.transform.Find("QuestButton");
 		questButton.Find("quest_badge/quest_badge_count").GetComponent<UILabel>();
 		Transform questPanel = questMenu.transform.Find("QuestPanel");
-		questButton.GetComponent<UIPlayTween>().tweenTarget = questPanel.gameObject;
+		UIPlayTween panelTween = questButton.GetComponent<UIPlayTween>();
+		panelTween.tweenTarget = questPanel.gameObject;
+		panelTween.enabled = false;
 		Wire(questPanel.GetComponent<TweenPosition>(), controller, "QuestPanelOpened", true);
 		Wire(questMenu.transform.Find("SectionCompletedPanel").GetComponent<TweenPosition>(), controller, "QuestCompletedCongralutionsPanelOpened", true);
 		Wire(questMenu.transform.Find("NPC_CharacterPanel/npc").GetComponent<TweenPosition>(), controller, "NPC_CharacterAppeared", true);

@@ -31,6 +31,10 @@ public class QuestTests : IDisposable
 	{
 		MenuTests.Boot();
 		Wallet.IncreaseCoinsByValue(30, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+		// The click is the button image's; the button's own panel tween is the controller's to play.
+		EngineHost.Tap("QuestMenu/QuestButton");
+		EngineHost.RunSeconds(1f);
+		Assert.False(QuestMenuController.Instance.isPanelOpened());
 		OpenQuestPanel();
 		Assert.Equal(0, EngineHost.ExceptionCount);
 		Assert.Equal("[FFC441]1.[-] quest_0_1_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
