@@ -343,7 +343,7 @@ public class GameInitializer : MonoBehaviour
 		return false;
 	}
 
-	static GameObject AddChild(GameObject parent, string name)
+	internal static GameObject AddChild(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;

@@ -212,14 +212,14 @@ public class InGameController : MonoBehaviour
 
 		GameObject root = new GameObject("UI Root (InGame)");
 		root.AddComponent<UIRoot>();
-		GameObject menu = AddChild(root, "ingame_menu");
-		GameObject hud = AddChild(menu, HUDScreenName);
+		GameObject menu = GameInitializer.AddChild(root, "ingame_menu");
+		GameObject hud = GameInitializer.AddChild(menu, HUDScreenName);
 		HUDScreen hudScreen = hud.AddComponent<HUDScreen>();
 		hud.AddComponent<SpecialPowerMeter>();
-		AddChild(hud, "opponent_armour").AddComponent<ImpactEffect>();
-		AddChild(hud, "QTE").AddComponent<QTEManager>();
-		PauseScreen pause = BuildPauseScreen(AddChild(menu, PauseScreenName));
-		WinScreenFtue result = AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
+		GameInitializer.AddChild(hud, "opponent_armour").AddComponent<ImpactEffect>();
+		GameInitializer.AddChild(hud, "QTE").AddComponent<QTEManager>();
+		PauseScreen pause = BuildPauseScreen(GameInitializer.AddChild(menu, PauseScreenName));
+		WinScreenFtue result = GameInitializer.AddChild(menu, ResultScreenName).AddComponent<WinScreenFtue>();
 		result.m_BottomLeft.Find("ai_text").GetComponent<UILabel>().text = I2.Loc.ScriptLocalization.Get("ftue_win_description");
 		result.m_BottomLeft.Find("ai_text").gameObject.AddComponent<PlayTypeEffect>();
 
@@ -260,12 +260,5 @@ public class InGameController : MonoBehaviour
 		pause.m_Center.Find("setting_root/SliderMusic").GetComponent<UISlider>().onChange.Add(new EventDelegate(pause, "OnValueChangeForMusicSlider"));
 		pause.m_Center.Find("setting_root/SliderSfx").GetComponent<UISlider>().onChange.Add(new EventDelegate(pause, "OnValueChangeForSfxSlider"));
 		return pause;
-	}
-
-	static GameObject AddChild(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }
