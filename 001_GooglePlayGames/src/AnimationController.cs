@@ -13,13 +13,7 @@ public class AnimationController : MonoBehaviour
 
 	private eCharacterState m_eQTEAction = eCharacterState.None;
 	private bool m_bIsUpperBlocked = false;
-	private eCharacterState m_eCurrentState = eCharacterState.Stance;
 	private SecureData.RobotCardInfo m_CardInfo;
-
-	public eCharacterState CurrentState
-	{
-		get { return m_eCurrentState; }
-	}
 
 	public void Init(SecureData.RobotCardInfo cardInfo)
 	{
@@ -70,7 +64,6 @@ public class AnimationController : MonoBehaviour
 
 	public void PlayState(eCharacterState state)
 	{
-		m_eCurrentState = state;
 		Debug.Log(name + " plays " + state);
 		FtueFightSteps.MovePlayed(state);
 		if(state == eCharacterState.UpperBlock)

@@ -29,11 +29,6 @@ public class FightTests
 		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
 	}
 
-	static AnimationController Player
-	{
-		get { return TagTeamController.GetInstance().GetCurrentPlayer().m_acRobot; }
-	}
-
 	static float OpponentArmour
 	{
 		get { return TagTeamController.GetInstance().GetCurrentOpponent().m_acRobot.HealthSystemReference.m_fCurrentHealth; }
@@ -44,10 +39,14 @@ public class FightTests
 		get { return GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].CurrentAPS.Power; }
 	}
 
-	static void Swipe(string direction)
+	/// <summary>Swipes and returns the log of the frames after it, where each move played is logged.</summary>
+	static string Swipe(string direction)
 	{
-		EngineHost.Swipe(direction);
-		EngineHost.RunFrames(4);
+		return SettingsSdkTests.CaptureLog(() =>
+		{
+			EngineHost.Swipe(direction);
+			EngineHost.RunFrames(4);
+		});
 	}
 
 	static bool Shown(string path)
@@ -62,19 +61,14 @@ public class FightTests
 		float armour = OpponentArmour;
 		Assert.Equal(armour.ToString(), MenuTests.Label("nguiHUD/opponent_armour"));
 
-		Swipe("left");
-		Assert.Equal(eCharacterState.LP1, Player.CurrentState);
-		Swipe("right");
-		Assert.Equal(eCharacterState.LP2, Player.CurrentState);
+		Assert.Contains(" plays LP1", Swipe("left"));
+		Assert.Contains(" plays LP2", Swipe("right"));
 		Assert.Equal(armour - 2 * Power, OpponentArmour);
 
 		// After the combo window the tree starts again at its root; Up then Down is not in it.
 		EngineHost.RunSeconds(1f);
-		Swipe("up");
-		Assert.Equal(eCharacterState.HP1, Player.CurrentState);
-		Swipe("down");
-		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(eCharacterState.HP1, Player.CurrentState);
+		Assert.Contains(" plays HP1", Swipe("up"));
+		Assert.DoesNotContain(" plays ", Swipe("down") + SettingsSdkTests.CaptureLog(() => EngineHost.RunSeconds(0.5f)));
 		Assert.Equal(armour - 3 * Power, OpponentArmour);
 		Assert.Equal((armour - 3 * Power).ToString(), MenuTests.Label("nguiHUD/opponent_armour"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
@@ -85,8 +79,7 @@ public class FightTests
 		EngineHost.RunSeconds(1f);
 		Swipe("left");
 		Swipe("left");
-		Swipe("left");
-		Assert.Equal(eCharacterState.LP3, Player.CurrentState);
+		Assert.Contains(" plays LP3", Swipe("left"));
 		Assert.True(QTEventManager.Instance.IsActive);
 		Assert.True(SwipeInputBuffer.Instance.ShouldLockBuffer);
 		string key = QTEventManager.Instance.QTEStructure.QTEKey;
@@ -104,9 +97,8 @@ public class FightTests
 		string direction = QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower();
 		Swipe(direction);
 		Assert.True(QTEventManager.Instance.IsActive);
-		Swipe(direction);
+		Assert.Contains(" plays LP4", Swipe(direction));
 		Assert.False(QTEventManager.Instance.IsActive);
-		Assert.Equal(eCharacterState.LP4, Player.CurrentState);
 		Assert.Equal(armour - 4 * Power, OpponentArmour);
 		Assert.False(Shown("nguiHUD/QTE/" + key));
 		Assert.Equal("light_attack_combo_text", MenuTests.Label("nguiHUD/QTE/m_strSucessText"));
@@ -126,8 +118,7 @@ public class FightTests
 		// shows the damage bonus of each matching input.
 		EngineHost.RunSeconds(1f);
 		Swipe("down");
-		Swipe("down");
-		Assert.Equal(eCharacterState.SP1, Player.CurrentState);
+		Assert.Contains(" plays SP1", Swipe("down"));
 		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
 		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
 		Assert.Equal("134 % damage_text", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));

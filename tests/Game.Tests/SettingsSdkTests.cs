@@ -265,7 +265,7 @@ public class SettingsSdkTests
 		}
 	}
 
-	static string CaptureLog(Action body)
+	internal static string CaptureLog(Action body)
 	{
 		TextWriter old = Console.Error;
 		StringWriter log = new StringWriter();
