@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using SecureData;
 using UnityEngine;
 using Xunit;
@@ -19,9 +17,8 @@ public class CollectionTests
 		PlayerPrefs.SetString("PGD_BUFF_CARDS", buffs);
 		PlayerPrefs.SetString("PGD_SUPPORT_CARDS", supportCards);
 		PlayerPrefs.SetString("PGD_SYNERGY_PACKS", synergies);
-		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
-		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
-		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
+		MenuTests.LoadSavedGame();
+		MenuTests.ForgetOwnedRobots();
 	}
 
 	static void OpenDeck()

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Billing;
 using SecureData;
 using UnityEngine;
@@ -16,15 +15,9 @@ public class EconomyTests
 		return PlayerGameData.Instance.m_Wallet;
 	}
 
-	static void Tap(string path)
-	{
-		EngineHost.Tap(path);
-		EngineHost.RunSeconds(0.5f);
-	}
-
 	static void PressClose()
 	{
-		Tap("PopUp_1/Center/Buttons/Close_Btn");
+		MenuTests.TapAndWait("PopUp_1/Center/Buttons/Close_Btn");
 	}
 
 	static string Gold(int price)
@@ -37,32 +30,32 @@ public class EconomyTests
 	{
 		Wallet wallet = Boot();
 		wallet.IncreaseCoinsByValue(1200, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
-		Tap("landing_screen/m_Center/mode_shop");
+		MenuTests.TapAndWait("landing_screen/m_Center/mode_shop");
 		Assert.Equal("shop_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(Gold(500), MenuTests.Label("grid_pack/000_GACHA_PACK_1/price_value"));
-		Tap("shop_screen/m_Bottom/RobotsButton");
+		MenuTests.TapAndWait("shop_screen/m_Bottom/RobotsButton");
 		Assert.Equal(Gold(1200), MenuTests.Label("grid_robot/001_kawaii/price_value"));
-		Tap("shop_screen/m_Bottom/BuffCardsButton");
+		MenuTests.TapAndWait("shop_screen/m_Bottom/BuffCardsButton");
 		Assert.Equal(Gold(120), MenuTests.Label("grid_buff/003_XP_BUFF/price_0"));
 		Assert.Null(EngineHost.FindPath("grid_robot/001_kawaii"));
-		Tap("shop_screen/m_Bottom/SupportCardsButton");
+		MenuTests.TapAndWait("shop_screen/m_Bottom/SupportCardsButton");
 		Assert.Equal(Gold(200), MenuTests.Label("grid_support/000_common_HealthCard1/price_value"));
-		Tap("shop_screen/m_Bottom/SynergyPacksButton");
+		MenuTests.TapAndWait("shop_screen/m_Bottom/SynergyPacksButton");
 		Assert.Equal(Globals.sym_silver_coin + Globals.silver_color + "150[-]", MenuTests.Label("grid_synergy/000_PassiveSkill_1/price_value"));
 		Assert.Equal("$4.99", MenuTests.Label("grid_synergy/003_PassiveSkill_4/iap_price_value"));
 		Assert.Null(EngineHost.FindPath("grid_support/000_common_HealthCard1"));
-		Tap("shop_screen/m_Bottom/BuffCardsButton");
+		MenuTests.TapAndWait("shop_screen/m_Bottom/BuffCardsButton");
 
-		Tap("grid_buff/003_XP_BUFF");
+		MenuTests.TapAndWait("grid_buff/003_XP_BUFF");
 		Assert.Equal(Gold(120), MenuTests.Label("PopUp_1/Center/PurchasePopUp/Coin1_value"));
-		Tap(BuyButton);
+		MenuTests.TapAndWait(BuyButton);
 		Assert.Equal(1080, (int)wallet.GoldPoint);
 		Assert.Equal(1, PlayerGameData.Instance.GetBuffCardQuantity(eBuffs.XP_BUFF));
 
 		// A pack bought with gold is opened: its drawn contents are owned and shown.
-		Tap("shop_screen/m_Bottom/PacksButton");
-		Tap("grid_pack/000_GACHA_PACK_1");
-		Tap(BuyButton);
+		MenuTests.TapAndWait("shop_screen/m_Bottom/PacksButton");
+		MenuTests.TapAndWait("grid_pack/000_GACHA_PACK_1");
+		MenuTests.TapAndWait(BuyButton);
 		Assert.NotNull(EngineHost.FindPath("PopUp_1/Center/packContentPopup"));
 		int drawn = PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles) + PlayerGameData.Instance.GetSupportCardQuantity(eSupportCardID.common_HealthCard1) + ((int)wallet.GoldPoint - 580) / 100;
 		Assert.Equal(3, drawn);
@@ -81,7 +74,7 @@ public class EconomyTests
 		{
 			InAppPurchase.Instance.ShowProductPurchasePopup(ShopData.Instance.GetItemDataFromItemName("HEALTH_BUFF").m_ProductID);
 			EngineHost.RunSeconds(0.5f);
-			Tap(BuyButton);
+			MenuTests.TapAndWait(BuyButton);
 		}
 		finally
 		{
@@ -97,19 +90,19 @@ public class EconomyTests
 	public void UnpaidStorePurchaseGrantsNothingAndPaidOneGrants()
 	{
 		Boot();
-		Tap("landing_screen/m_Center/mode_shop");
-		Tap("grid_pack/002_GACHA_PACK_12");
+		MenuTests.TapAndWait("landing_screen/m_Center/mode_shop");
+		MenuTests.TapAndWait("grid_pack/002_GACHA_PACK_12");
 		Assert.Equal("$0.99", MenuTests.Label("PopUp_1/Center/PurchasePopUp/iap_value"));
-		Tap(BuyButton);
+		MenuTests.TapAndWait(BuyButton);
 		Assert.Equal("ERROR_TEXT", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
 		Assert.Equal(0, BuffCount());
 
 		StoreBilling.SetAnswerPaid(true);
 		try
 		{
-			Tap("PopUp_1/Center/Buttons/Center_Btn");
-			Tap("grid_pack/002_GACHA_PACK_12");
-			Tap(BuyButton);
+			MenuTests.TapAndWait("PopUp_1/Center/Buttons/Center_Btn");
+			MenuTests.TapAndWait("grid_pack/002_GACHA_PACK_12");
+			MenuTests.TapAndWait(BuyButton);
 		}
 		finally
 		{
@@ -134,8 +127,8 @@ public class EconomyTests
 		Assert.Equal(Gold(100), MenuTests.Label("energy_buy_screen/m_Center/ScrollView/Grid/000_ENERGY_1/Buy"));
 		Assert.Equal("$1.99", MenuTests.Label("energy_buy_screen/m_Center/ScrollView/Grid/002_ENERGY_3/iap_buy"));
 
-		Tap("energy_buy_screen/m_Center/ScrollView/Grid/000_ENERGY_1");
-		Tap(BuyButton);
+		MenuTests.TapAndWait("energy_buy_screen/m_Center/ScrollView/Grid/000_ENERGY_1");
+		MenuTests.TapAndWait(BuyButton);
 		Assert.Equal(0, (int)wallet.GoldPoint);
 		Assert.Equal(5, (int)wallet.EnergyUnits);
 		Assert.Equal(Globals.sym_energy + Globals.energy_color + "5[-]", MenuTests.Label("energy_buy_screen/m_Bottom/energy_value"));
@@ -144,14 +137,14 @@ public class EconomyTests
 		// ad reports.
 		MainMenuContoller.Instance.PushScreen("free_energy_screen");
 		EngineHost.RunSeconds(0.5f);
-		Tap("free_energy_screen/m_Center/free_energy_video_play");
+		MenuTests.TapAndWait("free_energy_screen/m_Center/free_energy_video_play");
 		Assert.Equal("ERROR_TEXT", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
 		Assert.Equal(5, (int)wallet.EnergyUnits);
 		PressClose();
 		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
 		try
 		{
-			Tap("free_energy_screen/m_Center/free_energy_video_play");
+			MenuTests.TapAndWait("free_energy_screen/m_Center/free_energy_video_play");
 		}
 		finally
 		{
@@ -159,7 +152,7 @@ public class EconomyTests
 		}
 		Assert.Equal(6, (int)wallet.EnergyUnits);
 		PressClose();
-		Tap("free_energy_screen/m_Topleft/button_back");
+		MenuTests.TapAndWait("free_energy_screen/m_Topleft/button_back");
 		Assert.Equal("energy_buy_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
@@ -169,7 +162,7 @@ public class EconomyTests
 	{
 		Wallet wallet = Boot();
 		GameProgressionController progression = GameProgressionController.Instance;
-		((System.Collections.IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progression)).Clear();
+		MenuTests.ForgetOwnedRobots();
 		CodeStage.AntiCheat.Storage.ObscuredPrefs.SetInt("BATTERY_kawaii", 3);
 		progression.m_objCurrentPlayerRobotCardInfoList.Clear();
 		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
@@ -185,21 +178,21 @@ public class EconomyTests
 		Assert.Equal("3", MenuTests.Label("recharge_robot_screen/m_Center/SlotContainer/Slot1/battery_units"));
 
 		// No energy: the popup offers the energy shop.
-		Tap("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
+		MenuTests.TapAndWait("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
 		Assert.Equal("INSUFFICIENT_CHARGE_TITLE", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
-		Tap("PopUp_1/Center/Buttons/Center_Btn");
+		MenuTests.TapAndWait("PopUp_1/Center/Buttons/Center_Btn");
 		Assert.Equal("energy_buy_screen", MainMenuContoller.Instance.CurrentScreenName);
 		MenuTests.PressBack();
 		Assert.Equal(MainMenuContoller.RechargeScreenName, MainMenuContoller.Instance.CurrentScreenName);
 
 		wallet.IncreaseEnergyUnitsByValue(2, eProcessType.FREE);
-		Tap("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
+		MenuTests.TapAndWait("recharge_robot_screen/m_Center/SlotContainer/Slot1/recharge_btn1");
 		Assert.Equal("10", MenuTests.Label("recharge_robot_screen/m_Center/SlotContainer/Slot1/battery_units"));
 		Assert.Equal(1, (int)wallet.EnergyUnits);
 		Assert.Equal(10, progression.GetOwnedRobotCardInfo(eRobotCardName.kawaii).Energy.Level);
 
 		// All charged: the fight goes on to the buffs before the fight.
-		Tap("recharge_robot_screen/m_BottomRight/Fightbutton");
+		MenuTests.TapAndWait("recharge_robot_screen/m_BottomRight/Fightbutton");
 		Assert.Equal(MainMenuContoller.EditBuffScreenName, MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
@@ -235,7 +228,7 @@ public class EconomyTests
 		// The opponents form a synergy that no owned robot can: the remedy is a synergy pack.
 		Assert.Equal("smart_system_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.Equal("SS_SYNERGY_UNAVAILABLE_PACK_TITLE", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
-		Tap(BuyButton);
+		MenuTests.TapAndWait(BuyButton);
 		Assert.Equal("shop_screen", MainMenuContoller.Instance.CurrentScreenName);
 		Assert.True(EngineHost.FindPath("shop_screen/m_Bottom/SynergyPacksButton").GetComponent<UIToggle>().value);
 		Assert.NotNull(EngineHost.FindPath("grid_synergy/000_PassiveSkill_1"));
@@ -298,7 +291,7 @@ public class EconomyTests
 			// Left: gold for every level from level 1 up to 10; right: digi points for level 2.
 			Assert.Equal(Gold(2700), MenuTests.Label("SpUpgradePurchasePopUp/Coin1_value"));
 			Assert.Equal(Globals.sym_silver_coin + Globals.silver_color + "10[-]", MenuTests.Label("SpUpgradePurchasePopUp/Coin2_value"));
-			Tap("PopUp_1/Center/Buttons/Right_Btn");
+			MenuTests.TapAndWait("PopUp_1/Center/Buttons/Right_Btn");
 		}
 		finally
 		{

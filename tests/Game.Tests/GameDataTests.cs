@@ -14,14 +14,7 @@ public class GameDataTests
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "gamedata-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
-		NewStart();
-	}
-
-	// What a new start loads: the player data and wallet from prefs.
-	static void NewStart()
-	{
-		typeof(PlayerGameData).GetMethod("LoadFromPrefs", Private).Invoke(PlayerGameData.Instance, null);
-		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+		MenuTests.LoadSavedGame();
 	}
 
 	static void Call(MonoBehaviour screen, string method, params object[] args)
@@ -58,7 +51,7 @@ public class GameDataTests
 		}
 		Call(screen, "PromotePressed", (GameObject)null);
 
-		NewStart();
+		MenuTests.LoadSavedGame();
 		PlayerRobotCardInfo kawaii = new PlayerRobotCardInfo("kawaii");
 		Assert.Equal(eRobotRanks.Elite1, kawaii.RobotRank);
 		Assert.Equal(1100f * 1.1f, kawaii.CurrentAPS.Armor, 2);

@@ -1,6 +1,4 @@
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using CodeStage.AntiCheat.Storage;
 using SecureData;
 using UnityEngine;
@@ -30,8 +28,7 @@ public class LadderTests
 		Globals.SupportAlertShown = 1;
 		Globals.SynergyAlertShown = 1;
 		Globals.SynergyOPP_Player_AlertShown = 1;
-		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
-		PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+		MenuTests.LoadSavedGame();
 		PlayerGameData.Instance.ActivePlayerSynergy = ePassiveSkills.None;
 		GameProgressionController.Instance.BoostSupportCardNameList.Clear();
 		Globals.m_eFightEndStatus = eFightEndStatus.NONE;
@@ -44,7 +41,7 @@ public class LadderTests
 	/// </summary>
 	static void ForgetRobots()
 	{
-		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
+		MenuTests.ForgetOwnedRobots();
 		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Clear();
 		GameProgressionController.Instance.IsEqualizeActive = false;
 	}
@@ -291,7 +288,7 @@ public class LadderTests
 		BootWithRobots(0);
 		ObscuredPrefs.SetString("PGD_SYNERGY_PACKS", "PassiveSkill_2;PassiveSkill_3");
 		ObscuredPrefs.SetString("PGD_SUPPORT_CARDS", "bubbles_HealthCard:1;common_DamageCard1:1");
-		typeof(PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(PlayerGameData.Instance, null);
+		MenuTests.LoadSavedGame();
 		PlayerGameData.Instance.IncreaseRobotCardByValue(eRobotCardName.tyrant);
 		OpenPrefight("Tier1");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -54,6 +55,29 @@ public class MenuTests
 		typeof(QuestSystem).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		QuestSystem.ActiveSection = null;
 		QuestSystem.ActiveSet = null;
+	}
+
+	/// <summary>
+	/// The save and wallet read again from the prefs the test has set, as a new start reads them.
+	/// </summary>
+	internal static void LoadSavedGame()
+	{
+		typeof(SecureData.PlayerGameData).GetMethod("LoadFromPrefs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(SecureData.PlayerGameData.Instance, null);
+		SecureData.PlayerGameData.Instance.m_Wallet.LoadFromPrefs();
+	}
+
+	/// <summary>
+	/// Drops the robots loaded so far, so their next use reads them from the save again.
+	/// </summary>
+	internal static void ForgetOwnedRobots()
+	{
+		((IDictionary)typeof(GameProgressionController).GetField("m_OwnedRobotCardInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameProgressionController.Instance)).Clear();
+	}
+
+	internal static void TapAndWait(string path)
+	{
+		EngineHost.Tap(path);
+		EngineHost.RunSeconds(0.5f);
 	}
 
 	/// <summary>

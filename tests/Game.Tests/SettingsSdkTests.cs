@@ -94,12 +94,6 @@ public class SettingsSdkTests
 		}
 	}
 
-	static void TapAndWait(string path)
-	{
-		EngineHost.Tap(path);
-		EngineHost.RunSeconds(0.5f);
-	}
-
 	[Fact]
 	public void J05_SettingsTabsLanguageFacebookRewardAndSavedValues()
 	{
@@ -110,7 +104,7 @@ public class SettingsSdkTests
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, MenuTests.Label("setting_root/DeviceId/DeviceId_Value"));
 
 		// Offline the Facebook button only tells that there is no network.
-		TapAndWait("setting_root/FaceBookButton");
+		MenuTests.TapAndWait("setting_root/FaceBookButton");
 		Assert.Equal("no_network_msg", MenuTests.Label("PopUp_1/Center/MsgPopUp/Pop1TopMsg"));
 		MenuTests.PressBack();
 		Assert.False(FacebookLogin.Instance.IsSessionValid);
@@ -119,13 +113,13 @@ public class SettingsSdkTests
 		int duhh = SecureData.PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.duhh);
 		WithServer("http://127.0.0.1:9", () =>
 		{
-			TapAndWait("setting_root/FaceBookButton");
+			MenuTests.TapAndWait("setting_root/FaceBookButton");
 			Assert.Equal("fb_login_success\nfb_duhh_unlocked", MenuTests.Label("PopUp_1/Center/MsgPopUp/Pop1TopMsg"));
 			MenuTests.PressBack();
 			Assert.Equal("LOGOUT_TEXT", MenuTests.Label("setting_root/FaceBookButton/LabelLogin"));
-			TapAndWait("setting_root/FaceBookButton");
+			MenuTests.TapAndWait("setting_root/FaceBookButton");
 			Assert.Equal("LOGIN_TEXT", MenuTests.Label("setting_root/FaceBookButton/LabelLogin"));
-			TapAndWait("setting_root/FaceBookButton");
+			MenuTests.TapAndWait("setting_root/FaceBookButton");
 			Assert.Equal("fb_login_success", MenuTests.Label("PopUp_1/Center/MsgPopUp/Pop1TopMsg"));
 			MenuTests.PressBack();
 		});
