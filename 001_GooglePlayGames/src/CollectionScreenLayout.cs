@@ -16,11 +16,11 @@ public static class CollectionScreenLayout
 	{
 		Transform deck = menu.transform.Find("deck_screen");
 		DeckScreen deckScreen = deck.GetComponent<DeckScreen>();
-		MoveRoot(deck, "robot_root", deckScreen.m_Center.Find("robot_scroll_view"), "grid_robot");
-		MoveRoot(deck, "supportCard_root", deckScreen.m_Center.Find("support_scroll_view"), "grid_support");
-		MoveRoot(deck, "sell_root", deckScreen.m_Center.Find("sell_scroll_view"), "grid_sell");
-		MoveRoot(deck, "buff_root", deckScreen.m_Center.Find("buff_scroll_view"), "grid_buff");
-		MoveRoot(deck, "synergy_root", deckScreen.m_Center.Find("synergy_scroll_view"), "grid_synergy");
+		MoveRoot(deck, "robot_root", deckScreen.m_Center.Find("robot_scroll_view"), "grid_robot").gameObject.AddComponent<UIGrid>();
+		MoveRoot(deck, "supportCard_root", deckScreen.m_Center.Find("support_scroll_view"), "grid_support").gameObject.AddComponent<UIGrid>();
+		MoveRoot(deck, "sell_root", deckScreen.m_Center.Find("sell_scroll_view"), "grid_sell").gameObject.AddComponent<UIGrid>();
+		MoveRoot(deck, "buff_root", deckScreen.m_Center.Find("buff_scroll_view"), "grid_buff").gameObject.AddComponent<UIGrid>();
+		MoveRoot(deck, "synergy_root", deckScreen.m_Center.Find("synergy_scroll_view"), "grid_synergy").gameObject.AddComponent<UIGrid>();
 		JoinTabs(deckScreen.m_Bottom, new string[] { "DeckRobotsButton", "DeckSupportCardsButton", "DeckSellCardsButton", "DeckSynergyTeamButton", "DeckBuffCardsButton" },
 			deckScreen.m_Center, new string[] { "robot_scroll_view", "support_scroll_view", "sell_scroll_view", "synergy_scroll_view", "buff_scroll_view" }, 3);
 
@@ -78,11 +78,14 @@ public static class CollectionScreenLayout
 		}
 	}
 
-	static void MoveRoot(Transform screen, string rootName, Transform parent, string gridName)
+	/// <summary>
+	/// A screen's card root (its *_root reference) renamed as its grid and moved into its scroll view.
+	/// </summary>
+	internal static Transform MoveRoot(Transform screen, string rootName, Transform parent, string gridName)
 	{
 		Transform root = screen.Find(rootName);
 		root.name = gridName;
 		root.parent = parent;
-		root.gameObject.AddComponent<UIGrid>();
+		return root;
 	}
 }

@@ -323,9 +323,7 @@ public class GameInitializer : MonoBehaviour
 		};
 		for (int i = 0; i < grids.GetLength(0); i++)
 		{
-			Transform grid = screen.transform.Find(grids[i, 0]);
-			grid.name = grids[i, 2];
-			grid.parent = shop.m_Center.Find(grids[i, 1]);
+			CollectionScreenLayout.MoveRoot(screen.transform, grids[i, 0], shop.m_Center.Find(grids[i, 1]), grids[i, 2]);
 		}
 		CollectionScreenLayout.JoinTabs(shop.m_Bottom, new string[] { "PacksButton", "RobotsButton", "SupportCardsButton", "BuffCardsButton", "SynergyPacksButton" },
 			shop.m_Center, new string[] { "pack_scroll_view", "robot_scroll_view", "support_scroll_view", "buff_scroll_view", "synergy_scroll_view" }, 4);
