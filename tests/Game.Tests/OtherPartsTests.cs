@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -14,70 +13,42 @@ public class OtherPartsTests
 	/// A bundle server on 127.0.0.1 that answers a Range request with at most 4096 bytes, so a
 	/// download takes several chunks; it records each Range header.
 	/// </summary>
-	sealed class BundleServer : IDisposable
+	sealed class BundleServer : SettingsSdkTests.ReplyServer
 	{
-		readonly HttpListener m_Listener = new HttpListener();
 		readonly Dictionary<string, byte[]> m_Files;
-		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
 		public readonly List<string> Ranges = new List<string>();
 
 		public BundleServer(Dictionary<string, byte[]> files)
 		{
 			m_Files = files;
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			m_Listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			m_Listener.Start();
-			new Thread(Serve) { IsBackground = true }.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		}
 
-		void Serve()
+		protected override void Answer(HttpListenerContext ctx)
 		{
-			while (m_Listener.IsListening)
+			byte[] data;
+			if (!m_Files.TryGetValue(ctx.Request.Url.AbsolutePath, out data))
 			{
-				HttpListenerContext ctx;
-				try
-				{
-					ctx = m_Listener.GetContext();
-				}
-				catch (Exception)
-				{
-					return;
-				}
-				byte[] data;
-				if (!m_Files.TryGetValue(ctx.Request.Url.AbsolutePath, out data))
-				{
-					ctx.Response.StatusCode = 404;
-					ctx.Response.Close();
-					continue;
-				}
-				string range = ctx.Request.Headers["Range"];
-				int from = 0;
-				int to = data.Length - 1;
-				if (range != null)
-				{
-					lock (Ranges)
-					{
-						Ranges.Add(ctx.Request.Url.AbsolutePath + " " + range);
-					}
-					string[] ends = range.Substring("bytes=".Length).Split('-');
-					from = int.Parse(ends[0]);
-					to = Math.Min(Math.Min(int.Parse(ends[1]), to), from + 4095);
-					ctx.Response.StatusCode = 206;
-				}
-				ctx.Response.ContentLength64 = to - from + 1;
-				ctx.Response.OutputStream.Write(data, from, to - from + 1);
+				ctx.Response.StatusCode = 404;
 				ctx.Response.Close();
+				return;
 			}
-		}
-
-		public void Dispose()
-		{
-			m_Listener.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER", m_OldServer);
+			string range = ctx.Request.Headers["Range"];
+			int from = 0;
+			int to = data.Length - 1;
+			if (range != null)
+			{
+				lock (Ranges)
+				{
+					Ranges.Add(ctx.Request.Url.AbsolutePath + " " + range);
+				}
+				string[] ends = range.Substring("bytes=".Length).Split('-');
+				from = int.Parse(ends[0]);
+				to = Math.Min(Math.Min(int.Parse(ends[1]), to), from + 4095);
+				ctx.Response.StatusCode = 206;
+			}
+			ctx.Response.ContentLength64 = to - from + 1;
+			ctx.Response.OutputStream.Write(data, from, to - from + 1);
+			ctx.Response.Close();
 		}
 	}
 

@@ -25,7 +25,7 @@ public class SettingsSdkTests
 	/// An in-process server on 127.0.0.1 that answers each path with its reply (404 otherwise),
 	/// records the requests as "METHOD path body" and is GAME_SERVER while it runs.
 	/// </summary>
-	internal sealed class ReplyServer : IDisposable
+	internal class ReplyServer : IDisposable
 	{
 		readonly HttpListener m_Listener = new HttpListener();
 		readonly string m_OldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
@@ -59,18 +59,23 @@ public class SettingsSdkTests
 				{
 					return;
 				}
-				string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-				string reply;
-				lock (Requests)
-				{
-					Requests.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body);
-					Replies.TryGetValue(context.Request.Url.AbsolutePath, out reply);
-				}
-				context.Response.StatusCode = reply != null ? 200 : 404;
-				byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "not found");
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
+				Answer(context);
 			}
+		}
+
+		protected virtual void Answer(HttpListenerContext context)
+		{
+			string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+			string reply;
+			lock (Requests)
+			{
+				Requests.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body);
+				Replies.TryGetValue(context.Request.Url.AbsolutePath, out reply);
+			}
+			context.Response.StatusCode = reply != null ? 200 : 404;
+			byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "not found");
+			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			context.Response.Close();
 		}
 
 		public void Dispose()
