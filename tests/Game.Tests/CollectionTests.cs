@@ -219,9 +219,7 @@ public class CollectionTests
 	[Fact]
 	public void J10_FacebookLoginOnTheShowcaseUnlocksDuhh()
 	{
-		string server = Environment.GetEnvironmentVariable("GAME_SERVER");
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
-		try
+		SettingsSdkTests.WithServer("http://127.0.0.1:9", () =>
 		{
 			BootWith("bubbles:1");
 			PlayerGameData.Instance.m_SettingData.DoneFB_Login = false;
@@ -233,11 +231,7 @@ public class CollectionTests
 			Assert.True(PlayerGameData.Instance.m_SettingData.DoneFB_Login);
 			Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
 			Assert.Equal(0, EngineHost.ExceptionCount);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER", server);
-		}
+		});
 	}
 
 	static void OpenEditBuffs(string buffs)

@@ -141,15 +141,7 @@ public class EconomyTests
 		Assert.Equal("ERROR_TEXT", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
 		Assert.Equal(5, (int)wallet.EnergyUnits);
 		PressClose();
-		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
-		try
-		{
-			MenuTests.TapAndWait("free_energy_screen/m_Center/free_energy_video_play");
-		}
-		finally
-		{
-			System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
-		}
+		SettingsSdkTests.WithServer("http://127.0.0.1:9", () => MenuTests.TapAndWait("free_energy_screen/m_Center/free_energy_video_play"));
 		Assert.Equal(6, (int)wallet.EnergyUnits);
 		PressClose();
 		MenuTests.TapAndWait("free_energy_screen/m_Topleft/button_back");

@@ -262,16 +262,7 @@ public class LadderTests
 		EngineHost.RunSeconds(2f);
 		Assert.Equal("1", MenuTests.Label("Tier2DSelect/NPC_CharacterPanel/button_inbox/icon/badge/qty"));
 
-		string server = System.Environment.GetEnvironmentVariable("GAME_SERVER");
-		System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
-		try
-		{
-			EngineHost.Tap("Tier2DSelect/NPC_CharacterPanel/button_inbox");
-		}
-		finally
-		{
-			System.Environment.SetEnvironmentVariable("GAME_SERVER", server);
-		}
+		SettingsSdkTests.WithServer("http://127.0.0.1:1", () => EngineHost.Tap("Tier2DSelect/NPC_CharacterPanel/button_inbox"));
 		Assert.Equal("inbox_gold", MenuTests.Label("inbox_reward_screen/Center/RewardGrid/reward_1/title"));
 		Assert.Null(EngineHost.FindPath("inbox_reward_screen/Center/RewardGrid/reward_2"));
 		EngineHost.Tap("inbox_reward_screen/Center/RewardGrid/reward_1/button_collect");

@@ -59,16 +59,7 @@ public class ScreenNamesTests
 		Assert.Equal(gold + 6000, (int)wallet.GoldPoint);
 
 		MainMenuContoller.Instance.PushScreen("free_coins_screen");
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
-		try
-		{
-			EngineHost.Tap("free_coins_screen/m_Center/free_coin_video_play");
-			EngineHost.RunSeconds(0.5f);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER", null);
-		}
+		SettingsSdkTests.WithServer("http://127.0.0.1:9", () => MenuTests.TapAndWait("free_coins_screen/m_Center/free_coin_video_play"));
 		Assert.Equal(gold + 6001, (int)wallet.GoldPoint);
 		Assert.Equal(Globals.sym_gold_coin + Globals.gold_color + (gold + 6001) + "[-]", MenuTests.Label("free_coins_screen/m_Bottom/coins_value"));
 		Assert.Equal(0, EngineHost.ExceptionCount);

@@ -85,7 +85,7 @@ public class SettingsSdkTests
 		}
 	}
 
-	static void WithServer(string server, Action body)
+	internal static void WithServer(string server, Action body)
 	{
 		string old = Environment.GetEnvironmentVariable("GAME_SERVER");
 		Environment.SetEnvironmentVariable("GAME_SERVER", server);
