@@ -32,7 +32,7 @@ public static class Program
 			hadInput = true;
 			switch (parts[0])
 			{
-			case "tap": EngineHost.Tap(arg); break;
+			case "tap": try { EngineHost.Tap(arg); } catch (InvalidOperationException e) { Console.Error.WriteLine(e.Message); } break;
 			case "back": EngineHost.Back(); break;
 			case "swipe": EngineHost.Swipe(arg); break;
 			case "wait": EngineHost.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture)); break;

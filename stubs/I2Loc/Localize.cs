@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization: the component that re-translates its label when the language changes.
+// Stand-in for I2 Localization: the component that re-translates its label when the language changes, and when it is shown after a change made while it was hidden.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +8,8 @@ namespace I2.Loc
 	{
 		public string mTerm = string.Empty;
 
+		string m_Language = LocalizationManager.CurrentLanguage;
+
 		static readonly List<Localize> s_Active = new List<Localize>();
 
 		void OnEnable()
@@ -15,6 +17,10 @@ namespace I2.Loc
 			if (!s_Active.Contains(this))
 			{
 				s_Active.Add(this);
+			}
+			if (m_Language != LocalizationManager.CurrentLanguage)
+			{
+				OnLocalize();
 			}
 		}
 
@@ -29,6 +35,7 @@ namespace I2.Loc
 			{
 				return;
 			}
+			m_Language = LocalizationManager.CurrentLanguage;
 			UILabel label = GetComponent<UILabel>();
 			if (label != null)
 			{
