@@ -294,6 +294,7 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
     public void ShowScreen(object obj, int index, int subIndex)
     {
     		this.gameObject.SetActive(true);
+    		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(GameProgressionController.Instance.CurrentFightNumber);
     		m_BtnEnergySymbolLabel.text = Globals.sym_energy;
 
             if (m_MainMenuController.bShowFightBtnOnRechargeScreen)

@@ -190,6 +190,34 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void J15_RechargeScreenFromANewsFeedShowsTheTeamAndRecharges()
+	{
+		const string Slot = "recharge_robot_screen/m_Center/SlotContainer/Slot1/";
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
+		{
+			server.Replies["/gameapi/getGameVariable/newsfeed/TAGTEAM3_ANDROID_GAME_ID"] = "{\"newsfeeds\":["
+				+ "{\"name\":\"charge\",\"cta\":\"{\\\"NAV\\\":{\\\"screen\\\":\\\"recharge_robot_screen\\\"}}\",\"new\":true}]}";
+			Wallet wallet = Boot();
+			CodeStage.AntiCheat.Storage.ObscuredPrefs.SetString("PGD_ROBOT_CARDS", "bubbles:1;kawaii:1;duhh:1");
+			CodeStage.AntiCheat.Storage.ObscuredPrefs.SetInt("BATTERY_kawaii", 3);
+			MenuTests.LoadSavedGame();
+			wallet.IncreaseEnergyUnitsByValue(1, eProcessType.FREE);
+			MenuTests.TapAndWait("landing_screen/m_Center/mode_news_feed");
+			MenuTests.TapAndWait("news_feed_screen/Center/preview/call_to_action_button");
+			Assert.Equal(MainMenuContoller.RechargeScreenName, MainMenuContoller.Instance.CurrentScreenName);
+			Assert.Equal("KAWAII_NAME", MenuTests.Label(Slot + "cardholder/kawaii/card_title"));
+			Assert.Equal("3", MenuTests.Label(Slot + "battery_units"));
+
+			MenuTests.TapAndWait(Slot + "recharge_btn1");
+			Assert.Equal("10", MenuTests.Label(Slot + "battery_units"));
+			Assert.Equal(0, (int)wallet.EnergyUnits);
+			MenuTests.TapAndWait("recharge_robot_screen/m_BottomRight/Fightbutton");
+			Assert.Equal(MainMenuContoller.EditBuffScreenName, MainMenuContoller.Instance.CurrentScreenName);
+			Assert.Equal(0, EngineHost.ExceptionCount);
+		}
+	}
+
+	[Fact]
 	public void J16_SmartSystemSuggestsARemedyAfterLostFightsInARow()
 	{
 		Boot();
