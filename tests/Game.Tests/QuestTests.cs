@@ -191,7 +191,7 @@ public class QuestTests : IDisposable
 			Assert.NotNull(exhibition);
 			Assert.Equal(Exhibition.ExhibitionState.Fight, exhibition.State);
 			Assert.Equal((long)(DateTime.UtcNow.Date - DateTime.UnixEpoch).TotalDays, exhibition.TimerId);
-			Assert.Equal("fight_player_opp_text", MenuTests.Label(Card + "m_MainDescription"));
+			Assert.Equal("Fight with " + exhibition.PlayerCardInfo.RobotName + "_name against " + exhibition.OpponentCardInfo.RobotName + "_name", MenuTests.Label(Card + "m_MainDescription"));
 			Assert.NotEqual(string.Empty, MenuTests.Label(Card + "m_TimerText"));
 
 			Exhibition.SetExhibitionInTransist(exhibition);
@@ -236,7 +236,7 @@ public class QuestTests : IDisposable
 			{
 				QuestMenuController.Instance.NewGetQuestDailyExhibition().UpdateDailyExhibitionQuest();
 				EngineHost.RunFrames(2);
-				Assert.Equal("watch_description_text", MenuTests.Label(Card + "m_WatchDescription"));
+				Assert.Equal("Watch videos: [FFC441]0/2[FFFFFF]", MenuTests.Label(Card + "m_WatchDescription"));
 				EngineHost.Tap(Card + "m_WatchAdButton");
 				Assert.Equal(1, Globals.WatchCounter);
 				Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, DailyExhibitionSystem.Instance.CurrentExhibition.State);
@@ -269,8 +269,9 @@ public class QuestTests : IDisposable
 			EngineHost.RunFrames(3);
 			Assert.False(ServerTimer.Instance.IsErrorOccured);
 			Assert.Equal(0, ServerTimer.Instance.CurrentTimerId);
-			Assert.Equal(Exhibition.ExhibitionState.Fight, DailyExhibitionSystem.Instance.CurrentExhibition.State);
-			Assert.Equal("fight_player_opp_text", MenuTests.Label(Card + "m_MainDescription"));
+			Exhibition exhibition = DailyExhibitionSystem.Instance.CurrentExhibition;
+			Assert.Equal(Exhibition.ExhibitionState.Fight, exhibition.State);
+			Assert.Equal("Fight with " + exhibition.PlayerCardInfo.RobotName + "_name against " + exhibition.OpponentCardInfo.RobotName + "_name", MenuTests.Label(Card + "m_MainDescription"));
 		}
 	}
 
