@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The quest menu's scene and prefab parts that its scripts find by name: the badge under the
-/// quest button, the panel tweens (the quest button's played by the controller alone, as the click
+/// quest button, the NPC line's label in the NPC text box, each panel's tier tabs as one toggle
+/// group, the panel tweens (the quest button's played by the controller alone, as the click
 /// is its image's) and their finished callbacks, and the quest row prefabs
 /// (Prefabs/quest_item, Prefabs/quest_reward) with their buttons and effects wired as the prefabs
 /// would be. QuestSystemEvents passes the quest system's events on to the controller.
@@ -25,6 +26,13 @@ public static class QuestMenuPrefabs
 		Wire(questMenu.transform.Find("SectionCompletedPanel").GetComponent<TweenPosition>(), controller, "QuestCompletedCongralutionsPanelOpened", true);
 		Wire(questMenu.transform.Find("NPC_CharacterPanel/npc").GetComponent<TweenPosition>(), controller, "NPC_CharacterAppeared", true);
 		questMenu.transform.Find("NPC_CharacterPanel").GetComponent<UIPlayTween>().tweenTarget = questMenu.transform.Find("NPC_CharacterPanel/npc").gameObject;
+		controller.NPC_Dialoguetext.transform.parent = questMenu.transform.Find("NPC_CharacterPanel/npc/textbox");
+		controller.NPC_Dialoguetext.gameObject.name = "dailogue";
+		for (int i = 0; i < 9; i++)
+		{
+			questPanel.Find("ButtonPanel/Scroll View/TierGrid/tierbtn_" + i).GetComponent<UIToggle>().group = 5;
+			questMenu.transform.Find("SectionCompletedPanel/ButtonPanel/Scroll View/TierGrid/tierbtn_" + i).GetComponent<UIToggle>().group = 6;
+		}
 		questMenu.AddComponent<QuestSystemEvents>();
 
 		BuildQuestItem((GameObject)AssetBundles.LoadResource("Prefabs/quest_item", typeof(GameObject)));

@@ -108,7 +108,7 @@ public class QuestTests : IDisposable
 			if (row == 2)
 			{
 				Assert.Equal("[FFC441]1.[-] quest_0_2_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
-				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_Dialoguetext"));
+				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_CharacterPanel/npc/textbox/dailogue"));
 			}
 		}
 		EngineHost.RunSeconds(8f);
