@@ -93,6 +93,7 @@ public class GameInitializer : MonoBehaviour
 	void Start()
 	{
 		AchievementsController.Init();
+		QuestSystem.Instance.ActivateSection((int)SecureData.PlayerGameData.Instance.m_PlayingTier);
 		AdmonetizationRewardSystem.Init();
 		DailyExhibitionSystem.Init();
 		GetNewsFeeds();

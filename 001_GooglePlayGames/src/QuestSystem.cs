@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Holds the quest sections (one per tier) from QuestData/quest_data.txt, the active section and
-/// its current set, counts the QuestTarget events for the active set's quests, and carries out
+/// its current set, counts the QuestTarget events for the playing tier's set, and carries out
 /// claiming and skipping. Quest states are kept in PlayerPrefs under "QUEST_&lt;section&gt;_&lt;set&gt;_&lt;id&gt;".
 /// </summary>
 public class QuestSystem
@@ -29,7 +29,13 @@ public class QuestSystem
 	private QuestSystem()
 	{
 		LoadQuestData();
-		QuestTarget.OnFightEndEvent += (player, opponent, result) => AddProgress("FIGHT_END");
+		QuestTarget.OnFightEndEvent += (player, opponent, result) =>
+		{
+			if(result != QuestTarget.Result.None)
+			{
+				AddProgress("FIGHT_END");
+			}
+		};
 		QuestTarget.OnRobotRankUpEvent += (robot, rank) => AddProgress("RANK_UP");
 		QuestTarget.OnUnlockSPEvent += (robot, sp) => AddProgress("UNLOCK_SP");
 		QuestTarget.OnUpgradeSPEvent += (robot, sp, level) => AddProgress("UPGRADE_SP");
@@ -79,12 +85,18 @@ public class QuestSystem
 	}
 
 	/// <summary>
-	/// Counts one event for each active quest of the active set that targets it; a quest that
-	/// reaches its target waits for its claim.
+	/// Counts one event for each active quest of the playing tier's set that targets it (its section
+	/// made the active one again, whichever tier the quest panel showed); a quest that reaches its
+	/// target waits for its claim.
 	/// </summary>
 	private void AddProgress(string targetEvent)
 	{
-		if(ActiveSet == null || instance != this)
+		if(instance != this)
+		{
+			return;
+		}
+		ActivateSection((int)SecureData.PlayerGameData.Instance.m_PlayingTier);
+		if(ActiveSet == null)
 		{
 			return;
 		}

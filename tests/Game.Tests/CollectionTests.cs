@@ -10,7 +10,7 @@ public class CollectionTests
 	/// <summary>
 	/// A saved game with the given cards, loaded as a new start does; the shop holds its data file.
 	/// </summary>
-	static void BootWith(string robots, string buffs = "", string supportCards = "", string synergies = "")
+	internal static void BootWith(string robots, string buffs = "", string supportCards = "", string synergies = "")
 	{
 		MenuTests.Boot();
 		PlayerPrefs.SetString("PGD_ROBOT_CARDS", robots);
@@ -21,7 +21,7 @@ public class CollectionTests
 		MenuTests.ForgetOwnedRobots();
 	}
 
-	static void OpenDeck()
+	internal static void OpenDeck()
 	{
 		EngineHost.Tap("landing_screen/m_Center/mode_deck");
 		EngineHost.RunSeconds(0.5f);

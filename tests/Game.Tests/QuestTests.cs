@@ -120,6 +120,41 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
+	public void APromotionBeforeTheQuestPanelOpensCounts()
+	{
+		CollectionTests.BootWith("bubbles:2");
+		CollectionTests.OpenDeck();
+		EngineHost.Tap("grid_robot/0_bubbles");
+		EngineHost.Tap("upgrade_card_screen/promote_button");
+		EngineHost.RunSeconds(4f);
+		Assert.Equal("2|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+	}
+
+	[Fact]
+	public void ProgressCountsForThePlayingTierWhicheverTabIsShown()
+	{
+		MenuTests.Boot();
+		OpenQuestPanel();
+		EngineHost.Tap("QuestMenu/QuestPanel/ButtonPanel/Scroll View/TierGrid/tierbtn_1");
+		EngineHost.RunSeconds(3f);
+		Assert.False(EngineHost.FindPath("QuestMenu/QuestPanel/ButtonPanel/Scroll View/TierGrid/tierbtn_0").GetComponent<UIToggle>().value);
+		QuestTarget.FireOnRobotRankUpEvent(eRobotCardName.kawaii, eRobotRanks.Normal);
+		Assert.Equal("2|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+		Assert.Equal("1|0", PlayerPrefs.GetString("QUEST_1_1_2"));
+	}
+
+	[Fact]
+	public void AQuitFightDoesNotMoveTheFightQuest()
+	{
+		FightTests.StartFight();
+		MenuTests.PressBack();
+		EngineHost.Tap("pause_screen/m_Center/button_root/5_Quit");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("1|0", PlayerPrefs.GetString("QUEST_0_1_1"));
+	}
+
+	[Fact]
 	public void J22_AchievementScreenShowsProgressAndClaimPays()
 	{
 		MenuTests.Boot();
