@@ -153,7 +153,7 @@ public class AchievementPanel : MonoBehaviour {
 		UpdateAchievementData ();
 	}
 
-	void UpdateAchievementData(){ // will only update mission details on the panel.
+	public void UpdateAchievementData(){ // will only update mission details on the panel.
 		// The level enum cast is used directly as the medal index, so its values are expected to
 		// be -1 to 2.
 		UpdateMedals ((int)achievementRef.curlevel);

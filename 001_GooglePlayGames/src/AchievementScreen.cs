@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// "achievement_screen": one AchievementPanel row per achievement of AchievementsController, in
-/// the list under m_Center, each with the widgets the panel finds by name. Back returns.
+/// the list under m_Center, each with the widgets the panel finds by name, brought up to date at
+/// each showing. Back returns.
 /// </summary>
 public class AchievementScreen : BaseScreen, IScreen
 {
@@ -33,6 +34,10 @@ public class AchievementScreen : BaseScreen, IScreen
 
 	void FillList()
 	{
+		foreach (AchievementPanel panel in m_List.GetComponentsInChildren<AchievementPanel>(true))
+		{
+			panel.UpdateAchievementData();
+		}
 		if (AchievementsController.achievements == null || m_List.childCount > 0)
 		{
 			return;

@@ -176,6 +176,20 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
+	public void AchievementRowsAreBroughtUpToDateWhenTheScreenShowsAgain()
+	{
+		MenuTests.Boot();
+		string row = "achievement_screen/m_Center/AchievementList/Neural_Linking/";
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		Assert.Equal("0/1", MenuTests.Label(row + "progressbar/progress"));
+		MenuTests.PressBack();
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		Assert.Equal("unlock_achievement_neural_linking_0", MenuTests.Label(row + "achievement_description"));
+		Assert.NotNull(EngineHost.FindPath(row + "collect_button"));
+	}
+
+	[Fact]
 	public void AchievementLevelsClaimInTurnAndExtraTargetsFilterProgress()
 	{
 		MenuTests.Boot();
