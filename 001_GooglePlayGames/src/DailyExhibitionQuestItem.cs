@@ -75,7 +75,7 @@ public class DailyExhibitionQuestItem : MonoBehaviour
 	#endregion
 
 
-	void Start()
+	void Awake()
 	{
 		m_structRewardData = null;
 		GetHandler();
