@@ -108,7 +108,7 @@ public class QuestTests : IDisposable
 			if (row == 2)
 			{
 				Assert.Equal("[FFC441]1.[-] quest_0_2_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
-				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_Dialoguetext"));
+				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_CharacterPanel/npc/textbox/dailogue"));
 			}
 		}
 		EngineHost.RunSeconds(8f);
@@ -117,6 +117,41 @@ public class QuestTests : IDisposable
 		Assert.Equal("quest_text 2/2", MenuTests.Label("SectionCompletedPanel/Panel/section_completed_quest_info/setInfo"));
 		Assert.Equal(0, (int)Wallet.GoldPoint);
 		Assert.Equal(0, (int)Wallet.DigiPoint);
+	}
+
+	[Fact]
+	public void APromotionBeforeTheQuestPanelOpensCounts()
+	{
+		CollectionTests.BootWith("bubbles:2");
+		CollectionTests.OpenDeck();
+		EngineHost.Tap("grid_robot/0_bubbles");
+		EngineHost.Tap("upgrade_card_screen/promote_button");
+		EngineHost.RunSeconds(4f);
+		Assert.Equal("2|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+	}
+
+	[Fact]
+	public void ProgressCountsForThePlayingTierWhicheverTabIsShown()
+	{
+		MenuTests.Boot();
+		OpenQuestPanel();
+		EngineHost.Tap("QuestMenu/QuestPanel/ButtonPanel/Scroll View/TierGrid/tierbtn_1");
+		EngineHost.RunSeconds(3f);
+		Assert.False(EngineHost.FindPath("QuestMenu/QuestPanel/ButtonPanel/Scroll View/TierGrid/tierbtn_0").GetComponent<UIToggle>().value);
+		QuestTarget.FireOnRobotRankUpEvent(eRobotCardName.kawaii, eRobotRanks.Normal);
+		Assert.Equal("2|1", PlayerPrefs.GetString("QUEST_0_1_2"));
+		Assert.Equal("1|0", PlayerPrefs.GetString("QUEST_1_1_2"));
+	}
+
+	[Fact]
+	public void AQuitFightDoesNotMoveTheFightQuest()
+	{
+		FightTests.StartFight();
+		MenuTests.PressBack();
+		EngineHost.Tap("pause_screen/m_Center/button_root/5_Quit");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal("1|0", PlayerPrefs.GetString("QUEST_0_1_1"));
 	}
 
 	[Fact]
@@ -138,6 +173,20 @@ public class QuestTests : IDisposable
 		Assert.Equal(LEVEL.LEVEL_2, AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking).curlevel);
 		Assert.Equal("0|1|2|1", PlayerPrefs.GetString("ACHIEVEMENT_Neural_Linking"));
 		Assert.Equal("unlock_achievement_neural_linking_1", MenuTests.Label(row + "Neural_Linking/achievement_description"));
+	}
+
+	[Fact]
+	public void AchievementRowsAreBroughtUpToDateWhenTheScreenShowsAgain()
+	{
+		MenuTests.Boot();
+		string row = "achievement_screen/m_Center/AchievementList/Neural_Linking/";
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		Assert.Equal("0/1", MenuTests.Label(row + "progressbar/progress"));
+		MenuTests.PressBack();
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		Assert.Equal("unlock_achievement_neural_linking_0", MenuTests.Label(row + "achievement_description"));
+		Assert.NotNull(EngineHost.FindPath(row + "collect_button"));
 	}
 
 	[Fact]
