@@ -163,7 +163,7 @@ public class QuestTests : IDisposable
 		MainMenuContoller.Instance.PushScreen("achievement_screen");
 		EngineHost.RunSeconds(1f);
 		string row = "achievement_screen/m_Center/AchievementList/";
-		Assert.Equal("unlock_achievement_neural_linking_0", MenuTests.Label(row + "Neural_Linking/achievement_description"));
+		Assert.Equal("You opened the synergy bible.", MenuTests.Label(row + "Neural_Linking/achievement_description"));
 		Assert.Equal("0/1", MenuTests.Label(row + "Cutting_it_Close/progressbar/progress"));
 
 		EngineHost.Tap(row + "Neural_Linking/collect_button");
@@ -172,7 +172,7 @@ public class QuestTests : IDisposable
 		Assert.Equal(20, (int)Wallet.GoldPoint);
 		Assert.Equal(LEVEL.LEVEL_2, AchievementsController.GetAchievementInfo(ACHIEVEMENTS.Neural_Linking).curlevel);
 		Assert.Equal("0|1|2|1", PlayerPrefs.GetString("ACHIEVEMENT_Neural_Linking"));
-		Assert.Equal("unlock_achievement_neural_linking_1", MenuTests.Label(row + "Neural_Linking/achievement_description"));
+		Assert.Equal("You opened the synergy tab.", MenuTests.Label(row + "Neural_Linking/achievement_description"));
 	}
 
 	[Fact]
@@ -185,7 +185,7 @@ public class QuestTests : IDisposable
 		MenuTests.PressBack();
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
 		MainMenuContoller.Instance.PushScreen("achievement_screen");
-		Assert.Equal("unlock_achievement_neural_linking_0", MenuTests.Label(row + "achievement_description"));
+		Assert.Equal("You opened the synergy bible.", MenuTests.Label(row + "achievement_description"));
 		Assert.NotNull(EngineHost.FindPath(row + "collect_button"));
 	}
 
