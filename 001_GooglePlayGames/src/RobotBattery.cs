@@ -84,7 +84,7 @@ public class RobotBattery
 	}
 
 	/// <summary>
-	/// An owned battery regeneration support card shortens the time per unit by its boost.
+	/// A battery regeneration support card boosted for the fight shortens the time per unit by its boost.
 	/// </summary>
 	private double SecondsPerUnit()
 	{

@@ -156,15 +156,17 @@ public class SupportCardInfo
 	}
 
 	/// <summary>
-	/// The summed boost, as a fraction, of the owned cards of this type that work for the robot,
-	/// common cards included.
+	/// The summed boost, as a fraction, of the owned cards of this type that work for the robot and
+	/// are boosted for the fight (GameProgressionController.BoostSupportCardNameList), common cards
+	/// included.
 	/// </summary>
 	public float GetBoostPercentageForRobot(eRobotCardName robot, eSupportCardType type)
 	{
 		float boost = 0f;
 		foreach (StructSupportCard card in m_SupportCardTable.Values)
 		{
-			if (card.SupportCardType == type && card.IsForRobot(robot) && SecureData.PlayerGameData.Instance.GetSupportCardQuantity(card.SupportCardId) > 0)
+			if (card.SupportCardType == type && card.IsForRobot(robot) && SecureData.PlayerGameData.Instance.GetSupportCardQuantity(card.SupportCardId) > 0
+				&& GameProgressionController.Instance.BoostSupportCardNameList.Contains(card.SupportCardId))
 			{
 				boost += card.Percentage;
 			}

@@ -57,6 +57,16 @@ public class UIWidget : UIRect
 		set { m_Color = value; }
 	}
 
+	/// <summary>
+	/// The widget's colour, when it is not white, as the screen lists it (alpha aside).
+	/// </summary>
+	internal string Tint()
+	{
+		Color opaque = m_Color;
+		opaque.a = 1f;
+		return opaque == Color.white ? "" : " | color " + opaque;
+	}
+
 	public override float alpha
 	{
 		get { return m_Color.a; }
@@ -132,7 +142,7 @@ public class UILabel : UIWidget
 
 	internal override string Describe()
 	{
-		return "label \"" + m_Text.Replace("\n", "\\n") + "\"";
+		return "label \"" + m_Text.Replace("\n", "\\n") + "\"" + Tint();
 	}
 }
 
@@ -153,7 +163,7 @@ public class UISprite : UIWidget
 
 	internal override string Describe()
 	{
-		return "sprite " + (spriteName ?? "");
+		return "sprite " + (spriteName ?? "") + Tint();
 	}
 }
 

@@ -305,6 +305,28 @@ public class LadderTests
 	}
 
 	[Fact]
+	public void BoostedPowerCardRaisesItsStatAndLightsItOnThePrefightCard()
+	{
+		BootWithRobots(0);
+		ObscuredPrefs.SetString("PGD_SUPPORT_CARDS", "bubbles_HealthCard:1;bubbles_DamageCard:1");
+		Globals.BoostAlertShown = 1;
+		MenuTests.LoadSavedGame();
+		OpenPrefight("Tier1");
+		Assert.Equal("&[7CFF6B]1000[-]", MenuTests.Label("PlayerGrid/slot_1/bubbles/health_value"));
+
+		EngineHost.Tap("prefight_screen/m_Center/Buttons/OverClock");
+		EngineHost.Tap("RobotList/bubbles/bubbles_HealthCard");
+		MenuTests.PressBack();
+		Assert.Equal("&[7CFF6B]1100[-]", MenuTests.Label("PlayerGrid/slot_1/bubbles/health_value"));
+		Assert.Equal("^[FF6A4D]100[-]", MenuTests.Label("PlayerGrid/slot_1/bubbles/damage_value"));
+		EngineHost.Tap("prefight_screen/m_Center/flipButton");
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(Color.white, EngineHost.FindPath("PlayerGrid/slot_1/prefight_support_card/armour_value").GetComponent<UILabel>().color);
+		Assert.NotEqual(Color.white, EngineHost.FindPath("PlayerGrid/slot_1/prefight_support_card/power_value").GetComponent<UILabel>().color);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
 	public void TierCompletionPaysTheTierRewardAndReturnsToTierSelect()
 	{
 		BootWithRobots(0);
