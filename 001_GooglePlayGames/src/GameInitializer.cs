@@ -265,7 +265,7 @@ public class GameInitializer : MonoBehaviour
 	/// The pre-fight screen's grids, three card slots each: the opponents of the current fight and
 	/// of the next two (OpponentGrid_1..3), the defeated row and the player's team. The rows' tweens
 	/// wait until the defeated team's animation plays them. The tutorial alerts' labels hold their
-	/// terms.
+	/// terms. The power card holds its energy icon and value in their own group.
 	/// </summary>
 	static void BuildPreFightScreen(PreFightScreen prefight)
 	{
@@ -294,6 +294,9 @@ public class GameInitializer : MonoBehaviour
 		PlayerGridManager player = AddChild(prefight.m_Center.gameObject, "Player").AddComponent<PlayerGridManager>();
 		UnityEngine.Object.Destroy(player.m_gridElement.gameObject);
 		player.m_gridElement = AddGrid(player.gameObject, "PlayerGrid");
+		Transform powerCard = ((GameObject)AssetBundles.LoadResource("Prefabs/Cards/prefight_support_card", typeof(GameObject))).transform;
+		powerCard.Find("energy/energy_icon");
+		powerCard.Find("energy/energy_value");
 	}
 
 	static UIGrid AddGrid(GameObject parent, string name)
