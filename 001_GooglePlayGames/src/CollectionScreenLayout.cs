@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
 /// roots are the grids inside its scroll views, and its tab buttons are one toggle group, each
-/// showing its own scroll view alone; the upgrade screen's rank-up overlay has a highlight under
+/// showing its own scroll view alone; the upgrade screen holds its next-rank grid
+/// (grid_upgrade_value) ahead of the overlay's of that name, and its rank-up overlay has a highlight under
 /// each new value and a scale tween that hands on to the screen when it ends; the showcase scene
 /// holds its special camera rig ("spcam", whose first child is the animated camera) that hands
 /// back to the showcase camera and whose clips' events fade that camera's view, the full-screen
@@ -25,6 +26,7 @@ public static class CollectionScreenLayout
 			deckScreen.m_Center, new string[] { "robot_scroll_view", "support_scroll_view", "sell_scroll_view", "synergy_scroll_view", "buff_scroll_view" }, 3);
 
 		UpgradeCardScreen upgradeScreen = menu.transform.Find(MainMenuContoller.UpgradeCardScreenName).GetComponent<UpgradeCardScreen>();
+		upgradeScreen.transform.Find("grid_upgrade_value");
 		GameObject rankUpAnim = upgradeScreen.m_Center.Find("rank_up_anim/anim").gameObject;
 		foreach (string value in new string[] { "0_rank_value", "1_damage_value", "2_health_value" })
 		{
