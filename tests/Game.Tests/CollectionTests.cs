@@ -42,12 +42,14 @@ public class CollectionTests
 		Assert.Null(EngineHost.FindPath("grid_sell/0_kawaii"));
 		Assert.Equal("# 250", MenuTests.Label("grid_sell/0_bubbles/price_value"));
 		Assert.Equal("X 2", MenuTests.Label("grid_sell/0_bubbles/quantity_value"));
-		int gold = PlayerGameData.Instance.m_Wallet.GoldPoint;
+		int digi = PlayerGameData.Instance.m_Wallet.DigiPoint;
 		EngineHost.Tap("grid_sell/0_bubbles");
 		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("#[D8E4EC]250[-]", MenuTests.Label("PopUp_1/Center/SellPopUp/coin_value"));
+		Assert.NotNull(EngineHost.FindPath("PopUp_1/Center/CardHolder/bubbles"));
 		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(gold + 250, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
+		Assert.Equal(digi + 250, (int)PlayerGameData.Instance.m_Wallet.DigiPoint);
 		Assert.Equal(2, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles));
 		Assert.Equal("X 1", MenuTests.Label("grid_sell/0_bubbles/quantity_value"));
 

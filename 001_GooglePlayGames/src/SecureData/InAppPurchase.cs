@@ -142,8 +142,8 @@ namespace SecureData
 		}
 
 		/// <summary>
-		/// Asks to sell one owned card of the product for its sell price in gold points; the
-		/// listeners of sellSuccessfull take the card.
+		/// Asks, in the sell popup with the card, to sell one owned card of the product for its
+		/// sell price in digi points; the listeners of sellSuccessfull take the card.
 		/// </summary>
 		public void ShowProductSellPopup(string productId)
 		{
@@ -152,12 +152,12 @@ namespace SecureData
 			{
 				return;
 			}
-			PopUpController.Instance.ShowMsgPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, item.m_PackageDisplayName, string.Empty, true,
-				new string[] { Globals.sym_gold_coin + item.m_SellPriceInCoins }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.HIGHLIGHTED }, (pressed, type) =>
+			PopUpController.Instance.ShowSellPopUp(PopUpController.ButtonMode.WITH_CENTER_BUTTON, ScriptLocalization.Get(item.m_PackageDisplayName), null, true,
+				new string[] { ScriptLocalization.Get("ok_text").ToUpper() }, new PopUpController.ButtonStates[] { PopUpController.ButtonStates.HIGHLIGHTED }, CreateImage(item), productId, (pressed, type) =>
 			{
 				if (pressed == PopUpController.ButtonType.CENTER)
 				{
-					PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(item.m_SellPriceInCoins, ePurchaseType.GOLD_POINTS, eProcessType.SOLD_EARNED);
+					PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(item.m_SellPriceInCoins, ePurchaseType.DIGI_POINTS, eProcessType.SOLD_EARNED);
 					if (sellSuccessfull != null)
 					{
 						sellSuccessfull(productId);
