@@ -40,7 +40,9 @@ namespace SecureData
 		/// its store price, or its gold and digi point prices that are set (left gold, right digi);
 		/// a special power upgrade of a card offers gold for all levels up to the top or digi
 		/// points for the next one, at the card's costs. Gold and digi points are paid from the
-		/// wallet; a store price goes to the store billing.
+		/// wallet; a store price goes to the store billing. A special power's unlock, a synergy pack
+		/// and a custom pack show in the popups made for them; a special power at its top level
+		/// shows its upgrade complete popup instead.
 		/// </summary>
 		public void ShowProductPurchasePopup(string productId, ePurchaseType purchaseType = ePurchaseType.NONE, PlayerRobotCardInfo cardInfo = null, int index = 0, string title = null, string message = null, bool isOneTimeDeal = false, string payload = null)
 		{
@@ -72,7 +74,28 @@ namespace SecureData
 			if (item.m_ProductCategory == eProductCategory.SP_UPGRADE && cardInfo != null)
 			{
 				Transform card = Globals.InstantiateBasicRobotCard(cardInfo.m_eRobotName, null, eCardType.POPUP, false).transform;
-				PopUpController.Instance.ShowSpUpgradePurchasePopUp(mode, message, Array.ConvertAll(types, t => (int)t), buttonText, states, card, productId, payload, cardInfo, index, onPressed);
+				if (cardInfo.m_objSpecialPower.SpecialPowerInfoList[index].DamageLevel >= 10)
+				{
+					PopUpController.Instance.ShowSpUpgradeCompletePopUp(PopUpController.ButtonMode.WITHOUT_BUTTONS, card, cardInfo, index, productId, payload);
+				}
+				else
+				{
+					PopUpController.Instance.ShowSpUpgradePurchasePopUp(mode, message, Array.ConvertAll(types, t => (int)t), buttonText, states, card, productId, payload, cardInfo, index, onPressed);
+				}
+			}
+			else if (item.m_ProductCategory == eProductCategory.SP_UNLOCK && cardInfo != null)
+			{
+				Transform card = Globals.InstantiateBasicRobotCard(cardInfo.m_eRobotName, null, eCardType.POPUP, false).transform;
+				string term = cardInfo.m_eRobotName + "_sp" + (index + 1);
+				PopUpController.Instance.ShowSpUnlockPopUp(mode, ScriptLocalization.Get(term + "_title"), ScriptLocalization.Get(term + "_text"), null, Array.ConvertAll(types, t => (int)t), buttonText, states, card, productId, GetPrices(item, types), onPressed);
+			}
+			else if (item.m_ProductCategory == eProductCategory.SYNERGY_PACK)
+			{
+				PopUpController.Instance.ShowSynergyBuyPopup(mode, title ?? ScriptLocalization.Get(item.m_PackageDisplayName), message ?? string.Empty, null, Array.ConvertAll(types, t => (int)t), buttonText, states, CreateImage(item), productId, GetPrices(item, types), onPressed);
+			}
+			else if (item.m_ProductCategory == eProductCategory.PACK_DATA && !item.m_ItemName.Contains("GACHA_PACK"))
+			{
+				PopUpController.Instance.ShowCustomPackPurchasePopUp(mode, title ?? ScriptLocalization.Get(item.m_PackageDisplayName), message ?? string.Empty, null, Array.ConvertAll(types, t => (int)t), buttonText, states, CreateImage(item), productId, onPressed);
 			}
 			else
 			{
@@ -115,6 +138,30 @@ namespace SecureData
 				}
 			}
 			return new ePurchaseType[] { item.m_ePurchaseType };
+		}
+
+		/// <summary>
+		/// Each way to pay as the popups that take price structures show it: the store price, or the
+		/// gold or digi point price with the price before its discount.
+		/// </summary>
+		private static PriceStructure[] GetPrices(ShopData.ShopItemData item, ePurchaseType[] types)
+		{
+			return Array.ConvertAll(types, type =>
+			{
+				PriceStructure price = new PriceStructure();
+				price.picedIn = type;
+				if (type == ePurchaseType.INAPP)
+				{
+					ShopData.Instance.m_InappProductList.TryGetValue(item.m_ProductID, out price.originalPrice);
+					return price;
+				}
+				string symbol = (type == ePurchaseType.GOLD_POINTS) ? Globals.sym_gold_coin + Globals.gold_color : Globals.sym_silver_coin + Globals.silver_color;
+				int full = (int)((type == ePurchaseType.GOLD_POINTS) ? item.m_PriceInCoins : item.m_PriceInGrindCoins);
+				int paid = GetPrice(item, type);
+				price.originalPrice = symbol + full + "[-]";
+				price.discountPrice = (paid != full) ? symbol + paid + "[-]" : null;
+				return price;
+			});
 		}
 
 		/// <summary>
