@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The fight scene's menu root ("ingame_menu"): shows one of its screens (its children) by name,
-/// runs the HUD's fight timer (paused and resumed by the pause screen) and ends the fight: the
-/// current opponent's armour at zero wins it, the timer running out loses it. At the end the team's
+/// runs the HUD's fight timer (paused and resumed by the pause screen) and ends the fight: an
+/// opponent's armour at zero brings the next of its team in, the last one's wins the fight, the
+/// timer running out loses it. At the end the team's
 /// batteries are spent, the fight times recorded and the result screen shown. Once the arena is up,
 /// the next level the "Loading" scene opens is the menu. In the first fight the tutorial's fight
 /// part starts with the team and the special-power bar hidden until it introduces them; winning
@@ -73,6 +74,10 @@ public class InGameController : MonoBehaviour
 		}
 		TagTeamController tagTeam = TagTeamController.GetInstance();
 		RobotData opponent = tagTeam.GetCurrentOpponent();
+		if(opponent != null && opponent.m_acRobot.HealthSystemReference.IsZeroHealth && tagTeam.SwitchToNextOpponent())
+		{
+			opponent = tagTeam.GetCurrentOpponent();
+		}
 		if(opponent == null || opponent.m_acRobot.HealthSystemReference.IsZeroHealth)
 		{
 			EndFight(true);

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The tag-team fight: the player's and the opponent's robots (the current teams of
 /// GameProgressionController, each robot an object with its AnimationController), which of each
-/// is fighting now, the fight camera and its camera effect.
+/// is fighting now (the next opponent comes in when the current one is down), the fight camera and
+/// its camera effect.
 /// </summary>
 public class TagTeamController : MonoBehaviour
 {
@@ -75,6 +76,16 @@ public class TagTeamController : MonoBehaviour
 	public RobotData GetCurrentPlayer()
 	{
 		return (m_iCurrentPlayerIndex >= 0 && m_iCurrentPlayerIndex < m_PlayerList.Count) ? m_PlayerList[m_iCurrentPlayerIndex] : null;
+	}
+
+	public bool SwitchToNextOpponent()
+	{
+		if(m_iCurrentOpponentIndex + 1 >= m_OpponentList.Count)
+		{
+			return false;
+		}
+		m_iCurrentOpponentIndex++;
+		return true;
 	}
 
 	public RobotData GetCurrentOpponent()

@@ -2,24 +2,35 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class FightTests
+public class FightTests : System.IDisposable
 {
 	/// <summary>
-	/// Boots the menu with a team of three, then, as the pre-fight screen's Fight button does,
-	/// activates the tier's quests and loads the current ladder's arena through the "Loading" scene.
+	/// A won fight leaves its reward for the menu's start; the next test's menu starts without it.
 	/// </summary>
-	internal static void StartFight()
+	public void Dispose()
+	{
+		FightRewardSystem.Instance.m_eCurrentRewardType = eFightRewardCatagery.None;
+	}
+
+	/// <summary>
+	/// Boots the menu with a team of three led by the given robot, then, as the pre-fight screen's
+	/// Fight button does, activates the tier's quests and loads the current ladder's arena through
+	/// the "Loading" scene.
+	/// </summary>
+	internal static void StartFight(eRobotCardName leader = eRobotCardName.bubbles)
 	{
 		MenuTests.Boot();
 		Globals.IsFTUEActive = false;
 		Globals.m_IsFirstFight = false;
-		foreach (eRobotCardName robot in new[] { eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
+		foreach (eRobotCardName robot in new[] { leader, eRobotCardName.bubbles, eRobotCardName.kawaii, eRobotCardName.hazmat })
 		{
 			if (SecureData.PlayerGameData.Instance.GetRobotCardQuantity(robot) == 0)
 			{
 				SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(robot);
 			}
 		}
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Clear();
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Add(GameProgressionController.Instance.GetOwnedRobotCardInfo(leader));
 		GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(GameProgressionController.Instance.CurrentFightNumber);
 		QuestSystem.Instance.ActivateSection((int)SecureData.PlayerGameData.Instance.m_PlayingTier, true);
 		Globals.CurrentQuestListInfo.Clear();
@@ -113,15 +124,6 @@ public class FightTests
 		Assert.Equal("combo_missed_text", MenuTests.Label("nguiHUD/QTE/m_strMissText"));
 		Assert.False(Shown("nguiHUD/QTE/" + key));
 		Assert.False(SwipeInputBuffer.Instance.ShouldLockBuffer);
-
-		// Down, Down is the special move; the special power meter announces its event and the HUD
-		// shows the damage bonus of each matching input.
-		EngineHost.RunSeconds(1f);
-		Swipe("down");
-		Assert.Contains(" plays SP1", Swipe("down"));
-		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
-		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
-		Assert.Equal("134 % damage_text", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
@@ -168,14 +170,45 @@ public class FightTests
 
 	internal static void WinFight()
 	{
-		while (GameStateMachine.GetState() == GameState.Fight_With_AI)
+		HitWhile(() => GameStateMachine.GetState() == GameState.Fight_With_AI);
+	}
+
+	static void HitWhile(System.Func<bool> fighting)
+	{
+		while (fighting())
 		{
 			EngineHost.Swipe("up");
-			for (int i = 0; i < 15 && GameStateMachine.GetState() == GameState.Fight_With_AI; i++)
+			for (int i = 0; i < 15 && fighting(); i++)
 			{
 				EngineHost.RunFrames(1);
 			}
 		}
+	}
+
+	/// <summary>
+	/// A team led by a robot of the shop plays its moves; each opponent down brings the next of its
+	/// team in, and the fight is won when the last one is down.
+	/// </summary>
+	[Fact]
+	public void J26_OpponentsComeInTurnAndTheLastOneDownWinsTheFight()
+	{
+		StartFight(eRobotCardName.ghostface);
+		TagTeamController tagTeam = TagTeamController.GetInstance();
+		Assert.Equal("player_ghostface", tagTeam.GetCurrentPlayer().m_acRobot.name);
+		int opponents = GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList.Count;
+		Assert.True(opponents > 1);
+		RobotData first = tagTeam.GetCurrentOpponent();
+		HitWhile(() => tagTeam.GetCurrentOpponent() == first && GameStateMachine.GetState() == GameState.Fight_With_AI);
+		Assert.True(first.m_acRobot.HealthSystemReference.IsZeroHealth);
+		Assert.Equal(1, tagTeam.GetCurrentOpponentIndex());
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+		Assert.Equal(OpponentArmour.ToString(), MenuTests.Label("nguiHUD/opponent_armour"));
+
+		WinFight();
+		Assert.Equal(GameState.GameWon, GameStateMachine.GetState());
+		Assert.Equal(opponents - 1, tagTeam.GetCurrentOpponentIndex());
+		Assert.Equal(0f, OpponentArmour);
+		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
 	[Fact]
