@@ -4,16 +4,29 @@ using Custom.InputTree;
 /// <summary>
 /// Drives a fighting robot's moves: the active player robot takes the moves matched by the swipe
 /// buffer (high priority first), asks for the quick-time event a move names, and every attack
-/// takes the robot's current power off the current opponent's armour. Also its upper block and
-/// its health, which starts at its current armour.
+/// takes the robot's current power off the current opponent's armour; a special move takes its
+/// special power's damage at the robot's damage level, scaled by the percentage its quick-time
+/// event reached, when that event stops. Also its upper block and its health, which starts at its
+/// current armour.
 /// </summary>
 public class AnimationController : MonoBehaviour
 {
 	public HealthSystem HealthSystemReference;
 
 	private eCharacterState m_eQTEAction = eCharacterState.None;
+	private eCharacterState m_eSpecialMove = eCharacterState.None;
 	private bool m_bIsUpperBlocked = false;
 	private SecureData.RobotCardInfo m_CardInfo;
+
+	void OnEnable()
+	{
+		QTEventManager.OnQTEStopped += SpecialQTEStopped;
+	}
+
+	void OnDisable()
+	{
+		QTEventManager.OnQTEStopped -= SpecialQTEStopped;
+	}
 
 	public void Init(SecureData.RobotCardInfo cardInfo)
 	{
@@ -74,13 +87,35 @@ public class AnimationController : MonoBehaviour
 		{
 			return;
 		}
+		if(state == eCharacterState.SP1 || state == eCharacterState.SP2 || state == eCharacterState.SP3)
+		{
+			m_eSpecialMove = state;
+			return;
+		}
+		DealDamage(m_CardInfo.CurrentAPS.Power);
+	}
+
+	void DealDamage(float damage)
+	{
 		RobotData opponent = TagTeamController.GetInstance().GetCurrentOpponent();
 		if(opponent == null || opponent.m_acRobot.HealthSystemReference.IsZeroHealth)
 		{
 			return;
 		}
 		HealthSystem opponentHealth = opponent.m_acRobot.HealthSystemReference;
-		opponentHealth.m_fCurrentHealth = Mathf.Max(0f, opponentHealth.m_fCurrentHealth - m_CardInfo.CurrentAPS.Power);
+		opponentHealth.m_fCurrentHealth = Mathf.Max(0f, opponentHealth.m_fCurrentHealth - damage);
+	}
+
+	void SpecialQTEStopped(string key)
+	{
+		if(m_eSpecialMove == eCharacterState.None)
+		{
+			return;
+		}
+		eSpecialPowerType power = (eSpecialPowerType)((m_eSpecialMove - eCharacterState.SP1) / 2);
+		float[] damage = GameCalculation.Instance.GetSP_MinMaxDamage(m_CardInfo.CurrentAPS.Power, power, m_CardInfo.m_objSpecialPower.GetDamageLevel(power));
+		m_eSpecialMove = eCharacterState.None;
+		DealDamage(Random.Range(damage[0], damage[1]) * (1f + QTEventManager.Instance.InputPercentage));
 	}
 
 	public void ExecuteQTE(eCharacterState action)

@@ -127,6 +127,32 @@ public class FightTests : System.IDisposable
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	/// <summary>
+	/// Down, Down is the special move; the special power meter announces its event, the HUD shows
+	/// the damage bonus of each matching input, and when the event stops the special power's
+	/// damage at the robot's damage level, scaled by that bonus, is taken off the opponent.
+	/// </summary>
+	[Fact]
+	public void J27_SpecialMoveDealsItsSpecialPowersDamageScaledByItsQuickTimeEvent()
+	{
+		StartFight();
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].m_objSpecialPower.SpecialPowerInfoList[0].DamageLevel = 5;
+		float armour = OpponentArmour;
+		Swipe("down");
+		Assert.Contains(" plays SP1", Swipe("down"));
+		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
+		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
+		Assert.Equal("134 % damage_text", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
+		Assert.Equal(armour, OpponentArmour);
+
+		EngineHost.RunSeconds(2.5f);
+		Assert.False(QTEventManager.Instance.IsActive);
+		float[] damage = GameCalculation.Instance.GetSP_MinMaxDamage(Power, eSpecialPowerType.SP_1, 5);
+		Assert.InRange(armour - OpponentArmour, damage[0] * 1.34f - 0.01f, damage[1] * 1.34f + 0.01f);
+		Assert.True(armour - OpponentArmour > Power);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
 	[Fact]
 	public void J28_PauseResumesSavesSettingsAndQuitsToTheMenu()
 	{
