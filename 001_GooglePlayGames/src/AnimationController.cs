@@ -18,6 +18,11 @@ public class AnimationController : MonoBehaviour
 	private bool m_bIsUpperBlocked = false;
 	private SecureData.RobotCardInfo m_CardInfo;
 
+	public SecureData.RobotCardInfo CardInfo
+	{
+		get { return m_CardInfo; }
+	}
+
 	void OnEnable()
 	{
 		QTEventManager.OnQTEStopped += SpecialQTEStopped;

@@ -157,7 +157,7 @@ public class SwipeInputBuffer : MonoBehaviour
 	{
 		InitMembers();
 		// Builds one tree per robot card, so indices into m_tree follow the order of that list.
-		LoadXml(GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Count);
+		LoadXml(TagTeamController.GetInstance().GetPlayerList().Count);
 
 		// Primary holds at most 5 nodes and secondary at most 10 (see the queue limit).
 		m_primaryBuffer = new CustomQueueStructure(5);
@@ -202,7 +202,7 @@ public class SwipeInputBuffer : MonoBehaviour
 		{
 			InputTreeLoader input = null;
 			// Each robot's moves come from a data file named after the robot.
-			input = new InputTreeLoader ("SwipeInput/InputData/" + GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[i].RobotName, XMLReaderBase.eParserType.LOCAL_DATA, true);
+			input = new InputTreeLoader ("SwipeInput/InputData/" + TagTeamController.GetInstance().GetPlayerList()[i].m_acRobot.CardInfo.RobotName, XMLReaderBase.eParserType.LOCAL_DATA, true);
 			
 			if(input == null)
 			{

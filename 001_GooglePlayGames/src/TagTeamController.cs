@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The tag-team fight: the player's and the opponent's robots (the current teams of
-/// GameProgressionController, each robot an object with its AnimationController), which of each
-/// is fighting now (the next opponent comes in when the current one is down), the fight camera and
-/// its camera effect.
+/// GameProgressionController, or the daily exhibition's two robots in its mode, each robot an
+/// object with its AnimationController), which of each is fighting now (the next opponent comes in
+/// when the current one is down), the fight camera and its camera effect.
 /// </summary>
 public class TagTeamController : MonoBehaviour
 {
@@ -22,11 +22,18 @@ public class TagTeamController : MonoBehaviour
 	void Awake()
 	{
 		Instance_TagteamController = this;
-		foreach(PlayerRobotCardInfo card in GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList)
+		List<SecureData.RobotCardInfo> players = GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.ConvertAll(info => (SecureData.RobotCardInfo)info);
+		List<SecureData.RobotCardInfo> opponents = GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList;
+		if(Globals.CurrentGameMode == eGameModes.EXHIBITION && DailyExhibitionSystem.Instance.CurrentExhibition != null)
+		{
+			players = new List<SecureData.RobotCardInfo> { DailyExhibitionSystem.Instance.CurrentExhibition.PlayerCardInfo };
+			opponents = new List<SecureData.RobotCardInfo> { DailyExhibitionSystem.Instance.CurrentExhibition.OpponentCardInfo };
+		}
+		foreach(SecureData.RobotCardInfo card in players)
 		{
 			m_PlayerList.Add(CreateRobot(card, "player_"));
 		}
-		foreach(SecureData.RobotCardInfo card in GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList)
+		foreach(SecureData.RobotCardInfo card in opponents)
 		{
 			m_OpponentList.Add(CreateRobot(card, "opponent_"));
 		}

@@ -237,6 +237,31 @@ public class FightTests : System.IDisposable
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
+	/// <summary>
+	/// The daily exhibition card's Fight loads the exhibition's arena with its two robots.
+	/// </summary>
+	[Fact]
+	public void J23_ExhibitionFightsTheExhibitionsRobots()
+	{
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
+		{
+			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
+			MenuTests.Boot();
+			EngineHost.RunSeconds(1f);
+			Exhibition exhibition = DailyExhibitionSystem.Instance.CurrentExhibition;
+			EngineHost.Tap("landing_screen/m_Center/mode_3/mode_3(Clone)/MainButton");
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+			TagTeamController tagTeam = TagTeamController.GetInstance();
+			Assert.Single(tagTeam.GetPlayerList());
+			Assert.Equal("player_" + exhibition.PlayerCardInfo.RobotName, tagTeam.GetCurrentPlayer().m_acRobot.name);
+			Assert.Equal("opponent_" + exhibition.OpponentCardInfo.RobotName, tagTeam.GetCurrentOpponent().m_acRobot.name);
+			Assert.Equal(exhibition.OpponentCardInfo.CurrentAPS.Armor, OpponentArmour);
+			Assert.Contains(" plays LP1", Swipe("left"));
+			Assert.Equal(exhibition.OpponentCardInfo.CurrentAPS.Armor - exhibition.PlayerCardInfo.CurrentAPS.Power, OpponentArmour);
+		}
+	}
+
 	[Fact]
 	public void J29_WinPaysRecordsAndAdvancesTheFightThenNextGoesToTheMenu()
 	{
