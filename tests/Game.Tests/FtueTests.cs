@@ -217,6 +217,22 @@ public class FtueTests : IDisposable
 		EngineHost.Swipe("down");
 		EngineHost.RunFrames(4);
 		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_6, FtueController.Instance.m_FtueCheckPointStates);
+
+		// The special bar's introduction moves on by itself; a move does each task after it, and
+		// the opponent team, three in turn, is still fighting when the last task is done.
+		EngineHost.RunSeconds(3.5f);
+		Assert.True(Shown("ingame_menu/nguiHUD/m_SpBar"));
+		for (FTUE_CHECKPOINT_STATES task = FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_6A; task <= FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_11; task++)
+		{
+			Assert.Equal(task.ToString().Replace("STATES", "0"), MenuTests.Label("FtueIngame/Top/Task/Text"));
+			EngineHost.Swipe("right");
+			EngineHost.RunSeconds(1.5f);
+		}
+		Assert.Equal(FTUE_CHECKPOINT_STATES.CHECKPOINT_MAX, FtueController.Instance.m_FtueCheckPointStates);
+		Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
+		Assert.Equal(3, GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList.Count);
+		FightTests.WinFight();
+		Assert.Equal(GameState.GameWon, GameStateMachine.GetState());
 		Assert.Equal(menuExceptions, EngineHost.ExceptionCount);
 	}
 }
