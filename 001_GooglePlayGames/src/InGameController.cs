@@ -4,8 +4,8 @@ using UnityEngine;
 /// The fight scene's menu root ("ingame_menu"): shows one of its screens (its children) by name,
 /// runs the HUD's fight timer (paused and resumed by the pause screen) and ends the fight: an
 /// opponent's armour at zero brings the next of its team in, the last one's wins the fight, the
-/// timer running out loses it. At the end the team's
-/// batteries are spent, the fight times recorded and the result screen shown. Once the arena is up,
+/// timer running out loses it. At the end the owned robots that fought have their
+/// batteries spent, the fight times recorded and the result screen shown. Once the arena is up,
 /// the next level the "Loading" scene opens is the menu. In the first fight the tutorial's fight
 /// part starts with the team and the special-power bar hidden until it introduces them; winning
 /// that fight closes it at checkpoint 1. CreateArenaScene builds every arena.
@@ -137,9 +137,13 @@ public class InGameController : MonoBehaviour
 			StatsData.Instance.SetPlayerFightTime(i, m_fPlayerFightTime[i]);
 		}
 		int batteryCost = GameProgressionController.Instance.GetCurrentLaddetData().m_iEnergyCost;
-		foreach(PlayerRobotCardInfo card in GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList)
+		foreach(RobotData robot in TagTeamController.GetInstance().GetPlayerList())
 		{
-			card.Energy.UseBattery(batteryCost);
+			PlayerRobotCardInfo card = robot.m_acRobot.CardInfo as PlayerRobotCardInfo;
+			if(card != null)
+			{
+				card.Energy.UseBattery(batteryCost);
+			}
 		}
 		ShowScreen(ResultScreenName);
 		m_ResultScreen.ShowScreen(null, 0, 0);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -249,6 +250,9 @@ public class FightTests : System.IDisposable
 			MenuTests.Boot();
 			EngineHost.RunSeconds(1f);
 			Exhibition exhibition = DailyExhibitionSystem.Instance.CurrentExhibition;
+			// The ladder's team, as a pre-fight screen seen before leaves it, does not fight here.
+			SecureData.PlayerGameData.Instance.IncreaseRobotCardByValue(eRobotCardName.bubbles);
+			GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Add(GameProgressionController.Instance.GetOwnedRobotCardInfo(eRobotCardName.bubbles));
 			EngineHost.Tap("landing_screen/m_Center/mode_3/mode_3(Clone)/MainButton");
 			EngineHost.RunSeconds(1f);
 			Assert.Equal(GameState.Fight_With_AI, GameStateMachine.GetState());
@@ -259,6 +263,11 @@ public class FightTests : System.IDisposable
 			Assert.Equal(exhibition.OpponentCardInfo.CurrentAPS.Armor, OpponentArmour);
 			Assert.Contains(" plays LP1", Swipe("left"));
 			Assert.Equal(exhibition.OpponentCardInfo.CurrentAPS.Armor - exhibition.PlayerCardInfo.CurrentAPS.Power, OpponentArmour);
+			List<int> batteries = GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.ConvertAll(card => card.Energy.Level);
+			Assert.NotEmpty(batteries);
+			EngineHost.RunSeconds(100f);
+			Assert.Equal(GameState.GameLost, GameStateMachine.GetState());
+			Assert.Equal(batteries, GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.ConvertAll(card => card.Energy.Level));
 		}
 	}
 
