@@ -143,7 +143,7 @@ public class FightTests : System.IDisposable
 		Assert.Contains(" plays SP1", Swipe("down"));
 		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
 		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
-		Assert.Equal("134 % damage_text", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
+		Assert.Equal("134 % Damage", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
 		Assert.Equal(armour, OpponentArmour);
 
 		EngineHost.RunSeconds(2.5f);
