@@ -94,7 +94,10 @@ public class AnimationController : MonoBehaviour
 		}
 		if(state == eCharacterState.SP1 || state == eCharacterState.SP2 || state == eCharacterState.SP3)
 		{
-			m_eSpecialMove = state;
+			if(m_eSpecialMove == eCharacterState.None)
+			{
+				m_eSpecialMove = state;
+			}
 			return;
 		}
 		DealDamage(m_CardInfo.CurrentAPS.Power);

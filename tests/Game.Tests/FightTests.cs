@@ -142,7 +142,8 @@ public class FightTests : System.IDisposable
 		Swipe("down");
 		Assert.Contains(" plays SP1", Swipe("down"));
 		Assert.StartsWith("QTESpecial", QTEventManager.Instance.QTEStructure.QTEKey);
-		Swipe(QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower());
+		string direction = QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower();
+		Swipe(direction);
 		Assert.Equal("134 % Damage", MenuTests.Label("nguiHUD/QTE/m_strQTEText"));
 		Assert.Equal(armour, OpponentArmour);
 
@@ -150,6 +151,18 @@ public class FightTests : System.IDisposable
 		Assert.False(QTEventManager.Instance.IsActive);
 		float[] damage = GameCalculation.Instance.GetSP_MinMaxDamage(Power, eSpecialPowerType.SP_1, 5);
 		Assert.InRange(armour - OpponentArmour, damage[0] * 1.34f - 0.01f, damage[1] * 1.34f + 0.01f);
+
+		// Answered in full, the event plays its own special (SP2): the tree's SP1 still deals its damage.
+		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].m_objSpecialPower.SpecialPowerInfoList[1].DamageLevel = 9;
+		armour = OpponentArmour;
+		Swipe("down");
+		Swipe("down");
+		direction = QTEventManager.Instance.QTEStructure.SwipeDirection.ToString().ToLower();
+		Swipe(direction);
+		Swipe(direction);
+		Swipe(direction);
+		EngineHost.RunSeconds(2.5f);
+		Assert.InRange(armour - OpponentArmour, damage[0] * 2f - 0.01f, damage[1] * 2f + 0.01f);
 		Assert.True(armour - OpponentArmour > Power);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
