@@ -52,7 +52,7 @@ public class LadderTests
 		EngineHost.RunSeconds(2f);
 		EngineHost.Tap(TierGrid + tier);
 		EngineHost.RunSeconds(2f);
-		EngineHost.Tap(Ladders + "Ladder_1/Fight_" + (PlayerGameData.Instance.m_CurrentFight + 1));
+		EngineHost.Tap(Ladders + "Ladder_" + (PlayerGameData.Instance.m_PlayingLadder + 1) + "/Fight_" + (PlayerGameData.Instance.m_CurrentFight + 1));
 		EngineHost.RunSeconds(1f);
 		Assert.Equal("prefight_screen", MainMenuContoller.Instance.CurrentScreenName);
 	}
@@ -323,6 +323,28 @@ public class LadderTests
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(Color.white, EngineHost.FindPath("PlayerGrid/slot_1/prefight_support_card/armour_value").GetComponent<UILabel>().color);
 		Assert.NotEqual(Color.white, EngineHost.FindPath("PlayerGrid/slot_1/prefight_support_card/power_value").GetComponent<UILabel>().color);
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	/// <summary>
+	/// Tier 1's Ladder_2 fight 2 has an opponent holding a boosted power card: its pre-fight alerts
+	/// once, and after the flip and the message the OverClock button stays on the pre-fight.
+	/// </summary>
+	[Fact]
+	public void BoostedOpponentsPrefightAlertsAndShowsTheOverClockButton()
+	{
+		BootWithRobots(0);
+		ObscuredPrefs.SetString("PGD_PROGRESS", "0,1,1,0,1,1,0");
+		MenuTests.LoadSavedGame();
+		OpenPrefight("Tier1");
+		Assert.Null(EngineHost.FindPath("prefight_screen/m_Center/Buttons/OverClock"));
+		EngineHost.RunSeconds(2f);
+		Assert.NotNull(EngineHost.FindPath("prefight_screen/m_Center/Opponent/HandSwipe"));
+		EngineHost.Tap("prefight_screen/m_Center/flipButton");
+		EngineHost.RunSeconds(4f);
+		EngineHost.Tap("PopUp_1/Center/Buttons/Center_Btn");
+		Assert.NotNull(EngineHost.FindPath("prefight_screen/m_Center/Buttons/OverClock"));
+		Assert.Equal(1, Globals.BoostAlertShown);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
