@@ -4,7 +4,8 @@ using UnityEngine;
 /// Arranges the collection screens' objects as their prefabs hold them: the deck screen's card
 /// roots are the grids inside its scroll views, and its tab buttons are one toggle group, each
 /// showing its own scroll view alone; the upgrade screen holds its next-rank grid
-/// (grid_upgrade_value) ahead of the overlay's of that name, and its rank-up overlay has a highlight under
+/// (grid_upgrade_value) ahead of the overlay's of that name, its extra-cards value in its own group
+/// (hidden at the top rank), and its rank-up overlay has a highlight under
 /// each new value and a scale tween that hands on to the screen when it ends; the showcase scene
 /// holds its special camera rig ("spcam", whose first child is the animated camera) that hands
 /// back to the showcase camera and whose clips' events fade that camera's view, the full-screen
@@ -27,6 +28,7 @@ public static class CollectionScreenLayout
 
 		UpgradeCardScreen upgradeScreen = menu.transform.Find(MainMenuContoller.UpgradeCardScreenName).GetComponent<UpgradeCardScreen>();
 		upgradeScreen.transform.Find("grid_upgrade_value");
+		upgradeScreen.transform.Find("extra_cards_group/extra_cards_value");
 		GameObject rankUpAnim = upgradeScreen.m_Center.Find("rank_up_anim/anim").gameObject;
 		foreach (string value in new string[] { "0_rank_value", "1_damage_value", "2_health_value" })
 		{

@@ -66,14 +66,14 @@ public class CollectionTests
 		OpenDeck();
 		EngineHost.Tap("grid_robot/0_bubbles");
 		Assert.Equal("normal_text", MenuTests.Label("upgrade_card_screen/grid_param_value/0_rank_value"));
-		Assert.Equal("1", MenuTests.Label("upgrade_card_screen/extra_cards_value"));
+		Assert.Equal("1", MenuTests.Label("upgrade_card_screen/extra_cards_group/extra_cards_value"));
 
 		EngineHost.Tap("upgrade_card_screen/promote_button");
 		EngineHost.RunSeconds(4f);
 		Assert.Equal("elite1_text", MenuTests.Label("upgrade_card_screen/grid_param_value/0_rank_value"));
 		Assert.Equal("110", MenuTests.Label("upgrade_card_screen/grid_param_value/1_damage_value"));
 		Assert.Equal("1100", MenuTests.Label("upgrade_card_screen/grid_param_value/2_health_value"));
-		Assert.Equal("0", MenuTests.Label("upgrade_card_screen/extra_cards_value"));
+		Assert.Equal("0", MenuTests.Label("upgrade_card_screen/extra_cards_group/extra_cards_value"));
 		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles));
 
 		// No spare card: no promotion, the card's purchase is offered instead.
@@ -83,6 +83,22 @@ public class CollectionTests
 		Assert.Equal("PROMOTE_TEXT", MenuTests.Label("PopUp_1/Center/popupbg/header_text"));
 		Assert.Equal("elite1_text", MenuTests.Label("upgrade_card_screen/grid_param_value/0_rank_value"));
 		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles));
+		Assert.Equal(0, EngineHost.ExceptionCount);
+	}
+
+	[Fact]
+	public void J08_PromotedToTheTopRankTheUpgradeScreenShowsTheCardAndMaxRankAchieved()
+	{
+		BootWith("kawaii:2");
+		PlayerPrefs.SetString("ROBOT_kawaii", "1|0|4|4|1610.51|131.769");
+		OpenDeck();
+		EngineHost.Tap("grid_robot/0_kawaii");
+		EngineHost.Tap("upgrade_card_screen/promote_button");
+		EngineHost.RunSeconds(4f);
+		Assert.Equal("elite5_text", MenuTests.Label("upgrade_card_screen/grid_param_value/0_rank_value"));
+		Assert.NotNull(EngineHost.FindPath("upgrade_card_screen/card_holder/kawaii"));
+		Assert.NotNull(EngineHost.FindPath("upgrade_card_screen/max_rankup_achieved"));
+		Assert.Null(EngineHost.FindPath("upgrade_card_screen/extra_cards_group"));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
