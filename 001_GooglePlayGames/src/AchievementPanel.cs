@@ -158,9 +158,9 @@ public class AchievementPanel : MonoBehaviour {
 		// be -1 to 2.
 		UpdateMedals ((int)achievementRef.curlevel);
 		if (achievementRef.coinType == eRewardTypes.GoldPoint)
-			m_RewardTxt.text = string.Format (ScriptLocalization.Get ("achivement_reward_txt"), achievementRef.GetPendingReward ().ToString ());
+			m_RewardTxt.text = string.Format (ScriptLocalization.Get ("achivement_reward_txt"), (achievementRef.pendingReward == -1 ? achievementRef.levelRewards [achievementRef.TargetLevel ()] : achievementRef.GetPendingReward ()).ToString ());
 		else if (achievementRef.coinType == eRewardTypes.DigiPoint)
-			m_RewardTxt.text = string.Format (ScriptLocalization.Get ("achivement_digi_reward_txt"), achievementRef.GetPendingReward ().ToString ());
+			m_RewardTxt.text = string.Format (ScriptLocalization.Get ("achivement_digi_reward_txt"), (achievementRef.pendingReward == -1 ? achievementRef.levelRewards [achievementRef.TargetLevel ()] : achievementRef.GetPendingReward ()).ToString ());
 		m_CollectRewardTxt.text = ScriptLocalization.Get ("claim_reward".ToLower ());
 		m_AchievementCompletedTxt.text = ScriptLocalization.Get ("achivement_completed");
 		string prgTarget = achievementRef.levelTargets [achievementRef.TargetLevel ()].ToString ();

@@ -190,6 +190,21 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
+	public void AchievementRowsShowThePendingRewardElseThatOfTheLevelWorkedTowards()
+	{
+		MenuTests.Boot();
+		string row = "achievement_screen/m_Center/AchievementList/";
+		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
+		MainMenuContoller.Instance.PushScreen("achievement_screen");
+		Assert.Equal("Reward: 5 digi points", MenuTests.Label(row + "Being_Social/Reward_text"));
+		Assert.Equal("Reward: 20 gold", MenuTests.Label(row + "Neural_Linking/Reward_text"));
+		MenuTests.TapAndWait(row + "Neural_Linking/collect_button");
+		MenuTests.TapAndWait(row + "Neural_Linking/collect_button");
+		Assert.Equal("Reward: 10 gold", MenuTests.Label(row + "Neural_Linking/Reward_text"));
+		Assert.Equal(60, (int)Wallet.GoldPoint);
+	}
+
+	[Fact]
 	public void AchievementLevelsClaimInTurnAndExtraTargetsFilterProgress()
 	{
 		MenuTests.Boot();
