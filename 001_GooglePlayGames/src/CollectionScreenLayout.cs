@@ -6,7 +6,8 @@ using UnityEngine;
 /// showing its own scroll view alone; the upgrade screen holds its next-rank grid
 /// (grid_upgrade_value) ahead of the overlay's of that name, its extra-cards value in its own group
 /// (hidden at the top rank), and its rank-up overlay has a highlight under
-/// each new value and a scale tween that hands on to the screen when it ends; the showcase scene
+/// each new value and a scale tween that hands on to the screen, and through it to the card's own
+/// rank-up animation, when it ends; the showcase scene
 /// holds its special camera rig ("spcam", whose first child is the animated camera) that hands
 /// back to the showcase camera and whose clips' events fade that camera's view, the full-screen
 /// toggle shows its icon, the buy table holds the three price groups and the Facebook button its
@@ -37,6 +38,7 @@ public static class CollectionScreenLayout
 		TweenScale rankUpTween = rankUpAnim.AddComponent<TweenScale>();
 		rankUpTween.enabled = false;
 		rankUpTween.AddOnFinished(() => upgradeScreen.OnScaleAnimFinished(rankUpAnim));
+		rankUpTween.AddOnFinished(() => upgradeScreen.OnAnimFinished(rankUpAnim));
 
 		ShowCaseScreen showCase = menu.transform.Find("showcase_screen").GetComponent<ShowCaseScreen>();
 		GameObject spcam = new GameObject("spcam");

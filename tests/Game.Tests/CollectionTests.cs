@@ -74,6 +74,7 @@ public class CollectionTests
 		Assert.Equal("110", MenuTests.Label("upgrade_card_screen/grid_param_value/1_damage_value"));
 		Assert.Equal("1100", MenuTests.Label("upgrade_card_screen/grid_param_value/2_health_value"));
 		Assert.Equal("0", MenuTests.Label("upgrade_card_screen/extra_cards_group/extra_cards_value"));
+		Assert.Equal("1", MenuTests.Label("upgrade_card_screen/card_holder/bubbles/promotion_value"));
 		Assert.Equal(1, PlayerGameData.Instance.GetRobotCardQuantity(eRobotCardName.bubbles));
 
 		// No spare card: no promotion, the card's purchase is offered instead.
