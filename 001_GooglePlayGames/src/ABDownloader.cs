@@ -50,7 +50,7 @@ public class ABDownloader : MonoBehaviour
 	public void StartDownload()
 	{
 		long iFileSize = 0;
-		int iBufferSize = 1024 * 1024 * 1024;
+		int iBufferSize = 1024 * 1024;
 		long iBytesRead = 0;
 
 		FileStream saveFileStream;
