@@ -2,6 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using SecureData;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using static Globals;
 
@@ -237,10 +238,10 @@ public class AdmonetizationRewardSystem
                         dataStructure.m_iQuantity = 1;
                         break;
                     case eRewardTypes.CoinMultiplier:
-                        dataStructure.m_fCoinMultiplier = (float)(Convert.ToDouble(stringSplitted[7].Trim()));
+                        dataStructure.m_fCoinMultiplier = (float)(Convert.ToDouble(stringSplitted[7].Trim(), CultureInfo.InvariantCulture));
                         break;
                     case eRewardTypes.DamageMultiplier:
-                        dataStructure.m_fDamageMultiplier = (float)(Convert.ToDouble(stringSplitted[7].Trim()));
+                        dataStructure.m_fDamageMultiplier = (float)(Convert.ToDouble(stringSplitted[7].Trim(), CultureInfo.InvariantCulture));
                         break;
                 }
 
@@ -369,12 +370,12 @@ public class AdmonetizationRewardSystem
 
                         if(tempList.Count > 0)
                         {
-                            int randomIndex = UnityEngine.Random.Range(0, tempList.Count-1);
+                            int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                             rewardData.m_eRobotCardName = tempList[randomIndex];
                         }
                         else
                         {
-                            int randomIndex = UnityEngine.Random.Range(0, rewardData.m_RobotNameList.Count - 1);
+                            int randomIndex = UnityEngine.Random.Range(0, rewardData.m_RobotNameList.Count);
                             rewardData.m_eRobotCardName = rewardData.m_RobotNameList[randomIndex];
                         }
                         
@@ -407,7 +408,7 @@ public class AdmonetizationRewardSystem
 
                                     if (tempList.Count > 0)
                                     {
-                                        int randomIndex = UnityEngine.Random.Range(0, tempList.Count - 1);
+                                        int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                                         robotName = tempList[randomIndex];
                                         string cardName = string.Empty;
                                         switch (rewardData.m_eSupportCardType)
@@ -432,7 +433,9 @@ public class AdmonetizationRewardSystem
                                 }
                                 break;
                             case eRobotStatus.owned:
-                                int index = UnityEngine.Random.Range(0, GameProgressionController.Instance.OwnedRobotCardNameList.Count - 1);
+                                if (GameProgressionController.Instance.OwnedRobotCardNameList.Count == 0)
+                                    break;
+                                int index = UnityEngine.Random.Range(0, GameProgressionController.Instance.OwnedRobotCardNameList.Count);
                                 robotName = GameProgressionController.Instance.OwnedRobotCardNameList[index];
                                 string cardname = string.Empty;
                                 switch (rewardData.m_eSupportCardType)
@@ -467,7 +470,7 @@ public class AdmonetizationRewardSystem
 
                                     if (ownList.Count > 0)
                                     {
-                                        int randomIndex = UnityEngine.Random.Range(0, ownList.Count - 1);
+                                        int randomIndex = UnityEngine.Random.Range(0, ownList.Count);
                                         robot = ownList[randomIndex];
                                         string cardName = string.Empty;
                                         switch (rewardData.m_eSupportCardType)
@@ -553,12 +556,12 @@ public class AdmonetizationRewardSystem
 
                 if (tempList.Count > 0)
                 {
-                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count - 1);
+                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                     retRobotCard = tempList[randomIndex];
                 }
                 else
                 {
-                    int randomIndex = UnityEngine.Random.Range(0, robotList.Count - 1);
+                    int randomIndex = UnityEngine.Random.Range(0, robotList.Count);
                     retRobotCard = robotList[randomIndex];
                 }
                 break;
@@ -574,12 +577,12 @@ public class AdmonetizationRewardSystem
 
                 if (tempList.Count > 0)
                 {
-                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count - 1);
+                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                     retRobotCard = tempList[randomIndex];
                 }
                 else
                 {
-                    int randomIndex = UnityEngine.Random.Range(0, robotList.Count - 1);
+                    int randomIndex = UnityEngine.Random.Range(0, robotList.Count);
                     retRobotCard = robotList[randomIndex];
                 }
                 break;
@@ -597,7 +600,7 @@ public class AdmonetizationRewardSystem
                 }
                 if (tempList.Count > 0)
                 {
-                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count - 1);
+                    int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                     retRobotCard = tempList[randomIndex];
                 }
                 else
@@ -612,12 +615,12 @@ public class AdmonetizationRewardSystem
                     }
                     if (tempList.Count > 0)
                     {
-                        int randomIndex = UnityEngine.Random.Range(0, tempList.Count - 1);
+                        int randomIndex = UnityEngine.Random.Range(0, tempList.Count);
                         retRobotCard = tempList[randomIndex];
                     }
                     else
                     {
-                        int randomIndex = UnityEngine.Random.Range(0, robotList.Count - 1);
+                        int randomIndex = UnityEngine.Random.Range(0, robotList.Count);
                         retRobotCard = robotList[randomIndex];
                     }
                 }
