@@ -653,7 +653,7 @@ public class CRewardConditions
             }
             else if (fight.m_rewards[i].m_eCondition == eRewardConditions.WIN_FIGHT_IN_X_SECONDS)
             {
-                if (FightAnalysisData.Instance.m_fFightTime <= Globals.ConvertToInt(fight.m_rewards[i].m_sConditionValue))
+                if (FightAnalysisData.Instance.IsPlayerWon() && FightAnalysisData.Instance.m_fFightTime <= Globals.ConvertToInt(fight.m_rewards[i].m_sConditionValue))
                 {
                     m_RewardCompleted[i] = true;
                 }

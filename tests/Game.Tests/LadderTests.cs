@@ -417,10 +417,24 @@ public class LadderTests
 			Assert.True(ChallengePrefs.HasPlayerWonRewardFor("CH_BRONZE_BRAWL", 0, 0));
 			CRewardConditions.Instance.ResetReward();
 			Assert.Equal(new[] { false, false, false }, CRewardConditions.Instance.checkRewardConditions());
+
+			CReward quick = Categories.Instance.GetChallengeCurrentFightData().m_rewards[1];
+			quick.m_eCondition = eRewardConditions.WIN_FIGHT_IN_X_SECONDS;
+			quick.m_sConditionValue = "60";
+			FightAnalysisData.Instance.m_fFightTime = 20f;
+			FightAnalysisData.Instance.m_bPlayerWon = false;
+			CRewardConditions.Instance.ResetReward();
+			Assert.Equal(new[] { false, false, false }, CRewardConditions.Instance.checkRewardConditions());
+			FightAnalysisData.Instance.m_bPlayerWon = true;
+			CRewardConditions.Instance.ResetReward();
+			Assert.Equal(new[] { false, true, false }, CRewardConditions.Instance.checkRewardConditions());
+			quick.m_eCondition = eRewardConditions.NO_DAMAGE;
+			quick.m_sConditionValue = "NA";
 		}
 		finally
 		{
 			Globals.CurrentGameMode = eGameModes.NONE;
+			FightAnalysisData.Instance.m_fFightTime = 0f;
 			Categories.Instance.m_ActiveChallenge = null;
 			FightAnalysisData.Instance.m_bPlayerWon = false;
 			FightAnalysisData.Instance.m_fDamageTaken = 0f;
