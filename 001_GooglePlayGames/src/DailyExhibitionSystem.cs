@@ -443,7 +443,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                         foreach(eRobotCardName card in checkList)
                         {
                             if(ShopData.Instance.IsReadyForSale(card.ToString()) == true && 
-                                playedRobotList.Contains(card) == false && 
+                                playedRobotList.Contains(card) == false && card != player && 
                                 PlayerGameData.Instance.OwnedRobotCardNameList.Contains(card) == false)                  
                             {
                                 if(player == eRobotCardName.none)
@@ -493,7 +493,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                     {
                         foreach(eRobotCardName card in checkList)
                         {
-                            if(playedRobotList.Contains(card) == false && ShopData.Instance.IsReadyForSale(card.ToString()) == true)
+                            if(playedRobotList.Contains(card) == false && card != player && ShopData.Instance.IsReadyForSale(card.ToString()) == true)
                             {
                                 if(player == eRobotCardName.none)
                                 {
