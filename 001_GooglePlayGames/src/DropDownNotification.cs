@@ -219,6 +219,15 @@ using System.Collections.Generic;
 				msgIndex = 0;
 			}
 
+			CancelInvoke();
+
+			if(m_PanelTween != null)
+			{
+				m_PanelTween.RemoveOnFinished(new EventDelegate(new EventDelegate.Callback(PlayForwardFinished)));
+				m_PanelTween.RemoveOnFinished(new EventDelegate(new EventDelegate.Callback(PlayReverseFinished)));
+				m_PanelTween.enabled = false;
+			}
+
 			bInProgress = false;
 			bShowNextMsg = false;
 		}

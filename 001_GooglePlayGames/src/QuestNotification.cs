@@ -197,6 +197,14 @@ public class QuestNotification : MonoBehaviour {
 			msgIndex = 0;
 		}
 
+		CancelInvoke();
+
+		if(m_NotificationPanel != null)
+		{
+			m_NotificationPanel.RemoveOnFinished(new EventDelegate(new EventDelegate.Callback(PlayReverseFinished)));
+			m_NotificationPanel.enabled = false;
+		}
+
 		bInProgress = false;
 		bShowNextMsg = false;
 	}

@@ -320,7 +320,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
-			s_invokes.RemoveAll(e => e.m_target == target && e.m_method == method);
+			s_invokes.RemoveAll(e => e.m_target == target && (method == null || e.m_method == method));
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay)
