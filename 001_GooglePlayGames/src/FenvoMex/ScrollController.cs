@@ -344,7 +344,7 @@ namespace FenvoMex
         private IEnumerator LerpToObj(float pos)
         {
             m_isCoroutineStart = true;
-            m_moveTo = Mathf.Lerp(m_panel.anchoredPosition.x, pos, m_lerp);
+            m_moveTo = m_panel.anchoredPosition.x;
 
             while (Mathf.Abs(pos - m_moveTo) > 5)
             {
