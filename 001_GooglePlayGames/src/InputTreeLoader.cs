@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Custom.InputTree;
 /// <summary>
@@ -65,18 +66,18 @@ public class InputTreeLoader: XMLReaderBase
 		a_objTreeNode.QTevent = GetDataForNode(a_path+"/QTE"); 
 		a_objTreeNode.name = a_objTreeNode.SwipeDirection.ToString();
 		
-		// float.Parse uses the current culture and throws on a missing or malformed value; the
+		// float.Parse uses the invariant culture and throws on a missing or malformed value; the
 		// window times are clamped to at least 0.01.
-		float a_time = float.Parse(GetDataForNode(a_path+"/TimeLower")); 
+		float a_time = float.Parse(GetDataForNode(a_path+"/TimeLower"), CultureInfo.InvariantCulture); 
 		a_objTreeNode.m_lowerTimeRange = a_time>0.01f?a_time:0.01f;
 		
-		a_time = float.Parse(GetDataForNode(a_path+"/TimeUpper")); 
+		a_time = float.Parse(GetDataForNode(a_path+"/TimeUpper"), CultureInfo.InvariantCulture); 
 		a_objTreeNode.m_upperTimeRange = a_time>0.01f?a_time:0.01f;
 		
-		a_time = float.Parse(GetDataForNode(a_path+"/TimePush")); 
+		a_time = float.Parse(GetDataForNode(a_path+"/TimePush"), CultureInfo.InvariantCulture); 
 		a_objTreeNode.m_pushTime = a_time>0.01f?a_time:0.01f;
 		
-		a_time = float.Parse(GetDataForNode(a_path+"/BlockInput")); 
+		a_time = float.Parse(GetDataForNode(a_path+"/BlockInput"), CultureInfo.InvariantCulture); 
 		a_objTreeNode.BloclInputTime = a_time>0f?a_time:0f;
 		
 		// Only the exact text "YES" sets high priority; any other value, including "yes", is
