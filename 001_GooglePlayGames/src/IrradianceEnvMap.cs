@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Rendering;
 
 public struct SHBasis
 {
@@ -52,6 +53,13 @@ public class IrradianceEnvMap: MonoBehaviour {
 		if(LightmapSettings.lightProbes==null)
 			return;
 		
+		m_position = transform.position;
+		SphericalHarmonicsL2 sh;
+		LightProbes.GetInterpolatedProbe(m_position, GetComponent<Renderer>(), out sh);
+		for (int i = 0; i < 9; i++)
+			for (int c = 0; c < 3; c++)
+				coeff[i * 3 + c] = sh[c, i];
+		
 		m_shCoefficient[0].x = -m_basis.fC1 * coeff[9];
 		m_shCoefficient[0].y = -m_basis.fC1 * coeff[3];
 		m_shCoefficient[0].z = m_basis.fC1 * coeff[6];
@@ -90,6 +98,7 @@ public class IrradianceEnvMap: MonoBehaviour {
         GetComponent<Renderer>().material.SetVector("cBr", m_shCoefficient[3]);
         GetComponent<Renderer>().material.SetVector("cBg", m_shCoefficient[4]);
         GetComponent<Renderer>().material.SetVector("cBb", m_shCoefficient[5]);
+        GetComponent<Renderer>().material.SetVector("cC", m_shCoefficient[6]);
 	}
 	void OnDestroy() {
 	}

@@ -506,6 +506,11 @@ namespace UnityEngine
 
 	public class LightProbes : Object
 	{
+		// Headless: no probes are baked, so every position gets the empty (black) probe.
+		public static void GetInterpolatedProbe(Vector3 position, Renderer renderer, out Rendering.SphericalHarmonicsL2 probe)
+		{
+			probe = new Rendering.SphericalHarmonicsL2();
+		}
 	}
 
 	public static class LightmapSettings
@@ -531,6 +536,20 @@ namespace UnityEngine
 				m_Playing = false;
 				m_Paused = true;
 			}
+		}
+	}
+}
+
+namespace UnityEngine.Rendering
+{
+	// Nine spherical-harmonics coefficients for each of the red, green and blue channels.
+	public struct SphericalHarmonicsL2
+	{
+		private float[] m_Coefficients;
+
+		public float this[int rgb, int coefficient]
+		{
+			get { return m_Coefficients == null ? 0f : m_Coefficients[rgb * 9 + coefficient]; }
 		}
 	}
 }
