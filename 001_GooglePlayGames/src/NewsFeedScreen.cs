@@ -748,11 +748,11 @@ public class NewsFeedScreen : BaseScreen, IScreen
 											if (RGGameOfWhalesManager.IsGameOfWhalesEnable)
 											{
 											Dictionary<string,long> data1 = new Dictionary<string, long> ();
-											data1.Add (buff.ToString(), numRwds);
+											data1.Add (buff.ToString(), packInfo.m_objPackContentsList [j].quantity);
 											data1.Add ("NEWSFEED_PACK", -1);
 											RGGameOfWhalesManager.Converting ("NEWSFEED_SCREEN", data1);
 											}
-											SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(buff, (byte)numRwds);
+											SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(buff, (byte)packInfo.m_objPackContentsList [j].quantity);
 											break;
 
 										}
@@ -803,7 +803,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 									List<eRobotCardName> filteredRobotList = new List<eRobotCardName> ();
 									switch (wtrStatus) {
 									case eRobotStatus.any:
-										int anyRandomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
+										int anyRandomPos = UnityEngine.Random.Range (0, robotList.Count);
 										cardName = robotList [anyRandomPos];
 										break;
 
@@ -816,7 +816,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 										if (filteredRobotList != null && filteredRobotList.Count > 0) {
 											cardName = GetRobotWTRStats (wtrStat, filteredRobotList, true);
 										} else {
-											int unAnyRandomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
+											int unAnyRandomPos = UnityEngine.Random.Range (0, robotList.Count);
 											cardName = robotList [unAnyRandomPos];
 										}
 
@@ -831,7 +831,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 										if (filteredRobotList != null && filteredRobotList.Count > 0) {
 											cardName = GetRobotWTRStats (wtrStat, filteredRobotList, false);
 										} else {
-											int randomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
+											int randomPos = UnityEngine.Random.Range (0, robotList.Count);
 											cardName = robotList [randomPos];
 										}
 
@@ -855,7 +855,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 											if (filteredRobotList != null && filteredRobotList.Count > 0) {
 												cardName = GetRobotWTRStats (wtrStat, filteredRobotList, true);
 											} else {
-												int unAnyRandomPos = UnityEngine.Random.Range (0, robotList.Count - 1);
+												int unAnyRandomPos = UnityEngine.Random.Range (0, robotList.Count);
 												cardName = robotList [unAnyRandomPos];
 											}
 										}
@@ -957,7 +957,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 										}
 									}
 									if (filteredBuffList != null && filteredBuffList.Count > 0) {
-										int anyRandomPos = UnityEngine.Random.Range (0, filteredBuffList.Count - 1);
+										int anyRandomPos = UnityEngine.Random.Range (0, filteredBuffList.Count);
 										bName = filteredBuffList [anyRandomPos];
 									} else {
 										bName = (eBuffs)UnityEngine.Random.Range (0, 6);
@@ -1015,7 +1015,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 		if (robotList != null) {
 			float maxOrMin = -1f;
 			if (stats == eRobotCardStats.Any) {
-				int pos = UnityEngine.Random.Range (0, robotList.Count - 1);
+				int pos = UnityEngine.Random.Range (0, robotList.Count);
 				retVal = robotList [pos];
 			} else {
 				foreach (eRobotCardName eName in robotList) {
@@ -1054,7 +1054,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 		if (buffList != null) {
 			float maxOrMin = -1f;
 			if (stats == eRobotCardStats.Any) {
-				int pos = UnityEngine.Random.Range (0, buffList.Count - 1);
+				int pos = UnityEngine.Random.Range (0, buffList.Count);
 				retVal = buffList [pos];
 			} else {
 				foreach (eBuffs eBuff in buffList) {
@@ -1208,7 +1208,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 
 		if (newsList != null) {
 			for (int i = 0; i < newsList.Count; i++) {
-				if (!newsList [i].feedName.StartsWith ("MR_")) {
+				if (!newsList [i].feedName.StartsWith ("MR_") && newsList [i].canShow) {
 					newsFeedList.Add (newsList [i]);
 				}
 			}

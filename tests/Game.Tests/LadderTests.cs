@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CodeStage.AntiCheat.Storage;
 using SecureData;
 using UnityEngine;
@@ -269,6 +270,16 @@ public class LadderTests
 		Assert.Equal(125, (int)PlayerGameData.Instance.m_Wallet.GoldPoint);
 		Assert.Equal(0, InboxRewardScreen.inboxCount);
 		Assert.Null(EngineHost.FindPath("inbox_reward_screen/Center/RewardGrid/reward_1"));
+
+		// A pack reward gives each of its buffs at the pack's quantity, once a pack.
+		NewsFeedScreen.SetNewsFeeds(new List<ZalreLia.NewsFeed>
+		{
+			new ZalreLia.NewsFeed { feedName = "inbox_buffs", callOfAction = "{\"REWARD\":{\"rwd\":\"Pack\",\"qty\":\"2\",\"card\":\"GACHA_PACK_12\",\"type\":\"FREE\"}}" },
+		});
+		MenuTests.PressBack();
+		SettingsSdkTests.WithServer("http://127.0.0.1:1", () => EngineHost.Tap("Tier2DSelect/NPC_CharacterPanel/button_inbox"));
+		EngineHost.Tap("inbox_reward_screen/Center/RewardGrid/reward_1/button_collect");
+		Assert.Equal(6, new[] { eBuffs.DAMAGE_BUFF, eBuffs.HEALTH_BUFF, eBuffs.COIN_BUFF }.Sum(PlayerGameData.Instance.GetBuffCardQuantity));
 		Assert.Equal(0, EngineHost.ExceptionCount);
 		NewsFeedScreen.SetNewsFeeds(new List<ZalreLia.NewsFeed>());
 	}
