@@ -250,7 +250,7 @@ public class OpponentGridManager : MonoBehaviour
         StructPrefightSupportCard info = new StructPrefightSupportCard
         {
             cardType = cardInfo.RobotCardType,
-            isHealthCardAvailable = (robotinfo.m_eSupportCard_1 == eOpponentSupportCard.NONE || robotinfo.m_eSupportCard_1 == eOpponentSupportCard.HealthBoostCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.NONE || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.HealthBoostCard),
+            isHealthCardAvailable = (robotinfo.m_eSupportCard_1 == eOpponentSupportCard.HealthCard || robotinfo.m_eSupportCard_1 == eOpponentSupportCard.HealthBoostCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.HealthCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.HealthBoostCard),
             isDamageCardAvailable = (robotinfo.m_eSupportCard_1 == eOpponentSupportCard.DamageCard || robotinfo.m_eSupportCard_1 == eOpponentSupportCard.DamageBoostCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.DamageCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.DamageBoostCard),
             isBatteryCardAvailable = false,
             isHealthCardBoosted = (robotinfo.m_eSupportCard_1 == eOpponentSupportCard.HealthBoostCard || robotinfo.m_eSupportCard_2 == eOpponentSupportCard.HealthBoostCard),
