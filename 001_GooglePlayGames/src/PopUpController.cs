@@ -959,11 +959,12 @@ public class PopUpController : MonoBehaviour
 			gameObject.SetActive(false);
 			gameObject2.GetComponent<UIPlayTween>().Play(true);
 			// With a payload, the animated values run from the earlier level (1 for a full
-			// upgrade, otherwise DamageLevel - 1) to level 10.
+			// upgrade, otherwise DamageLevel - 1) to the level reached (10 for a full upgrade,
+			// otherwise DamageLevel).
 			float[] sP_MinMaxDamage = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 1 : (cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel - 1));
 			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[0]).ToString();
 			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[1]).ToString();
-			float[] sP_MinMaxDamage2 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, 10);
+			float[] sP_MinMaxDamage2 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 10 : cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel);
 			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[0]).ToString();
 			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[1]).ToString();
 			// The second effect is cloned from the first instance. Both holders start inactive.
