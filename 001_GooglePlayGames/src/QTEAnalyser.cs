@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class QTEAnalyser 
 {
@@ -42,11 +43,11 @@ public class QTEAnalyser
 			// An unknown direction falls back to the default enum value, and an unknown action
 			// falls back to None.
 			a_structure.SwipeDirection = Strings.ParseEnum<FingerGestures.SwipeDirection>(default(FingerGestures.SwipeDirection), cols[1]);
-			a_structure.LifeTime = float.Parse(cols[2]);
-			a_structure.ProgressValue = float.Parse(cols[3]);
+			a_structure.LifeTime = float.Parse(cols[2], CultureInfo.InvariantCulture);
+			a_structure.ProgressValue = float.Parse(cols[3], CultureInfo.InvariantCulture);
 			a_structure.DepletionStatus = cols[4] == "YES" ? true : false;
-			a_structure.DepletionRate = float.Parse(cols[5]);
-			a_structure.TimeToInit = float.Parse(cols[6]);
+			a_structure.DepletionRate = float.Parse(cols[5], CultureInfo.InvariantCulture);
+			a_structure.TimeToInit = float.Parse(cols[6], CultureInfo.InvariantCulture);
 			a_structure.Action = Strings.ParseEnum<eCharacterState>(eCharacterState.None, cols[7]);
 			a_structure.CurveType = cols[8];
 
