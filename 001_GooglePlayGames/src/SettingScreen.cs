@@ -379,8 +379,8 @@ public class SettingScreen : BaseScreen, IScreen
 
     void BackBtnPressed(GameObject obj)
     {
-        // Slider and toggle values are stored only when leaving through this button; the device
-        // back key and BackButtonPressed pop the screen without saving.
+        // Slider and toggle values are stored when leaving through this button, the device
+        // back key or BackButtonPressed.
         SecureData.PlayerGameData.Instance.m_SettingData.SetSettingValue(m_SoundMusicSetting.value, m_SoundSfxcSetting.value, m_Damage.value, m_EnableVideo.value);
         Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
         m_MainMenuController.PopScreen();
@@ -603,6 +603,7 @@ public class SettingScreen : BaseScreen, IScreen
     // this script is used for back button press
     public void BackButtonPressed()
     {
+        SecureData.PlayerGameData.Instance.m_SettingData.SetSettingValue(m_SoundMusicSetting.value, m_SoundSfxcSetting.value, m_Damage.value, m_EnableVideo.value);
         m_MainMenuController.PopScreen();
     }
 
@@ -765,6 +766,7 @@ public class SettingScreen : BaseScreen, IScreen
 
     public void DeviceBackKeyPressed()
     {
+        SecureData.PlayerGameData.Instance.m_SettingData.SetSettingValue(m_SoundMusicSetting.value, m_SoundSfxcSetting.value, m_Damage.value, m_EnableVideo.value);
         m_MainMenuController.PopScreen();
     }
     static int count = 0;

@@ -147,7 +147,7 @@ public class SettingsSdkTests
 		Assert.Contains("https://www.gamestudio.example/#latestnews", EngineHost.OpenedUrls);
 		EngineHost.Tap("setting_screen/m_Center/1_setting_button");
 
-		// Sliders and the damage toggle apply at once and are saved on Close only.
+		// Sliders and the damage toggle apply at once and are saved when the screen is left.
 		bool damage = Globals.bIsDamageButtonTick;
 		EngineHost.SetSlider("setting_root/SliderMusic", 0.3f);
 		EngineHost.SetSlider("setting_root/SliderSfx", 0.6f);
@@ -161,6 +161,11 @@ public class SettingsSdkTests
 		Assert.Equal(0.3f, saved.m_TheamSound);
 		Assert.Equal(0.6f, saved.m_EventSound);
 		Assert.Equal(!damage, Globals.bIsDamageButtonTick);
+		EngineHost.Tap("landing_screen/m_Center/mode_setting");
+		EngineHost.SetSlider("setting_root/SliderMusic", 0.5f);
+		MenuTests.PressBack();
+		Assert.Equal("landing_screen", MainMenuContoller.Instance.CurrentScreenName);
+		Assert.Equal(0.5f, new SecureData.SettingData().m_TheamSound);
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}
 
