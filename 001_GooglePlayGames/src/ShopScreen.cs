@@ -136,8 +136,8 @@ public class ShopScreen : BaseScreen, IScreen
                     // after some buffs may already have been granted.
                     eBuffs lbuffName = (eBuffs)System.Enum.Parse(typeof(eBuffs), l_gachaItems.m_objPackContentsList[j].itemName);
 
-                    // Each content entry adds one buff, whatever quantity the entry lists.
-                    SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(lbuffName, 1);
+                    // Each content entry adds as many buffs as the quantity the entry lists.
+                    SecureData.PlayerGameData.Instance.IncreaseBuffCardByValue(lbuffName, l_gachaItems.m_objPackContentsList[j].quantity);
                 }
 
                 PopUpController.ButtonMode buttonMode = PopUpController.ButtonMode.WITH_CENTER_BUTTON;
