@@ -87,6 +87,7 @@ public class ShowcaseSpecialCamera : MonoBehaviour
 
 		bSPCamActive = true;				//Mark as special camera activated
 		GetComponent<Animation>().playAutomatically = true;
+		GetComponent<Animation>().Play(showCaseAnimation);
 	}
 	#endregion
 	

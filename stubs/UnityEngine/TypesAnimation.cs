@@ -28,22 +28,9 @@ namespace UnityEngine
 		private float m_StartTime;
 
 		public AnimationClip clip;
-		private bool m_PlayAutomatically = true;
+		public bool playAutomatically = true;
 
-		public bool playAutomatically
-		{
-			get { return m_PlayAutomatically; }
-			set
-			{
-				m_PlayAutomatically = value;
-				if (value && clip != null)
-				{
-					Play(clip.name);
-				}
-			}
-		}
-
-		private bool Play(string name)
+		public bool Play(string name)
 		{
 			if (FindClip(name) == null)
 			{
