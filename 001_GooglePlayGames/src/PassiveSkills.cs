@@ -71,7 +71,6 @@ public class PassiveSkills
 			info.triggerPercentage = Globals.ConvertToFloat(values[4]);
 			info.percentage = Globals.ConvertToFloat(values[5]);
 			info.value = Globals.ConvertToFloat(values[6]);
-			info.bIsSpecialTrigger = info.trigger != AttributeTrigger.Always;
 			if (values[7].Trim() != "all")
 			{
 				info.robotList = new List<eRobotCardName>();

@@ -8,7 +8,18 @@ public class SkillInfo
 {
     public ePassiveSkills skill = ePassiveSkills.None;
     public AppliedOn appliedOn;
-    public AttributeTrigger trigger;
+    private AttributeTrigger _trigger;
+    public AttributeTrigger trigger
+    {
+        get { return _trigger; }
+        set
+        {
+            _trigger = value;
+            bIsSpecialTrigger =
+                value == PassiveSkills.AttributeTrigger.Player_Health_Percentage ||
+                value == PassiveSkills.AttributeTrigger.Opponent_Health_Percentage;
+        }
+    }
     public Attribute attribute;
     public CalculateBasedOn calculateBasedOn;
     public Period period;
