@@ -716,11 +716,9 @@ public class SmartSystem {
 			
 			eRobotCardName useableSynergyRobot = eRobotCardName.none;
 			float useableSynergyLevel = 0.0f;
-			// Starts at the team size. The loops below reset it for every robot and lower it by
-			// one only when that robot is in the current skill's list. After the loops it holds
-			// the team size, minus one if the last robot checked was in the last skill's list.
-			// With a team of two whose second robot is in the last matching skill, it ends at 1.
-			// With a team of three it ends at 2 or 3.
+			// Starts at the team size. The loops below reset it for every matching skill and
+			// lower it by one for each team robot in that skill's list. After the loops it holds
+			// the number of team robots missing from the last matching skill's list.
 			int unmatchedSynergyCount = playerRobots.Count;
 
 			List<SkillInfo>synergyAvailableInfo = PassiveSkills.Instance.GetAllMatchingSynergyInfo( playerRobots );
@@ -731,12 +729,12 @@ public class SmartSystem {
 
 				foreach( SkillInfo info in synergyAvailableInfo)
 				{
+					unmatchedSynergyCount = playerRobots.Count;
 					foreach( eRobotCardName robot in playerRobots )
 					{
 
 					    // Check if effect robot is here in team already.
 					    bool bRobotFound = false;
-                        unmatchedSynergyCount = playerRobots.Count;
 
 						foreach (eRobotCardName robotInSynergyList in info.robotList)
 						{
@@ -953,9 +951,8 @@ public class SmartSystem {
 			{
 				List<StructSupportCard> supportCardList = SupportCardInfo.Instance.GetOwnedSupportCardListForRobot(robot);
 
-				// Only robots owning fewer than CaregoryCards support cards are examined. A robot
-				// at or above that count stays in all three lists.
-				if( supportCardList != null &&  supportCardList.Count < SupportCardInfo.CaregoryCards )
+				// Each owned support card removes the robot from the list of its kind.
+				if( supportCardList != null )
 				{
 					foreach(StructSupportCard card in supportCardList)
 					{
