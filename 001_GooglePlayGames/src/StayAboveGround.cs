@@ -12,7 +12,6 @@ public class StayAboveGround : MonoBehaviour
 		set 
 		{
 			StayAboveGround.yPosGround = value;
-			StayAboveGround.yPosGround = 0f;
 		}
 	}
 
