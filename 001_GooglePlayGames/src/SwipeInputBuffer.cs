@@ -89,9 +89,10 @@ public class SwipeInputBuffer : MonoBehaviour
 		// Changing the active tree resets the timers, rewinds to the root and empties both queues.
 		set
 		{ 
-			m_activeIndex = value;
 			InitMembers();
 			ClearInputBuffer();
+			m_activeIndex = value;
+			m_tree[m_activeIndex].SetCurrentNode(m_tree[m_activeIndex]);
 			ClearBufferQueues();
 		}
 	}
