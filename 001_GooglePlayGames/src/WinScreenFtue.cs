@@ -664,6 +664,7 @@ public class WinScreenFtue : BaseScreen, IScreen
             Globals.MenuScreenToShow = "prefight_screen";
         }
 
+        PlayTypeEffect.TextFinished -= TextTypingFinished;
         MasterAudio.StopAllPlaylists();
         GameProgressionController.Instance.m_controller.ChangePlaylist("DUMMY_MUSIC", false);
         Application.LoadLevel("Loading");
