@@ -355,6 +355,13 @@ public class SettingsSdkTests
 			Assert.Equal(Error.E000, Redeem("BAD2").ErrorCode);
 			server.Replies.Remove(RedeemPath);
 			Assert.Equal(Error.E000, Redeem("BAD3").ErrorCode);
+
+			// A code marked collected after another code was asked is still answered as collected.
+			server.Replies[RedeemPath] = Encoded("{\"status\":\"ok\",\"developerData\":\"GoldPoint:100\"}");
+			ReedemRewardData first = Redeem("GOLD100");
+			Redeem("GOLD200");
+			first.IsCollected = true;
+			Assert.Equal(Error.E003, Redeem("GOLD100").ErrorCode);
 		}
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}

@@ -281,11 +281,11 @@ namespace ZalreLia.ReedemRewardAPI
     /// </summary>
     public class ReedemRewardData
     {
-        static string keyDidSendAckToServer;
-        static string keyIsCollected;
-        static string keyDeveloperData;
-        static string keyIsError;
-        static string keyReedemId;
+        string keyDidSendAckToServer;
+        string keyIsCollected;
+        string keyDeveloperData;
+        string keyIsError;
+        string keyReedemId;
 
         string developerData = null;
         string errorDesc = null;
@@ -294,7 +294,7 @@ namespace ZalreLia.ReedemRewardAPI
         bool isError = true;
         bool didSendAckToServer;
         string id;
-        static string keyErrorCode;
+        string keyErrorCode;
 
         public ReedemRewardData(string id)
         {
