@@ -324,13 +324,23 @@ namespace ZalreLia.PricingTool
 		{
 			bool itemIsRemoved = false;
 
+			// An item matching both Id and Name is preferred over one matching only one of them.
+			for(int i = 0; i < innerCol.Count; i++)
+			{
+				if(innerCol[i].Id == item.Id && string.Equals(innerCol[i].Name, item.Name))
+				{
+					innerCol.RemoveAt(i);
+					return true;
+				}
+			}
+
 			for(int i = 0; i < innerCol.Count; i++)
 			{
 				Item t = innerCol[i];
 
-				// Remove matches by Id or Name through SameItem, not by reference as Contains
-				// does. It removes only the first match, and the break prevents skipping the
-				// element that shifts into index i.
+				// Failing an exact match, Remove matches by Id or Name through SameItem, not by
+				// reference as Contains does. It removes only the first match, and the break
+				// prevents skipping the element that shifts into index i.
 				if(new SameItem().Equals(t, item))
 				{
 					innerCol.RemoveAt(i);
