@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class AssetBundleXmlReader : ABXMLReaderBase
 {
@@ -76,6 +77,6 @@ public class AssetBundleXmlReader : ABXMLReaderBase
 
     public static float GetFloatFromString(string a_value)
     {
-        return float.Parse(a_value);
+        return float.Parse(a_value, CultureInfo.InvariantCulture);
     }
 }

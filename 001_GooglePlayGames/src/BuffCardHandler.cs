@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Fills one power-up card for the shop, deck, pre-fight or popup screen from the buff definition,
@@ -91,7 +92,7 @@ public eBuffs m_eBuffType;
 				// any other number of parts gives white.
 				string [] s = buffObj.buffColor.Split(':');
 				if(s.Length==3)
-					card_frame.color = new Color(System.Convert.ToSingle(s[0]),System.Convert.ToSingle(s[1]),System.Convert.ToSingle(s[2]));
+					card_frame.color = new Color(System.Convert.ToSingle(s[0], CultureInfo.InvariantCulture),System.Convert.ToSingle(s[1], CultureInfo.InvariantCulture),System.Convert.ToSingle(s[2], CultureInfo.InvariantCulture));
 				else
 					card_frame.color = Color.white;
 

@@ -4,6 +4,7 @@ using CodeStage.AntiCheat.Storage;
 using ZalreLia;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using SecureData;
 
 /// <summary>
@@ -109,7 +110,7 @@ public class DailyExhibitionSystem : MonoBehaviour
             string levelPercStr = PluginsManager.GetVariableValue("des_level_percentage");
             if(!string.IsNullOrEmpty(levelPercStr))
             {
-                levelPerc = Convert.ToSingle(levelPercStr);
+                levelPerc = Convert.ToSingle(levelPercStr, CultureInfo.InvariantCulture);
             }
             // Must lie in (0, 1] because it scales MaxlevelUp into a robot level. With 0.7 and a
             // max of 50 the robots are set to level 35.
@@ -130,7 +131,7 @@ public class DailyExhibitionSystem : MonoBehaviour
             string preponePercStr = PluginsManager.GetVariableValue("des_prepone_incr_percentage");
             if(!string.IsNullOrEmpty(preponePercStr))
             {
-                preponePerc = Convert.ToSingle(preponePercStr);
+                preponePerc = Convert.ToSingle(preponePercStr, CultureInfo.InvariantCulture);
             }
             if(preponePerc <= 0)
             {

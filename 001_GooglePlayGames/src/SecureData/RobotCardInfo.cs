@@ -2,6 +2,7 @@ namespace SecureData
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using I2.Loc;
     using CodeStage.AntiCheat.ObscuredTypes;
     using UnityEngine;
@@ -288,9 +289,9 @@ namespace SecureData
 
                     case "Capsule":
                         // File order is inner radius, height, outer radius.
-                        m_fInnerRadious = Convert.ToSingle(dictValues[1].Trim());
-                        m_fRobotHeight = Convert.ToSingle(dictValues[2].Trim());
-                        m_fOuterRadious = Convert.ToSingle(dictValues[3].Trim());
+                        m_fInnerRadious = Convert.ToSingle(dictValues[1].Trim(), CultureInfo.InvariantCulture);
+                        m_fRobotHeight = Convert.ToSingle(dictValues[2].Trim(), CultureInfo.InvariantCulture);
+                        m_fOuterRadious = Convert.ToSingle(dictValues[3].Trim(), CultureInfo.InvariantCulture);
                         break;
 
                     case "Base":
@@ -301,7 +302,7 @@ namespace SecureData
                         }
                         else
                         {
-                            baseArmor = Convert.ToSingle(dictValues[1].Trim());
+                            baseArmor = Convert.ToSingle(dictValues[1].Trim(), CultureInfo.InvariantCulture);
                         }
 
                         if (dictValues[2].Trim().Length == 0)
@@ -310,7 +311,7 @@ namespace SecureData
                         }
                         else
                         {
-                            basePower = Convert.ToSingle(dictValues[2].Trim());
+                            basePower = Convert.ToSingle(dictValues[2].Trim(), CultureInfo.InvariantCulture);
                         }
 
                         m_objBaseAPS = new APS(baseArmor, basePower);

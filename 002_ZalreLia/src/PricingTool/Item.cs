@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using ZalreLia.Utilities;
 
 namespace ZalreLia.PricingTool
@@ -565,9 +566,9 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price1"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    // float.TryParse uses the current culture. Under a culture with a decimal
-                    // comma, "5.75" may not parse as 5.75. A failed parse stores 0.
-                    float.TryParse(priceValue.ToString(), out mPrice1);
+                    // The price is read with the invariant culture, so "5.75" is 5.75 under any
+                    // device culture. A failed parse stores 0.
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice1);
                 }
             }
 
@@ -577,7 +578,7 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price2"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    float.TryParse(priceValue.ToString(), out mPrice2);
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice2);
                 }
             }
 
@@ -587,7 +588,7 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price3"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    float.TryParse(priceValue.ToString(), out mPrice3);
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice3);
                 }
             }
 
@@ -597,7 +598,7 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price4"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    float.TryParse(priceValue.ToString(), out mPrice4);
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice4);
                 }
             }
 
@@ -610,7 +611,7 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price5"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    float.TryParse(priceValue.ToString(), out mPrice5);
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice5);
                 }
             }
 
@@ -620,7 +621,7 @@ namespace ZalreLia.PricingTool
                 priceValue = ((Dictionary<string, object>)itemDataDictionary["Price"])["Price6"];
                 if (priceValue != null && !string.IsNullOrEmpty(priceValue.ToString()))
                 {
-                    float.TryParse(priceValue.ToString(), out mPrice6);
+                    float.TryParse(Convert.ToString(priceValue, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out mPrice6);
                 }
             }
 
