@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,12 @@ public class MenuTests
 			object instance = type.GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			if (instance != null)
 			{
+				// Fields the constructor leaves alone (progress with no saved progress) start blank too.
+				object blank = RuntimeHelpers.GetUninitializedObject(type);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+				{
+					field.SetValue(instance, field.GetValue(blank));
+				}
 				type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(instance, null);
 			}
 		}
