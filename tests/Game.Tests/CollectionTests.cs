@@ -28,7 +28,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J07_DeckShowsOwnedRobotsAndSellingPaysTheListedPrice()
+	public void DeckShowsOwnedRobotsAndSellingPaysTheListedPrice()
 	{
 		BootWith("bubbles:3;kawaii:1");
 		OpenDeck();
@@ -60,7 +60,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J08_PromoteUsesASpareCardAndWithoutOneOffersTheCard()
+	public void PromoteUsesASpareCardAndWithoutOneOffersTheCard()
 	{
 		BootWith("bubbles:2");
 		OpenDeck();
@@ -88,7 +88,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J08_PromotedToTheTopRankTheUpgradeScreenShowsTheCardAndMaxRankAchieved()
+	public void PromotedToTheTopRankTheUpgradeScreenShowsTheCardAndMaxRankAchieved()
 	{
 		BootWith("kawaii:2");
 		PlayerPrefs.SetString("ROBOT_kawaii", "1|0|4|4|1610.51|131.769");
@@ -104,7 +104,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J08_SkillAndPowerCardPurchasesSpendTheWallet()
+	public void SkillAndPowerCardPurchasesSpendTheWallet()
 	{
 		BootWith("bubbles:1");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(300, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
@@ -141,7 +141,7 @@ public class CollectionTests
 	/// hidden), so it is pushed by name as that button would.
 	/// </summary>
 	[Fact]
-	public void J09_SynergyScreenListsTheRobotsSynergiesAndAnUnownedRobotOpensItsShowcase()
+	public void SynergyScreenListsTheRobotsSynergiesAndAnUnownedRobotOpensItsShowcase()
 	{
 		BootWith("bubbles:3;kawaii:1");
 		StatsData.Instance.ExporeSynergy = 0;
@@ -163,7 +163,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J12_CardsAreFilledFromTheirData()
+	public void CardsAreFilledFromTheirData()
 	{
 		BootWith("bubbles:1", "", "bubbles_DamageCard:1", "PassiveSkill_2");
 		OpenDeck();
@@ -198,7 +198,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J10_ShowcaseSellsTheRobotForGold()
+	public void ShowcaseSellsTheRobotForGold()
 	{
 		BootWith("bubbles:1");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(1200, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);
@@ -220,7 +220,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J30_ShowcaseCameraCutsFadeTheViewThroughTheirAnimationEvents()
+	public void ShowcaseCameraCutsFadeTheViewThroughTheirAnimationEvents()
 	{
 		BootWith("bubbles:1");
 		PushShowcase(eRobotCardName.kawaii);
@@ -236,7 +236,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J10_FacebookLoginOnTheShowcaseUnlocksDuhh()
+	public void FacebookLoginOnTheShowcaseUnlocksDuhh()
 	{
 		SettingsSdkTests.WithServer("http://127.0.0.1:9", () =>
 		{
@@ -268,7 +268,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J11_DraggingABuffIntoASlotSpendsItAndDraggingItOutRestoresIt()
+	public void DraggingABuffIntoASlotSpendsItAndDraggingItOutRestoresIt()
 	{
 		OpenEditBuffs("DAMAGE_BUFF:2;HEALTH_BUFF:1");
 		Assert.Equal("x2", MenuTests.Label("ScrollGrid/DAMAGE_BUFF/buff_count"));
@@ -297,7 +297,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J11_SlotCardsMoveAndSwapWithoutSpendingAndNextSpendsTheEquippedBuffs()
+	public void SlotCardsMoveAndSwapWithoutSpendingAndNextSpendsTheEquippedBuffs()
 	{
 		OpenEditBuffs("DAMAGE_BUFF:2;HEALTH_BUFF:1");
 		EngineHost.Drag("ScrollGrid/DAMAGE_BUFF", "SlotTree/slotBg_1");
@@ -323,7 +323,7 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void J11_ABuffNoneOwnedIsBoughtInTheSlotAndThugWaysIsRefused()
+	public void ABuffNoneOwnedIsBoughtInTheSlotAndThugWaysIsRefused()
 	{
 		OpenEditBuffs("");
 		PlayerGameData.Instance.m_Wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.PURCHASED);

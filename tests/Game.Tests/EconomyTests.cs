@@ -26,7 +26,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J13_ShopTabsShowPricesAndGoldBuysTheItem()
+	public void ShopTabsShowPricesAndGoldBuysTheItem()
 	{
 		Wallet wallet = Boot();
 		wallet.IncreaseCoinsByValue(1200, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
@@ -118,7 +118,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J14_EnergyShopListsPacksAndBuysEnergy()
+	public void EnergyShopListsPacksAndBuysEnergy()
 	{
 		Wallet wallet = Boot();
 		wallet.IncreaseCoinsByValue(100, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
@@ -150,7 +150,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J15_RechargeRefillsABatteryForOneEnergyUnit()
+	public void RechargeRefillsABatteryForOneEnergyUnit()
 	{
 		Wallet wallet = Boot();
 		GameProgressionController progression = GameProgressionController.Instance;
@@ -190,7 +190,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J15_RechargeScreenFromANewsFeedShowsTheTeamAndRecharges()
+	public void RechargeScreenFromANewsFeedShowsTheTeamAndRecharges()
 	{
 		const string Slot = "recharge_robot_screen/m_Center/SlotContainer/Slot1/";
 		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
@@ -218,7 +218,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J16_SmartSystemSuggestsARemedyAfterLostFightsInARow()
+	public void SmartSystemSuggestsARemedyAfterLostFightsInARow()
 	{
 		Boot();
 		SmartSystem.ClearInstance();
@@ -257,7 +257,7 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void J17_AdRewardRowsMatchWithWildcardsAndAreGranted()
+	public void AdRewardRowsMatchWithWildcardsAndAreGranted()
 	{
 		Wallet wallet = Boot();
 		AdmonetizationRewardSystem ads = AdmonetizationRewardSystem.Instance;

@@ -67,7 +67,7 @@ public class FightTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J26_SwipesPlayTheMovesOfTheRobotsTree()
+	public void SwipesPlayTheMovesOfTheRobotsTree()
 	{
 		StartFight();
 		float armour = OpponentArmour;
@@ -100,7 +100,7 @@ public class FightTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J27_QuickTimeEventAnsweredPlaysItsMoveAndMissedStopsIt()
+	public void QuickTimeEventAnsweredPlaysItsMoveAndMissedStopsIt()
 	{
 		StartFight();
 		float armour = OpponentArmour;
@@ -134,7 +134,7 @@ public class FightTests : System.IDisposable
 	/// damage at the robot's damage level, scaled by that bonus, is taken off the opponent.
 	/// </summary>
 	[Fact]
-	public void J27_SpecialMoveDealsItsSpecialPowersDamageScaledByItsQuickTimeEvent()
+	public void SpecialMoveDealsItsSpecialPowersDamageScaledByItsQuickTimeEvent()
 	{
 		StartFight();
 		GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[0].m_objSpecialPower.SpecialPowerInfoList[0].DamageLevel = 5;
@@ -168,7 +168,7 @@ public class FightTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J28_PauseResumesSavesSettingsAndQuitsToTheMenu()
+	public void PauseResumesSavesSettingsAndQuitsToTheMenu()
 	{
 		StartFight();
 		Globals.m_IsFirstFight = true;
@@ -230,7 +230,7 @@ public class FightTests : System.IDisposable
 	/// team in, and the fight is won when the last one is down.
 	/// </summary>
 	[Fact]
-	public void J26_OpponentsComeInTurnAndTheLastOneDownWinsTheFight()
+	public void OpponentsComeInTurnAndTheLastOneDownWinsTheFight()
 	{
 		StartFight(eRobotCardName.ghostface);
 		TagTeamController tagTeam = TagTeamController.GetInstance();
@@ -255,7 +255,7 @@ public class FightTests : System.IDisposable
 	/// The daily exhibition card's Fight loads the exhibition's arena with its two robots.
 	/// </summary>
 	[Fact]
-	public void J23_ExhibitionFightsTheExhibitionsRobots()
+	public void ExhibitionFightsTheExhibitionsRobots()
 	{
 		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
@@ -285,7 +285,7 @@ public class FightTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J29_WinPaysRecordsAndAdvancesTheFightThenNextGoesToTheMenu()
+	public void WinPaysRecordsAndAdvancesTheFightThenNextGoesToTheMenu()
 	{
 		StartFight();
 		SecureData.PlayerGameData data = SecureData.PlayerGameData.Instance;

@@ -45,7 +45,7 @@ public class FtueTests : IDisposable
 	}
 
 	[Fact]
-	public void J25_FreshStartTypesTheFirstStepAndItsFightButtonStartsTheTutorialFight()
+	public void FreshStartTypesTheFirstStepAndItsFightButtonStartsTheTutorialFight()
 	{
 		// A player who owns no robot starts the tutorial with a team and the gold for its
 		// purchases: a silver robot (2000) and a copy of a bronze one (1500).
@@ -107,7 +107,7 @@ public class FtueTests : IDisposable
 	}
 
 	[Fact]
-	public void J25_WonSecondFightLeadsToCheckpointFourWhoseBackButtonReachesCheckpointFive()
+	public void WonSecondFightLeadsToCheckpointFourWhoseBackButtonReachesCheckpointFive()
 	{
 		FreshStart();
 		// The edit team's back button has moved the tutorial to checkpoint 3, and its fight is won.
@@ -153,7 +153,7 @@ public class FtueTests : IDisposable
 	/// first task; the player's moves and the skip button move the tasks on.
 	/// </summary>
 	[Fact]
-	public void J25_FightStepsShowTheirTasksAndTheSkipButtonSkipsToTheNextTask()
+	public void FightStepsShowTheirTasksAndTheSkipButtonSkipsToTheNextTask()
 	{
 		FreshStart();
 		EngineHost.RunSeconds(3f);

@@ -69,7 +69,7 @@ public class LadderTests
 	}
 
 	[Fact]
-	public void J18_UnlockedTierOpensItsLaddersLockedTierSaysSoBackAsksToQuit()
+	public void UnlockedTierOpensItsLaddersLockedTierSaysSoBackAsksToQuit()
 	{
 		BootWithRobots(0);
 		EngineHost.Tap("landing_screen/m_Center/mode_1");
@@ -133,7 +133,7 @@ public class LadderTests
 	}
 
 	[Fact]
-	public void J19_PrefightShowsTheFightItsOpponentsAndTheTeamThatEditTeamChanges()
+	public void PrefightShowsTheFightItsOpponentsAndTheTeamThatEditTeamChanges()
 	{
 		BootWithRobots(0);
 		OpenPrefight("Tier1");
@@ -202,7 +202,7 @@ public class LadderTests
 	}
 
 	[Fact]
-	public void J19_FightLoadsTheArenaWithEnergyAndOpensRechargeWithout()
+	public void FightLoadsTheArenaWithEnergyAndOpensRechargeWithout()
 	{
 		BootWithRobots(0);
 		OpenPrefight("Tier1");

@@ -105,7 +105,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J01_BootShowsLandingScreenAndLoadingComesBackToTheAskedScreen()
+	public void BootShowsLandingScreenAndLoadingComesBackToTheAskedScreen()
 	{
 		Boot();
 		Assert.Equal(0, EngineHost.ExceptionCount);
@@ -128,7 +128,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J02_PushPopAndBackKey()
+	public void PushPopAndBackKey()
 	{
 		Boot();
 		EngineHost.Tap("landing_screen/m_Center/mode_1");
@@ -163,7 +163,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J03_PopUpShowsItsTextsAndReportsTheButton()
+	public void PopUpShowsItsTextsAndReportsTheButton()
 	{
 		Boot();
 		List<string> pressed = new List<string>();
@@ -222,7 +222,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J04_QueuedBannersPlayInOrder()
+	public void QueuedBannersPlayInOrder()
 	{
 		Boot();
 		DropDownNotificationConroller.Instance.Play("first", 0.5f, 1f);

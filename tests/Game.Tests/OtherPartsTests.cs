@@ -68,7 +68,7 @@ public class OtherPartsTests
 	}
 
 	[Fact]
-	public void J37_MenuDownloadsEssentialBundlesResumingAPartialFile()
+	public void MenuDownloadsEssentialBundlesResumingAPartialFile()
 	{
 		MenuTests.Boot();
 		string dir = Application.persistentDataPath;
@@ -103,7 +103,7 @@ public class OtherPartsTests
 	}
 
 	[Fact]
-	public void J37_BundleListFieldsFromThePackagedListOrTheSavedCopy()
+	public void BundleListFieldsFromThePackagedListOrTheSavedCopy()
 	{
 		MenuTests.Boot();
 		List<AssetsBundleInfo> list = new List<AssetsBundleInfo>();
@@ -127,7 +127,7 @@ public class OtherPartsTests
 	}
 
 	[Fact]
-	public void J40_DebugMenuButtonsSetTheFightOptionsAndPlayLoadsTheLevel()
+	public void DebugMenuButtonsSetTheFightOptionsAndPlayLoadsTheLevel()
 	{
 		MenuTests.Boot();
 		Assert.NotNull(EngineHost.FindPath("DebugTools/NavigationController"));
@@ -153,7 +153,7 @@ public class OtherPartsTests
 	}
 
 	[Fact]
-	public void J39_MoreGamesCarouselFromTheServerList()
+	public void MoreGamesCarouselFromTheServerList()
 	{
 		const string games = "[{\"m_BannerImageName\":\"arena_banner\",\"m_GooglePlayStoreLink\":\"https://store/arena\",\"m_DownloadBtnTxt\":\"GET ARENA\"},"
 			+ "{\"m_BannerImageName\":\"racer_banner\",\"m_GooglePlayStoreLink\":\"https://store/racer\",\"m_DownloadBtnTxt\":\"GET RACER\"}]";
@@ -202,7 +202,7 @@ public class OtherPartsTests
 	}
 
 	[Fact]
-	public void J38_MeshMergerJoinsTheChildMeshesIntoOneSkinnedMesh()
+	public void MeshMergerJoinsTheChildMeshesIntoOneSkinnedMesh()
 	{
 		EngineHost.Reset();
 		Material material = new Material();

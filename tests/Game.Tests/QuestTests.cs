@@ -27,7 +27,7 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
-	public void J21_QuestPanelListsTierQuestsSkipsWithGoldAndClaimPays()
+	public void QuestPanelListsTierQuestsSkipsWithGoldAndClaimPays()
 	{
 		MenuTests.Boot();
 		Wallet.IncreaseCoinsByValue(30, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
@@ -155,7 +155,7 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
-	public void J22_AchievementScreenShowsProgressAndClaimPays()
+	public void AchievementScreenShowsProgressAndClaimPays()
 	{
 		MenuTests.Boot();
 		StatsData.Instance.AchievementWithLevelID(ACHIEVEMENTS.Neural_Linking, 1, null, LEVEL.LEVEL_2);
@@ -243,7 +243,7 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
-	public void J23_ExhibitionGoesFromOfferToClaimToPreponeAndFight()
+	public void ExhibitionGoesFromOfferToClaimToPreponeAndFight()
 	{
 		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
@@ -340,7 +340,7 @@ public class QuestTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_NewsFeedScreenShowsServedFeedsAndEachCallToActionActs()
+	public void NewsFeedScreenShowsServedFeedsAndEachCallToActionActs()
 	{
 		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{

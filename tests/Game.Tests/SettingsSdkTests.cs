@@ -100,7 +100,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J05_SettingsTabsLanguageFacebookRewardAndSavedValues()
+	public void SettingsTabsLanguageFacebookRewardAndSavedValues()
 	{
 		MenuTests.Boot();
 		SecureData.PlayerGameData.Instance.m_SettingData.DoneFB_Login = false;
@@ -179,7 +179,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J33_GameVariablesAndFilesFromTheServerAndSavedForOffline()
+	public void GameVariablesAndFilesFromTheServerAndSavedForOffline()
 	{
 		using (ReplyServer server = new ReplyServer())
 		{
@@ -232,7 +232,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J31_PluginSetupPerProjectBlanksDisabledPlugins()
+	public void PluginSetupPerProjectBlanksDisabledPlugins()
 	{
 		PluginsManager urf = new PluginsManager();
 		ProjectManager.InitilizePlugins(urf, ProjectNames.TagTeam3_URF);
@@ -286,7 +286,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J32_AnalyticsEventGoesThroughTheTransportWithNetworkState()
+	public void AnalyticsEventGoesThroughTheTransportWithNetworkState()
 	{
 		MenuTests.Boot();
 		EngineHost.Tap("landing_screen/m_Center/mode_setting");
@@ -316,7 +316,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J34_RedeemCodeAgainstTheServerErrorsAndOffline()
+	public void RedeemCodeAgainstTheServerErrorsAndOffline()
 	{
 		MenuTests.Boot();
 		ReedemRewardData offline = Redeem("OFFLINE1");
@@ -374,7 +374,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J35_PricingReplyParsedPricesReorderedPurchaseJson()
+	public void PricingReplyParsedPricesReorderedPurchaseJson()
 	{
 		Dictionary<string, object> reply = new Dictionary<string, object>
 		{
@@ -410,7 +410,7 @@ public class SettingsSdkTests
 	}
 
 	[Fact]
-	public void J36_SdkOnThisMachineUserInfoAndFacebookFriends()
+	public void SdkOnThisMachineUserInfoAndFacebookFriends()
 	{
 		MenuTests.Boot();
 		Assert.NotNull(GameObject.Find("ZalreLiaCPPManager"));
