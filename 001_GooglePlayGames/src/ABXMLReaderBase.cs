@@ -51,14 +51,14 @@ public class ABXMLReaderBase
         if (a_resourceType == eParserType.RESOURCE)
         {
 
-            TextAsset BundasetText = AssetBundles.LoadResource(a_path, null, typeof(TextAsset)) as TextAsset;
+            TextAsset bundleListText = AssetBundles.LoadResource(a_path, null, typeof(TextAsset)) as TextAsset;
 
             m_Xml = new XmlDocument();
             m_Xml.XmlResolver = null;
-            m_Xml.Load(new MemoryStream(BundasetText.bytes));
+            m_Xml.Load(new MemoryStream(bundleListText.bytes));
             
             // The text is already parsed into m_Xml, so the asset can be released at once.
-            Resources.UnloadAsset(BundasetText);
+            Resources.UnloadAsset(bundleListText);
             Resources.UnloadUnusedAssets();
         }
     }
