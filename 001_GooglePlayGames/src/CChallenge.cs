@@ -381,12 +381,12 @@ public class CChallenge
 		// Starts at 1, so the first line of the fight file is never read as a fight. Reading stops
 		// at the first line whose first field is empty, and later lines are ignored.
 		for (int i = 1; i < data.Length; i++) {
-			string[] temp = Globals.Split(data[i],  '\n', true);
-			string[] temp1 = Globals.Split(temp[0], ',', true);
-			if(temp1[0] == string.Empty){
+			string[] lineParts = Globals.Split(data[i],  '\n', true);
+			string[] fightFields = Globals.Split(lineParts[0], ',', true);
+			if(fightFields[0] == string.Empty){
 				break;
 			}
-			CFight fight = new CFight (temp1);
+			CFight fight = new CFight (fightFields);
 			m_fights.Add (fight);
 		}
 	}
