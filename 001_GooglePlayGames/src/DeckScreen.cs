@@ -685,7 +685,7 @@ public class DeckScreen : BaseScreen, IScreen
 	{
 		// Colliders are 5 units wider than a cell so that neighbouring cards leave no gap that
 		// misses a tap.
-		int num = 5;
+		int colliderMargin = 5;
 		int count = Mcount;
 		List<ePassiveSkills> synergyPack = SecureData.PlayerGameData.Instance.OwnedSynergyList;
 
@@ -705,7 +705,7 @@ public class DeckScreen : BaseScreen, IScreen
 				// below.
 				mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 				Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-				updatedBC.x = grd.cellWidth + num;
+				updatedBC.x = grd.cellWidth + colliderMargin;
 				updatedBC.y = grd.cellHeight;
 				mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
 				button2 = mInstanceObj.GetComponent<UIButton>();
@@ -723,7 +723,7 @@ public class DeckScreen : BaseScreen, IScreen
 				mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 
 				Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-				updatedBC.x = grd.cellWidth + num;
+				updatedBC.x = grd.cellWidth + colliderMargin;
 				updatedBC.y = grd.cellHeight;
 				mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
 
@@ -767,7 +767,7 @@ public class DeckScreen : BaseScreen, IScreen
 						mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 
 						Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-						updatedBC.x = grd.cellWidth + num;
+						updatedBC.x = grd.cellWidth + colliderMargin;
 						updatedBC.y = grd.cellHeight;
 
 						mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
@@ -789,7 +789,7 @@ public class DeckScreen : BaseScreen, IScreen
 						mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 
 						Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-						updatedBC.x = grd.cellWidth + num;
+						updatedBC.x = grd.cellWidth + colliderMargin;
 						updatedBC.y = grd.cellHeight;
 
 						mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
@@ -813,7 +813,7 @@ public class DeckScreen : BaseScreen, IScreen
 				mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 	
 				Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-				updatedBC.x = grd.cellWidth + num;
+				updatedBC.x = grd.cellWidth + colliderMargin;
 				updatedBC.y = grd.cellHeight;
 				mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
 
@@ -841,7 +841,7 @@ public class DeckScreen : BaseScreen, IScreen
 					mInstanceObj.GetComponent<UIWidget>().autoResizeBoxCollider = false;
 
 					Vector3 updatedBC = mInstanceObj.GetComponent<BoxCollider>().size;
-					updatedBC.x = grd.cellWidth + num;
+					updatedBC.x = grd.cellWidth + colliderMargin;
 					updatedBC.y = grd.cellHeight;
 
 					mInstanceObj.GetComponent<BoxCollider>().size = updatedBC;
