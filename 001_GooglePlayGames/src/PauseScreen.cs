@@ -396,7 +396,7 @@ public class PauseScreen : BaseScreen, IScreen
         string[] strHelpTextConten = strHelpText.Split('~');
         // Running y offset that moves downward. Example: an image 120 high at 0 moves it to -120,
         // and a 40-high label then moves it to -160.
-        int sumboy = 0;
+        int offsetY = 0;
         Vector3 transPos = new Vector3();
         for (int i = 0; i < strHelpTextConten.Length; ++i)
         {
@@ -405,16 +405,16 @@ public class PauseScreen : BaseScreen, IScreen
             {
                 case "imagesinfo":
                     _go = NGUITools.AddChild(rootHelp, itemPrefSprite);
-                    transPos.y = sumboy;
+                    transPos.y = offsetY;
 
                     _go.transform.localPosition = transPos;
 
                     _go.GetComponentInChildren<UISprite>().spriteName = "" + arrInfo[1].Trim();
                     UISprite sprt = _go.GetComponentInChildren<UISprite>();
                     sprt.MakePixelPerfect();
-                    _go.name = sumboy.ToString();
+                    _go.name = offsetY.ToString();
                    
-                    sumboy = sumboy - sprt.height;
+                    offsetY = offsetY - sprt.height;
                     break;
 
                 case "textinfo":
@@ -422,7 +422,7 @@ public class PauseScreen : BaseScreen, IScreen
                     string text = (arrInfo[1].Trim()).Replace(';', '\n');
 
                     _go = NGUITools.AddChild(rootHelp, itemPrefText);
-                    transPos.y = (sumboy);
+                    transPos.y = (offsetY);
 
                     _go.transform.localPosition = transPos;
 
@@ -434,8 +434,8 @@ public class PauseScreen : BaseScreen, IScreen
                     lbl.gameObject.GetComponent<BoxCollider>().center = new Vector3(0, -(lbl.height >> 1), 0);
 
 
-                    sumboy = sumboy - lbl.height;
-                    _go.name = sumboy.ToString();
+                    offsetY = offsetY - lbl.height;
+                    _go.name = offsetY.ToString();
                     break;
             }
         }
