@@ -171,17 +171,17 @@ public class UpgradeCardScreen : BaseScreen, IScreen
                 List<StructSupportCard> lstCards = SupportCardInfo.Instance.GetSupportCardListForRobot(robotCardName);
                 if (lstCards != null && lstCards.Count > 0)
                 {
-                    int num = 0;
+                    int ownedSupportCardCount = 0;
                     for (int i = 0; i < lstCards.Count; i++)
                     {
                         if (SecureData.PlayerGameData.Instance.GetSupportCardQuantity(lstCards[i].SupportCardId) > 0)
                         {
-                            num ++;
+                            ownedSupportCardCount ++;
                         }
                     }
                     // The text shows how many of this robot's support cards are owned, out of a
                     // fixed 3.
-                    support_cards_text.text = ScriptLocalization.Get("active_powercard_text").ToUpper() + " [ffc441]" + num + "/3[-]";
+                    support_cards_text.text = ScriptLocalization.Get("active_powercard_text").ToUpper() + " [ffc441]" + ownedSupportCardCount + "/3[-]";
                 }
             }
         }
@@ -730,17 +730,17 @@ public class UpgradeCardScreen : BaseScreen, IScreen
 
                 if (lstCards != null && lstCards.Count > 0)
                 {
-                    int num = 0;
+                    int ownedSupportCardCount = 0;
                     for (int i = 0; i < lstCards.Count; i++)
                     {
                         GameObject supportCard = Globals.InstantiateSuportCardIcon(lstCards[i].SupportCardId, support_cards_holder.transform, eCardType.UPGRADE).gameObject;
                         UIEventListener.Get(supportCard).onClick += SupportCardSelect;
                         if (SecureData.PlayerGameData.Instance.GetSupportCardQuantity(lstCards[i].SupportCardId) > 0)
                         {
-                            num ++;
+                            ownedSupportCardCount ++;
                         }
                     }
-                    support_cards_text.text = ScriptLocalization.Get("active_powercard_text").ToUpper() + " [ffc441]" + num + "/3[-]";
+                    support_cards_text.text = ScriptLocalization.Get("active_powercard_text").ToUpper() + " [ffc441]" + ownedSupportCardCount + "/3[-]";
                 }
                 Invoke("Reposition", 0);
             }
