@@ -192,15 +192,15 @@ public class RobotCardHandler : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0f;
-		float num2 = 0f;
+		float power = 0f;
+		float armor = 0f;
 		if (type == eCardType.Collection || type == eCardType.DECK)
 		{
 			PlayerRobotCardInfo ownedRobotCardInfo = GameProgressionController.Instance.GetOwnedRobotCardInfo(m_RobotName);
 			if (ownedRobotCardInfo != null)
 			{
-				num = ownedRobotCardInfo.CurrentAPS.Power;
-				num2 = ownedRobotCardInfo.CurrentAPS.Armor;
+				power = ownedRobotCardInfo.CurrentAPS.Power;
+				armor = ownedRobotCardInfo.CurrentAPS.Armor;
 			}
 		}
 		else if (type == eCardType.Opponent)
@@ -216,8 +216,8 @@ public class RobotCardHandler : MonoBehaviour
 			}
 			if (opponentCardInfo != null)
 			{
-				num = opponentCardInfo.BaseAPS.Power;
-				num2 = opponentCardInfo.BaseAPS.Armor;
+				power = opponentCardInfo.BaseAPS.Power;
+				armor = opponentCardInfo.BaseAPS.Armor;
 			}
 		}
 		if (skill_id != ePassiveSkills.None)
@@ -234,12 +234,12 @@ public class RobotCardHandler : MonoBehaviour
 			{
 			// percentage is a fraction added on top: 100 power with 0.2 shows 120.
 			case PassiveSkills.Attribute.Player_Team_Damage:
-				num += num * skillInfo.percentage;
-				SetDamage(num);
+				power += power * skillInfo.percentage;
+				SetDamage(power);
 				break;
 			case PassiveSkills.Attribute.Player_Team_Health:
-				num2 += num2 * skillInfo.percentage;
-				SetHealth(num2);
+				armor += armor * skillInfo.percentage;
+				SetHealth(armor);
 				break;
 			// Opponent-team skills change the cards in opponentRobots, not this card. The side
 			// whose values are read is the opposite of this card's type: owned cards boost
@@ -324,8 +324,8 @@ public class RobotCardHandler : MonoBehaviour
 		}
 		else if (type == eCardType.Collection || type == eCardType.DECK || type == eCardType.Opponent)
 		{
-			SetDamage(num);
-			SetHealth(num2);
+			SetDamage(power);
+			SetHealth(armor);
 		}
 	}
 
@@ -551,9 +551,9 @@ public class RobotCardHandler : MonoBehaviour
 				{
 					// The discount text must hold a plain integer; Convert.ToInt32 throws on
 					// anything else. The price is rounded down as above: 99 at 10% gives 89.
-					int num = Convert.ToInt32(itemDataFromItemName.m_strDiscountText.Trim());
-					price_value.GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.gold_color + itemDataFromItemName.m_PriceInCoins * (100 - num) / 100 + "[-]";
-					batch_value.GetComponent<UILabel>().text = num + "%\nOFF";
+					int discountPercent = Convert.ToInt32(itemDataFromItemName.m_strDiscountText.Trim());
+					price_value.GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.gold_color + itemDataFromItemName.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
+					batch_value.GetComponent<UILabel>().text = discountPercent + "%\nOFF";
 					off_price_bg.gameObject.SetActive(value: false);
 				}
 				else
@@ -761,7 +761,7 @@ public class RobotCardHandler : MonoBehaviour
 		RobotBattery.EnergyChanged -= EnergyChanged;
 		m_RobotName = robotInfo.robotName;
 		card_title.GetComponent<Localize>().mTerm = m_RobotName + "_name";
-		bool flag = SecureData.PlayerGameData.Instance.GetRobotCardQuantity(robotInfo.robotName) > 0;
+		bool isOwned = SecureData.PlayerGameData.Instance.GetRobotCardQuantity(robotInfo.robotName) > 0;
 		if (robotCardObj != null)
 		{
 			cardImg.spriteName = m_RobotName.ToString();
@@ -782,7 +782,7 @@ public class RobotCardHandler : MonoBehaviour
 			promotion_value.parent.gameObject.SetActive(value: false);
 			m_EnergyBar.transform.gameObject.SetActive(value: false);
 			level.gameObject.SetActive(value: false);
-			if (itemDataFromItemName.m_bIsNew && !flag)
+			if (itemDataFromItemName.m_bIsNew && !isOwned)
 			{
 				new_tag_bg.gameObject.SetActive(value: true);
 				new_tag_text.GetComponent<UILabel>().text = ScriptLocalization.Get("new_text");
@@ -791,7 +791,7 @@ public class RobotCardHandler : MonoBehaviour
 			{
 				new_tag_bg.gameObject.SetActive(value: false);
 			}
-			if (flag)
+			if (isOwned)
 			{
 				off_price_value.GetComponent<UILabel>().text = ScriptLocalization.Get("owned_text");
 				iap_price_value.gameObject.SetActive(value: false);
@@ -837,9 +837,9 @@ public class RobotCardHandler : MonoBehaviour
 				iap_price_value.gameObject.SetActive(value: false);
 				if (itemDataFromItemName.m_bIsOnDiscount)
 				{
-					int num = Convert.ToInt32(itemDataFromItemName.m_strDiscountText.Trim());
-					price_value.GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.black_color + itemDataFromItemName.m_PriceInCoins * (100 - num) / 100 + "[-]";
-					batch_value.GetComponent<UILabel>().text = num + "%\nOFF";
+					int discountPercent = Convert.ToInt32(itemDataFromItemName.m_strDiscountText.Trim());
+					price_value.GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.black_color + itemDataFromItemName.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
+					batch_value.GetComponent<UILabel>().text = discountPercent + "%\nOFF";
 					off_price_bg.gameObject.SetActive(value: false);
 				}
 				else
@@ -897,21 +897,21 @@ public class RobotCardHandler : MonoBehaviour
 		m_EnergyBarAnim.gameObject.SetActive(value: true);
 		m_EnergyBarAnim.value = 1f;
 		Utility.FindTransform(m_EnergyBarAnim.transform, "filled_bar").GetComponent<UISprite>().width = 11 * EnergyCost;
-		float num = -50f + (float)(EnergyCost - 1) * 5.5f;
-		num += (m_EnergyBar.value * 10f - (float)EnergyCost) * 11f;
+		float highlightX = -50f + (float)(EnergyCost - 1) * 5.5f;
+		highlightX += (m_EnergyBar.value * 10f - (float)EnergyCost) * 11f;
 		Vector3 localPosition = m_EnergyBarAnim.transform.localPosition;
-		localPosition.x = num;
+		localPosition.x = highlightX;
 		m_EnergyBarAnim.transform.localPosition = localPosition;
 		// Both tweens are reset before playing, so repeated calls restart the pulse instead of
 		// continuing it.
-		TweenScale component = m_EnergyBarAnim.gameObject.GetComponent<TweenScale>();
-		component.enabled = true;
-		component.ResetToBeginning();
-		component.PlayForward();
-		TweenAlpha component2 = m_EnergyBarAnim.gameObject.GetComponent<TweenAlpha>();
-		component2.enabled = true;
-		component2.ResetToBeginning();
-		component2.PlayForward();
+		TweenScale scaleTween = m_EnergyBarAnim.gameObject.GetComponent<TweenScale>();
+		scaleTween.enabled = true;
+		scaleTween.ResetToBeginning();
+		scaleTween.PlayForward();
+		TweenAlpha alphaTween = m_EnergyBarAnim.gameObject.GetComponent<TweenAlpha>();
+		alphaTween.enabled = true;
+		alphaTween.ResetToBeginning();
+		alphaTween.PlayForward();
 	}
 
 	public void setCardColor(Color newClr)
