@@ -207,23 +207,23 @@ public class PopUpController : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject gameObject = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/PopUp/Popup_1", typeof(GameObject)));
-				gameObject.name = "PopUp_1";
+				GameObject popupObject = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/PopUp/Popup_1", typeof(GameObject)));
+				popupObject.name = "PopUp_1";
 				if (UIRoot.list != null)
 				{
-					foreach (UIRoot item in UIRoot.list)
+					foreach (UIRoot uiRoot in UIRoot.list)
 					{
-						if (item.gameObject.name.Contains("2D"))
+						if (uiRoot.gameObject.name.Contains("2D"))
 						{
-							gameObject.transform.parent = item.transform;
+							popupObject.transform.parent = uiRoot.transform;
 							break;
 						}
 					}
 				}
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				gameObject.transform.rotation = Quaternion.identity;
-				instance = (PopUpController)gameObject.AddComponent(typeof(PopUpController));
+				popupObject.transform.localPosition = Vector3.zero;
+				popupObject.transform.localScale = new Vector3(1f, 1f, 1f);
+				popupObject.transform.rotation = Quaternion.identity;
+				instance = (PopUpController)popupObject.AddComponent(typeof(PopUpController));
 			}
 			return instance;
 		}
@@ -271,12 +271,12 @@ public class PopUpController : MonoBehaviour
 		m_MainPopUpBg = base.transform.Find("Center/popupbg");
 		m_BigPopUpBg = base.transform.Find("Center/bigPopupbg");
 		m_CardHolder = base.transform.Find("Center/CardHolder");
-		Transform transform = base.transform.Find("Center/Buttons");
-		m_LeftBtn = transform.Find("Left_Btn");
-		m_CenterBtn = transform.Find("Center_Btn");
-		m_RightBtn = transform.Find("Right_Btn");
-		m_CloseBtn = transform.Find("Close_Btn");
-		m_Free_Btn = transform.Find("Free_Btn");
+		Transform buttons = base.transform.Find("Center/Buttons");
+		m_LeftBtn = buttons.Find("Left_Btn");
+		m_CenterBtn = buttons.Find("Center_Btn");
+		m_RightBtn = buttons.Find("Right_Btn");
+		m_CloseBtn = buttons.Find("Close_Btn");
+		m_Free_Btn = buttons.Find("Free_Btn");
 		m_LeftBtn_Label = m_LeftBtn.GetComponentInChildren<UILabel>();
 		m_CenterBtn_Label = m_CenterBtn.GetComponentInChildren<UILabel>();
 		m_RightBtn_Label = m_RightBtn.GetComponentInChildren<UILabel>();
@@ -312,16 +312,16 @@ public class PopUpController : MonoBehaviour
 		// Four panel-depth steps above the popup's own panel, so the tag draws over the purchase
 		// view.
 		one_time_tag.GetComponent<UIPanel>().depth = GetComponent<UIPanel>().depth + 4;
-		Transform trans = Utility.FindTransform(base.transform, "grid_param_value");
-		Transform trans2 = Utility.FindTransform(base.transform, "grid_upgrade_value");
+		Transform paramValueGrid = Utility.FindTransform(base.transform, "grid_param_value");
+		Transform upgradeValueGrid = Utility.FindTransform(base.transform, "grid_upgrade_value");
 		// The same child names exist under both grids. Each search is scoped to its grid to get
 		// the current or the upgraded label.
-		rank = Utility.FindTransform(trans, "0_rank_value").GetComponent<UILabel>();
-		damage = Utility.FindTransform(trans, "1_damage_value").GetComponent<UILabel>();
-		health = Utility.FindTransform(trans, "2_health_value").GetComponent<UILabel>();
-		upgradeRank = Utility.FindTransform(trans2, "0_rank_value").GetComponent<UILabel>();
-		upgradeDamage = Utility.FindTransform(trans2, "1_damage_value").GetComponent<UILabel>();
-		upgradeHealth = Utility.FindTransform(trans2, "2_health_value").GetComponent<UILabel>();
+		rank = Utility.FindTransform(paramValueGrid, "0_rank_value").GetComponent<UILabel>();
+		damage = Utility.FindTransform(paramValueGrid, "1_damage_value").GetComponent<UILabel>();
+		health = Utility.FindTransform(paramValueGrid, "2_health_value").GetComponent<UILabel>();
+		upgradeRank = Utility.FindTransform(upgradeValueGrid, "0_rank_value").GetComponent<UILabel>();
+		upgradeDamage = Utility.FindTransform(upgradeValueGrid, "1_damage_value").GetComponent<UILabel>();
+		upgradeHealth = Utility.FindTransform(upgradeValueGrid, "2_health_value").GetComponent<UILabel>();
 		rankUpMsg = Utility.FindTransform(m_RankUp, "msg").GetComponent<UILabel>();
 		popMsg1 = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
 		// Anchors against the first UIRoot in the list, so the list must not be empty when Start
@@ -330,10 +330,10 @@ public class PopUpController : MonoBehaviour
 		trans_bg = base.transform.Find("transparentBg");
 		// The tween calls back by method name, so renaming OnFinishedCalled breaks this hook
 		// without any compile error.
-		EventDelegate item = new EventDelegate(this, "OnFinishedCalled");
+		EventDelegate finishedCallback = new EventDelegate(this, "OnFinishedCalled");
 		m_TweenScaleAnim = m_CenterAnchor.transform.GetComponent<TweenScale>();
 		m_TweenScaleAnim.ResetToBeginning();
-		m_TweenScaleAnim.onFinished.Add(item);
+		m_TweenScaleAnim.onFinished.Add(finishedCallback);
 		trans_bg.gameObject.SetActive(false);
 		HideAll();
 	}
@@ -404,9 +404,9 @@ public class PopUpController : MonoBehaviour
 		m_IsPopUpNonOveridable = false;
 		buttonsCnt = 0;
 		popup_tag = null;
-		foreach (Transform item in base.transform)
+		foreach (Transform child in base.transform)
 		{
-			item.gameObject.SetActive(false);
+			child.gameObject.SetActive(false);
 		}
 	}
 
@@ -457,9 +457,9 @@ public class PopUpController : MonoBehaviour
 		m_MainPopUpBg.gameObject.SetActive(true);
 		m_MsgPopUp.gameObject.SetActive(true);
 		m_CloseBtn.gameObject.SetActive(enableCloseBtn);
-		UILabel component = Utility.FindTransform(m_MsgPopUp, "Pop1TopMsg").GetComponent<UILabel>();
-		component.gameObject.SetActive(true);
-		component.text = msg;
+		UILabel pop1TopMsgLabel = Utility.FindTransform(m_MsgPopUp, "Pop1TopMsg").GetComponent<UILabel>();
+		pop1TopMsgLabel.gameObject.SetActive(true);
+		pop1TopMsgLabel.text = msg;
 		if (titlemsg == null)
 		{
 			m_TitleBarMsg.gameObject.SetActive(false);
@@ -487,23 +487,23 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel pop2Msg1Label = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg1").GetComponent<UILabel>();
+		pop2Msg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			pop2Msg1Label.text = msg1;
 		}
-		UILabel component2 = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel pop2Msg2Label = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg2").GetComponent<UILabel>();
+		pop2Msg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			pop2Msg2Label.text = msg2;
 		}
-		UILabel component3 = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg3").GetComponent<UILabel>();
-		component3.gameObject.SetActive(msg3 != null);
+		UILabel pop2Msg3Label = Utility.FindTransform(m_ImgMsgPopUp, "pop2Msg3").GetComponent<UILabel>();
+		pop2Msg3Label.gameObject.SetActive(msg3 != null);
 		if (msg3 != null)
 		{
-			component3.text = msg3;
+			pop2Msg3Label.text = msg3;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		// imageTrans is reparented into the card holder and destroyed by the next HideAll, so the
@@ -566,17 +566,17 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel popMsg1Label = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			popMsg1Label.text = msg1;
 		}
-		UILabel component2 = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg2Label = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
@@ -584,13 +584,13 @@ public class PopUpController : MonoBehaviour
 		imageTrans.localScale = new Vector3(1.22f, 1.22f, 1f);
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		Transform trans = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
-		UILabel component3 = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component4 = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component5 = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans2 = Utility.FindTransform(m_PurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_PurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		// Exactly one purchase type selects that currency. Any other count becomes -1, which
 		// matches none of the branches above the last. That last branch shows both gold and digi
@@ -598,87 +598,87 @@ public class PopUpController : MonoBehaviour
 		ePurchaseType purchaseType = ((btnPurchaseType.Length != 1) ? ((ePurchaseType)(-1)) : ((ePurchaseType)btnPurchaseType[0]));
 		if (purchaseType == ePurchaseType.INAPP)
 		{
-			trans.gameObject.SetActive(false);
-			component3.gameObject.SetActive(false);
-			component4.gameObject.SetActive(false);
-			trans2.gameObject.SetActive(false);
-			component5.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
-			component7.gameObject.SetActive(true);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(false);
+			coin1ValueLabel.gameObject.SetActive(false);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(true);
 			// The real-money price text is looked up by product ID in m_InappProductList.
-			component7.text = SecureData.ShopData.Instance.m_InappProductList[itemData.m_ProductID];
+			iapValueLabel.text = SecureData.ShopData.Instance.m_InappProductList[itemData.m_ProductID];
 		}
 		else if (purchaseType == ePurchaseType.COINS)
 		{
-			component7.gameObject.SetActive(false);
-			trans.gameObject.SetActive(msg2 != null);
-			component3.gameObject.SetActive(itemData.m_bIsOnDiscount);
-			component4.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(false);
-			component5.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(msg2 != null);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (itemData.m_bIsOnDiscount)
 			{
 				// m_strDiscountText holds an integer percent, and Convert.ToInt32 throws on
 				// anything else. The price is cut with integer division: 250 coins at "15" shows
 				// 250 * 85 / 100 = 212.
-				int num = Convert.ToInt32(itemData.m_strDiscountText.Trim());
-				component3.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - num) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(itemData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
 			}
-			trans.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
 		}
 		else if (purchaseType == ePurchaseType.DIGI_POINTS)
 		{
-			component7.gameObject.SetActive(false);
-			trans.gameObject.SetActive(false);
-			component3.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
-			component4.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(false);
-			component5.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (itemData.m_DiscountInGrindCoins > 0)
 			{
-				component3.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin1DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
 				// m_DiscountInGrindCoins is also a percent: 90 at 10 shows 81.
-				component4.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component4.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		else
 		{
-			trans.gameObject.SetActive(false);
-			component3.gameObject.SetActive(itemData.m_bIsOnDiscount);
-			component4.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(true);
-			component7.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(true);
+			iapValueLabel.gameObject.SetActive(false);
 			if (itemData.m_bIsOnDiscount)
 			{
-				int num2 = Convert.ToInt32(itemData.m_strDiscountText.Trim());
-				component3.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - num2) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(itemData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
 			}
-			component5.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
-			component6.gameObject.SetActive(true);
+			coin2DiscountLabel.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
+			coin2ValueLabel.gameObject.SetActive(true);
 			if (itemData.m_DiscountInGrindCoins > 0)
 			{
-				component5.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
-				component6.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin2DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component6.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		OnButtonPressedDelegate = buttonPressedDelegate;
@@ -698,17 +698,17 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel popMsg1Label = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			popMsg1Label.text = msg1;
 		}
-		UILabel component2 = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg2Label = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
@@ -716,13 +716,13 @@ public class PopUpController : MonoBehaviour
 		imageTrans.localScale = new Vector3(1.22f, 1.22f, 1f);
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		Transform trans = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
-		UILabel component3 = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component4 = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component5 = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans2 = Utility.FindTransform(m_PurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_PurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		// A null or empty priceStruct touches no price label, so they keep the state the previous
 		// purchase popup left.
@@ -734,53 +734,53 @@ public class PopUpController : MonoBehaviour
 				// entry 0 is real-money.
 				if (priceStruct[0].picedIn == ePurchaseType.INAPP)
 				{
-					component3.gameObject.SetActive(false);
-					component4.gameObject.SetActive(false);
-					trans2.gameObject.SetActive(false);
-					component5.gameObject.SetActive(false);
-					component6.gameObject.SetActive(false);
-					component7.gameObject.SetActive(true);
-					component7.text = priceStruct[0].originalPrice;
+					coin1DiscountLabel.gameObject.SetActive(false);
+					coin1ValueLabel.gameObject.SetActive(false);
+					orText.gameObject.SetActive(false);
+					coin2DiscountLabel.gameObject.SetActive(false);
+					coin2ValueLabel.gameObject.SetActive(false);
+					iapValueLabel.gameObject.SetActive(true);
+					iapValueLabel.text = priceStruct[0].originalPrice;
 				}
 				else
 				{
-					component7.gameObject.SetActive(false);
+					iapValueLabel.gameObject.SetActive(false);
 					// A null discountPrice means no offer, and only originalPrice is shown. When
 					// discounted, the original goes to the *_discount label and the cut price to
 					// *_value.
-					component3.gameObject.SetActive(priceStruct[0].discountPrice != null);
-					component4.gameObject.SetActive(true);
+					coin1DiscountLabel.gameObject.SetActive(priceStruct[0].discountPrice != null);
+					coin1ValueLabel.gameObject.SetActive(true);
 					if (priceStruct[0].discountPrice != null)
 					{
-						component3.text = priceStruct[0].originalPrice;
-						component4.text = priceStruct[0].discountPrice;
+						coin1DiscountLabel.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].discountPrice;
 					}
 					else
 					{
-						component4.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].originalPrice;
 					}
 				}
 			}
 			if (priceStruct.Length > 1 && priceStruct[1] != null)
 			{
-				trans2.gameObject.SetActive(true);
-				component5.gameObject.SetActive(priceStruct[1].discountPrice != null);
-				component6.gameObject.SetActive(true);
+				orText.gameObject.SetActive(true);
+				coin2DiscountLabel.gameObject.SetActive(priceStruct[1].discountPrice != null);
+				coin2ValueLabel.gameObject.SetActive(true);
 				if (priceStruct[1].discountPrice != null)
 				{
-					component5.text = priceStruct[1].originalPrice;
-					component6.text = priceStruct[1].discountPrice;
+					coin2DiscountLabel.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].discountPrice;
 				}
 				else
 				{
-					component6.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].originalPrice;
 				}
 			}
 			else
 			{
-				trans2.gameObject.SetActive(false);
-				component5.gameObject.SetActive(false);
-				component6.gameObject.SetActive(false);
+				orText.gameObject.SetActive(false);
+				coin2DiscountLabel.gameObject.SetActive(false);
+				coin2ValueLabel.gameObject.SetActive(false);
 			}
 		}
 		OnButtonPressedDelegate = buttonPressedDelegate;
@@ -800,17 +800,17 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel popMsg1Label = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			popMsg1Label.text = msg1;
 		}
-		UILabel component2 = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg2Label = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
@@ -819,13 +819,13 @@ public class PopUpController : MonoBehaviour
 		imageTrans.localScale = new Vector3(1f, 1f, 1f);
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		Transform trans = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
-		UILabel component3 = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component4 = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component5 = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans2 = Utility.FindTransform(m_PurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_PurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		if (priceStruct != null && priceStruct.Length > 0)
 		{
@@ -833,50 +833,50 @@ public class PopUpController : MonoBehaviour
 			{
 				if (priceStruct[0].picedIn == ePurchaseType.INAPP)
 				{
-					component3.gameObject.SetActive(false);
-					component4.gameObject.SetActive(false);
-					trans2.gameObject.SetActive(false);
-					component5.gameObject.SetActive(false);
-					component6.gameObject.SetActive(false);
-					component7.gameObject.SetActive(true);
-					component7.text = priceStruct[0].originalPrice;
+					coin1DiscountLabel.gameObject.SetActive(false);
+					coin1ValueLabel.gameObject.SetActive(false);
+					orText.gameObject.SetActive(false);
+					coin2DiscountLabel.gameObject.SetActive(false);
+					coin2ValueLabel.gameObject.SetActive(false);
+					iapValueLabel.gameObject.SetActive(true);
+					iapValueLabel.text = priceStruct[0].originalPrice;
 				}
 				else
 				{
-					component7.gameObject.SetActive(false);
-					component3.gameObject.SetActive(priceStruct[0].discountPrice != null);
-					component4.gameObject.SetActive(true);
+					iapValueLabel.gameObject.SetActive(false);
+					coin1DiscountLabel.gameObject.SetActive(priceStruct[0].discountPrice != null);
+					coin1ValueLabel.gameObject.SetActive(true);
 					if (priceStruct[0].discountPrice != null)
 					{
-						component3.text = priceStruct[0].originalPrice;
-						component4.text = priceStruct[0].discountPrice;
+						coin1DiscountLabel.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].discountPrice;
 					}
 					else
 					{
-						component4.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].originalPrice;
 					}
 				}
 			}
 			if (priceStruct.Length > 1 && priceStruct[1] != null)
 			{
-				trans2.gameObject.SetActive(true);
-				component5.gameObject.SetActive(priceStruct[1].discountPrice != null);
-				component6.gameObject.SetActive(true);
+				orText.gameObject.SetActive(true);
+				coin2DiscountLabel.gameObject.SetActive(priceStruct[1].discountPrice != null);
+				coin2ValueLabel.gameObject.SetActive(true);
 				if (priceStruct[1].discountPrice != null)
 				{
-					component5.text = priceStruct[1].originalPrice;
-					component6.text = priceStruct[1].discountPrice;
+					coin2DiscountLabel.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].discountPrice;
 				}
 				else
 				{
-					component6.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].originalPrice;
 				}
 			}
 			else
 			{
-				trans2.gameObject.SetActive(false);
-				component5.gameObject.SetActive(false);
-				component6.gameObject.SetActive(false);
+				orText.gameObject.SetActive(false);
+				coin2DiscountLabel.gameObject.SetActive(false);
+				coin2ValueLabel.gameObject.SetActive(false);
 			}
 		}
 		OnButtonPressedDelegate = buttonPressedDelegate;
@@ -896,11 +896,11 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_SellPopUp, "pop5Msg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel pop5Msg1Label = Utility.FindTransform(m_SellPopUp, "pop5Msg1").GetComponent<UILabel>();
+		pop5Msg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			pop5Msg1Label.text = msg1;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
@@ -908,10 +908,10 @@ public class PopUpController : MonoBehaviour
 		imageTrans.localScale = new Vector3(1.22f, 1.22f, 1f);
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		UILabel component2 = Utility.FindTransform(m_SellPopUp, "coin_value").GetComponent<UILabel>();
-		component2.gameObject.SetActive(true);
+		UILabel coinValueLabel = Utility.FindTransform(m_SellPopUp, "coin_value").GetComponent<UILabel>();
+		coinValueLabel.gameObject.SetActive(true);
 		// The sell price is shown with the silver symbol and colour.
-		component2.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_SellPriceInCoins + "[-]";
+		coinValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_SellPriceInCoins + "[-]";
 		OnButtonPressedDelegate = buttonPressedDelegate;
 		ButtonSetup(dispMode, buttonText, btnStates, true, false, enableCloseBtn, ButtonPlacement.SMALL_POPUP);
 	}
@@ -929,64 +929,64 @@ public class PopUpController : MonoBehaviour
 		// "<robot>_sp1_title". The same value also indexes SpecialPowerInfoList and is cast to
 		// eSpecialPowerType, so all three must line up.
 		m_BigPopupTitle.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_title");
-		UILabel component = Utility.FindTransform(m_SpUpgradeCompletePopUp, "popMsg1").GetComponent<UILabel>();
-		component.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_text");
+		UILabel popMsg1Label = Utility.FindTransform(m_SpUpgradeCompletePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_text");
 		Utility.FindTransform(m_SpUpgradeCompletePopUp, "upgrade_full_text").GetComponent<TweenScale>().ResetToBeginning();
-		GameObject gameObject = Utility.FindTransform(m_SpUpgradeCompletePopUp, "values").gameObject;
-		GameObject gameObject2 = Utility.FindTransform(m_SpUpgradeCompletePopUp, "anim").gameObject;
-		Transform transform = Utility.FindTransform(m_SpUpgradeCompletePopUp, "vfx_holder1");
-		Transform transform2 = Utility.FindTransform(m_SpUpgradeCompletePopUp, "vfx_holder2");
+		GameObject valuesObject = Utility.FindTransform(m_SpUpgradeCompletePopUp, "values").gameObject;
+		GameObject animObject = Utility.FindTransform(m_SpUpgradeCompletePopUp, "anim").gameObject;
+		Transform vfxHolder1 = Utility.FindTransform(m_SpUpgradeCompletePopUp, "vfx_holder1");
+		Transform vfxHolder2 = Utility.FindTransform(m_SpUpgradeCompletePopUp, "vfx_holder2");
 		// Object.Destroy is deferred, so the old effect stays a child until the end of this frame.
 		// The new one is added beside it, not in its place.
-		if (transform.childCount > 0)
+		if (vfxHolder1.childCount > 0)
 		{
-			UnityEngine.Object.Destroy(transform.GetChild(0).gameObject);
+			UnityEngine.Object.Destroy(vfxHolder1.GetChild(0).gameObject);
 		}
-		if (transform2.childCount > 0)
+		if (vfxHolder2.childCount > 0)
 		{
-			UnityEngine.Object.Destroy(transform2.GetChild(0).gameObject);
+			UnityEngine.Object.Destroy(vfxHolder2.GetChild(0).gameObject);
 		}
 		// A product ID containing "full" marks the upgrade to level 10.
 		bool isFullUpgrade = productId.Contains("full");
 		if (payload == null)
 		{
-			gameObject2.SetActive(false);
-			gameObject.SetActive(true);
+			animObject.SetActive(false);
+			valuesObject.SetActive(true);
 		}
 		else
 		{
-			gameObject2.SetActive(true);
-			gameObject.SetActive(false);
-			gameObject2.GetComponent<UIPlayTween>().Play(true);
+			animObject.SetActive(true);
+			valuesObject.SetActive(false);
+			animObject.GetComponent<UIPlayTween>().Play(true);
 			// With a payload, the animated values run from the earlier level (1 for a full
 			// upgrade, otherwise DamageLevel - 1) to the level reached (10 for a full upgrade,
 			// otherwise DamageLevel).
-			float[] sP_MinMaxDamage = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 1 : (cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel - 1));
-			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[0]).ToString();
-			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[1]).ToString();
-			float[] sP_MinMaxDamage2 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 10 : cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel);
-			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[0]).ToString();
-			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[1]).ToString();
+			float[] oldAnimMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 1 : (cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel - 1));
+			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(oldAnimMinMax[0]).ToString();
+			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(oldAnimMinMax[1]).ToString();
+			float[] projAnimMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, isFullUpgrade ? 10 : cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel);
+			Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(projAnimMinMax[0]).ToString();
+			Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(projAnimMinMax[1]).ToString();
 			// The second effect is cloned from the first instance. Both holders start inactive.
-			GameObject gameObject3 = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/sp_upgrade_vfx", typeof(GameObject)));
-			if (gameObject3 != null)
+			GameObject upgradeVfx = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/sp_upgrade_vfx", typeof(GameObject)));
+			if (upgradeVfx != null)
 			{
-				gameObject3.transform.parent = transform.transform;
-				gameObject3.transform.localPosition = Vector3.zero;
-				gameObject3.transform.localScale = Vector3.one;
-				gameObject3.transform.rotation = Quaternion.identity;
-				GameObject gameObject4 = UnityEngine.Object.Instantiate(gameObject3, Vector3.zero, Quaternion.identity);
-				gameObject4.transform.parent = transform2.transform;
-				gameObject4.transform.localPosition = Vector3.zero;
-				gameObject4.transform.localScale = Vector3.one;
-				gameObject4.transform.rotation = Quaternion.identity;
-				transform.gameObject.SetActive(false);
-				transform2.gameObject.SetActive(false);
+				upgradeVfx.transform.parent = vfxHolder1.transform;
+				upgradeVfx.transform.localPosition = Vector3.zero;
+				upgradeVfx.transform.localScale = Vector3.one;
+				upgradeVfx.transform.rotation = Quaternion.identity;
+				GameObject upgradeVfxCopy = UnityEngine.Object.Instantiate(upgradeVfx, Vector3.zero, Quaternion.identity);
+				upgradeVfxCopy.transform.parent = vfxHolder2.transform;
+				upgradeVfxCopy.transform.localPosition = Vector3.zero;
+				upgradeVfxCopy.transform.localScale = Vector3.one;
+				upgradeVfxCopy.transform.rotation = Quaternion.identity;
+				vfxHolder1.gameObject.SetActive(false);
+				vfxHolder2.gameObject.SetActive(false);
 			}
 		}
-		float[] sP_MinMaxDamage3 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel);
-		Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[0]).ToString();
-		Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[1]).ToString();
+		float[] oldMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel);
+		Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old").GetComponent<UILabel>().text = Math.Floor(oldMinMax[0]).ToString();
+		Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old").GetComponent<UILabel>().text = Math.Floor(oldMinMax[1]).ToString();
 		// The bar spans levels 0 to 10, so a DamageLevel of 10 fills it.
 		Utility.FindTransform(m_SpUpgradeCompletePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = (float)cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel / 10f;
 		m_CardHolder.gameObject.SetActive(true);
@@ -1011,79 +1011,79 @@ public class PopUpController : MonoBehaviour
 		m_CloseBtn.gameObject.SetActive(true);
 		m_BigPopupTitle.gameObject.SetActive(true);
 		m_BigPopupTitle.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_title");
-		UILabel component = Utility.FindTransform(m_SpUpgradePurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		UILabel popMsg1Label = Utility.FindTransform(m_SpUpgradePurchasePopUp, "popMsg1").GetComponent<UILabel>();
 		if (isFullUpgrade)
 		{
-			component.text = ScriptLocalization.Get("full_sp_upgrade_msg");
+			popMsg1Label.text = ScriptLocalization.Get("full_sp_upgrade_msg");
 		}
 		else
 		{
-			component.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_text");
+			popMsg1Label.text = ScriptLocalization.Get(cardInfo.m_eRobotName + "_sp" + (spUpgrade + 1) + "_text");
 		}
-		UILabel component2 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg2Label = Utility.FindTransform(m_SpUpgradePurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
-		GameObject gameObject = Utility.FindTransform(m_SpUpgradePurchasePopUp, "values").gameObject;
-		GameObject gameObject2 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "anim").gameObject;
-		Transform transform = Utility.FindTransform(m_SpUpgradePurchasePopUp, "vfx_holder1");
-		Transform transform2 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "vfx_holder2");
-		if (transform.childCount > 0)
+		GameObject valuesObject = Utility.FindTransform(m_SpUpgradePurchasePopUp, "values").gameObject;
+		GameObject animObject = Utility.FindTransform(m_SpUpgradePurchasePopUp, "anim").gameObject;
+		Transform vfxHolder1 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "vfx_holder1");
+		Transform vfxHolder2 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "vfx_holder2");
+		if (vfxHolder1.childCount > 0)
 		{
-			UnityEngine.Object.Destroy(transform.GetChild(0).gameObject);
+			UnityEngine.Object.Destroy(vfxHolder1.GetChild(0).gameObject);
 		}
-		if (transform2.childCount > 0)
+		if (vfxHolder2.childCount > 0)
 		{
-			UnityEngine.Object.Destroy(transform2.GetChild(0).gameObject);
+			UnityEngine.Object.Destroy(vfxHolder2.GetChild(0).gameObject);
 		}
 		Utility.FindTransform(m_SpUpgradePurchasePopUp, "deal_tag").gameObject.SetActive(isFullUpgrade);
 		int damageLevel = cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel;
 		if (payload == null)
 		{
-			gameObject2.SetActive(false);
-			gameObject.SetActive(true);
+			animObject.SetActive(false);
+			valuesObject.SetActive(true);
 		}
 		else
 		{
-			gameObject2.SetActive(true);
-			gameObject.SetActive(false);
-			gameObject2.GetComponent<UIPlayTween>().Play(true);
-			float[] sP_MinMaxDamage = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel - 1);
-			Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[0]).ToString();
-			Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage[1]).ToString();
-			float[] sP_MinMaxDamage2 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel);
-			Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[0]).ToString();
-			Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage2[1]).ToString();
-			GameObject gameObject3 = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/sp_upgrade_vfx", typeof(GameObject)));
-			if (gameObject3 != null)
+			animObject.SetActive(true);
+			valuesObject.SetActive(false);
+			animObject.GetComponent<UIPlayTween>().Play(true);
+			float[] oldAnimMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel - 1);
+			Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(oldAnimMinMax[0]).ToString();
+			Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_old_anim").GetComponent<UILabel>().text = Math.Floor(oldAnimMinMax[1]).ToString();
+			float[] projAnimMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel);
+			Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(projAnimMinMax[0]).ToString();
+			Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_proj_anim").GetComponent<UILabel>().text = Math.Floor(projAnimMinMax[1]).ToString();
+			GameObject upgradeVfx = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/sp_upgrade_vfx", typeof(GameObject)));
+			if (upgradeVfx != null)
 			{
-				gameObject3.transform.parent = transform.transform;
-				gameObject3.transform.localPosition = Vector3.zero;
-				gameObject3.transform.localScale = Vector3.one;
-				gameObject3.transform.rotation = Quaternion.identity;
-				GameObject gameObject4 = UnityEngine.Object.Instantiate(gameObject3, Vector3.zero, Quaternion.identity);
-				gameObject4.transform.parent = transform2.transform;
-				gameObject4.transform.localPosition = Vector3.zero;
-				gameObject4.transform.localScale = Vector3.one;
-				gameObject4.transform.rotation = Quaternion.identity;
-				transform.gameObject.SetActive(false);
-				transform2.gameObject.SetActive(false);
+				upgradeVfx.transform.parent = vfxHolder1.transform;
+				upgradeVfx.transform.localPosition = Vector3.zero;
+				upgradeVfx.transform.localScale = Vector3.one;
+				upgradeVfx.transform.rotation = Quaternion.identity;
+				GameObject upgradeVfxCopy = UnityEngine.Object.Instantiate(upgradeVfx, Vector3.zero, Quaternion.identity);
+				upgradeVfxCopy.transform.parent = vfxHolder2.transform;
+				upgradeVfxCopy.transform.localPosition = Vector3.zero;
+				upgradeVfxCopy.transform.localScale = Vector3.one;
+				upgradeVfxCopy.transform.rotation = Quaternion.identity;
+				vfxHolder1.gameObject.SetActive(false);
+				vfxHolder2.gameObject.SetActive(false);
 			}
 		}
-		float[] sP_MinMaxDamage3 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel);
-		Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[0]).ToString();
-		Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[1]).ToString();
-		Transform trans = Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxArrow");
-		Transform trans2 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "minArrow");
+		float[] oldMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, damageLevel);
+		Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_old").GetComponent<UILabel>().text = Math.Floor(oldMinMax[0]).ToString();
+		Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_old").GetComponent<UILabel>().text = Math.Floor(oldMinMax[1]).ToString();
+		Transform maxArrow = Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxArrow");
+		Transform minArrow = Utility.FindTransform(m_SpUpgradePurchasePopUp, "minArrow");
 		// Projected damage targets the next level, or level 10 for a full upgrade. The animated
 		// bar below uses the same target.
-		float[] sP_MinMaxDamage4 = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, (!isFullUpgrade) ? (damageLevel + 1) : 10);
-		UILabel component3 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_proj").GetComponent<UILabel>();
-		UILabel component4 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_proj").GetComponent<UILabel>();
-		component3.text = Math.Floor(sP_MinMaxDamage4[0]).ToString();
-		component4.text = Math.Floor(sP_MinMaxDamage4[1]).ToString();
+		float[] projMinMax = GameCalculation.Instance.GetSP_MinMaxDamage(cardInfo.CurrentAPS.Power, (eSpecialPowerType)spUpgrade, (!isFullUpgrade) ? (damageLevel + 1) : 10);
+		UILabel minDamageProjLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "minDamage_proj").GetComponent<UILabel>();
+		UILabel maxDamageProjLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "maxDamage_proj").GetComponent<UILabel>();
+		minDamageProjLabel.text = Math.Floor(projMinMax[0]).ToString();
+		maxDamageProjLabel.text = Math.Floor(projMinMax[1]).ToString();
 		// The bar spans levels 0 to 10; level 4 fills it to 0.4.
 		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = (float)damageLevel / 10f;
 		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar_anim").GetComponent<UIProgressBar>().value = (float)((!isFullUpgrade) ? (damageLevel + 1) : 10) / 10f;
@@ -1095,17 +1095,17 @@ public class PopUpController : MonoBehaviour
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData shopData = SecureData.ShopData.Instance.GetItemData(productId);
 		SecureData.RobotCardInfo robotInfo = new SecureData.RobotCardInfo(cardInfo.RobotName, true);
-		int num = 0;
+		int totalGoldCost = 0;
 		// The full cost is the sum of the gold cost of every level from the current one up to 9.
 		// Level 7 gives m_iGold[7] + m_iGold[8] + m_iGold[9], so m_iGold needs at least ten
 		// entries.
 		for (int i = damageLevel; (float)i < 10f; i++)
 		{
-			num += robotInfo.m_SPMoveUpgradeCost[spUpgrade].m_iGold[i];
+			totalGoldCost += robotInfo.m_SPMoveUpgradeCost[spUpgrade].m_iGold[i];
 		}
 		// Price and discount fields are written into the item GetItemData returned. The label code
 		// below reads them back from there, not from the robot data.
-		shopData.m_PriceInCoins = num;
+		shopData.m_PriceInCoins = totalGoldCost;
 		shopData.m_bIsOnDiscount = false;
 		if (!isFullUpgrade)
 		{
@@ -1119,100 +1119,100 @@ public class PopUpController : MonoBehaviour
 			// or Convert.ToInt32 throws, and a value of 0 leaves the discount off. Example: a 1200
 			// gold total at "20" shows 1200 * 80 / 100 = 960.
 			shopData.m_strDiscountText = robotInfo.m_SPMoveUpgradeCost[spUpgrade].m_fDiscount;
-			int num2 = Convert.ToInt32(shopData.m_strDiscountText.Trim());
-			if (num2 > 0)
+			int discountPercent = Convert.ToInt32(shopData.m_strDiscountText.Trim());
+			if (discountPercent > 0)
 			{
 				shopData.m_bIsOnDiscount = true;
 			}
 		}
-		Transform trans3 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "coin_on_btn");
-		UILabel component5 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component8 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component9 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans4 = Utility.FindTransform(m_SpUpgradePurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_SpUpgradePurchasePopUp, "coin_on_btn");
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_SpUpgradePurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_SpUpgradePurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		// Same rule as the shop popup: one purchase type selects that currency, and any other
 		// count shows both prices.
 		ePurchaseType purchaseType = ((btnPurchaseType.Length != 1) ? ((ePurchaseType)(-1)) : ((ePurchaseType)btnPurchaseType[0]));
 		if (purchaseType == ePurchaseType.INAPP)
 		{
-			trans3.gameObject.SetActive(false);
-			component5.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
-			trans4.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
-			component8.gameObject.SetActive(false);
-			component9.gameObject.SetActive(true);
-			component9.text = SecureData.ShopData.Instance.m_InappProductList[shopData.m_ProductID];
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(false);
+			coin1ValueLabel.gameObject.SetActive(false);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(true);
+			iapValueLabel.text = SecureData.ShopData.Instance.m_InappProductList[shopData.m_ProductID];
 		}
 		else if (purchaseType == ePurchaseType.COINS)
 		{
-			component9.gameObject.SetActive(false);
-			trans3.gameObject.SetActive(msg2 != null);
-			component5.gameObject.SetActive(shopData.m_bIsOnDiscount);
-			component6.gameObject.SetActive(true);
-			trans4.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
-			component8.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(msg2 != null);
+			coin1DiscountLabel.gameObject.SetActive(shopData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (shopData.m_bIsOnDiscount)
 			{
-				int num3 = Convert.ToInt32(shopData.m_strDiscountText.Trim());
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
-				component6.text = Globals.sym_gold_coin + Globals.gold_color + (int)shopData.m_PriceInCoins * (100 - num3) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(shopData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)shopData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component6.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
 			}
 		}
 		else if (purchaseType == ePurchaseType.DIGI_POINTS)
 		{
-			component9.gameObject.SetActive(false);
-			trans3.gameObject.SetActive(false);
-			component5.gameObject.SetActive(shopData.m_DiscountInGrindCoins > 0);
-			component6.gameObject.SetActive(true);
-			trans4.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
-			component8.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(shopData.m_DiscountInGrindCoins > 0);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (shopData.m_DiscountInGrindCoins > 0)
 			{
-				component5.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
-				component6.text = Globals.sym_silver_coin + Globals.silver_color + (int)shopData.m_PriceInGrindCoins * (100 - (int)shopData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin1DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)shopData.m_PriceInGrindCoins * (100 - (int)shopData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component6.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		else
 		{
-			trans3.gameObject.SetActive(msg2 != null);
-			component5.gameObject.SetActive(shopData.m_bIsOnDiscount);
-			component6.gameObject.SetActive(true);
-			trans4.gameObject.SetActive(true);
-			component9.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(msg2 != null);
+			coin1DiscountLabel.gameObject.SetActive(shopData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(true);
+			iapValueLabel.gameObject.SetActive(false);
 			if (shopData.m_bIsOnDiscount)
 			{
-				int num4 = Convert.ToInt32(shopData.m_strDiscountText.Trim());
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
-				component6.text = Globals.sym_gold_coin + Globals.gold_color + (int)shopData.m_PriceInCoins * (100 - num4) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(shopData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)shopData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component6.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + shopData.m_PriceInCoins + "[-]";
 			}
-			component7.gameObject.SetActive(shopData.m_DiscountInGrindCoins > 0);
-			component8.gameObject.SetActive(true);
+			coin2DiscountLabel.gameObject.SetActive(shopData.m_DiscountInGrindCoins > 0);
+			coin2ValueLabel.gameObject.SetActive(true);
 			if (shopData.m_DiscountInGrindCoins > 0)
 			{
-				component7.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
-				component8.text = Globals.sym_silver_coin + Globals.silver_color + (int)shopData.m_PriceInGrindCoins * (100 - (int)shopData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin2DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)shopData.m_PriceInGrindCoins * (100 - (int)shopData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component8.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + shopData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		robotInfo = null;
@@ -1231,32 +1231,32 @@ public class PopUpController : MonoBehaviour
 		m_BigPopupTitle.gameObject.SetActive(true);
 		// titlemsg is not null-checked here, unlike the small popups; a null title throws.
 		m_BigPopupTitle.text = titlemsg.ToUpper();
-		UILabel component = Utility.FindTransform(m_customPackPurchasePopUp, "popMsg1").GetComponent<UILabel>();
-		component.text = msg1;
-		UILabel component2 = Utility.FindTransform(m_customPackPurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg1Label = Utility.FindTransform(m_customPackPurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.text = msg1;
+		UILabel popMsg2Label = Utility.FindTransform(m_customPackPurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		UILabel component3 = Utility.FindTransform(m_customPackPurchasePopUp, "Label1").GetComponent<UILabel>();
+		UILabel contentsLabel = Utility.FindTransform(m_customPackPurchasePopUp, "Label1").GetComponent<UILabel>();
 		// m_ItemName must match an ePackCardID name exactly, or Enum.Parse throws
 		// ArgumentException. The same holds for each content itemName against its own enum.
 		SecureData.StructPackInfo packCardBasicInfo = GameProgressionController.Instance.GetPackCardBasicInfo((ePackCardID)Enum.Parse(typeof(ePackCardID), itemData.m_ItemName));
 		// One slot per category, printed in a fixed order: robots, support cards, gold, digi
 		// points, energy, buffs. The list follows that order whatever order the pack gives its
 		// contents.
-		string[] array = new string[6];
+		string[] categoryTexts = new string[6];
 		for (int i = 0; i < packCardBasicInfo.m_objPackContentsList.Count; i++)
 		{
 			switch (packCardBasicInfo.m_objPackContentsList[i].categoryName)
 			{
 			case eProductCategory.ROBOT_CARD:
 			{
-				string text = ScriptLocalization.Get(GameProgressionController.Instance.GetRobotCardBasicInfo((eRobotCardName)Enum.Parse(typeof(eRobotCardName), packCardBasicInfo.m_objPackContentsList[i].itemName)).robotName + "_name").ToUpper();
+				string robotName = ScriptLocalization.Get(GameProgressionController.Instance.GetRobotCardBasicInfo((eRobotCardName)Enum.Parse(typeof(eRobotCardName), packCardBasicInfo.m_objPackContentsList[i].itemName)).robotName + "_name").ToUpper();
 				// Robot names are upper-cased and joined with commas.
-				array[0] = ((array[0] != null) ? (array[0] + ", " + text + string.Empty) : (text + string.Empty));
+				categoryTexts[0] = ((categoryTexts[0] != null) ? (categoryTexts[0] + ", " + robotName + string.Empty) : (robotName + string.Empty));
 				break;
 			}
 			case eProductCategory.SUPPORT_CARD:
@@ -1264,146 +1264,146 @@ public class PopUpController : MonoBehaviour
 				StructSupportCard supportCardDetail = SupportCardInfo.Instance.GetSupportCardDetail((eSupportCardID)Enum.Parse(typeof(eSupportCardID), packCardBasicInfo.m_objPackContentsList[i].itemName));
 				// A support card that affects all robots is named with the all-robots text; any
 				// other is named after the first robot in its list.
-				string text2 = ((supportCardDetail.SupportCardInfluenceType != eSupportCardInflunceType.ALL) ? ScriptLocalization.Get(GameProgressionController.Instance.GetRobotCardBasicInfo(supportCardDetail.RobotNameList[0]).robotName + "_name") : ScriptLocalization.Get("all_robot_text"));
-				string text3 = string.Empty;
+				string targetName = ((supportCardDetail.SupportCardInfluenceType != eSupportCardInflunceType.ALL) ? ScriptLocalization.Get(GameProgressionController.Instance.GetRobotCardBasicInfo(supportCardDetail.RobotNameList[0]).robotName + "_name") : ScriptLocalization.Get("all_robot_text"));
+				string cardTypeName = string.Empty;
 				// Coin support cards are labelled with the digi point text.
-				text3 = ((supportCardDetail.SupportCardType == eSupportCardType.coins) ? ScriptLocalization.Get("digipoint_text").ToUpper() : ScriptLocalization.Get(supportCardDetail.SupportCardType.ToString().ToLower() + "_text").ToUpper());
-				string text4 = ScriptLocalization.Get("powercard_for_text");
+				cardTypeName = ((supportCardDetail.SupportCardType == eSupportCardType.coins) ? ScriptLocalization.Get("digipoint_text").ToUpper() : ScriptLocalization.Get(supportCardDetail.SupportCardType.ToString().ToLower() + "_text").ToUpper());
+				string powerCardText = ScriptLocalization.Get("powercard_for_text");
 				// "*" is replaced before "_", so any underscore inside the inserted card-type text
 				// is also replaced by the robot name.
-				text4 = text4.Replace("*", text3);
-				text4 = text4.Replace("_", text2);
-				array[1] = ((array[1] != null) ? (array[1] + ", " + text4) : text4);
+				powerCardText = powerCardText.Replace("*", cardTypeName);
+				powerCardText = powerCardText.Replace("_", targetName);
+				categoryTexts[1] = ((categoryTexts[1] != null) ? (categoryTexts[1] + ", " + powerCardText) : powerCardText);
 				break;
 			}
 			case eProductCategory.GOLD_POINTS:
-				array[2] = ((array[2] != null) ? (array[2] + ", " + Globals.sym_gold_coin + Globals.gold_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_gold_coin + Globals.gold_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
+				categoryTexts[2] = ((categoryTexts[2] != null) ? (categoryTexts[2] + ", " + Globals.sym_gold_coin + Globals.gold_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_gold_coin + Globals.gold_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
 				break;
 			case eProductCategory.DIGI_POINTS:
-				array[3] = ((array[3] != null) ? (array[3] + ", " + Globals.sym_silver_coin + Globals.silver_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_silver_coin + Globals.silver_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
+				categoryTexts[3] = ((categoryTexts[3] != null) ? (categoryTexts[3] + ", " + Globals.sym_silver_coin + Globals.silver_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_silver_coin + Globals.silver_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
 				break;
 			case eProductCategory.ENERGY:
-				array[4] = ((array[4] != null) ? (array[4] + ", " + Globals.sym_energy + Globals.energy_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_energy + Globals.energy_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
+				categoryTexts[4] = ((categoryTexts[4] != null) ? (categoryTexts[4] + ", " + Globals.sym_energy + Globals.energy_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]") : (Globals.sym_energy + Globals.energy_color + packCardBasicInfo.m_objPackContentsList[i].quantity + "[-]"));
 				break;
 			case eProductCategory.BUFF:
 			{
 				// The first buff entry replaces the main message (msg1) with the buff message.
-				if (array[5] == null)
+				if (categoryTexts[5] == null)
 				{
-					component.text = ScriptLocalization.Get("add_buff_msg");
+					popMsg1Label.text = ScriptLocalization.Get("add_buff_msg");
 				}
 				eBuffs buff = (eBuffs)Enum.Parse(typeof(eBuffs), packCardBasicInfo.m_objPackContentsList[i].itemName);
 				// Buffs are listed one per line as "quantity x title".
-				array[5] = ((array[5] != null) ? (array[5] + "\n" + packCardBasicInfo.m_objPackContentsList[i].quantity + " x " + ScriptLocalization.Get(buff.ToString() + "_title")) : (packCardBasicInfo.m_objPackContentsList[i].quantity + " x " + ScriptLocalization.Get(buff.ToString() + "_title")));
+				categoryTexts[5] = ((categoryTexts[5] != null) ? (categoryTexts[5] + "\n" + packCardBasicInfo.m_objPackContentsList[i].quantity + " x " + ScriptLocalization.Get(buff.ToString() + "_title")) : (packCardBasicInfo.m_objPackContentsList[i].quantity + " x " + ScriptLocalization.Get(buff.ToString() + "_title")));
 				break;
 			}
 			}
 		}
-		string text5 = string.Empty;
-		for (int j = 0; j < array.Length; j++)
+		string contentsText = string.Empty;
+		for (int j = 0; j < categoryTexts.Length; j++)
 		{
-			if (array[j] != null)
+			if (categoryTexts[j] != null)
 			{
-				text5 = text5 + array[j] + "\n";
+				contentsText = contentsText + categoryTexts[j] + "\n";
 			}
 		}
-		// Drops the trailing newline. If no content entry matched a known category, text5 is empty
-		// and Substring(0, -1) throws ArgumentOutOfRangeException. A pack therefore needs at least
-		// one listed item of a handled category.
-		text5 = text5.Substring(0, text5.Length - 1);
-		component3.text = ScriptLocalization.Get("custom_pack_includes_text") + "\n" + text5;
+		// Drops the trailing newline. If no content entry matched a known category, contentsText is
+		// empty and Substring(0, -1) throws ArgumentOutOfRangeException. A pack therefore needs at
+		// least one listed item of a handled category.
+		contentsText = contentsText.Substring(0, contentsText.Length - 1);
+		contentsLabel.text = ScriptLocalization.Get("custom_pack_includes_text") + "\n" + contentsText;
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
 		imageTrans.localPosition = Vector3.zero;
 		imageTrans.localScale = new Vector3(1.4f, 1.4f, 1f);
 		imageTrans.rotation = Quaternion.identity;
-		Transform trans = Utility.FindTransform(m_customPackPurchasePopUp, "coin_on_btn");
-		trans.gameObject.SetActive(false);
-		UILabel component4 = Utility.FindTransform(m_customPackPurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component5 = Utility.FindTransform(m_customPackPurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_customPackPurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_customPackPurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component8 = Utility.FindTransform(m_customPackPurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans2 = Utility.FindTransform(m_customPackPurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_customPackPurchasePopUp, "coin_on_btn");
+		coinOnBtn.gameObject.SetActive(false);
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_customPackPurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_customPackPurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_customPackPurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_customPackPurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_customPackPurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_customPackPurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		ePurchaseType purchaseType = ((btnPurchaseType.Length != 1) ? ((ePurchaseType)(-1)) : ((ePurchaseType)btnPurchaseType[0]));
 		if (purchaseType == ePurchaseType.INAPP)
 		{
-			trans.gameObject.SetActive(false);
-			component4.gameObject.SetActive(false);
-			component5.gameObject.SetActive(false);
-			trans2.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
-			component8.gameObject.SetActive(true);
-			component8.text = SecureData.ShopData.Instance.m_InappProductList[itemData.m_ProductID];
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(false);
+			coin1ValueLabel.gameObject.SetActive(false);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(true);
+			iapValueLabel.text = SecureData.ShopData.Instance.m_InappProductList[itemData.m_ProductID];
 		}
 		else if (purchaseType == ePurchaseType.COINS)
 		{
-			component8.gameObject.SetActive(false);
-			trans.gameObject.SetActive(false);
-			component4.gameObject.SetActive(itemData.m_bIsOnDiscount);
-			component5.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (itemData.m_bIsOnDiscount)
 			{
-				int num = Convert.ToInt32(itemData.m_strDiscountText.Trim());
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - num) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(itemData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
 			}
 		}
 		else if (purchaseType == ePurchaseType.DIGI_POINTS)
 		{
-			component8.gameObject.SetActive(false);
-			trans.gameObject.SetActive(false);
-			component4.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
-			component5.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(false);
-			component6.gameObject.SetActive(false);
-			component7.gameObject.SetActive(false);
+			iapValueLabel.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(false);
+			coin2DiscountLabel.gameObject.SetActive(false);
+			coin2ValueLabel.gameObject.SetActive(false);
 			if (itemData.m_DiscountInGrindCoins > 0)
 			{
-				component4.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
-				component5.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin1DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component5.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		else
 		{
-			trans.gameObject.SetActive(false);
-			component4.gameObject.SetActive(itemData.m_bIsOnDiscount);
-			component5.gameObject.SetActive(true);
-			trans2.gameObject.SetActive(true);
-			component8.gameObject.SetActive(false);
+			coinOnBtn.gameObject.SetActive(false);
+			coin1DiscountLabel.gameObject.SetActive(itemData.m_bIsOnDiscount);
+			coin1ValueLabel.gameObject.SetActive(true);
+			orText.gameObject.SetActive(true);
+			iapValueLabel.gameObject.SetActive(false);
 			if (itemData.m_bIsOnDiscount)
 			{
-				int num2 = Convert.ToInt32(itemData.m_strDiscountText.Trim());
-				component4.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - num2) / 100 + "[-]";
+				int discountPercent = Convert.ToInt32(itemData.m_strDiscountText.Trim());
+				coin1DiscountLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + (int)itemData.m_PriceInCoins * (100 - discountPercent) / 100 + "[-]";
 			}
 			else
 			{
-				component5.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
+				coin1ValueLabel.text = Globals.sym_gold_coin + Globals.gold_color + itemData.m_PriceInCoins + "[-]";
 			}
-			component6.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
-			component7.gameObject.SetActive(true);
+			coin2DiscountLabel.gameObject.SetActive(itemData.m_DiscountInGrindCoins > 0);
+			coin2ValueLabel.gameObject.SetActive(true);
 			if (itemData.m_DiscountInGrindCoins > 0)
 			{
-				component6.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
-				component7.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
+				coin2DiscountLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + (int)itemData.m_PriceInGrindCoins * (100 - (int)itemData.m_DiscountInGrindCoins) / 100 + "[-]";
 			}
 			else
 			{
-				component7.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
+				coin2ValueLabel.text = Globals.sym_silver_coin + Globals.silver_color + itemData.m_PriceInGrindCoins + "[-]";
 			}
 		}
 		OnButtonPressedDelegate = buttonPressedDelegate;
@@ -1422,17 +1422,17 @@ public class PopUpController : MonoBehaviour
 		m_CloseBtn.gameObject.SetActive(false);
 		m_BigPopupTitle.gameObject.SetActive(true);
 		m_BigPopupTitle.text = titlemsg.ToUpper();
-		UILabel component = Utility.FindTransform(m_packContentPopup, "popMsg1").GetComponent<UILabel>();
-		component.text = msg1;
+		UILabel popMsg1Label = Utility.FindTransform(m_packContentPopup, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.text = msg1;
 		m_CenterAnchor.transform.localScale = Vector3.one;
 		packContentGrid = Utility.FindTransform(m_packContentPopup, "Grid").GetComponent<UIGrid>();
-		UIScrollView component2 = packContentGrid.transform.parent.GetComponent<UIScrollView>();
+		UIScrollView scrollView = packContentGrid.transform.parent.GetComponent<UIScrollView>();
 		// More than four entries turns on scrolling. Grid and scroll view then pivot to the
 		// top-left, and every child gets a UIDragScrollView so dragging on it moves the list. Four
 		// or fewer stay centred.
 		bool isScrollable = packInfo.m_objPackContentsList.Count > 4;
 		packContentGrid.pivot = ((!isScrollable) ? UIWidget.Pivot.Center : UIWidget.Pivot.TopLeft);
-		component2.contentPivot = ((!isScrollable) ? UIWidget.Pivot.Center : UIWidget.Pivot.TopLeft);
+		scrollView.contentPivot = ((!isScrollable) ? UIWidget.Pivot.Center : UIWidget.Pivot.TopLeft);
 		Debug.Log("#### packInfo.m_objPackContentsList.Count=" + packInfo.m_objPackContentsList.Count);
 		for (int i = 0; i < packInfo.m_objPackContentsList.Count; i++)
 		{
@@ -1441,84 +1441,84 @@ public class PopUpController : MonoBehaviour
 			{
 			case eProductCategory.ROBOT_CARD:
 			{
-				GameObject gameObject3 = Globals.InstantiateBasicRobotCard((eRobotCardName)Enum.Parse(typeof(eRobotCardName), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.POPUP, false).gameObject;
-				gameObject3.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
+				GameObject robotCard = Globals.InstantiateBasicRobotCard((eRobotCardName)Enum.Parse(typeof(eRobotCardName), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.POPUP, false).gameObject;
+				robotCard.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
 				if (isScrollable)
 				{
-					gameObject3.AddComponent<UIDragScrollView>();
+					robotCard.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
 			case eProductCategory.SUPPORT_CARD:
 			{
-				GameObject gameObject2 = Globals.InstantiateSuportCard((eSupportCardID)Enum.Parse(typeof(eSupportCardID), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.FIGHT_REWARD).gameObject;
-				gameObject2.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
+				GameObject supportCard = Globals.InstantiateSuportCard((eSupportCardID)Enum.Parse(typeof(eSupportCardID), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.FIGHT_REWARD).gameObject;
+				supportCard.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
 				// The collider is sized to the widget so the whole card can catch drags.
-				gameObject2.GetComponent<BoxCollider>().enabled = true;
-				gameObject2.GetComponent<BoxCollider>().size = new Vector3(gameObject2.GetComponent<UIWidget>().width, gameObject2.GetComponent<UIWidget>().height, 0f);
+				supportCard.GetComponent<BoxCollider>().enabled = true;
+				supportCard.GetComponent<BoxCollider>().size = new Vector3(supportCard.GetComponent<UIWidget>().width, supportCard.GetComponent<UIWidget>().height, 0f);
 				if (isScrollable)
 				{
-					gameObject2.AddComponent<UIDragScrollView>();
+					supportCard.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
 			case eProductCategory.ENERGY:
 			{
-				GameObject gameObject7 = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
-				gameObject7.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "energy_pack_1";
-				gameObject7.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_energy + Globals.energy_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
-				gameObject7.transform.parent = packContentGrid.transform;
-				gameObject7.transform.localPosition = Vector3.zero;
-				gameObject7.transform.localScale = Vector3.one;
-				gameObject7.transform.rotation = Quaternion.identity;
+				GameObject energyItem = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
+				energyItem.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "energy_pack_1";
+				energyItem.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_energy + Globals.energy_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
+				energyItem.transform.parent = packContentGrid.transform;
+				energyItem.transform.localPosition = Vector3.zero;
+				energyItem.transform.localScale = Vector3.one;
+				energyItem.transform.rotation = Quaternion.identity;
 				if (isScrollable)
 				{
-					gameObject7.AddComponent<UIDragScrollView>();
+					energyItem.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
 			case eProductCategory.GOLD_POINTS:
 			{
-				GameObject gameObject6 = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
-				gameObject6.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "goldpoints_reward_01";
-				gameObject6.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.gold_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
-				gameObject6.transform.parent = packContentGrid.transform;
-				gameObject6.transform.localPosition = Vector3.zero;
-				gameObject6.transform.localScale = Vector3.one;
-				gameObject6.transform.rotation = Quaternion.identity;
+				GameObject goldItem = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
+				goldItem.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "goldpoints_reward_01";
+				goldItem.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_gold_coin + Globals.gold_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
+				goldItem.transform.parent = packContentGrid.transform;
+				goldItem.transform.localPosition = Vector3.zero;
+				goldItem.transform.localScale = Vector3.one;
+				goldItem.transform.rotation = Quaternion.identity;
 				if (isScrollable)
 				{
-					gameObject6.AddComponent<UIDragScrollView>();
+					goldItem.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
 			case eProductCategory.DIGI_POINTS:
 			{
-				GameObject gameObject5 = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
-				gameObject5.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "digipoints_reward";
-				gameObject5.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_silver_coin + Globals.silver_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
-				gameObject5.transform.parent = packContentGrid.transform;
-				gameObject5.transform.localPosition = Vector3.zero;
-				gameObject5.transform.localScale = Vector3.one;
-				gameObject5.transform.rotation = Quaternion.identity;
+				GameObject digiPointsItem = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/EnegyCardPopUp", typeof(GameObject)));
+				digiPointsItem.transform.Find("enengy_icon").GetComponent<UISprite>().spriteName = "digipoints_reward";
+				digiPointsItem.transform.Find("enegy_value").GetComponent<UILabel>().text = Globals.sym_silver_coin + Globals.silver_color + packInfo.m_objPackContentsList[i].quantity + "[-]";
+				digiPointsItem.transform.parent = packContentGrid.transform;
+				digiPointsItem.transform.localPosition = Vector3.zero;
+				digiPointsItem.transform.localScale = Vector3.one;
+				digiPointsItem.transform.rotation = Quaternion.identity;
 				if (isScrollable)
 				{
-					gameObject5.AddComponent<UIDragScrollView>();
+					digiPointsItem.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
 			case eProductCategory.BUFF:
 			{
-				GameObject gameObject4 = Globals.InstantiateBuffCard((eBuffs)Enum.Parse(typeof(eBuffs), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.POPUP).gameObject;
-				gameObject4.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
-				gameObject4.GetComponent<BoxCollider>().enabled = true;
-				gameObject4.GetComponent<BoxCollider>().size = new Vector3(gameObject4.GetComponent<UIWidget>().width, gameObject4.GetComponent<UIWidget>().height, 0f);
-				gameObject4.transform.localPosition = Vector3.zero;
-				gameObject4.transform.localScale = Vector3.one;
-				gameObject4.transform.rotation = Quaternion.identity;
+				GameObject buffCard = Globals.InstantiateBuffCard((eBuffs)Enum.Parse(typeof(eBuffs), packInfo.m_objPackContentsList[i].itemName), packContentGrid.transform, eCardType.POPUP).gameObject;
+				buffCard.name = "0_" + packInfo.m_objPackContentsList[i].itemName;
+				buffCard.GetComponent<BoxCollider>().enabled = true;
+				buffCard.GetComponent<BoxCollider>().size = new Vector3(buffCard.GetComponent<UIWidget>().width, buffCard.GetComponent<UIWidget>().height, 0f);
+				buffCard.transform.localPosition = Vector3.zero;
+				buffCard.transform.localScale = Vector3.one;
+				buffCard.transform.rotation = Quaternion.identity;
 				if (isScrollable)
 				{
-					gameObject4.AddComponent<UIDragScrollView>();
+					buffCard.AddComponent<UIDragScrollView>();
 				}
 				break;
 			}
@@ -1526,9 +1526,9 @@ public class PopUpController : MonoBehaviour
 		}
 		// Lays the grid out now, resetting the scroll view before and after so its bounds match
 		// the new children. repositionNow asks for one more layout on the next update.
-		component2.ResetPosition();
+		scrollView.ResetPosition();
 		packContentGrid.Reposition();
-		component2.ResetPosition();
+		scrollView.ResetPosition();
 		packContentGrid.repositionNow = true;
 		OnButtonPressedDelegate = buttonPressedDelegate;
 		ButtonSetup(dispMode, buttonText, btnStates, false, true, false, ButtonPlacement.BIG_POPUP);
@@ -1547,17 +1547,17 @@ public class PopUpController : MonoBehaviour
 		{
 			m_TitleBarMsg.text = titlemsg.ToUpper();
 		}
-		UILabel component = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
-		component.gameObject.SetActive(msg1 != null);
+		UILabel popMsg1Label = Utility.FindTransform(m_PurchasePopUp, "popMsg1").GetComponent<UILabel>();
+		popMsg1Label.gameObject.SetActive(msg1 != null);
 		if (msg1 != null)
 		{
-			component.text = msg1;
+			popMsg1Label.text = msg1;
 		}
-		UILabel component2 = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
-		component2.gameObject.SetActive(msg2 != null);
+		UILabel popMsg2Label = Utility.FindTransform(m_PurchasePopUp, "popMsg2").GetComponent<UILabel>();
+		popMsg2Label.gameObject.SetActive(msg2 != null);
 		if (msg2 != null)
 		{
-			component2.text = msg2;
+			popMsg2Label.text = msg2;
 		}
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
@@ -1565,14 +1565,14 @@ public class PopUpController : MonoBehaviour
 		imageTrans.localScale = new Vector3(1.22f, 1.22f, 1f);
 		imageTrans.rotation = Quaternion.identity;
 		SecureData.ShopData.ShopItemData itemData = SecureData.ShopData.Instance.GetItemData(productId);
-		Transform transform = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
-		transform.gameObject.SetActive(false);
-		UILabel component3 = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
-		UILabel component4 = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
-		UILabel component5 = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
-		UILabel component6 = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
-		UILabel component7 = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
-		Transform trans = Utility.FindTransform(m_PurchasePopUp, "or_text");
+		Transform coinOnBtn = Utility.FindTransform(m_PurchasePopUp, "coin_on_btn");
+		coinOnBtn.gameObject.SetActive(false);
+		UILabel coin1DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_discount").GetComponent<UILabel>();
+		UILabel coin1ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin1_value").GetComponent<UILabel>();
+		UILabel coin2DiscountLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_discount").GetComponent<UILabel>();
+		UILabel coin2ValueLabel = Utility.FindTransform(m_PurchasePopUp, "Coin2_value").GetComponent<UILabel>();
+		UILabel iapValueLabel = Utility.FindTransform(m_PurchasePopUp, "iap_value").GetComponent<UILabel>();
+		Transform orText = Utility.FindTransform(m_PurchasePopUp, "or_text");
 		btnType = btnPurchaseType;
 		if (priceStruct != null && priceStruct.Length > 0)
 		{
@@ -1580,50 +1580,50 @@ public class PopUpController : MonoBehaviour
 			{
 				if (priceStruct[0].picedIn == ePurchaseType.INAPP)
 				{
-					component3.gameObject.SetActive(false);
-					component4.gameObject.SetActive(false);
-					trans.gameObject.SetActive(false);
-					component5.gameObject.SetActive(false);
-					component6.gameObject.SetActive(false);
-					component7.gameObject.SetActive(true);
-					component7.text = priceStruct[0].originalPrice;
+					coin1DiscountLabel.gameObject.SetActive(false);
+					coin1ValueLabel.gameObject.SetActive(false);
+					orText.gameObject.SetActive(false);
+					coin2DiscountLabel.gameObject.SetActive(false);
+					coin2ValueLabel.gameObject.SetActive(false);
+					iapValueLabel.gameObject.SetActive(true);
+					iapValueLabel.text = priceStruct[0].originalPrice;
 				}
 				else
 				{
-					component7.gameObject.SetActive(false);
-					component3.gameObject.SetActive(priceStruct[0].discountPrice != null);
-					component4.gameObject.SetActive(true);
+					iapValueLabel.gameObject.SetActive(false);
+					coin1DiscountLabel.gameObject.SetActive(priceStruct[0].discountPrice != null);
+					coin1ValueLabel.gameObject.SetActive(true);
 					if (priceStruct[0].discountPrice != null)
 					{
-						component3.text = priceStruct[0].originalPrice;
-						component4.text = priceStruct[0].discountPrice;
+						coin1DiscountLabel.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].discountPrice;
 					}
 					else
 					{
-						component4.text = priceStruct[0].originalPrice;
+						coin1ValueLabel.text = priceStruct[0].originalPrice;
 					}
 				}
 			}
 			if (priceStruct.Length > 1 && priceStruct[1] != null)
 			{
-				trans.gameObject.SetActive(true);
-				component5.gameObject.SetActive(priceStruct[1].discountPrice != null);
-				component6.gameObject.SetActive(true);
+				orText.gameObject.SetActive(true);
+				coin2DiscountLabel.gameObject.SetActive(priceStruct[1].discountPrice != null);
+				coin2ValueLabel.gameObject.SetActive(true);
 				if (priceStruct[1].discountPrice != null)
 				{
-					component5.text = priceStruct[1].originalPrice;
-					component6.text = priceStruct[1].discountPrice;
+					coin2DiscountLabel.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].discountPrice;
 				}
 				else
 				{
-					component6.text = priceStruct[1].originalPrice;
+					coin2ValueLabel.text = priceStruct[1].originalPrice;
 				}
 			}
 			else
 			{
-				trans.gameObject.SetActive(false);
-				component5.gameObject.SetActive(false);
-				component6.gameObject.SetActive(false);
+				orText.gameObject.SetActive(false);
+				coin2DiscountLabel.gameObject.SetActive(false);
+				coin2ValueLabel.gameObject.SetActive(false);
 			}
 		}
 		OnButtonPressedDelegate = buttonPressedDelegate;
@@ -1688,16 +1688,16 @@ public class PopUpController : MonoBehaviour
 			m_CenterBtn_Label.color = ((btnStates[0] != 0) ? new Color(0.27f, 0.2f, 0.11f) : new Color(1f, 1f, 1f));
 			m_CenterBtn_Sprite.spriteName = ((btnStates[0] != 0) ? "buy_btn" : "normal_btn");
 			m_CenterBtn.GetComponent<UIButton>().normalSprite = ((btnStates[0] != 0) ? "buy_btn" : "normal_btn");
-			float num = 145f;
-			float num2 = 100f;
+			float labelWidthLimit = 145f;
+			float buttonPadding = 100f;
 			Debug.LogError("m_CenterBtn_Label.printedSize.x " + m_CenterBtn_Label.printedSize.x);
 			// Widens the button when the label is wider than 145 units: width = 145 + 100 +
 			// excess, i.e. label width plus 100. A 180-wide label gives 280. Narrower labels leave
 			// the width as it was.
-			if (m_CenterBtn_Label.printedSize.x > num)
+			if (m_CenterBtn_Label.printedSize.x > labelWidthLimit)
 			{
-				float num3 = m_CenterBtn_Label.printedSize.x - num;
-				m_CenterBtn_Sprite.width = (int)Math.Floor(num + num2 + num3);
+				float extraLabelWidth = m_CenterBtn_Label.printedSize.x - labelWidthLimit;
+				m_CenterBtn_Sprite.width = (int)Math.Floor(labelWidthLimit + buttonPadding + extraLabelWidth);
 				Debug.LogError("m_CenterBtn_Sprite.width " + m_CenterBtn_Sprite.width);
 			}
 			break;
@@ -1783,7 +1783,7 @@ public class PopUpController : MonoBehaviour
 		m_TweenScaleAnim.PlayReverse();
 		m_IsClosing = true;
 		m_eButtonPressed = (ButtonType)buttonIndex;
-		int num = -1;
+		int buttonPurchaseType = -1;
 		// The second callback argument is the purchase type stored for this button index. It is -1
 		// when the index is negative, past the end of the array, or no array was set. With btnType
 		// {COINS, DIGI_POINTS}, LEFT (0) reports COINS, RIGHT (1) reports DIGI_POINTS and CLOSE
@@ -1791,16 +1791,16 @@ public class PopUpController : MonoBehaviour
 		if (buttonIndex >= 0 && btnType != null && buttonIndex < btnType.Length)
 		{
 			Debug.LogError("Arr len >>" + btnType.Length + " index>>" + buttonIndex);
-			num = btnType[buttonIndex];
+			buttonPurchaseType = btnType[buttonIndex];
 		}
 		// Cleared on every press, so a second press before another Show call reports -1.
 		btnType = null;
 		if (m_IsClosing)
 		{
-			string empty = string.Empty;
-			empty = GameProgressionController.Instance.m_controller.PlaylistState.ToString();
+			string playlistState = string.Empty;
+			playlistState = GameProgressionController.Instance.m_controller.PlaylistState.ToString();
 			// Resumes the controller's playlist if it was paused, matched by the state's name.
-			if (empty == "Paused")
+			if (playlistState == "Paused")
 			{
 				GameProgressionController.Instance.m_controller.ResumePlaylist();
 			}
@@ -1812,11 +1812,11 @@ public class PopUpController : MonoBehaviour
 		}
 		if (OnButtonPressedDelegate != null)
 		{
-			OnButtonPressedDelegate(m_eButtonPressed, num);
+			OnButtonPressedDelegate(m_eButtonPressed, buttonPurchaseType);
 		}
 		if (PopUpController.PopUpButtonPressed != null)
 		{
-			PopUpController.PopUpButtonPressed(m_eButtonPressed, num);
+			PopUpController.PopUpButtonPressed(m_eButtonPressed, buttonPurchaseType);
 		}
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
 	}
