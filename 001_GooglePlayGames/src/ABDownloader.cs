@@ -127,7 +127,7 @@ public class ABDownloader : MonoBehaviour
 				if (bytesReceived > 0)
                 {
 					saveFileStream.Write(readBytes, 0, bytesReceived);
-					iBytesRead += (long)bytesReceived;
+					iBytesRead += bytesReceived;
 					bDownloadLoop = iBytesRead < iFileSize;
 				}
 				else

@@ -134,7 +134,7 @@ public class AchievementsController {
 				if (achievement.coinType == eRewardTypes.GoldPoint) {
                     if(RGGameOfWhalesManager.IsGameOfWhalesEnable) {
                         Dictionary<string, long> achievementConversionDic = new Dictionary<string, long>();
-                        achievementConversionDic.Add("GOLD_POINTS", (long)achievement.GetPendingReward());
+                        achievementConversionDic.Add("GOLD_POINTS", achievement.GetPendingReward());
                         achievementConversionDic.Add("ACHIEVEMENT", -1);
                         RGGameOfWhalesManager.Converting("ACHIEVEMENT_SCREEN", achievementConversionDic);
                     }
@@ -147,7 +147,7 @@ public class AchievementsController {
 				else if (achievement.coinType == eRewardTypes.DigiPoint) {
                     if(RGGameOfWhalesManager.IsGameOfWhalesEnable) {
                         Dictionary<string, long> achievementConversionDic = new Dictionary<string, long>();
-                        achievementConversionDic.Add("DIGI_POINTS", (long)achievement.GetPendingReward());
+                        achievementConversionDic.Add("DIGI_POINTS", achievement.GetPendingReward());
                         achievementConversionDic.Add("ACHIEVEMENT", -1);
                         RGGameOfWhalesManager.Converting("ACHIEVEMENT_SCREEN", achievementConversionDic);
                     }
@@ -158,7 +158,7 @@ public class AchievementsController {
 				// pendingReward walks one tier per claim until it catches up with curlevel. For
 				// example, with curlevel 2 and pendingReward 0, the first claim moves to 1, the
 				// next to 2, and the last sets -1.
-				if ((int)achievement.curlevel != (int)achievement.pendingReward) { // if player tries to complete all levels in same time, then claim only one level reward and ask the player to finish other levels
+				if ((int)achievement.curlevel != achievement.pendingReward) { // if player tries to complete all levels in same time, then claim only one level reward and ask the player to finish other levels
 					achievement.pendingReward++;
 					if(achievement.pendingReward > 2){
 						achievement.pendingReward = -1;
@@ -187,10 +187,10 @@ public class AchievementsController {
 		int noOfRewards = 0;
 		for (int i = 0; i < achievements.Count; i++) {
 			if (!achievements[i].IsCompleted() && achievements[i].pendingReward != -1) {
-				if ((int)achievements[i].curlevel != (int)achievements[i].pendingReward) {
+				if ((int)achievements[i].curlevel != achievements[i].pendingReward) {
 					// Counts every tier from pendingReward up to curlevel inclusive. For example,
 					// curlevel 2 and pendingReward 0 gives 3 unclaimed rewards.
-					noOfRewards += ((int)achievements[i].curlevel - (int)achievements[i].pendingReward + 1);
+					noOfRewards += ((int)achievements[i].curlevel - achievements[i].pendingReward + 1);
 				}
 				else{
 					noOfRewards += 1;

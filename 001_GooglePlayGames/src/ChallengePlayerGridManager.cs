@@ -22,7 +22,7 @@ public class ChallengePlayerGridManager : MonoBehaviour
     }
 
     public void InitData() {
-        currentFight = (int)GameProgressionController.Instance.CurrentFightNumber;
+        currentFight = GameProgressionController.Instance.CurrentFightNumber;
         currentNoFightinLadder = GameProgressionController.Instance.NoOfFightsInCurrentLadder;
 
         if (playerRobotCards == null) {

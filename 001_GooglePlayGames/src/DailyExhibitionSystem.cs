@@ -560,7 +560,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                 
                 if(OnExhibitionAvailableEvent != null)
                 {
-                    OnExhibitionAvailableEvent((Exhibition)currentExhibition, true);
+                    OnExhibitionAvailableEvent(currentExhibition, true);
                 }
             }
         }
@@ -584,7 +584,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                 currentExhibition.State = Exhibition.ExhibitionState.Completed;
                 if(OnExhibitionExpiredEvent != null)
                 {
-                    OnExhibitionExpiredEvent((Exhibition)currentExhibition);
+                    OnExhibitionExpiredEvent(currentExhibition);
                 }
                 if(bAutoMode == true)
                 {
@@ -617,7 +617,7 @@ public class DailyExhibitionSystem : MonoBehaviour
             
             if(OnExhibitionCompletedEvent != null)
             {
-                OnExhibitionCompletedEvent((Exhibition)currentExhibition);
+                OnExhibitionCompletedEvent(currentExhibition);
             }
             ZalreLiaManager.SendAnalyticsEvent("DE_Collect_Reward",
                                                 ePurchaseType.DIGI_POINTS.ToString() +
@@ -647,7 +647,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                 
                 if(OnExhibitionAvailableEvent != null)
                 {
-                    OnExhibitionAvailableEvent((Exhibition)currentExhibition, true);
+                    OnExhibitionAvailableEvent(currentExhibition, true);
                 }
                 return true;
             }
@@ -669,7 +669,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                     
                     if(OnExhibitionAvailableEvent != null)
                     {
-                        OnExhibitionAvailableEvent((Exhibition)currentExhibition, true);
+                        OnExhibitionAvailableEvent(currentExhibition, true);
                     }
                     
                     // Each paid prepone raises the next cost and rounds the increase down. With 5
@@ -704,7 +704,7 @@ public class DailyExhibitionSystem : MonoBehaviour
                 currentExhibition.State = Exhibition.ExhibitionState.Completed;
                 if(OnExhibitionExpiredEvent != null)
                 {
-                    OnExhibitionExpiredEvent((Exhibition)currentExhibition);
+                    OnExhibitionExpiredEvent(currentExhibition);
                 }
                 if(bAutoMode == true)
                 {
@@ -746,7 +746,7 @@ public class DailyExhibitionSystem : MonoBehaviour
             
             if(OnExhibitionAvailableEvent != null)
             {
-                OnExhibitionAvailableEvent((Exhibition)currentExhibition, false);
+                OnExhibitionAvailableEvent(currentExhibition, false);
             }
         }
         bFirstTimeCheck = false;
@@ -762,7 +762,7 @@ public class DailyExhibitionSystem : MonoBehaviour
         if(OnNetworkErrorEvent != null)
         {
             // currentExhibition can be null here, and listeners must handle that.
-            OnNetworkErrorEvent((Exhibition)currentExhibition, error);
+            OnNetworkErrorEvent(currentExhibition, error);
         }
     }
     private void OnTimeRemainingCheck(long timerId)
@@ -774,7 +774,7 @@ public class DailyExhibitionSystem : MonoBehaviour
 
         if(OnCheckTimeRemainingEvent != null)
         {
-            OnCheckTimeRemainingEvent((Exhibition)currentExhibition);
+            OnCheckTimeRemainingEvent(currentExhibition);
         }
     }
 

@@ -136,7 +136,7 @@ public class Exhibition
                 {
                     if(OnExhibitionStateChangedEvent != null)
                     {
-                        OnExhibitionStateChangedEvent((Exhibition)this);
+                        OnExhibitionStateChangedEvent(this);
                     }
                 }
             }

@@ -381,8 +381,8 @@ public class FtueMenu : MonoBehaviour
 
             // only first time (for ladder 0 and fight 0)
             if ((int)GameProgressionController.Instance.CurrentTierNumber == 0 && 
-                (int)GameProgressionController.Instance.CurrentLadderNumber == 0 && 
-                (int)GameProgressionController.Instance.CurrentFightNumber == 0)
+                GameProgressionController.Instance.CurrentLadderNumber == 0 && 
+                GameProgressionController.Instance.CurrentFightNumber == 0)
             {
                 Globals.m_IsFirstFight = true;
 

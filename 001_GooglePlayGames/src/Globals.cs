@@ -218,7 +218,7 @@ public static class Globals
 	private static GameObject CreateCard(string prefab, string name, Transform parent)
 	{
 		GameObject original = AssetBundles.LoadResource("Prefabs/Cards/" + prefab, typeof(GameObject)) as GameObject;
-		GameObject card = (original != null) ? (GameObject)UnityEngine.Object.Instantiate(original) : new GameObject();
+		GameObject card = (original != null) ? UnityEngine.Object.Instantiate(original) : new GameObject();
 		card.name = name;
 		if (parent != null)
 		{

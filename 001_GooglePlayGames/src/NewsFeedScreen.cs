@@ -171,7 +171,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 
 				items++;
 			} else {
-				GameObject thumbnail = GameObject.Instantiate (thumbnail_0) as GameObject;
+				GameObject thumbnail = GameObject.Instantiate (thumbnail_0);
 				if (thumbnail != null) {
 					thumbnail.transform.name = "thumbnail_" + items;
 					thumbnail.GetComponent<UITexture> ().mainTexture = news.GetThumbnailImage ();
@@ -182,7 +182,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 					Transform new_tag = Utility.FindTransform (thumbnail.transform, "new_tag");
 					new_tag.gameObject.SetActive (news.isNew);
 
-					GameObject dot = GameObject.Instantiate (dot_0) as GameObject;
+					GameObject dot = GameObject.Instantiate (dot_0);
 					if (dot != null) {
 						dot.transform.name = "dot_" + items;
 						dot.transform.parent = page_indicator_grid.transform;
@@ -1058,7 +1058,7 @@ public class NewsFeedScreen : BaseScreen, IScreen
 				retVal = buffList [pos];
 			} else {
 				foreach (eBuffs eBuff in buffList) {
-					float stat = (float)SecureData.PlayerGameData.Instance.GetBuffCardQuantity (eBuff);
+					float stat = SecureData.PlayerGameData.Instance.GetBuffCardQuantity (eBuff);
 					if (stat < 0f) {
 						stat = 0f;
 					}

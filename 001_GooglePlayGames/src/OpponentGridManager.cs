@@ -27,8 +27,8 @@ public class OpponentGridManager : MonoBehaviour
 
     public void InitData(bool showDefeatAnimation, EventDelegate.Callback del)
     {
-        GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo((int)GameProgressionController.Instance.CurrentFightNumber);
-        currentFight = (int)GameProgressionController.Instance.CurrentFightNumber;
+        GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(GameProgressionController.Instance.CurrentFightNumber);
+        currentFight = GameProgressionController.Instance.CurrentFightNumber;
 
         currentNoFightinLadder = GameProgressionController.Instance.NoOfFightsInCurrentLadder;
 

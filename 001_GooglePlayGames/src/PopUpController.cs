@@ -988,7 +988,7 @@ public class PopUpController : MonoBehaviour
 		Utility.FindTransform(m_SpUpgradeCompletePopUp, "minDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[0]).ToString();
 		Utility.FindTransform(m_SpUpgradeCompletePopUp, "maxDamage_old").GetComponent<UILabel>().text = Math.Floor(sP_MinMaxDamage3[1]).ToString();
 		// The bar spans levels 0 to 10, so a DamageLevel of 10 fills it.
-		Utility.FindTransform(m_SpUpgradeCompletePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = (float)cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel / 10f;
+		Utility.FindTransform(m_SpUpgradeCompletePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = cardInfo.m_objSpecialPower.SpecialPowerInfoList[spUpgrade].DamageLevel / 10f;
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;
 		imageTrans.localPosition = Vector3.zero;
@@ -1085,8 +1085,8 @@ public class PopUpController : MonoBehaviour
 		component3.text = Math.Floor(sP_MinMaxDamage4[0]).ToString();
 		component4.text = Math.Floor(sP_MinMaxDamage4[1]).ToString();
 		// The bar spans levels 0 to 10; level 4 fills it to 0.4.
-		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = (float)damageLevel / 10f;
-		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar_anim").GetComponent<UIProgressBar>().value = (float)((!isFullUpgrade) ? (damageLevel + 1) : 10) / 10f;
+		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar").GetComponent<UIProgressBar>().value = damageLevel / 10f;
+		Utility.FindTransform(m_SpUpgradePurchasePopUp, "sp_progressBar_anim").GetComponent<UIProgressBar>().value = ((!isFullUpgrade) ? (damageLevel + 1) : 10) / 10f;
 		Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_special_led_blink);
 		m_CardHolder.gameObject.SetActive(true);
 		imageTrans.parent = m_CardHolder;

@@ -404,7 +404,7 @@ public class PreFightScreen : BaseScreen, IScreen
 
         Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
         m_MainMenuController.PushScreen("synergy_edit_team", null, true, true);
-        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + (int)GameProgressionController.Instance.CurrentLadderNumber + "F" + (int)GameProgressionController.Instance.CurrentFightNumber;
+        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + GameProgressionController.Instance.CurrentLadderNumber + "F" + GameProgressionController.Instance.CurrentFightNumber;
         //ANALYTICS :: CALLING THIS ANALYTICS EVENT FOR PREFIGHT SCREEN'S SYNERGY EDIT TEAM SCREEN
         ZalreLiaManager.SendAnalyticsEvent("Fight_Screen", fightIndexForAnalytics + ";Synergy_Edit_Team");
     }
@@ -658,7 +658,7 @@ public class PreFightScreen : BaseScreen, IScreen
         m_MainMenuController.PushScreen("edit_team_screen", null, true, true);
 
         //ANALYTICS :: CALLING THIS ANALYTICS EVENT FOR PREFIGHT SCREEN'S EDIT TEAM SCREEN
-        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + (int)GameProgressionController.Instance.CurrentLadderNumber + "F" + (int)GameProgressionController.Instance.CurrentFightNumber;
+        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + GameProgressionController.Instance.CurrentLadderNumber + "F" + GameProgressionController.Instance.CurrentFightNumber;
         ZalreLiaManager.SendAnalyticsEvent("Fight_Screen", fightIndexForAnalytics + ";Edit_Team");
     }
 
@@ -668,7 +668,7 @@ public class PreFightScreen : BaseScreen, IScreen
         m_MainMenuController.PushScreen("recharge_robot_screen", null, true, true);
 
         //ANALYTICS :: CALLING THIS ANALYTICS EVENT FOR PREFIGHT SCREEN'S RECHARGE ROBOT SCREEN
-        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + (int)GameProgressionController.Instance.CurrentLadderNumber + "F" + (int)GameProgressionController.Instance.CurrentFightNumber;
+        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + GameProgressionController.Instance.CurrentLadderNumber + "F" + GameProgressionController.Instance.CurrentFightNumber;
         ZalreLiaManager.SendAnalyticsEvent("Fight_Screen", fightIndexForAnalytics + ";Recharge");
     }
 
@@ -679,7 +679,7 @@ public class PreFightScreen : BaseScreen, IScreen
         m_MainMenuController.PushScreen("boost_support_card_screen", null, true, true);
 
         //ANALYTICS :: CALLING THIS ANALYTICS EVENT FOR PREFIGHT SCREEN'S OVER CLOCK/BOOST ROBOT SCREEN
-        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + (int)GameProgressionController.Instance.CurrentLadderNumber + "F" + (int)GameProgressionController.Instance.CurrentFightNumber;
+        string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + GameProgressionController.Instance.CurrentLadderNumber + "F" + GameProgressionController.Instance.CurrentFightNumber;
         ZalreLiaManager.SendAnalyticsEvent("Fight_Screen", fightIndexForAnalytics + ";Overclock");
     }
 
@@ -716,7 +716,7 @@ public class PreFightScreen : BaseScreen, IScreen
                 // fight.
                 RGAdSupportManager.ShowVideoRewardAd("Prefight_reward", (result) =>
                 {
-                    if (((ZalreLia.AdMediation.AdRequestInfo)result).IsRequestSuccessfull && ((ZalreLia.AdMediation.AdRequestInfo)result).ShouldReleaseReward)
+                    if (result.IsRequestSuccessfull && result.ShouldReleaseReward)
                     {
                         ZalreLiaLogs.Log(">> PopUpController.ButtonType.RIGHT Ad Monetization ResumeAudio");
                         Globals.ResumeAudio();
@@ -1424,7 +1424,7 @@ public class PreFightScreen : BaseScreen, IScreen
         m_OppSynergyActiveText.color = m_WhiteColor;
         m_OppSynergyActiveText.text    = ScriptLocalization.Get("synergy_inactive");
         int count = 0;
-        StructOpponentTeam currentEnemyTeam = GameProgressionController.Instance.GetOpponetRobotList((int)GameProgressionController.Instance.CurrentFightNumber);
+        StructOpponentTeam currentEnemyTeam = GameProgressionController.Instance.GetOpponetRobotList(GameProgressionController.Instance.CurrentFightNumber);
         List<eRobotCardName> currentTeam = new List<eRobotCardName> { };
         currentTeam.Clear();
 		if (currentEnemyTeam.m_objOpponentRobotTeamList.Count == 3)
@@ -1918,7 +1918,7 @@ public class PreFightScreen : BaseScreen, IScreen
 		float missionRank = 0;
 
 
-		StructOpponentTeam currentEnemyTeam = GameProgressionController.Instance.GetOpponetRobotList((int)GameProgressionController.Instance.CurrentFightNumber);
+		StructOpponentTeam currentEnemyTeam = GameProgressionController.Instance.GetOpponetRobotList(GameProgressionController.Instance.CurrentFightNumber);
 		for (int i = 0; i < currentEnemyTeam.m_objOpponentRobotTeamList.Count; i++)
 		{
 			missionRank += currentEnemyTeam.m_objOpponentRobotTeamList[i].BaseAPS.Armor;
@@ -2008,8 +2008,8 @@ public class PreFightScreen : BaseScreen, IScreen
 		for (int i = 0; i < GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList.Count; i++)
 		{
 			m_EqualizePlayerIndex[i] = i;
-			float playerhealth =  ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[i]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float playerdamage = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[i]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float playerhealth =  m_PlayerGridManager.m_playerRobotCardTransform[i].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float playerdamage = m_PlayerGridManager.m_playerRobotCardTransform[i].GetComponent<RobotCardHandler>().m_DamageTxt;
 			float playertotal = playerhealth + playerdamage;
 			m_EqualizePlayerAPS[i] = System.Convert.ToInt32(playertotal);
 		}
@@ -2017,8 +2017,8 @@ public class PreFightScreen : BaseScreen, IScreen
 		for (int i = 0; i < GameProgressionController.Instance.m_objCurrentOpponentRobotCardInfiList.Count; i++)
 		{
 			m_EqualizeOpponentIndex[i] = i;
-			float opphealth = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[i]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float oppdamage = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[i]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float opphealth = m_OpponentGridManager.m_opponentRobotCardTransform[i].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float oppdamage = m_OpponentGridManager.m_opponentRobotCardTransform[i].GetComponent<RobotCardHandler>().m_DamageTxt;
 			float opptotal = opphealth + oppdamage;
 			m_EqualizeOpponentAPS[i] = System.Convert.ToInt32(opptotal);
 		}
@@ -2055,11 +2055,11 @@ public class PreFightScreen : BaseScreen, IScreen
 	{
 		if (m_EqualizePlayerAPS[0] < m_EqualizeOpponentAPS[0])
 		{
-			float opphealth = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[0]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float oppdamage = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[0]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float opphealth = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[0]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float oppdamage = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[0]].GetComponent<RobotCardHandler>().m_DamageTxt;
 
-			float playerhealth = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[0]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float playerdamage = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[0]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float playerhealth = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[0]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float playerdamage = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[0]].GetComponent<RobotCardHandler>().m_DamageTxt;
             
 			// The differences are taken from the displayed card values. After the update, that
 			// robot's health and damage equal the paired opponent's.
@@ -2067,11 +2067,11 @@ public class PreFightScreen : BaseScreen, IScreen
 		}
 		if (m_EqualizePlayerAPS[1] < m_EqualizeOpponentAPS[1])
 		{
-			float opphealth = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[1]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float oppdamage = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[1]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float opphealth = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[1]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float oppdamage = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[1]].GetComponent<RobotCardHandler>().m_DamageTxt;
 
-			float playerhealth = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[1]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float playerdamage = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[1]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float playerhealth = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[1]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float playerdamage = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[1]].GetComponent<RobotCardHandler>().m_DamageTxt;
 
 			float tempHealth = opphealth - playerhealth;
 			float tempDamage = oppdamage - playerdamage;
@@ -2080,11 +2080,11 @@ public class PreFightScreen : BaseScreen, IScreen
 		}
 		if (m_EqualizePlayerAPS[2] < m_EqualizeOpponentAPS[2])
 		{
-			float opphealth = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[2]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float oppdamage = ((UnityEngine.Component)m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[2]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float opphealth = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[2]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float oppdamage = m_OpponentGridManager.m_opponentRobotCardTransform[m_EqualizeOpponentIndex[2]].GetComponent<RobotCardHandler>().m_DamageTxt;
 
-			float playerhealth = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[2]]).GetComponent<RobotCardHandler>().m_HealthTxt;
-			float playerdamage = ((UnityEngine.Component)m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[2]]).GetComponent<RobotCardHandler>().m_DamageTxt;
+			float playerhealth = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[2]].GetComponent<RobotCardHandler>().m_HealthTxt;
+			float playerdamage = m_PlayerGridManager.m_playerRobotCardTransform[m_EqualizePlayerIndex[2]].GetComponent<RobotCardHandler>().m_DamageTxt;
 
 			float tempHealth = opphealth - playerhealth;
 			float tempDamage = oppdamage - playerdamage;
@@ -2119,7 +2119,7 @@ public class PreFightScreen : BaseScreen, IScreen
 		                                         ,msg2
 		                                         , null, true, btnText, btnStates, lauren_img.transform, 1, EqualizePopup);
 
-		string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + (int)GameProgressionController.Instance.CurrentLadderNumber + "F" + (int)GameProgressionController.Instance.CurrentFightNumber;
+		string fightIndexForAnalytics = "T" + (int)GameProgressionController.Instance.CurrentTierNumber + "C" + GameProgressionController.Instance.CurrentLadderNumber + "F" + GameProgressionController.Instance.CurrentFightNumber;
         // This analytics event fires when the popup opens, before the player picks fight or
         // equalize.
         ZalreLiaManager.SendAnalyticsEvent("Equalize_Fight", fightIndexForAnalytics + ";;;;;;;;;;Sink" , "2", m_EqualizeCost.ToString(),SecureData.PlayerGameData.Instance.m_Wallet.GoldPoint.ToString());
@@ -2145,7 +2145,7 @@ public class PreFightScreen : BaseScreen, IScreen
                         if (RGGameOfWhalesManager.IsGameOfWhalesEnable)
                         {
                             Dictionary<string, long> analyticsParam = new Dictionary<string, long>();
-                            analyticsParam.Add("GOLD_POINTS", (long)m_EqualizeCost);
+                            analyticsParam.Add("GOLD_POINTS", m_EqualizeCost);
                             analyticsParam.Add("EQUALIZE", -1);
                             RGGameOfWhalesManager.Converting("EQUALIZE_SCREEN", analyticsParam);
                         }

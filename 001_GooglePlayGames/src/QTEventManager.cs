@@ -54,7 +54,7 @@ public class QTEventManager : MonoBehaviour
                 manager = GameObject.Find("QTEManager");
                 if (manager == null)
                 {
-                    GameObject managerObj = Instantiate(AssetBundles.LoadResource("QTEvents/QTEManager") as GameObject) as GameObject;
+                    GameObject managerObj = Instantiate(AssetBundles.LoadResource("QTEvents/QTEManager") as GameObject);
                     managerObj.name = "QTEManager";
                     instance = managerObj.GetComponent<QTEventManager>();
                 }

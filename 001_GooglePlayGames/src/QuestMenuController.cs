@@ -1082,8 +1082,8 @@ public class QuestMenuController : MonoBehaviour
                 {
                     // The tier, ladder and fight numbers go into the analytics tag, for example
                     // "T1C2F3".
-                    string custom_parameter = string.Format("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber, (int)GameProgressionController.Instance.CurrentLadderNumber
-                        , (int)GameProgressionController.Instance.CurrentFightNumber );
+                    string custom_parameter = string.Format("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber, GameProgressionController.Instance.CurrentLadderNumber
+                        , GameProgressionController.Instance.CurrentFightNumber );
                     ZalreLia.ZalreLiaManager.SendAnalyticsEvent("Quest_Active", custom_parameter + ";Quest_" + m_SectionId + "_" + m_SetId);
                 }
             }

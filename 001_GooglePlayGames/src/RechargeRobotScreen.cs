@@ -239,11 +239,11 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
         FightButton.transform.Find("fight_button_anim").gameObject.SetActive(false);
         // Both tweens are reset before playing so a repeated press starts the animation from the
         // beginning.
-        TweenScale scale = FightButton.gameObject.GetComponent<TweenScale>() as TweenScale;
+        TweenScale scale = FightButton.gameObject.GetComponent<TweenScale>();
         scale.enabled = true;
         scale.ResetToBeginning();
         scale.PlayForward();
-        TweenAlpha alpha = FightButton.gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
+        TweenAlpha alpha = FightButton.gameObject.GetComponent<TweenAlpha>();
         alpha.enabled = true;
         alpha.ResetToBeginning();
         alpha.PlayForward();

@@ -897,8 +897,8 @@ public class RobotCardHandler : MonoBehaviour
 		m_EnergyBarAnim.gameObject.SetActive(value: true);
 		m_EnergyBarAnim.value = 1f;
 		Utility.FindTransform(m_EnergyBarAnim.transform, "filled_bar").GetComponent<UISprite>().width = 11 * EnergyCost;
-		float num = -50f + (float)(EnergyCost - 1) * 5.5f;
-		num += (m_EnergyBar.value * 10f - (float)EnergyCost) * 11f;
+		float num = -50f + (EnergyCost - 1) * 5.5f;
+		num += (m_EnergyBar.value * 10f - EnergyCost) * 11f;
 		Vector3 localPosition = m_EnergyBarAnim.transform.localPosition;
 		localPosition.x = num;
 		m_EnergyBarAnim.transform.localPosition = localPosition;

@@ -705,11 +705,11 @@ public class ShowCaseScreen : BaseScreen, IScreen
 		}
 		// A robot-specific showcase effect is used when one exists; otherwise the common effect is
 		// loaded.
-		GameObject VFX_Prefab = (GameObject)AssetBundles.LoadResource ("robots/animation/showcase/VFX/" + m_RobotName.ToString () + "_showcase", (Type)null);
+		GameObject VFX_Prefab = (GameObject)AssetBundles.LoadResource ("robots/animation/showcase/VFX/" + m_RobotName.ToString () + "_showcase", null);
 		if (VFX_Prefab != null) {
-			m_VfxPtr = Instantiate (VFX_Prefab, m_VFXPos.position, Quaternion.identity) as GameObject;
+			m_VfxPtr = Instantiate (VFX_Prefab, m_VFXPos.position, Quaternion.identity);
 		} else {
-			m_VfxPtr = (GameObject)Instantiate (AssetBundles.LoadResource ("robots/animation/showcase/VFX/common_showcase", (Type)null), m_VFXPos.position, Quaternion.identity) as GameObject;
+			m_VfxPtr = (GameObject)Instantiate (AssetBundles.LoadResource ("robots/animation/showcase/VFX/common_showcase", null), m_VFXPos.position, Quaternion.identity);
 		}
 		m_VfxPtr.transform.parent = m_VFXPos;
 		// Delayed the same way as the armor material change, so the particle systems are collected
@@ -876,7 +876,7 @@ public class ShowCaseScreen : BaseScreen, IScreen
 	public void GetMaterialPointersForArmorMode ()
 	{
 		Transform robotHolder = m_robotPos.GetChild (0);
-		Texture black = (Texture)AssetBundles.LoadResource ("Atlases/dummy", (AssetBundle)null, typeof(Texture));
+		Texture black = (Texture)AssetBundles.LoadResource ("Atlases/dummy", null, typeof(Texture));
 		string imperial_mat_name = m_RobotName.ToString () + "_mat";
 
 		SkinnedMeshRenderer[] sKinnedMeshRenderer = robotHolder.GetComponentsInChildren<SkinnedMeshRenderer> ();

@@ -1279,8 +1279,8 @@ public class SmartSystem {
 			// Built from the tier, ladder and fight numbers. Tier 2, ladder 1, fight 5 gives
 			// "T2C1F5", logged as "T2C1F5;GOLD_CONDITION;CLOSE".
 			string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-			                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-			                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+			                                 , GameProgressionController.Instance.CurrentLadderNumber
+			                                 , GameProgressionController.Instance.CurrentFightNumber);
 			
 			ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";" + currentCondition  + ";" + "CLOSE");
 			DismissScreen();
@@ -1292,8 +1292,8 @@ public class SmartSystem {
 			{
 
 				string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-				                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-				                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+				                                 , GameProgressionController.Instance.CurrentLadderNumber
+				                                 , GameProgressionController.Instance.CurrentFightNumber);
 				
 				ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";"+currentCondition+";"+subCondition);
 				Globals.PlayButtionClickSounds (eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
@@ -1317,8 +1317,8 @@ public class SmartSystem {
 		if (buttonPressed == PopUpController.ButtonType.CLOSE) 
 		{
 			string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-			                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-			                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+			                                 , GameProgressionController.Instance.CurrentLadderNumber
+			                                 , GameProgressionController.Instance.CurrentFightNumber);
 			
 			ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";" + currentCondition  + ";" + "CLOSE");
 			DismissScreen();
@@ -1326,13 +1326,13 @@ public class SmartSystem {
 		else 
 		{
 			string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-			                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-			                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+			                                 , GameProgressionController.Instance.CurrentLadderNumber
+			                                 , GameProgressionController.Instance.CurrentFightNumber);
 			
 			ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";"+currentCondition+";"+subCondition);
 			Globals.PlayButtionClickSounds (eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
 			
-			MainMenuContoller.Instance.PushScreen( "shop_screen" ,(object)ShopScreen.ShopType.synergyPacks,false,true);
+			MainMenuContoller.Instance.PushScreen( "shop_screen" ,ShopScreen.ShopType.synergyPacks,false,true);
 			
 			currentCondition = eSmartSystemConditions.NONE;
 			subCondition = eSmartSystemSubConditions.NONE;
@@ -1347,8 +1347,8 @@ public class SmartSystem {
 		if (buttonPressed == PopUpController.ButtonType.CLOSE) 
 		{
 			string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-			                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-			                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+			                                 , GameProgressionController.Instance.CurrentLadderNumber
+			                                 , GameProgressionController.Instance.CurrentFightNumber);
 			
 			ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";" + currentCondition  + ";" + "CLOSE");
 			DismissScreen();
@@ -1359,8 +1359,8 @@ public class SmartSystem {
 			{
 				
 				string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-				                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-				                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+				                                 , GameProgressionController.Instance.CurrentLadderNumber
+				                                 , GameProgressionController.Instance.CurrentFightNumber);
 				
 				ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";"+currentCondition+";"+subCondition);
 				Globals.PlayButtionClickSounds (eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
@@ -1382,8 +1382,8 @@ public class SmartSystem {
 		if (cardName != null) 
 		{
 			string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-			                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-			                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+			                                 , GameProgressionController.Instance.CurrentLadderNumber
+			                                 , GameProgressionController.Instance.CurrentFightNumber);
 			
 			ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";"+currentCondition+";"+subCondition);
 
@@ -1412,8 +1412,8 @@ public class SmartSystem {
 			{
 				
 				string isTierNo = string.Format ("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber
-				                                 , (int)GameProgressionController.Instance.CurrentLadderNumber
-				                                 , (int)GameProgressionController.Instance.CurrentFightNumber);
+				                                 , GameProgressionController.Instance.CurrentLadderNumber
+				                                 , GameProgressionController.Instance.CurrentFightNumber);
 				
 				ZalreLia.ZalreLiaManager.SendAnalyticsEvent( "Smart_Pop", isTierNo + ";" + currentCondition  + ";" + "CLOSE");
 				DismissScreen();

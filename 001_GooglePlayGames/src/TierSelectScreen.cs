@@ -92,7 +92,7 @@ public class TierSelectScreen : BaseScreen, IScreen
     public void GetAllHandler()
     {
 		scrollViewPosition = m_Center.Find("TierCardsList/Scroll View");
-		float aspect = (float)Screen.width/(float)Screen.height;
+		float aspect = (float)Screen.width/Screen.height;
 		int newClipwidth = 700;
 		if (aspect <= 1.34f)         //3:4
 		{

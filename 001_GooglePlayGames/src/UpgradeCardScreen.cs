@@ -631,7 +631,7 @@ public class UpgradeCardScreen : BaseScreen, IScreen
             {
                 double baseXP = (Math.Floor(cardInfo.CurrentXP) > GameCalculation.Instance.GetXpRequiredForLevelUp(cardInfo.CurrentLevel + 1)) ? GameCalculation.Instance.GetXpRequiredForLevelUp(cardInfo.CurrentLevel + 1) : Math.Floor(cardInfo.CurrentXP);
                 strProgTxt = string.Format("{0}/{1}", baseXP, GameCalculation.Instance.GetXpRequiredForLevelUp(cardInfo.CurrentLevel + 1));
-                percentage = cardInfo.CurrentXP / (float)GameCalculation.Instance.GetXpRequiredForLevelUp(cardInfo.CurrentLevel + 1);
+                percentage = cardInfo.CurrentXP / GameCalculation.Instance.GetXpRequiredForLevelUp(cardInfo.CurrentLevel + 1);
             }
 
             xpBar.value = percentage;
@@ -777,7 +777,7 @@ public class UpgradeCardScreen : BaseScreen, IScreen
             string cardStatus = ScriptLocalization.Get("currently_active_text");
             string[] buttonMessages = { ScriptLocalization.Get("ok_text") };
             PopUpController.ButtonStates[] buttonStates = new PopUpController.ButtonStates[1];
-            Transform imgTransform = (Transform)Instantiate(supportCard.transform);
+            Transform imgTransform = Instantiate(supportCard.transform);
             PopUpController.Instance.ShowImgMsgPopUp(buttonMode, overrideHeader, overrideMessage, cardStatus, null, true, buttonMessages, buttonStates, imgTransform, 1.22f);
         }
         else

@@ -270,18 +270,18 @@ public class WinScreenFtue : BaseScreen, IScreen
             // Each branch reports a replay only when that fight's flag is already 1.
             // FtueMatchedGridCoinsClaimed sets that flag after the coins are paid, so the first
             // win of a tutorial fight pays out and later replays of it do not.
-            if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 0) && ((int)Globals.FTUEFirstFightOver == 1))
+            if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 0) && (Globals.FTUEFirstFightOver == 1))
             {
                 Debug.Log("IsMatchedReplayedInFTUE FTUEFirstFightOver");
                 return true;
             }
-            else if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 1) && ((int)Globals.FTUESecondFightOver == 1))
+            else if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 1) && (Globals.FTUESecondFightOver == 1))
             {
 
                 Debug.Log("IsMatchedReplayedInFTUE FTUESecondFightOver");
                 return true;
             }
-            else if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 2) && ((int)Globals.FTUEThirdFightOver == 1))
+            else if (((int)SecureData.PlayerGameData.Instance.m_PlayingTier == 0) && ((int)SecureData.PlayerGameData.Instance.m_CurrentFight == 2) && (Globals.FTUEThirdFightOver == 1))
             {
                 Debug.Log("IsMatchedReplayedInFTUE FTUEThirdFightOver");
                 return true;
@@ -404,7 +404,7 @@ public class WinScreenFtue : BaseScreen, IScreen
 
         /// /Normal Event //////;;;;Source	Level	Opponent Robots	Player Robots	Player Levels	Player Stars	Equpments
 
-        string level = string.Format("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber, (int)GameProgressionController.Instance.CurrentLadderNumber, (int)GameProgressionController.Instance.CurrentFightNumber);
+        string level = string.Format("T{0}C{1}F{2}", (int)GameProgressionController.Instance.CurrentTierNumber, GameProgressionController.Instance.CurrentLadderNumber, GameProgressionController.Instance.CurrentFightNumber);
         string playerRobots = string.Empty;
         string playerLevels = string.Empty;
         string playerStars = string.Empty;
@@ -439,7 +439,7 @@ public class WinScreenFtue : BaseScreen, IScreen
 
         string robotsDestroyed = string.Empty;
         int robotCount = 0;
-        List<RobotData> playerList = TagTeamController.GetInstance().GetPlayerList() as List<RobotData>;
+        List<RobotData> playerList = TagTeamController.GetInstance().GetPlayerList();
         // This counts team robots at zero health, for example 1 if one robot was destroyed.
         foreach (RobotData playerLocInLoop in playerList)
         {
@@ -478,13 +478,13 @@ public class WinScreenFtue : BaseScreen, IScreen
     void EvaluateAchievement()
     {
         //for leave no player behind
-        List<RobotData> playerList = TagTeamController.GetInstance().GetPlayerList() as List<RobotData>;
+        List<RobotData> playerList = TagTeamController.GetInstance().GetPlayerList();
         string healthList = string.Empty;
         // The health values are joined with "$" and there is no trailing separator, for example
         // "0.5$1$0.2".
         for (int i = 0; i < playerList.Count; i++)
         {
-            healthList += ((RobotData)(playerList[i])).m_acRobot.HealthSystemReference.GetHealthProgress().ToString();
+            healthList += playerList[i].m_acRobot.HealthSystemReference.GetHealthProgress().ToString();
             if (i < playerList.Count - 1)
             {
                 healthList += "$";
@@ -516,7 +516,7 @@ public class WinScreenFtue : BaseScreen, IScreen
         {
             FightRewardSystem.Instance.m_eCurrentRewardType = eFightRewardCatagery.FightReward;
         }
-        Globals.m_LastFightCompleted = (int)GameProgressionController.Instance.CurrentFightNumber;
+        Globals.m_LastFightCompleted = GameProgressionController.Instance.CurrentFightNumber;
         Globals.m_LastLadderCompleted = (int)SecureData.PlayerGameData.Instance.m_PlayingLadder;
         // Progress rolls over from fight to ladder to tier. Finishing the last fight resets the
         // fight to 0, and if that ladder was also the last, the ladder resets to 0 and the tier
@@ -545,7 +545,7 @@ public class WinScreenFtue : BaseScreen, IScreen
                      }
                     else
                     {
-                        string level = string.Format("T{0}C{1}", (int)GameProgressionController.Instance.CurrentTierNumber, (int)GameProgressionController.Instance.CurrentLadderNumber);
+                        string level = string.Format("T{0}C{1}", (int)GameProgressionController.Instance.CurrentTierNumber, GameProgressionController.Instance.CurrentLadderNumber);
                         ZalreLia.ZalreLiaManager.SendAnalyticsEvent("Ladder_Complete", level);
                         level = string.Format("T{0}", (int)GameProgressionController.Instance.CurrentTierNumber);
                         ZalreLia.ZalreLiaManager.SendAnalyticsEvent("Tier_Completed", level);

@@ -250,7 +250,7 @@ namespace SecureData
 		private static string CountsToString<T>(Dictionary<T, int> counts, List<T> order)
 		{
 			List<string> entries = new List<string>();
-			IEnumerable<T> keys = order != null ? (IEnumerable<T>)order : counts.Keys;
+			IEnumerable<T> keys = order != null ? order : counts.Keys;
 			foreach (T key in keys)
 			{
 				entries.Add(key + ":" + GetCount(counts, key));

@@ -177,7 +177,7 @@ namespace ZalreLia.PricingTool
         /// <returns>Returns an Item type object in your collection for the given index</returns>
         public Item this[int index]
 		{ 
-			get { return (Item)innerCol[index]; } 
+			get { return innerCol[index]; } 
 			// The setter replaces the item without a duplicate check, unlike Add.
 			set { innerCol[index] = value; } 
 		}
