@@ -32,18 +32,15 @@ public class CFight
 		// so it must use the same spacing.
 		if ((eRewardConditions)Enum.Parse(typeof(eRewardConditions), data[4]) != eRewardConditions.NONE)
 		{
-			CReward item = new CReward(data, 0);
-			m_rewards.Add(item);
+			m_rewards.Add(new CReward(data, 0));
 		}
 		if ((eRewardConditions)Enum.Parse(typeof(eRewardConditions), data[9]) != eRewardConditions.NONE)
 		{
-			CReward item2 = new CReward(data, 1);
-			m_rewards.Add(item2);
+			m_rewards.Add(new CReward(data, 1));
 		}
 		if ((eRewardConditions)Enum.Parse(typeof(eRewardConditions), data[14]) != eRewardConditions.NONE)
 		{
-			CReward item3 = new CReward(data, 2);
-			m_rewards.Add(item3);
+			m_rewards.Add(new CReward(data, 2));
 		}
 		m_iNoOfRewards = m_rewards.Count;
 		m_FightInfo = new StructFightInfo();
