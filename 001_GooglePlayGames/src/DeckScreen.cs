@@ -686,10 +686,9 @@ public class DeckScreen : BaseScreen, IScreen
 		// Colliders are 5 units wider than a cell so that neighbouring cards leave no gap that
 		// misses a tap.
 		int num = 5;
-		int count = Mcount;
 		List<ePassiveSkills> synergyPack = SecureData.PlayerGameData.Instance.OwnedSynergyList;
 
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < Mcount; i++)
 		{
 			if (refObj.name == "grid_robot")
 			{
