@@ -178,7 +178,7 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
         
         // A level of 10 or more is treated as full, so no energy unit is spent and only the popup
         // shows.
-        if(GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.Level >= 10)
+        if(GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.Level >= GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.MaxBatteryLevel)
         {
             // show popup for full charge.
             Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_tap_negative );
