@@ -119,7 +119,7 @@ public class FtueIngame : MonoBehaviour
     {
         // Skipping only works at checkpoint 0, and only from states 2A, 3A and 5; any other state
         // does nothing.
-        if((int)FtueController.Instance.m_FtueCheckPoint == 0)
+        if(FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0)
         {
             if(FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_2A)
             {

@@ -319,7 +319,7 @@ public class FtueMenu : MonoBehaviour
         Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_button_tap);
         // The tap sound plays on every press, but the step only advances from state value 0 of
         // checkpoint 2.
-        if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_2) && ((int)FtueController.Instance.m_FtueCheckPointStates == 0))
+        if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_2) && (FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0))
         {
             if (Globals.IsFTUEActive)
                 ZalreLia.ZalreLiaManager.SendAnalyticsEvent("FTUE", "Edit_Team");
@@ -355,7 +355,7 @@ public class FtueMenu : MonoBehaviour
         {
             Globals.InitInboxFtueVariable();
 
-            if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0) && ((int) FtueController.Instance.m_FtueCheckPointStates == 0))
+            if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_0) && (FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0))
             {
                 // Only checkpoint 0 moves its state forward here. Checkpoints 3 and 5 keep their
                 // state until later.
@@ -365,14 +365,14 @@ public class FtueMenu : MonoBehaviour
                 if (Globals.IsFTUEActive)
                     ZalreLia.ZalreLiaManager.SendAnalyticsEvent("FTUE", "Fight_Start_1");
             }
-            else if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_3) && ((int)FtueController.Instance.m_FtueCheckPointStates == 0))
+            else if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_3) && (FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0))
             {
                 GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(1);
 
                 if (Globals.IsFTUEActive)
                     ZalreLia.ZalreLiaManager.SendAnalyticsEvent("FTUE", "Fight_Start_2");
             }
-            else if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_5) && ((int)FtueController.Instance.m_FtueCheckPointStates == 0))
+            else if ((FtueController.Instance.m_FtueCheckPoint == FTUE_CHECKPOINT.CHECKPOINT_5) && (FtueController.Instance.m_FtueCheckPointStates == FTUE_CHECKPOINT_STATES.CHECKPOINT_STATES_0))
             {
                 GameProgressionController.Instance.SetupPlayerAndOppontRobotcardInfo(2);
                 if (Globals.IsFTUEActive)
@@ -380,7 +380,7 @@ public class FtueMenu : MonoBehaviour
             }
 
             // only first time (for ladder 0 and fight 0)
-            if ((int)GameProgressionController.Instance.CurrentTierNumber == 0 && 
+            if (GameProgressionController.Instance.CurrentTierNumber == eTiers.Tier1 && 
                 GameProgressionController.Instance.CurrentLadderNumber == 0 && 
                 GameProgressionController.Instance.CurrentFightNumber == 0)
             {

@@ -705,7 +705,7 @@ public class SmartSystem {
 					// GOLD_CONDITION is 0 because NONE takes -1, so gold maps to pack id 0 and
 					// silver to pack id 1. The pack's enum name becomes cardName and is later used
 					// to look up the shop item.
-					ePackCardID packId = (ePackCardID) ((int) condition == 0? 0:1 );
+					ePackCardID packId = (ePackCardID) (condition == eSmartSystemConditions.GOLD_CONDITION? 0:1 );
 					cardName = packId.ToString();
 					bConditionPerformed = true;
 				}
