@@ -178,7 +178,7 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
         
         // A level of 10 or more is treated as full, so no energy unit is spent and only the popup
         // shows.
-        if(GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.Level >= 10)
+        if(GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.Level >= GameProgressionController.Instance.m_objCurrentPlayerRobotCardInfoList[RobotIndex].Energy.MaxBatteryLevel)
         {
             // show popup for full charge.
             Globals.PlayButtionClickSounds(eGroopName.MenuSFX, eSoundName.T3_sfx_tap_negative );
@@ -239,11 +239,11 @@ public class RechargeRobotScreen : BaseScreen, IScreen {
         FightButton.transform.Find("fight_button_anim").gameObject.SetActive(false);
         // Both tweens are reset before playing so a repeated press starts the animation from the
         // beginning.
-        TweenScale scale = FightButton.gameObject.GetComponent<TweenScale>() as TweenScale;
+        TweenScale scale = FightButton.gameObject.GetComponent<TweenScale>();
         scale.enabled = true;
         scale.ResetToBeginning();
         scale.PlayForward();
-        TweenAlpha alpha = FightButton.gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
+        TweenAlpha alpha = FightButton.gameObject.GetComponent<TweenAlpha>();
         alpha.enabled = true;
         alpha.ResetToBeginning();
         alpha.PlayForward();
