@@ -127,7 +127,7 @@ namespace ZalreLia
 
 					pluginManager.gameIdAndroid = "DISCOPANDA_ANDROID_GAME_ID";
 					pluginManager.gameIdIOS = "DISCOPANDA_IOS_GAME_ID";
-					pluginManager.gameIdAmazon = "PUZZLEHENCH_AMAZON_GAME_ID";
+					pluginManager.gameIdAmazon = "DISCOPANDA_AMAZON_GAME_ID";
 
 					pluginManager.pelleriaCheckUrl = "http://rgaefdiscopanda.studio.example/gameapi/getInValidEvents/";
 					pluginManager.pricingToolUrl = "http://pricingdiscopanda.studio.example/gameapi/";

@@ -256,6 +256,7 @@ public class SettingsSdkTests
 		PluginsManager disco = new PluginsManager();
 		ProjectManager.InitilizePlugins(disco, ProjectNames.DiscoPanda);
 		Assert.Equal("http://pushdp.studio.example/DiscoPanda/", disco.pushNotificationUrl);
+		Assert.Equal("DISCOPANDA_AMAZON_GAME_ID", disco.gameIdAmazon);
 
 		// On an Amazon device the Amazon game id is used.
 		DeviceInfoAmazon.Initialize();
