@@ -94,12 +94,11 @@ public class Exhibition
     }
     
     /// <summary>
-    /// The finalizer runs at an arbitrary time, possibly after a newer exhibition has reused the
-    /// prefs. SaveToPrefs skips Completed exhibitions.
+    /// The finalizer runs at an arbitrary time on another thread, possibly after another copy has
+    /// completed the record, so it does not save: every change is saved when it is made.
     /// </summary>
     ~Exhibition()
     {
-        SaveToPrefs();
         Clear();
     }
     #endregion

@@ -14,11 +14,6 @@ public class MenuTests
 {
 	internal static void Boot()
 	{
-		// The game's finalizers save (an Exhibition's does): the last test's objects are dropped
-		// and finalized while its prefs are still the current ones.
-		EngineHost.Reset();
-		GC.Collect();
-		GC.WaitForPendingFinalizers();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "menutests-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
 		ForgetSavedGame();

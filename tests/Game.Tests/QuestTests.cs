@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -264,9 +265,14 @@ public class QuestTests : IDisposable
 			EngineHost.RunFrames(2);
 			Assert.Equal("claim_reward_exhibition", MenuTests.Label(Card + "m_MainDescription"));
 			int reward = exhibition.Reward;
+			LoadACopy(exhibition.TimerId);
 			EngineHost.Tap(Card + "m_ClaimButton");
 			Assert.Equal(reward, (int)Wallet.DigiPoint);
 			Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, DailyExhibitionSystem.Instance.CurrentExhibition.State);
+			// A copy loaded before the claim and collected after it leaves the new record as it is.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.Equal(Exhibition.ExhibitionState.ReadyForPrepone, Exhibition.GetExhibition(exhibition.TimerId).State);
 			Assert.Equal("prepone_fight_text", MenuTests.Label(Card + "m_MainDescription"));
 
 			EngineHost.Tap(Card + "m_PaidFightButton");
@@ -391,6 +397,12 @@ public class QuestTests : IDisposable
 			Assert.Equal(100, (int)Wallet.GoldPoint);
 			Assert.Equal(0, EngineHost.ExceptionCount);
 		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	static void LoadACopy(long timerId)
+	{
+		Assert.NotNull(Exhibition.GetExhibition(timerId));
 	}
 
 	static void AddRobotsForSale()
