@@ -1898,6 +1898,7 @@ public class QuestMenuController : MonoBehaviour
 
             GameObject ExhibitonPrefab = (GameObject)Instantiate(AssetBundles.LoadResource("Prefabs/quest_daily", typeof(GameObject)));
             DailyQuestItem tmpscriptExhibition = ExhibitonPrefab.GetComponent<DailyQuestItem>();
+            ExhibitonPrefab.name = "1";
             ExhibitonPrefab.transform.parent = m_TableSectionCompleted.gameObject.transform;
             ExhibitonPrefab.transform.localPosition = Vector3.zero;
 
@@ -1912,9 +1913,9 @@ public class QuestMenuController : MonoBehaviour
 
             ExhibitonPrefab.transform.GetChild(0).GetComponent<UIPlayTween>().tweenTarget = ExhibitonPrefabReward;
             
-            QuestMenuController.Instance.GetQuestDailyExhibitionReward().SetQuestMenuController(QuestMenuController.Instance);
-            QuestMenuController.Instance.GetQuestDailyExhibitionReward().SetPointer(tmpscriptExhibition);
-            QuestMenuController.Instance.GetQuestDailyExhibitionReward().ShowRewardObject();
+            ExhibitonPrefabReward.GetComponent<QuestExhibitionReward>().SetQuestMenuController(QuestMenuController.Instance);
+            ExhibitonPrefabReward.GetComponent<QuestExhibitionReward>().SetPointer(tmpscriptExhibition);
+            ExhibitonPrefabReward.GetComponent<QuestExhibitionReward>().ShowRewardObject();
             // The item's buttons are unhooked, so the copy in this panel only displays the
             // exhibition.
             UIEventListener.Get(tmpscriptExhibition.m_SkipButton).onClick -= tmpscriptExhibition.SkipButtonClicked;

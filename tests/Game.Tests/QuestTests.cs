@@ -97,27 +97,39 @@ public class QuestTests : IDisposable
 	[Fact]
 	public void FinishedSetsOpenTheNextSetAndAFinishedTierShowsItsPanel()
 	{
-		MenuTests.Boot();
-		Wallet.IncreaseCoinsByValue(60, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
-		Wallet.IncreaseCoinsByValue(8, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
-		OpenQuestPanel();
-		foreach (int row in new int[] { 0, 1, 2, 0, 1 })
+		using (SettingsSdkTests.ReplyServer server = new SettingsSdkTests.ReplyServer())
 		{
-			EngineHost.Tap(Row + row + "/quest_item/quest_bg/m_SkipButton");
-			EngineHost.Tap(Row + row + "/quest_item/quest_bg/quest_skip_bg/yes_btn");
-			EngineHost.RunSeconds(row == 2 ? 10f : 3f);
-			if (row == 2)
+			server.Replies["/gameapi/getGameVariable/servertime/TAGTEAM3_ANDROID_GAME_ID"] = "{\"server_time\": " + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
+			AddRobotsForSale();
+			MenuTests.Boot();
+			DailyExhibitionSystem.Instance.CurrentExhibition.State = Exhibition.ExhibitionState.Completed;
+			Wallet.IncreaseCoinsByValue(60, ePurchaseType.GOLD_POINTS, eProcessType.FREE);
+			Wallet.IncreaseCoinsByValue(8, ePurchaseType.DIGI_POINTS, eProcessType.FREE);
+			OpenQuestPanel();
+			foreach (int row in new int[] { 0, 1, 2, 0, 1 })
 			{
-				Assert.Equal("[FFC441]1.[-] quest_0_2_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
-				Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_CharacterPanel/npc/textbox/dailogue"));
+				EngineHost.Tap(Row + row + "/quest_item/quest_bg/m_SkipButton");
+				EngineHost.Tap(Row + row + "/quest_item/quest_bg/quest_skip_bg/yes_btn");
+				EngineHost.RunSeconds(row == 2 ? 10f : 3f);
+				if (row == 2)
+				{
+					Assert.Equal("[FFC441]1.[-] quest_0_2_1", MenuTests.Label(Row + "0/quest_item/m_MainDescription"));
+					Assert.Equal("Quest_0_2_intro", MenuTests.Label("QuestMenu/NPC_CharacterPanel/npc/textbox/dailogue"));
+				}
 			}
+			EngineHost.RunSeconds(8f);
+			Assert.Equal(0, EngineHost.ExceptionCount);
+			Assert.True(QuestSystem.Instance.GetQuestSection(0).IsCompleted);
+			Assert.Equal("quest_text 2/2", MenuTests.Label("SectionCompletedPanel/Panel/section_completed_quest_info/setInfo"));
+			Assert.Equal(0, (int)Wallet.GoldPoint);
+			Assert.Equal(0, (int)Wallet.DigiPoint);
+			// A claimed exhibition is shown in the panel as one row with its reward, however often it opens.
+			MenuTests.PressBack();
+			OpenQuestPanel();
+			string completed = "SectionCompletedPanel/Panel/QuestLog/SubPanel/Table";
+			Assert.Equal(2, EngineHost.FindPath(completed).transform.childCount);
+			Assert.EndsWith(DailyExhibitionSystem.Instance.CurrentExhibition.Reward + "[-]", MenuTests.Label(completed + "/1/quest_exhibition_reward(Clone)/m_QuestRewardHeading"));
 		}
-		EngineHost.RunSeconds(8f);
-		Assert.Equal(0, EngineHost.ExceptionCount);
-		Assert.True(QuestSystem.Instance.GetQuestSection(0).IsCompleted);
-		Assert.Equal("quest_text 2/2", MenuTests.Label("SectionCompletedPanel/Panel/section_completed_quest_info/setInfo"));
-		Assert.Equal(0, (int)Wallet.GoldPoint);
-		Assert.Equal(0, (int)Wallet.DigiPoint);
 	}
 
 	[Fact]
