@@ -740,9 +740,9 @@ public class QuestMenuController : MonoBehaviour
     	 *      Daily Exhibition quest highlighting the 'Get Reward' button while in the reveal state.
 	     *      Channeled from 'QuestMenuController.cs-> LoadQuest()->' that sets the open questItem when quest menu is loaded.
 	     *      setting mOpenQuestNo = numOfQuest - 1; (basically setting it to the Exhibition Quest item, which is always
-	     *      last)
+	     *      last, when it is added)
 	     */
-        if(DailyExhibitionSystem.Instance.CurrentExhibition!= null && !ServerTimer.Instance.IsErrorOccured &&
+        if(isDailyQuest && DailyExhibitionSystem.Instance.CurrentExhibition!= null && !ServerTimer.Instance.IsErrorOccured &&
              (double)ServerTimer.Instance.TimeRemaining > 0)
         {
             if(DailyExhibitionSystem.Instance.CurrentExhibition.IsInPrepone ||

@@ -270,6 +270,11 @@ public class QuestTests : IDisposable
 			Assert.Equal((long)(DateTime.UtcNow.Date - DateTime.UnixEpoch).TotalDays, exhibition.TimerId);
 			Assert.Equal("Fight with " + exhibition.PlayerCardInfo.RobotName + "_name against " + exhibition.OpponentCardInfo.RobotName + "_name", MenuTests.Label(Card + "m_MainDescription"));
 			Assert.NotEqual(string.Empty, MenuTests.Label(Card + "m_TimerText"));
+			// The quest panel opens on the first quest left, not on the last row.
+			OpenQuestPanel();
+			Assert.NotNull(EngineHost.FindPath(Row + "0/quest_reward/quest_reward_bg"));
+			Assert.Null(EngineHost.FindPath(Row + "2/quest_reward/quest_reward_bg"));
+			MenuTests.PressBack();
 
 			Exhibition.SetExhibitionInTransist(exhibition);
 			Exhibition.SetExhibitionUnderClaim(exhibition);
